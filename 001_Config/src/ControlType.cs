@@ -1,0 +1,9 @@
+public enum ControlType{
+	controlBase,
+	controlFood,
+	controlPlayer,
+	controlPlayerNpc,
+	controlProtect,
+	controlStaticMove,
+
+}

@@ -1,0 +1,8 @@
+public enum FollowType
+{
+	None		=0,
+	NotFollow	,
+	MeFollowYou	,
+	YoFollowMe	,
+	MeAndYou	,
+}

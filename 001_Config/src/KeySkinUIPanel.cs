@@ -1,0 +1,158 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Config.ConfigObj;
+using usercmd;
+
+public class KeySkinUIPanel : BaseUIPopPanel
+{
+	public static KeySkinUIPanel instance { get; private set; }
+
+	public override void Awake()
+	{
+		KeySkinUIPanel.instance = this;
+		base.curPanel = UIPopPanelType.KeyNameSkinPop;
+		base.Awake();
+		UIReference component = base.GetComponent<UIReference>();
+		if (component != null)
+		{
+			component.ObjectList[0].AddComponent<MyUIButtonListener>().onClick = delegate(GameObject go)
+			{
+				UICenter.instance.OpenPopPanel(UIPopPanelType.None);
+			};
+			component.ObjectList[4].AddComponent<MyUIButtonListener>().onClick = delegate(GameObject go)
+			{
+				UICenter.instance.OpenPopPanel(UIPopPanelType.None);
+			};
+			this.Item = component.ObjectList[1];
+			this.ScrollView = component.ObjectList[2].GetComponent<UIScrollView>();
+			this.ItemList.Add(this.Item.AddComponent<KeySkinItem>());
+			this.Title = component.ObjectList[3].GetComponent<UILabel>();
+		}
+	}
+
+	public override void Open()
+	{
+		base.Open();
+		this.ShopIDList = new List<int>();
+		foreach (int num in IconConfig.Get(KeySkinUIPanel.IconID).ShopIDList)
+		{
+			bool flag = false;
+			foreach (ShopConfig shopConfig in ShopConfig.EquipLevelDic[num].Values)
+			{
+				if (UINetData.Instance.MyWidgetDic.ContainsKey(shopConfig.Id))
+				{
+					this.ShopIDList.Add(shopConfig.Id);
+					flag = true;
+					break;
+				}
+			}
+			if (!flag && ShopUIPanel.CheckStartBuy(ShopConfig.getEquip(num)))
+			{
+				this.ShopIDList.Add(num * 10 + 1);
+			}
+		}
+		int index = this.ShopIDList[0];
+		ShopConfig shopConfig2 = ShopConfig.getEquip(index);
+		string keyName = shopConfig2.KeyName;
+		UILabel title = this.Title;
+		title.text = title.text + ":" + LanguageManager.GetLanguage(keyName, new object[0]);
+		this.Refresh();
+	}
+
+	private void Refresh()
+	{
+		foreach (KeySkinItem keySkinItem in this.ItemList)
+		{
+			keySkinItem.SelfGO.SetActive(true);
+		}
+		int num = this.ShopIDList.Count + 1;
+		if (num > this.ItemList.Count)
+		{
+			for (int i = this.ItemList.Count; i < num; i++)
+			{
+				GameObject gameObject = Object.Instantiate(this.Item) as GameObject;
+				gameObject.SetActive(true);
+				gameObject.transform.parent = this.ScrollView.transform;
+				gameObject.transform.localPosition = this.ItemList[this.ItemList.Count - 1].transform.localPosition + Vector3.right * 235f;
+				gameObject.transform.localScale = Vector3.one;
+				this.ItemList.Add(gameObject.GetComponent<KeySkinItem>());
+			}
+		}
+		else if (num < this.ItemList.Count)
+		{
+			for (int j = num; j < this.ItemList.Count; j++)
+			{
+				this.ItemList[j].SelfGO.SetActive(false);
+			}
+		}
+		int num2 = 1;
+		KeySkinItem.UsedItem = null;
+		int usedKeyNameID = LocalDataManager.GetUsedKeyNameID(KeySkinUIPanel.IconID);
+		foreach (int id in this.ShopIDList)
+		{
+			this.ItemList[num2].SetInfo(id, usedKeyNameID);
+			num2++;
+		}
+		this.ItemList[0].SetOldInfo(KeySkinUIPanel.IconID);
+	}
+
+	public void ItemClick(ShopConfig config, int state)
+	{
+		if (config != null)
+		{
+			switch (state)
+			{
+			case -1:
+				PopMessageUIItem.Show(1954);
+				break;
+			case 0:
+			case 1:
+				NetworkUpdater.instance.RetUseWidget(delegate(RetErrorMsg err)
+				{
+					if (err.RetCode == 0u)
+					{
+						PopMessageUIItem.Show(4447);
+						LocalDataManager.SetUsedKeyNameID(KeySkinUIPanel.IconID, config.Id);
+						this.Refresh();
+					}
+				}, config.Id);
+				break;
+			}
+		}
+		else
+		{
+			switch (state)
+			{
+			case -1:
+				return;
+			default:
+				if (state != 1)
+				{
+					return;
+				}
+				break;
+			case 0:
+				break;
+			}
+			LocalDataManager.SetUsedKeyNameID(KeySkinUIPanel.IconID, 0);
+			this.Refresh();
+		}
+	}
+
+	public override void Close()
+	{
+		base.Close();
+	}
+
+	public static int IconID;
+
+	public UIScrollView ScrollView;
+
+	public GameObject Item;
+
+	public UILabel Title;
+
+	private List<int> ShopIDList = new List<int>();
+
+	private List<KeySkinItem> ItemList = new List<KeySkinItem>();
+}

@@ -1,0 +1,4 @@
+public enum LadderState:uint
+{
+	GuardUsing		=1,	//天梯保护中
+}

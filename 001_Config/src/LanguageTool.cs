@@ -1,0 +1,7 @@
+using UnityEngine;
+using LitJson;
+using UnityNetwork;
+
+public class LanguageTool
+{
+}

@@ -1,0 +1,7 @@
+namespace com.google.zxing.common
+{
+    public interface Comparator
+    {
+        int compare(object o1, object o2);
+    }
+}
