@@ -9,7 +9,6 @@
  */
 using UnityEngine;
 using System.Collections;
-using DataSvr.Config;
 using System.Linq;
 using System.Collections.Generic;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using System;
 using System.Threading;
-using gcloud_voice;
 using usercmd;
 
 public class BaseInGameUIPanel : BaseUIPanel

@@ -9,7 +9,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using usercmd;
-using sdata;
 
 public class BeOnlineTips : BasePanel
 {

@@ -1,4 +1,3 @@
-using IOCPTempGame;
 using UnityEngine;
 using chatspace;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Debuger = Debuger;
 
 public class ChatUIItem : ChatBaseUIItem
 {

@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Generic;
 using Config.ConfigObj;
-using Launch.Controller;
 
 public class CheckIcon {
     private Dictionary<int, List<string>> keyDic;

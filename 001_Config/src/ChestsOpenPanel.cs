@@ -5,8 +5,6 @@ using System.Linq;
 using UnityEngine;
 using usercmd;
 using Config.ConfigObj;
-using Rennolia.Game;
-using Rennolia.Common;
 
 public class ChestsOpenPanel : BaseUIPopPanel
 {

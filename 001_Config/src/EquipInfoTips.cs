@@ -1,6 +1,5 @@
 using UnityEngine;
 using Config;
-using Config.ConfigInfoObj;
 using Config.ConfigObj;
 
 public class EquipInfoTips : BasePanel {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using usercmd;
 
 /// <summary> 添加好友界面-20150827  </summary>

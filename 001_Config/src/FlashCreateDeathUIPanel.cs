@@ -1,7 +1,6 @@
 using UnityEngine;
 using usercmd;
 using Config;
-using DG.Tweening;
 
 public class FlashCreateDeathUIPanel : BaseUIPanel
 {

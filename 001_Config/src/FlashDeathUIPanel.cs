@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using usercmd;
 using Config;
-using DG.Tweening;
 
 public class FlashDeathUIPanel : BaseUIPanel
 {

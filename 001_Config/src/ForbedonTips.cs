@@ -6,7 +6,6 @@
  */
 using LitJson;
 using UnityEngine;
-using sdata;
 using usercmd;
 public class ForbedonTips : BasePanel
 {

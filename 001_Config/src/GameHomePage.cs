@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using com.QQLive.MiscProtocol;
-using DataMorphing;
 using Random = UnityEngine.Random;
-using Uitool;
 
 //战绩页面
 public class GameHomePage

@@ -5,7 +5,6 @@
  * whatever the success flag says. Each row is a clone of a hidden template item that
  * PlayerInfoItem fills. Closing destroys the panel, so the next Show builds it again.
  */
-using gcloud_voice;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -8,7 +8,6 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using gcloud_voice;
 
 public class GameResultPopUIPanel : BaseUIPopPanel
 {

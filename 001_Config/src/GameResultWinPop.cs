@@ -4,7 +4,6 @@
  * outcome on the single instance, then opens it. Open reads those fields, so they must be set
  * before it runs. Either button destroys the popup, so the next Show loads a fresh one.
  */
-using gcloud_voice;
 using UnityEngine;
 
 public class GameResultWinPop : BasePanel

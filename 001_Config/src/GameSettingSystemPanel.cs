@@ -1,9 +1,6 @@
 using Config;
 using UnityEngine;
-using Framework.Base;
-using CodeStage.AntiCheat.ObscuredTypes;
 using usercmd;
-using AppDreportSystem;
 
 public class GameSettingSystemPanel : BasePanel
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using com.QQLive.MiscProtocol;
-using DataMorphing;
 
 public class HomePageItem
 {

@@ -1,4 +1,3 @@
-using Debuger = Debuger;
 using UnityEngine;
 using usercmd;
 

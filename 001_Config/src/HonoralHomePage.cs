@@ -1,9 +1,6 @@
 using UnityEngine;
-using com.QQLive.MiscProtocol;
 using System.Collections.Generic;
-using DataMorphing;
 using Random = UnityEngine.Random;
-using Uitool;
 
 //荣誉页面
 public class HonoralHomePage

@@ -11,7 +11,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using SavingData;
 using usercmd;
 
 public class InvidingCorpPanel : BasePanel

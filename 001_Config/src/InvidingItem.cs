@@ -1,6 +1,5 @@
 using UnityEngine;
 using usercmd;
-using DG.Tweening;
 using Config;
 using Config.ConfigObj;
 using System;

@@ -1,4 +1,3 @@
-using PriraVioNetwork;
 using UnityEngine;
 using Config.ConfigObj;
 using System.Collections.Generic;

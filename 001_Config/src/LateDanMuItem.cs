@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameStruct;
-using Uilts;
 using usercmd;
 using System;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using qframe;
 
 /// <summary>
 /// 直播状态时,处理弹幕上赞人数的迟滞关系

@@ -7,7 +7,6 @@
  * waits firstTime, then draws the new tier or steps the stars one by one. Close plays the exit
  * animation and runs OnOK once, half a second later.
  */
-using gcloud_voice;
 
 using System.Collections;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@
  */
 using System;
 using UnityEngine;
-using sdata;
 using usercmd;
 
 public class MessageBoxButton : MonoBehaviour

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using usercmd;
 using UnityNetwork;
-using UIExtension;
 using System.IO;
 using System.Collections.Generic;
 using System;

@@ -8,7 +8,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using sdata;
 
 public class OtherUIPanel : BaseUIPanel
 {

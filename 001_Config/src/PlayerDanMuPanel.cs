@@ -1,5 +1,4 @@
 using UnityEngine;
-using OopsFramework;
 using System.Collections.Generic;
 using usercmd;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
-using OopsFramework;
 using usercmd;
-using Codec;
 
 public class PlayerInGameUIPanel : BaseInGameUIPanel
 {

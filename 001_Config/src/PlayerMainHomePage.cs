@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.belvaza.tlbb;
 using UnityEngine;
 using usercmd;
 

@@ -2,9 +2,6 @@ using System;
 using System.Timers;
 using UnityEngine;
 using usercmd;
-using DG.Tweening;
-using vip;
-using common;
 
 public class PlayerMiniInfoUIPanel : BasePanel
 {

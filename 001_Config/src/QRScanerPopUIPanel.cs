@@ -1,6 +1,5 @@
 using Config;
 using System;
-using Language;
 using UnityEngine;
 
 public class QRScanerPopUIPanel : BasePanel

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using pelveto.protobuf;
 using Object = UnityEngine.Object;
 using usercmd;
 

@@ -1,5 +1,3 @@
-using game;
-using Network;
 using UnityEngine;
 
 public class ReadyUIPanel : BaseUIPanel

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using chatspace;
-using Network;
 
 public class RedBagMainPopUIPanel : BaseUIPopPanel
 {

@@ -1,11 +1,6 @@
 using System;
-using ChatAudioStructLib;
 using chatspace;
-using DG.Tweening;
-using DxCommon.Log;
 using LitJson;
-using ProjectDX;
-using User;
 using usercmd;
 using UnityEngine;
 

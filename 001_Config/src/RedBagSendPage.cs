@@ -1,9 +1,5 @@
-using ChatAudioStructLib;
 using chatspace;
-using DxCommon.Log;
 using LitJson;
-using ProjectDX;
-using stageES;
 using UnityEngine;
 
 public class RedBagSendPage : BasePanel

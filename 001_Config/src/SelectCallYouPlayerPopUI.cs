@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtobufCSharp;
 using usercmd;
 
 public class CallYouPlayerItem : MonoBehaviour {

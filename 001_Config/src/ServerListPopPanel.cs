@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using Config.ConfigObj;
-using UI;
 
 /// <summary>
 /// 服务器选择界面脚本

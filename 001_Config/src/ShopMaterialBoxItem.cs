@@ -1,6 +1,5 @@
 using UnityEngine;
 using Config;
-using BaseCore;
 
 public class ShopMaterialBoxItem : BaseUIItem {
 	private UITexture Icon;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LuaFramework;
 using Config;
-using BaseCore;
 
 using usercmd;
 

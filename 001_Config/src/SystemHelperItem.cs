@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Config.ConfigObj.SystemHelperConfig;
+using static Config.ConfigObj.SystemHelperConfig;
 using chatspace;
 public class SystemHelperItem : BaseUIItem
 {

@@ -25,4 +25,5 @@ public enum UIPanelType
 	FlashCreateDeath,	//闪电战死亡状态创建
     GuanZhanPanel,	//关注关战斗界面
 	Rank,            //老排行
+	PersonalCenter,
 }

@@ -72,4 +72,6 @@ public enum UIPopPanelType
 	ChestsUnlockPopPanel,//解锁印加界面
 	VIPUnlockPopPanel,//开通印加界面
 	ShopColorTipPanel,//商城换色界面
+	ModifyUserNamePopPanel,
+	ZhanDuiBattlePanel,
 }

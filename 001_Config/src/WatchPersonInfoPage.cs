@@ -1,5 +1,4 @@
 using System;
-using Debuger = Debuger;
 using UnityEngine;
 using usercmd;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using usercmd;
-using pelveto.protobuf;
 
 
 public class WenJuanDownLoadPopPanel : BaseUIPopPanel

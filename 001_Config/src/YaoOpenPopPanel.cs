@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using usercmd;
-using pelveto.protobuf;
 
 
 public class YaoOpenPopPanel : BaseUIPopPanel

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Rednet;
 using usercmd;
 using Config;
-using ASGame;
 using chatspace;
 
 public class ZhanDuiMainInfoPage : BasePanel

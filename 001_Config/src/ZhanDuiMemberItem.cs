@@ -1,7 +1,5 @@
 using UnityEngine;
 using usercmd;
-using ASGame;
-using Rednet;
 using Config;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using usercmd;
 using System.Collections.Generic;
-using ASGame;
 
 public class ZhanDuiMemberPage : BasePanel
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using usercmd;
 using System.IO.Compression;
-using CSProtocol;
-using GameCmd;
 
 public class ZhanDuiMessageItem : BaseUIItem
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using ExitGames.Client.Photon;
 using ProtoBuf;
 using UnityEngine;
 using usercmd;

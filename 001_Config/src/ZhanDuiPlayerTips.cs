@@ -1,5 +1,4 @@
 using System;
-using ExitGames.Client.Photon;
 using ProtoBuf;
 using UnityEngine;
 using usercmd;

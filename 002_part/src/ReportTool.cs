@@ -7,6 +7,15 @@ public class ReportTool
     public static ulong LocalDataManagerID = 0;
     public static string LocalDataManagerPlayerAccount = string.Empty;
 
+    //8及以后的步骤带账号信息
+    public class GameStep {
+        public const int MsgLogin = 8;//账号登录成功
+        public const int JoinGame = 12;//进入游戏
+        public const int SendLogin = 13;//发送房间登录
+        public const int GetLoginOk = 14;//房间登录成功
+        public const int Death = 15;//死亡
+    }
+
     public static bool isFirstSendStep(int step) {
         if (PlayerPrefs.HasKey("FirstSendGameStep_" + step.ToString())) {
             return false;

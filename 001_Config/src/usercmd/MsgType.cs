@@ -480,7 +480,9 @@ namespace usercmd
 		[global::ProtoBuf.ProtoEnumAttribute(Name="PbeRightCode", Value=3003)]
 		PbeRightCode = 3003,
 		[global::ProtoBuf.ProtoEnumAttribute(Name="PbeAdvice", Value=3004)]
-		PbeAdvice = 3004
+		PbeAdvice = 3004,
+		[global::ProtoBuf.ProtoEnumAttribute(Name="AddBanUser", Value=502)]
+		AddBanUser = 502 // sent on the room channel: the number of MsgTypeCmd.AddBanList
 	}
 
 }

@@ -1,0 +1,88 @@
+// Maps player values to the sprite names and texts the lists show. Sprite names follow the
+// "Sex_<n>" pattern the danmu list uses; values whose names the tree does not show are passed on
+// as plain text.
+public static class ResNameTool
+{
+    public static string GetSex(long sex)
+    {
+        return "Sex_" + sex;
+    }
+
+    // The online-state sprite.
+    public static string GetState(long state)
+    {
+        return "State_" + state;
+    }
+
+    public static string GetGameStateStr(long state)
+    {
+        return state.ToString();
+    }
+
+    // The follow-state sprite of a relation type (FollowType values).
+    public static string GetGuanZhuSpName(long relType)
+    {
+        return "GuanZhu_" + relType;
+    }
+
+    // True when the local player follows the other one (FollowType MeFollowYou or MeAndYou).
+    public static bool checkIsFollow(long relType)
+    {
+        return relType == (long)FollowType.MeFollowYou || relType == (long)FollowType.MeAndYou;
+    }
+
+    // A fan's latest dynamic line; a number is a language key.
+    public static string GetSign(string msg)
+    {
+        return string.IsNullOrEmpty(msg) ? string.Empty : LanguageManager.GetLanguage(msg);
+    }
+
+    public static string GetPlayerSign(long type)
+    {
+        return ((usercmd.MFollowType)type).ToString();
+    }
+
+    public static string GetInsterestSign(long type)
+    {
+        return type.ToString();
+    }
+
+    public static string GetCreateRoomType(long type)
+    {
+        return type.ToString();
+    }
+
+    public static string GetCreateRoomPri(long priv)
+    {
+        return priv.ToString();
+    }
+
+    // The player's own position text, or else the city or country of the packed location.
+    public static string GetPlayerAddr(long location, string position)
+    {
+        if (!string.IsNullOrEmpty(position))
+        {
+            return position;
+        }
+        string key = QQMath.GetCountryOrCity(location);
+        return string.IsNullOrEmpty(key) ? string.Empty : LanguageManager.GetLanguage(key);
+    }
+
+    // Marks each occurrence of the search word (ignoring case) in green.
+    public static string SearchWordLight(string search, string text)
+    {
+        if (string.IsNullOrEmpty(search) || string.IsNullOrEmpty(text))
+        {
+            return text;
+        }
+        System.Text.StringBuilder sb = new System.Text.StringBuilder();
+        int from = 0;
+        int at;
+        while ((at = text.IndexOf(search, from, System.StringComparison.OrdinalIgnoreCase)) >= 0)
+        {
+            sb.Append(text, from, at - from).Append("[63c313]").Append(text, at, search.Length).Append("[-]");
+            from = at + search.Length;
+        }
+        return sb.Append(text, from, text.Length - from).ToString();
+    }
+}

@@ -1,0 +1,5 @@
+// Tables of GameCenterPanel.SetCurTable.
+public enum TabelType
+{
+    CHAT = 1, // GameCenterPanel.TableChat
+}

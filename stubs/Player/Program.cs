@@ -1,0 +1,130 @@
+// Stand-in for the Unity player: starts the server stand-in, builds the scene roots, adds Driver and runs frames.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    // Options: --root DIR (engine root folder, kept between runs; default under the local app data folder),
+    //          --seconds N (end after N seconds of game time).
+    public static int Main(string[] args)
+    {
+        AppDomain.CurrentDomain.AssemblyLoad += (sender, e) =>
+        {
+            bool fromBytes = string.IsNullOrEmpty(e.LoadedAssembly.Location);
+            if (!fromBytes && e.LoadedAssembly.Location.StartsWith(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory()))
+            {
+                return;
+            }
+            Console.WriteLine("[player] assembly loaded: " + e.LoadedAssembly.GetName().Name + (fromBytes ? " (from bytes)" : " (" + e.LoadedAssembly.Location + ")"));
+            if (fromBytes && e.LoadedAssembly.GetName().Name == "Assembly-CSharp")
+            {
+                game = e.LoadedAssembly;
+            }
+        };
+        return Run(args);
+    }
+
+    private static Assembly game;
+
+    // Apart from Main so that the assemblies it uses load after the handler above is in place.
+    private static int Run(string[] args)
+    {
+        string root = null;
+        double seconds = -1;
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--root")
+            {
+                root = args[++i];
+            }
+            else if (args[i] == "--seconds")
+            {
+                seconds = double.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture);
+            }
+        }
+        if (root == null)
+        {
+            string appData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            root = appData.Length > 0 ? Path.Combine(appData, "game-player") : "player-data";
+        }
+        root = Path.GetFullPath(root);
+
+        GameServer.Server server = new GameServer.Server();
+        GameServer.ResourceRoutes res = new GameServer.ResourceRoutes(server, Path.Combine(AppContext.BaseDirectory, "res"));
+        server.Start();
+        Driver.RES_URL_List = new List<string> { res.Url };
+        Console.WriteLine("[player] root " + root + ", resource server " + res.Url);
+
+        Engine.Reset(root);
+        Engine.CreatePlaceholder("UI Root");
+        Engine.CreatePlaceholder("BallRoot");
+        Engine.CreatePlaceholder("Back");
+        GameObject driverObject = new GameObject("Driver");
+        driverObject.AddComponent<Driver>();
+        Action resourcesDone = LoadingUIManager.AllFinsh;
+        LoadingUIManager.AllFinsh = () =>
+        {
+            Console.WriteLine("[player] resource update done; BaseCheckDownLoad compares hash and size of group common: " + Mismatches() + " files differ");
+            resourcesDone();
+        };
+
+        bool stop = false;
+        Console.CancelKeyPress += (sender, e) =>
+        {
+            e.Cancel = true;
+            stop = true;
+        };
+        long frames = seconds < 0 ? long.MaxValue : (long)Math.Round(seconds * 60);
+        bool reported = false;
+        string shown = string.Empty;
+        Stopwatch clock = Stopwatch.StartNew();
+        for (long frame = 0; frame < frames && !stop; frame++)
+        {
+            Engine.Frame();
+            if (LoadingUIManager.instance != null && LoadingUIManager.instance.loadingState.text != shown)
+            {
+                shown = LoadingUIManager.instance.loadingState.text;
+                Console.WriteLine("[player] loading screen: " + shown);
+            }
+            if (game != null && !reported)
+            {
+                reported = true;
+                Type gameData = game.GetType("GameData");
+                Console.WriteLine(gameData == null ? "[player] no GameData in the loaded assembly" : "[player] GameData on Driver's object: " + (driverObject.GetComponent(gameData) != null));
+            }
+            long wait = (frame + 1) * 1000 / 60 - clock.ElapsedMilliseconds;
+            if (wait > 0)
+            {
+                Thread.Sleep((int)wait);
+            }
+        }
+        Engine.Quit();
+        server.Stop();
+        Console.WriteLine("[player] stopped after " + Time.time.ToString("F1") + " s of game time");
+        return 0;
+    }
+
+    private static int Mismatches()
+    {
+        int count = 0;
+        RemoteVersion.Group remote;
+        LocalVersion.VerInfo local;
+        if (ResmgrNative.Instance.verRemote.groups.TryGetValue("common", out remote) && ResmgrNative.Instance.verLocal.groups.TryGetValue("common", out local))
+        {
+            foreach (RemoteVersion.Group.FileInfo file in remote.files.Values)
+            {
+                LocalVersion.ResInfo info;
+                if (local.listfiles.TryGetValue(file.name, out info) && (info.hash != file.hash || info.size != file.length))
+                {
+                    count++;
+                }
+            }
+        }
+        return count;
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+
+// Starts the program as the Player does: engine on a temp root, resource server on loopback over a copy of the
+// shipped res folder, the scene roots as placeholders, Driver added; then steps frames.
+public sealed class Harness : IDisposable
+{
+    private static readonly List<Assembly> fromBytes = new List<Assembly>();
+    private int loadedBefore;
+
+    public readonly string Root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+    public readonly string Served;
+    public Server Server;
+    public ResourceRoutes Resources;
+    public GameObject DriverObject;
+
+    static Harness()
+    {
+        AppDomain.CurrentDomain.AssemblyLoad += (sender, e) =>
+        {
+            if (string.IsNullOrEmpty(e.LoadedAssembly.Location))
+            {
+                lock (fromBytes) { fromBytes.Add(e.LoadedAssembly); }
+            }
+        };
+    }
+
+    public Harness()
+    {
+        Served = Path.Combine(Root, "served");
+        string shipped = Path.Combine(AppContext.BaseDirectory, "res");
+        foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(Served, Path.GetRelativePath(shipped, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+    }
+
+    // The game assembly loaded from bytes since the last Start, or null.
+    public Assembly Game
+    {
+        get { lock (fromBytes) { return fromBytes.Skip(loadedBefore).LastOrDefault(a => a.GetName().Name == "Assembly-CSharp"); } }
+    }
+
+    public string Cache
+    {
+        get { return ResmgrNative.Instance.cacheurl; }
+    }
+
+    public void StartServer()
+    {
+        Server = new Server();
+        Resources = new ResourceRoutes(Server, Served);
+        Server.Start();
+    }
+
+    // Starts the program (again, on the same root: the cache and PlayerPrefs are kept).
+    public void Start(string resUrl = null)
+    {
+        if (DriverObject != null)
+        {
+            Engine.Quit();
+        }
+        Engine.Reset(Path.Combine(Root, "player"));
+        typeof(BaseCheckDownLoad).GetField("checkCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 3);
+        ResmgrNative.Instance.Clear();
+        lock (fromBytes) { loadedBefore = fromBytes.Count; }
+        Driver.RES_URL_List = new List<string> { resUrl ?? Resources.Url };
+        Engine.CreatePlaceholder("UI Root");
+        Engine.CreatePlaceholder("BallRoot");
+        Engine.CreatePlaceholder("Back");
+        DriverObject = new GameObject("Driver");
+        DriverObject.AddComponent<Driver>();
+    }
+
+    public bool StepUntil(Func<bool> done, int maxFrames = 3000)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (done())
+            {
+                return true;
+            }
+            Engine.Frame();
+        }
+        return done();
+    }
+
+    public void Dispose()
+    {
+        if (Server != null)
+        {
+            Server.Stop();
+        }
+        try
+        {
+            Directory.Delete(Root, true);
+        }
+        catch (IOException)
+        {
+        }
+    }
+}
