@@ -56,7 +56,7 @@ public class AccUtils {
         return res;
     }
     
-    public static UnityEngine.GameObject LoadScene(string name, UnityEngine.Transform parent) {
+    public static UnityEngine.GameObject LoadScene(string name, UnityEngine.Transform parent = null) {
         UnityEngine.GameObject res = LoadRes<UnityEngine.GameObject>(LoadType.Scene, name);
         if (((res != null) 
                     && (parent != null))) {

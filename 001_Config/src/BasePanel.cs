@@ -14,8 +14,12 @@ public abstract class BasePanel : MonoBehaviour
     }
     #region Unity
     bool isAwake = false;
+    public UIPlayTween PlayTween;
+    public UIPanel curUIPanel;
     public virtual void Awake()
     {
+        PlayTween = GetComponent<UIPlayTween>();
+        curUIPanel = GetComponent<UIPanel>();
         System.Reflection.MethodInfo mi = this.GetType().GetMethod("Init", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
         if (mi != null)
             mi.Invoke(null, null);
@@ -70,5 +74,35 @@ public abstract class BasePanel : MonoBehaviour
     public void StopAfterClosed()
     {
         pLastOpenPanel = null;
+    }
+
+    public T Add<T>(GameObject go) where T : Component
+    {
+        return go == null ? null : NGUITools.AddMissingComponent<T>(go);
+    }
+
+    public T Add<T>(Transform tf) where T : Component
+    {
+        return tf == null ? null : Add<T>(tf.gameObject);
+    }
+
+    public T Get<T>(GameObject go) where T : Component
+    {
+        return go == null ? null : go.GetComponent<T>();
+    }
+
+    public T Get<T>(Transform tf) where T : Component
+    {
+        return tf == null ? null : tf.GetComponent<T>();
+    }
+
+    public Transform Get(string path)
+    {
+        return transform.Find(path);
+    }
+
+    public Transform Get(Transform parent, string path)
+    {
+        return parent == null ? null : parent.Find(path);
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Base of the pop-up panels that UICenter opens over the current screen (one current: UICenter.instance.CurUIPopPanel).
-public class BaseUIPopPanel : MonoBehaviour
+public class BaseUIPopPanel : BasePanel
 {
     // LBS定位请求的来源 (NetworkUpdater.GetGPS的_getGPSType)
     public static class LBSType
@@ -35,55 +35,15 @@ public class BaseUIPopPanel : MonoBehaviour
 
     public UIPopPanelType curPanel = UIPopPanelType.None;
 
-    public virtual void Awake()
+    public override void Open()
     {
-    }
-
-    public virtual void Start()
-    {
-    }
-
-    public virtual void Update()
-    {
-    }
-
-    public virtual void Open()
-    {
+        base.Open();
         gameObject.SetActive(true);
     }
 
-    public virtual void Close()
+    public override void Close()
     {
+        base.Close();
         gameObject.SetActive(false);
-    }
-
-    public T Add<T>(GameObject go) where T : Component
-    {
-        return go == null ? null : NGUITools.AddMissingComponent<T>(go);
-    }
-
-    public T Add<T>(Transform tf) where T : Component
-    {
-        return tf == null ? null : Add<T>(tf.gameObject);
-    }
-
-    public T Get<T>(GameObject go) where T : Component
-    {
-        return go == null ? null : go.GetComponent<T>();
-    }
-
-    public T Get<T>(Transform tf) where T : Component
-    {
-        return tf == null ? null : tf.GetComponent<T>();
-    }
-
-    public Transform Get(string path)
-    {
-        return transform.Find(path);
-    }
-
-    public Transform Get(Transform parent, string path)
-    {
-        return parent == null ? null : parent.Find(path);
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using chatspace;
+using usercmd;
 
 // One row of the contact picker (group chat invite): the user's name and a tick that toggles the selection.
 public class ChatContactSelectItem : MonoBehaviour
@@ -23,6 +24,16 @@ public class ChatContactSelectItem : MonoBehaviour
             NGUITools.AddMissingComponent<MyUIButtonListener>(r.ObjectList[3]).onClick = OnClickItem;
         }
         LanguageManager.FilterUILable(transform);
+    }
+
+    public void SetInfo(RelationUser user, Action<ulong> onSelect)
+    {
+        ChatUser chatUser = new ChatUser();
+        chatUser.Id = user.Id;
+        chatUser.Account = user.Account;
+        chatUser.Icon = user.Icon;
+        chatUser.PassIcon = user.PassIcon;
+        SetInfo(chatUser, onSelect);
     }
 
     public void SetInfo(ChatUser user, Action<ulong> onSelect)

@@ -180,7 +180,7 @@ public class ChestsRewardItem : MonoBehaviour
                     bool isBreak = false;
                     if (config.SourceItem.Count > 0)
                     {
-                        UINetData.Instance.GetWidgetLevel(config.SourceItem, out translate, out current, out isBreak);
+                        UINetData.Instance.GetWidgetLevel(config.SourceItem, ref translate, ref current, ref isBreak);
                     }
                     else
                     {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using Config;
+using ConfigObj = Config.ConfigObj;
 
 public class ComposePop : BaseUIPopPanel
 {

@@ -254,11 +254,11 @@ public class DXLoad : MonoBehaviour
     #endregion
     #region 处理Icon
 
-    public void DownLoadZhanDuiIcon(int icon, string passicon, Action<Texture2D> onOK)
+    public void DownLoadZhanDuiIcon(int icon, string passicon, Action<Texture2D> onOK, string downloadurl = null)
     {
         if (!string.IsNullOrEmpty(passicon))
         {
-            DownLoadTexture(passicon, onOK);
+            DownLoadTexture(passicon, onOK, downloadurl);
         }
         else
         {

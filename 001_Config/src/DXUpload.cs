@@ -29,7 +29,7 @@ public class DXUpload : MonoBehaviour
         instance.StartCoroutine(instance.UploadTexture(texture, onOk, type));
     }
 
-    public static void Upload(byte[] audioDatas, int time, Action<bool, string> onFinish, int type)
+    public static void Upload(byte[] audioDatas, int time, Action<bool, string> onFinish, int type = 0)
     {
         if (audioDatas == null) return;
         Init();

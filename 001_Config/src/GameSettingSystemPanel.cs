@@ -1,4 +1,5 @@
 using Config;
+using ConfigObj = Config.ConfigObj;
 using UnityEngine;
 using usercmd;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Config;
+using ConfigObj = Config.ConfigObj;
 
 public class HeChengOkPop : BasePanel
 {

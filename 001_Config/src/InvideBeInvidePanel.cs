@@ -2,11 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum InvideType
-{
-    Team,
-    Corp,
-}
 public class BeInvidePanel : BaseUIPopPanel
 {
     public InvidedItem Item;

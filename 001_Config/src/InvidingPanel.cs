@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using Config;
+using ConfigObj = Config.ConfigObj;
 using usercmd;
 
 public class InvidingPanel : BaseUIPopPanel

@@ -391,7 +391,7 @@ public class LeaveMessagePopPanel : BasePanel
             }, string.Empty);
         };
         // The delete runs only from the confirmation box's OK action.
-        MessageBoxUIPanel.instance.Open(LanguageManager.GetLanguage(8070), onTimesAdd, null, contiue1: LanguageManager.GetLanguage(8067));
+        MessageBoxUIPanel.instance.Open(LanguageManager.GetLanguage(8070), onTimesAdd, null, btnText: LanguageManager.GetLanguage(8067));
         MessageBoxUIPanel.instance.SetOKButtonColor(false);
     }
     private void DeleteItem(string mid)

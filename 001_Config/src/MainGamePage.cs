@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using usercmd;
 using Config;
+using ConfigObj = Config.ConfigObj;
 
 public class MainGamePage
 {

@@ -12,6 +12,10 @@ public class NetworkUpdater : MonoBehaviour
 {
     public const bool Open309 = true;
     public const string DeviceInfoKey = "GetDeviceInfo";
+    public static class RoomTypeEnum
+    {
+        public const RoomType rmt_Score = RoomType.Normal; // the score-ranked room
+    }
     public string ServerIP = "127.0.0.1";
     public int ServerPort = 8080;
     public string LoginKey = string.Empty;
@@ -258,7 +262,7 @@ public class NetworkUpdater : MonoBehaviour
         RequestLogin(LocalDataManager.PlayerName, 2, oid, 0);
     }
     //开始闪电战
-    public void LoginFlash(int tickets)
+    public void LoginFlash(int tickets = 0)
     {
         RequestLogin(LocalDataManager.PlayerName, 5, 0, tickets);
     }
@@ -2501,7 +2505,7 @@ public class NetworkUpdater : MonoBehaviour
         NetManager.instance.NeedLoading = false;
         NetManager.instance.httpRequest<UsersNearby, RetErrorMsg>(GameServer + "/findfriend", NetCmd.MSG_DITUFINDFRIEND, callback);
     }
-    public void RadarClosed(System.Action<RetErrorMsg> callback)
+    public void RadarClosed(System.Action<RetErrorMsg> callback = null)
     {
         NetManager.instance.NeedLoading = false;
         NetManager.instance.httpRequest<RetErrorMsg>(GameServer + "/findfriend", NetCmd.MSG_DITUFINDCLOSE, callback);
@@ -3170,7 +3174,7 @@ public class NetworkUpdater : MonoBehaviour
 
 
 
-    public void UpdateCorpLogo(System.Action<RetErrorMsg> callback, ulong cid, string logo, int classiclogo)
+    public void UpdateCorpLogo(System.Action<RetErrorMsg> callback, ulong cid, string logo, int classiclogo = 0)
     {
         NetManager.instance.httpRequest<RetErrorMsg>(HttpCorpsURL, NetCmd.MSG_UPDATE_CORP_LOGO, callback, "cid", cid, "p", logo, "logoid", classiclogo);
     }
@@ -3682,7 +3686,7 @@ public class NetworkUpdater : MonoBehaviour
         instance.StartCoroutine(instance.CheckConnectedNet(NetManager.instance, endPoint[0], int.Parse(endPoint[1]), () => { instance.MsgLogin(LocalDataManager.PlayerName, msg.Key, PlayerManager.IsNew); }, null));
     }
 
-    public void ReqDissolveTeam(System.Action onok)
+    public void ReqDissolveTeam(System.Action onok = null)
     {
         OnRetDissolveTeamOk = onok;
         NetManager.instanceTeam.Send(usercmd.NetCmd.MSG_TEAM_DISSOLVE, new usercmd.RetDissolveTeam());
@@ -3705,7 +3709,7 @@ public class NetworkUpdater : MonoBehaviour
         }
     }
 
-    public void ReqChangeName(string newname, System.Action OK)
+    public void ReqChangeName(string newname, System.Action OK = null)
     {
         usercmd.ReqChangeName cn = new usercmd.ReqChangeName();
         cn.Name = newname;
@@ -3788,7 +3792,7 @@ public class NetworkUpdater : MonoBehaviour
                     {
                         return;
                     }
-                    UICenter.instance.StartCoroutine(chatspace.ChatUtils.LoadingSysNotice(Info.TextVer, (sucess, text) => {
+                    UICenter.instance.StartCoroutine(chatspace.ChatUtils.LoadingSysNotice(Info.TextVer.ToString(), (sucess, text) => {
                         if (!sucess) return;
                        
                         var chat = chatspace.DataConvert.RetSendNoticeToChatItem(Info, text);
@@ -4295,7 +4299,7 @@ public class NetworkUpdater : MonoBehaviour
 
     }
 
-    public void ReqDissBattle(System.Action onok)
+    public void ReqDissBattle(System.Action onok = null)
     {
         OnReqDissBattleOK = onok;
         NetManager.instanceTeam.Send(NetCmd.MSG_BATTLE_DISS, new usercmd.ReqDissBattle());

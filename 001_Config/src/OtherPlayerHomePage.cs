@@ -147,7 +147,7 @@ public class OtherPlayerHomePage
 	{
 		if (m_otherInfo.Id == LocalDataManager.ID)
 		{
-			PopMessageUIItem.Show(LanguageManager.GetLanguage("1788"), PopMessageUIItem.PopType.Success, bShowUIAni: false);
+			PopMessageUIItem.Show(LanguageManager.GetLanguage("1788"), PopMessageUIItem.PopType.Success, stay: false);
 		}
 		else
 		{
@@ -163,8 +163,8 @@ public class OtherPlayerHomePage
 		}
 		else
 		{
-			MessageBoxUIPanel.instance.Open(LanguageManager.GetLanguage("1826", 10), OnUpFollow, OnCancel, bSingleBox: false, LanguageManager.GetLanguage("1828"), bIgnore: false, bShowIgnoreComm: false, bShowAnim: false);
-			MessageBoxUIPanel.instance.SetOKButtonColor(bYellow: false);
+			MessageBoxUIPanel.instance.Open(LanguageManager.GetLanguage("1826", 10), OnUpFollow, OnCancel, _isForced: false, LanguageManager.GetLanguage("1828"), isSelect: false, isHaveCancel: false, isNewPanel: false);
+			MessageBoxUIPanel.instance.SetOKButtonColor(isGreen: false);
 		}
 	}
 
@@ -407,7 +407,7 @@ public class OtherPlayerHomePage
 			{
 				if (LocalDataManager.IsLoveUseNumTip == 0)
 				{
-					MessageBoxUIPanel.instance.Open(LanguageManager.GetLanguage("1797", 1), OnPushAddLove, OnCancel, bSingleBox: false, null, bIgnore: true, bShowIgnoreComm: true, bShowAnim: false);
+					MessageBoxUIPanel.instance.Open(LanguageManager.GetLanguage("1797", 1), OnPushAddLove, OnCancel, _isForced: false, null, isSelect: true, isHaveCancel: true, isNewPanel: false);
 				}
 				else
 				{

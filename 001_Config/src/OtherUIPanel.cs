@@ -156,7 +156,7 @@ public class OtherUIPanel : BaseUIPanel
         SanJiao.localPosition = vec;
     }
 
-    public static void SetButtonColor(int index, bool isred)
+    public static void SetButtonColor(int index, bool isred = true)
     {
         // Buttons only exist after Show, so an earlier call or an index past the last button does
         // nothing. True gives the bg_yuanf sprite with white text; false gives bg_yuanlv with

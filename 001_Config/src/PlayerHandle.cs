@@ -564,6 +564,36 @@ public class PlayerHandle
             PersonalHomePage.Instance.SetStat();
         }
     }
+
+    // Replies for the personal center's tabs: keep the data, then show the tab's page.
+    public void RunMatchList(RetMatchList msg, RetErrorMsg err)
+    {
+        if (err != null || msg == null)
+        {
+            return;
+        }
+        UINetData.Instance.MatchList = msg;
+        PersonalCenterPanel.instance.DoomTxt(PersonalCenterButton.ButtonType.RaceRecord);
+    }
+
+    public void DetailInfoInPersion(RetDetailInfo msg, RetErrorMsg err)
+    {
+        SelfDetailInfo(msg, err);
+        if (err == null && msg != null)
+        {
+            PersonalCenterPanel.instance.DoomTxt(PersonalCenterButton.ButtonType.PersonInfo);
+        }
+    }
+
+    public void Honor(RetHonorList msg, RetErrorMsg err)
+    {
+        if (err != null || msg == null)
+        {
+            return;
+        }
+        UINetData.Instance.Honor = msg;
+        PersonalCenterPanel.instance.DoomTxt(PersonalCenterButton.ButtonType.Honor);
+    }
 }
 
 
@@ -827,7 +857,7 @@ public class PlayerBase
             // Each item is looked up by ID in the shop config and filed by its equip type. When
             // two items share a type, the later one in the list wins, and types not listed here
             // are ignored.
-            switch (Config.ConfigObj.ShopConfig.getEquip((int)i).EquipType)
+            switch ((uint)Config.ConfigObj.ShopConfig.getEquip((int)i).EquipType)
             {
                 case (uint)EquipType.EE_BALL_EFFECT:
                     BallEffectID = (int)i;

@@ -33,7 +33,12 @@ public class QRCodePopPanel : BasePanel
         }
     }
 
-    public static void Show(int type, ulong id, string account, string context,string qrcode)
+    public static class QRGetType
+    {
+        public const int Team = 1;
+    }
+
+    public static void Show(int type, ulong id, string account, string context = "", string qrcode = "")
     {
         Init();
         instance.ID = id;

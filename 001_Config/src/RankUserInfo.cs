@@ -8,13 +8,13 @@ public class RankUserInfo : BaseItemData
     public string PassIcon;
     public string UserName;
     public uint Rank;
-    public int Add;
-    public int All;
+    public uint Add;
+    public uint All;
     public int RankChange;
     public uint VipCard;
     public uint VipLevel;
-    public int Level;
-    public int Scores;
+    public uint Level;
+    public uint Scores;
     public string Position;
     public string ZDName;
 }

@@ -1,4 +1,5 @@
 using Config;
+using ConfigObj = Config.ConfigObj;
 using System;
 using UnityEngine;
 using System.Collections.Generic;

@@ -150,7 +150,7 @@ public class RedBagOpenPage : BasePanel
     {
         string text = Info.Text;
         int soundtype = 0;
-        uint Audiotime = ChatUtils.ReadAudioString(ref text, ref soundtype);
+        uint Audiotime = (uint)ChatUtils.ReadAudioString(ref text, ref soundtype);
         switch (soundtype)
         {
             case 0:
@@ -208,7 +208,7 @@ public class RedBagOpenPage : BasePanel
     {
         string text = Info.Text;
         int soundtype = 0;
-        uint time = ChatUtils.ReadAudioString(ref text, ref soundtype);
+        uint time = (uint)ChatUtils.ReadAudioString(ref text, ref soundtype);
         if (soundtype != 1)
             return;
         DXLoad.instance.DownLoadAudio(text, delegate(string audioUrl, byte[] byts)

@@ -17,4 +17,7 @@ internal enum ResultCode : int
 	ErrorCodeSelf		= 16,	// 不可关注自己
 	ErrorCodeVerify		= 17,	// 验证码错误，不是4位数字
 	ErrorCodeTooQuick	= 18,	// 发消息太快
+	RetOpSuccess		= ErrorCodeOkay,	// success, under the names the screens read
+	ResultCode_Successed	= ErrorCodeOkay,
+	Very_Good		= ErrorCodeOkay,
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using usercmd;
 using Config;
+using ConfigObj = Config.ConfigObj;
 
 public class RewardLittlePop : BasePanel
 {

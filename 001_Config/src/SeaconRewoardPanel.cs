@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using usercmd;
 using Config;
+using ConfigObj = Config.ConfigObj;
 
 public class SeaconRewoardPanel : MonoBehaviour
 {

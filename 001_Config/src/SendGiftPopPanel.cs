@@ -1,5 +1,6 @@
 using UnityEngine;
 using usercmd;
+using ConfigObj = Config.ConfigObj;
 
 public class SendGiftPopPanel : BaseUIPopPanel
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Config;
+using ConfigObj = Config.ConfigObj;
 
 public class ShopMaterialBoxItem : BaseUIItem {
 	private UITexture Icon;

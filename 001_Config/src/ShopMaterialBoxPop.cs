@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Config;
+using ConfigObj = Config.ConfigObj;
 
 using usercmd;
 

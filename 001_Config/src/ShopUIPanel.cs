@@ -1086,7 +1086,7 @@ public class ShopUIPanel : BaseUIPanel {
 		MyShellDic.Clear();
 		isForceRefresh = true;
 	}
-	public void StateChanged(RetErrorMsg msg)
+	public void StateChanged(RetErrorMsg msg = null)
 	{
 		NetworkUpdater.instance.RequestShopItemsInfo (OnRetShopList);//请求状态数据更新
 		MyWidgetDic.Clear();
@@ -1688,7 +1688,7 @@ public class ShopUIPanel : BaseUIPanel {
 		ShellPopUIPanel.curLevel = curLevel;
 		UICenter.instance.OpenPopPanel (UIPopPanelType.ShellPopUIPanel);
 	}
-	public void CloseBuyTips(GameObject go)
+	public void CloseBuyTips(GameObject go = null)
 	{
 		if (BuyTips != null) {
 			BuyTips.SetActive(false);

@@ -508,7 +508,7 @@ public class UICenter : MonoBehaviour
     }
 
     // 闪电战生命: 前count个心亮起，数字为count，增减时播放对应特效
-    public static void RefreshHeartCount(List<UISprite> hearts, UILabel label, int count, bool inGame, int lastCount = 0, GameObject addFx = null, GameObject minFx = null)
+    public static void RefreshHeartCount(List<UISprite> hearts, UILabel label, int count, bool inGame = false, int lastCount = 0, GameObject addFx = null, GameObject minFx = null)
     {
         for (int i = 0; i < hearts.Count; i++)
         {

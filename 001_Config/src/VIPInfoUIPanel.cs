@@ -11,7 +11,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using usercmd;
-using Config.ConfigObj.VIPConfig;
+using Config.ConfigObj;
+using static Config.ConfigObj.VIPConfig;
 
 /// <summary>
 /// VIP信息

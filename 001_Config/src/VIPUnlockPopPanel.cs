@@ -8,7 +8,8 @@
 using System;
 using UnityEngine;
 using usercmd;
-using Config.ConfigObj.VIPConfig;
+using Config.ConfigObj;
+using static Config.ConfigObj.VIPConfig;
 
 /// <summary>
 /// VIP卡解锁弹窗

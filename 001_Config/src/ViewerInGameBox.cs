@@ -127,7 +127,7 @@ public class ViewerInGameBox : MonoBehaviour
             if (info != null)
             {
 
-                RetCheckFollows.FollowFlag[] tFlags = info.Follows;
+                RetCheckFollows.FollowFlag[] tFlags = info.Follows.ToArray();
                 for (int i = 0; i < tFlags.Length; i++)
                 {
                     if(tFlags[i].Id == PlayerManager.instance.SelfPlayerID)

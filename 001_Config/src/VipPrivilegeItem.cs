@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Config.ConfigObj.VIPConfig;
 using Config.ConfigObj;
 
 public class VipPrivilegeItem : MonoBehaviour

@@ -93,7 +93,7 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation, float fadeLength)
+        public void CrossFade(string animation, float fadeLength = 0.3f)
         {
             Play(animation);
         }
@@ -144,7 +144,7 @@ namespace UnityEngine
 
         public float speed = 1f;
 
-        public void Play(string stateName, int layer, float normalizedTime)
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             state = stateName;
             stateStart = Time.time;

@@ -68,6 +68,7 @@ namespace Config
             RegType<SystemHelperConfig>();
             RegType<PreviewConfig>();
             RegType<SoundConfig>();
+            RegType<LadderConfig>();
 
         }
         /// <summary>

@@ -553,7 +553,7 @@ namespace chatspace
             return span > 120;
         }
 
-        public List<ChatItem> GetChatList(ChatItem Info, bool isnew, int num = 10)
+        public List<ChatItem> GetChatList(ChatItem Info, bool isnew = true, int num = 10)
         {
             int index = GetChatIndex(Info);
             if (index == -1)
@@ -563,7 +563,7 @@ namespace chatspace
             return GetChatList(index, isnew, num);
         }
 
-        public List<ChatItem> GetChatList(int index, bool isnew, int num = 10)
+        public List<ChatItem> GetChatList(int index, bool isnew = true, int num = 10)
         {
             List<ChatItem> temp = new List<ChatItem>();
             if (ChatItems.Count == 0)

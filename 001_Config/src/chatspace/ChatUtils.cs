@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Config;
+using ConfigObj = Config.ConfigObj;
 using Config.ConfigObj;
 using System;
 
@@ -180,12 +181,13 @@ namespace chatspace
             return urltype;
         }
 
-
-
-
-
-
-
+        public const int OtherUrlType = 0; // no urlType: not clickable
+        public const int OutUrlType = 1;
+        public const int InUrlType = 2;
+        public const int WebUrlType = 3;
+        public const int NoticeType = 4;
+        public const int TextType = 0; // ReadAudioString types
+        public const int AudioType = 1;
 
         /// <summary>
         /// 写语音字符串到聊天记录里

@@ -61,7 +61,7 @@ namespace usercmd
         [ProtoMember(13, IsRequired = true, Name = @"MaxCups", DataFormat = DataFormat.TwosComplement)]
         public int MaxCups { get; set; }
         [ProtoMember(14, IsRequired = true, Name = @"MaxFans", DataFormat = DataFormat.TwosComplement)]
-        public int MaxFans { get; set; }
+        public uint MaxFans { get; set; }
         [ProtoMember(15, IsRequired = true, Name = @"MaxLevel", DataFormat = DataFormat.TwosComplement)]
         public int MaxLevel { get; set; }
         [ProtoMember(16, IsRequired = true, Name = @"MaxMemCnt", DataFormat = DataFormat.TwosComplement)]
@@ -454,8 +454,8 @@ namespace usercmd
         {
             [ProtoMember(1, IsRequired = true, Name = @"Param", DataFormat = DataFormat.Default)]
             public string Param { get; set; } = "";
-            [ProtoMember(2, IsRequired = true, Name = @"TipType", DataFormat = DataFormat.TwosComplement)]
-            public int TipType { get; set; }
+            [ProtoMember(2, IsRequired = true, Name = @"TipType", DataFormat = DataFormat.Default)]
+            public TipsType TipType { get; set; }
             private IExtension extensionObject;
             IExtension IExtensible.GetExtensionObject(bool createIfMissing)
               => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);

@@ -287,13 +287,13 @@ namespace usercmd
             [ProtoMember(1, IsRequired = true, Name = @"Account", DataFormat = DataFormat.Default)]
             public string Account { get; set; } = "";
             [ProtoMember(2, IsRequired = true, Name = @"AllEatNum", DataFormat = DataFormat.TwosComplement)]
-            public int AllEatNum { get; set; }
+            public uint AllEatNum { get; set; }
             [ProtoMember(3, IsRequired = true, Name = @"Icon", DataFormat = DataFormat.TwosComplement)]
-            public int Icon { get; set; }
+            public uint Icon { get; set; }
             [ProtoMember(4, IsRequired = true, Name = @"Id", DataFormat = DataFormat.TwosComplement)]
             public ulong Id { get; set; }
             [ProtoMember(5, IsRequired = true, Name = @"IncEatNum", DataFormat = DataFormat.TwosComplement)]
-            public int IncEatNum { get; set; }
+            public uint IncEatNum { get; set; }
             [ProtoMember(6, IsRequired = true, Name = @"PassIcon", DataFormat = DataFormat.Default)]
             public string PassIcon { get; set; } = "";
             [ProtoMember(7, IsRequired = true, Name = @"RankChange", DataFormat = DataFormat.TwosComplement)]
@@ -377,13 +377,13 @@ namespace usercmd
             [ProtoMember(1, IsRequired = true, Name = @"Account", DataFormat = DataFormat.Default)]
             public string Account { get; set; } = "";
             [ProtoMember(2, IsRequired = true, Name = @"AllFanNum", DataFormat = DataFormat.TwosComplement)]
-            public int AllFanNum { get; set; }
+            public uint AllFanNum { get; set; }
             [ProtoMember(3, IsRequired = true, Name = @"Icon", DataFormat = DataFormat.TwosComplement)]
-            public int Icon { get; set; }
+            public uint Icon { get; set; }
             [ProtoMember(4, IsRequired = true, Name = @"Id", DataFormat = DataFormat.TwosComplement)]
             public ulong Id { get; set; }
             [ProtoMember(5, IsRequired = true, Name = @"IncFanNum", DataFormat = DataFormat.TwosComplement)]
-            public int IncFanNum { get; set; }
+            public uint IncFanNum { get; set; }
             [ProtoMember(6, IsRequired = true, Name = @"PassIcon", DataFormat = DataFormat.Default)]
             public string PassIcon { get; set; } = "";
             [ProtoMember(7, IsRequired = true, Name = @"RankChange", DataFormat = DataFormat.TwosComplement)]
@@ -415,13 +415,13 @@ namespace usercmd
             [ProtoMember(1, IsRequired = true, Name = @"Account", DataFormat = DataFormat.Default)]
             public string Account { get; set; } = "";
             [ProtoMember(2, IsRequired = true, Name = @"AllFlowers", DataFormat = DataFormat.TwosComplement)]
-            public int AllFlowers { get; set; }
+            public uint AllFlowers { get; set; }
             [ProtoMember(3, IsRequired = true, Name = @"Icon", DataFormat = DataFormat.TwosComplement)]
-            public int Icon { get; set; }
+            public uint Icon { get; set; }
             [ProtoMember(4, IsRequired = true, Name = @"Id", DataFormat = DataFormat.TwosComplement)]
             public ulong Id { get; set; }
             [ProtoMember(5, IsRequired = true, Name = @"IncFlowers", DataFormat = DataFormat.TwosComplement)]
-            public int IncFlowers { get; set; }
+            public uint IncFlowers { get; set; }
             [ProtoMember(6, IsRequired = true, Name = @"PassIcon", DataFormat = DataFormat.Default)]
             public string PassIcon { get; set; } = "";
             [ProtoMember(7, IsRequired = true, Name = @"Sex", DataFormat = DataFormat.TwosComplement)]
@@ -485,11 +485,11 @@ namespace usercmd
             [ProtoMember(1, IsRequired = true, Name = @"Account", DataFormat = DataFormat.Default)]
             public string Account { get; set; } = "";
             [ProtoMember(2, IsRequired = true, Name = @"Icon", DataFormat = DataFormat.TwosComplement)]
-            public int Icon { get; set; }
+            public uint Icon { get; set; }
             [ProtoMember(3, IsRequired = true, Name = @"Id", DataFormat = DataFormat.TwosComplement)]
             public ulong Id { get; set; }
             [ProtoMember(4, IsRequired = true, Name = @"Level", DataFormat = DataFormat.TwosComplement)]
-            public int Level { get; set; }
+            public uint Level { get; set; }
             [ProtoMember(5, IsRequired = true, Name = @"Location", DataFormat = DataFormat.TwosComplement)]
             public uint Location { get; set; }
             [ProtoMember(6, IsRequired = true, Name = @"PassIcon", DataFormat = DataFormat.Default)]
@@ -497,7 +497,7 @@ namespace usercmd
             [ProtoMember(7, IsRequired = true, Name = @"Sex", DataFormat = DataFormat.TwosComplement)]
             public int Sex { get; set; }
             [ProtoMember(8, IsRequired = true, Name = @"Stars", DataFormat = DataFormat.TwosComplement)]
-            public int Stars { get; set; }
+            public uint Stars { get; set; }
             [ProtoMember(9, IsRequired = true, Name = @"VipCard", DataFormat = DataFormat.TwosComplement)]
             public uint VipCard { get; set; }
             [ProtoMember(10, IsRequired = true, Name = @"VipLevel", DataFormat = DataFormat.TwosComplement)]
@@ -757,11 +757,11 @@ namespace usercmd
             [ProtoMember(1, IsRequired = true, Name = @"Account", DataFormat = DataFormat.Default)]
             public string Account { get; set; } = "";
             [ProtoMember(2, IsRequired = true, Name = @"AddLoveNum", DataFormat = DataFormat.TwosComplement)]
-            public int AddLoveNum { get; set; }
+            public uint AddLoveNum { get; set; }
             [ProtoMember(3, IsRequired = true, Name = @"AllLoveNum", DataFormat = DataFormat.TwosComplement)]
-            public int AllLoveNum { get; set; }
+            public uint AllLoveNum { get; set; }
             [ProtoMember(4, IsRequired = true, Name = @"Icon", DataFormat = DataFormat.TwosComplement)]
-            public int Icon { get; set; }
+            public uint Icon { get; set; }
             [ProtoMember(5, IsRequired = true, Name = @"Id", DataFormat = DataFormat.TwosComplement)]
             public ulong Id { get; set; }
             [ProtoMember(6, IsRequired = true, Name = @"Location", DataFormat = DataFormat.TwosComplement)]
@@ -795,11 +795,11 @@ namespace usercmd
             [ProtoMember(1, IsRequired = true, Name = @"Account", DataFormat = DataFormat.Default)]
             public string Account { get; set; } = "";
             [ProtoMember(2, IsRequired = true, Name = @"Icon", DataFormat = DataFormat.TwosComplement)]
-            public int Icon { get; set; }
+            public uint Icon { get; set; }
             [ProtoMember(3, IsRequired = true, Name = @"Id", DataFormat = DataFormat.TwosComplement)]
             public ulong Id { get; set; }
             [ProtoMember(4, IsRequired = true, Name = @"Medals", DataFormat = DataFormat.TwosComplement)]
-            public int Medals { get; set; }
+            public uint Medals { get; set; }
             [ProtoMember(5, IsRequired = true, Name = @"PassIcon", DataFormat = DataFormat.Default)]
             public string PassIcon { get; set; } = "";
             [ProtoMember(6, IsRequired = true, Name = @"Sex", DataFormat = DataFormat.TwosComplement)]
@@ -829,13 +829,13 @@ namespace usercmd
             [ProtoMember(1, IsRequired = true, Name = @"Account", DataFormat = DataFormat.Default)]
             public string Account { get; set; } = "";
             [ProtoMember(2, IsRequired = true, Name = @"AllMvpNum", DataFormat = DataFormat.TwosComplement)]
-            public int AllMvpNum { get; set; }
+            public uint AllMvpNum { get; set; }
             [ProtoMember(3, IsRequired = true, Name = @"Icon", DataFormat = DataFormat.TwosComplement)]
-            public int Icon { get; set; }
+            public uint Icon { get; set; }
             [ProtoMember(4, IsRequired = true, Name = @"Id", DataFormat = DataFormat.TwosComplement)]
             public ulong Id { get; set; }
             [ProtoMember(5, IsRequired = true, Name = @"IncMvpNum", DataFormat = DataFormat.TwosComplement)]
-            public int IncMvpNum { get; set; }
+            public uint IncMvpNum { get; set; }
             [ProtoMember(6, IsRequired = true, Name = @"PassIcon", DataFormat = DataFormat.Default)]
             public string PassIcon { get; set; } = "";
             [ProtoMember(7, IsRequired = true, Name = @"RankChange", DataFormat = DataFormat.TwosComplement)]

@@ -2,7 +2,6 @@
  * Loads rank records by Id, each with a name, tips and a Content string. Its lookups answer with
  * fallbacks when an id is unknown.
  */
-using Config.ConfigModel;
 using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
