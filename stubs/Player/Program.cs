@@ -31,6 +31,19 @@ public static class Program
 
     private static Assembly game;
 
+    // The scene: the named roots the code finds (blank placeholders; "UI Root" holds NGUI's UIRoot), and the
+    // camera object that holds Driver (the game adds CameraFollow to it, which drives its Camera).
+    public static GameObject CreateScene()
+    {
+        Engine.CreatePlaceholder("UI Root").AddComponent<UIRoot>();
+        Engine.CreatePlaceholder("BallRoot");
+        Engine.CreatePlaceholder("Back");
+        GameObject driverObject = new GameObject("Driver");
+        driverObject.AddComponent<Camera>();
+        driverObject.AddComponent<Driver>();
+        return driverObject;
+    }
+
     // Apart from Main so that the assemblies it uses load after the handler above is in place.
     private static int Run(string[] args)
     {
@@ -61,11 +74,7 @@ public static class Program
         Console.WriteLine("[player] root " + root + ", resource server " + res.Url);
 
         Engine.Reset(root);
-        Engine.CreatePlaceholder("UI Root");
-        Engine.CreatePlaceholder("BallRoot");
-        Engine.CreatePlaceholder("Back");
-        GameObject driverObject = new GameObject("Driver");
-        driverObject.AddComponent<Driver>();
+        GameObject driverObject = CreateScene();
         Action resourcesDone = LoadingUIManager.AllFinsh;
         LoadingUIManager.AllFinsh = () =>
         {

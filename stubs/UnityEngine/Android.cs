@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's AndroidJavaClass/AndroidJavaObject: there is no Java VM here, so creating one throws.
+// Stand-in for the Unity engine's AndroidJavaClass/AndroidJavaObject: there is no Java VM here; calls do nothing and give defaults.
 using System;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args)
         {
-            throw new NotSupportedException("AndroidJavaObject " + className + ": Java classes exist only on Android.");
         }
 
         public void Call(string methodName, params object[] args)
@@ -21,6 +20,10 @@ namespace UnityEngine
 
         public FieldType GetStatic<FieldType>(string fieldName)
         {
+            if (typeof(FieldType) == typeof(AndroidJavaObject))
+            {
+                return (FieldType)(object)new AndroidJavaObject(fieldName);
+            }
             return default(FieldType);
         }
 

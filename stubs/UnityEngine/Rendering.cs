@@ -56,7 +56,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        Material[] materials_ = new Material[0];
+        // A renderer of the scene comes with its (blank) material.
+        Material[] materials_ = { new Material((Shader)null) };
 
         public bool enabled = true;
         public int sortingOrder;

@@ -72,11 +72,7 @@ public sealed class Harness : IDisposable
         ResmgrNative.Instance.Clear();
         lock (fromBytes) { loadedBefore = fromBytes.Count; }
         Driver.RES_URL_List = new List<string> { resUrl ?? Resources.Url };
-        Engine.CreatePlaceholder("UI Root");
-        Engine.CreatePlaceholder("BallRoot");
-        Engine.CreatePlaceholder("Back");
-        DriverObject = new GameObject("Driver");
-        DriverObject.AddComponent<Driver>();
+        DriverObject = Program.CreateScene();
     }
 
     public bool StepUntil(Func<bool> done, int maxFrames = 3000)
