@@ -116,6 +116,8 @@ public class MicPhoneCenter : MonoBehaviour
     void Awake()
     {
         instance = this;
+        aud = gameObject.AddComponent<AudioSource>();
+        liveAud = gameObject.AddComponent<AudioSource>();
         Mics = Microphone.devices;
         // The version check must pass, the MIC entry must exist and its Key must be "1"; the entry
         // is fetched once for the null test and once for Key.

@@ -65,9 +65,11 @@ namespace GameServer
             }
         }
 
-        public void Start()
+        // port 0: any free port. A fixed port is taken again at once after a stop (its closed connections wait).
+        public void Start(int port = 0)
         {
-            listener = new TcpListener(IPAddress.Loopback, 0);
+            listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             TcpListener l = listener;

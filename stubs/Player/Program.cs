@@ -1,8 +1,10 @@
 // Stand-in for the Unity player: starts the server stand-in, builds the scene roots, adds Driver and runs frames.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -72,6 +74,9 @@ public static class Program
         server.Start();
         Driver.RES_URL_List = new List<string> { res.Url };
         Console.WriteLine("[player] root " + root + ", resource server " + res.Url);
+        GameServer.GameServers gameServers = new GameServer.GameServers();
+        gameServers.Start();
+        Console.WriteLine("[player] game servers on port " + GameServer.GameServers.Port + ", team server " + gameServers.Team.Address);
 
         Engine.Reset(root);
         GameObject driverObject = CreateScene();
@@ -89,7 +94,6 @@ public static class Program
             stop = true;
         };
         long frames = seconds < 0 ? long.MaxValue : (long)Math.Round(seconds * 60);
-        bool reported = false;
         string shown = string.Empty;
         Stopwatch clock = Stopwatch.StartNew();
         for (long frame = 0; frame < frames && !stop; frame++)
@@ -100,11 +104,9 @@ public static class Program
                 shown = LoadingUIManager.instance.loadingState.text;
                 Console.WriteLine("[player] loading screen: " + shown);
             }
-            if (game != null && !reported)
+            if (game != null)
             {
-                reported = true;
-                Type gameData = game.GetType("GameData");
-                Console.WriteLine(gameData == null ? "[player] no GameData in the loaded assembly" : "[player] GameData on Driver's object: " + (driverObject.GetComponent(gameData) != null));
+                Watch(driverObject);
             }
             long wait = (frame + 1) * 1000 / 60 - clock.ElapsedMilliseconds;
             if (wait > 0)
@@ -114,8 +116,48 @@ public static class Program
         }
         Engine.Quit();
         server.Stop();
+        gameServers.Dispose();
         Console.WriteLine("[player] stopped after " + Time.time.ToString("F1") + " s of game time");
         return 0;
+    }
+
+    private static int step;
+    private static string panel = "None";
+
+    // Logs the game's start once each step, in order, by reflection on the loaded game (its Debuger logging is off):
+    // GameData, the parsed tables, the components InitScript adds, then each panel UICenter switches to.
+    private static void Watch(GameObject driverObject)
+    {
+        const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+        if (step == 0 && driverObject.GetComponent(game.GetType("GameData")) != null)
+        {
+            step++;
+            Console.WriteLine("[player] GameData started");
+        }
+        Type manager = game.GetType("Config.ConfigManager");
+        object config = manager.GetField("_instance", all).GetValue(null);
+        IDictionary tables = config == null ? null : (IDictionary)manager.GetField("types", all).GetValue(config);
+        if (step == 1 && tables != null && (int)manager.GetField("TotalCount", all).GetValue(config) <= 0)
+        {
+            step++;
+            Console.WriteLine("[player] config tables parsed (a failing one is logged above by ConfigManager): " + tables.Count + ": " + string.Join(", ", tables.Keys.Cast<string>()));
+        }
+        Type center = game.GetType("UICenter");
+        if (step == 2 && GameObject.Find("UI Root").GetComponent(center) != null)
+        {
+            step++;
+            foreach (GameObject go in new[] { driverObject, GameObject.Find("UI Root"), GameObject.Find("BallRoot") })
+            {
+                Console.WriteLine("[player] components on " + go.name + ": " + string.Join(", ", go.GetComponents<Component>().Select(c => c.GetType().Name)));
+            }
+        }
+        object instance = center.GetField("instance").GetValue(null);
+        string current = instance == null ? panel : center.GetField("CurUIPanel").GetValue(instance).ToString();
+        if (step == 3 && current != panel)
+        {
+            Console.WriteLine("[player] UICenter panel: " + panel + " -> " + current);
+            panel = current;
+        }
     }
 
     private static int Mismatches()

@@ -217,6 +217,10 @@ namespace UnityEngine
             return FindMethod(GetType(), name) != null;
         }
 
+        // Messages sent from inside messages (a component added in an Awake) nest; a runaway chain is cut with the
+        // exception the player's runtime raises for it, logged like any other, so that the frame goes on.
+        [ThreadStatic] static int depth;
+
         // Calls a message; an exception is logged and the caller goes on.
         internal object Call(string name, object arg = null)
         {
@@ -225,6 +229,12 @@ namespace UnityEngine
             {
                 return null;
             }
+            if (depth >= 64)
+            {
+                Debug.LogException(new StackOverflowException(GetType().Name + "." + name + " nested too deep"));
+                return null;
+            }
+            depth++;
             try
             {
                 return m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { arg });
@@ -236,6 +246,10 @@ namespace UnityEngine
             catch (ArgumentException e)
             {
                 Debug.LogException(e);
+            }
+            finally
+            {
+                depth--;
             }
             return null;
         }

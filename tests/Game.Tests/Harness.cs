@@ -88,6 +88,58 @@ public sealed class Harness : IDisposable
         return done();
     }
 
+    // Steps frames until done or the time is up: the config tables parse on Loom's threads, which take wall time.
+    public bool StepFor(Func<bool> done, double seconds = 20)
+    {
+        System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done())
+        {
+            if (watch.Elapsed.TotalSeconds > seconds)
+            {
+                return false;
+            }
+            Engine.Frame();
+        }
+        return true;
+    }
+
+    // A type of the loaded game (its statics are the program's), and a value of one of its enums.
+    public Type GameType(string name)
+    {
+        return Game.GetType(name, true);
+    }
+
+    public object GameEnum(string type, string value)
+    {
+        return Enum.Parse(GameType(type), value);
+    }
+
+    // Members of the loaded game's objects by reflection (C# dynamic binds types by assembly name and would mix up
+    // the copies that earlier tests loaded). A null target reads the static members of the type given.
+    private const BindingFlags AnyMember = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+
+    public static object Get(object target, string member, Type type = null)
+    {
+        type = type ?? target.GetType();
+        FieldInfo field = type.GetField(member, AnyMember);
+        return field != null ? field.GetValue(target) : type.GetProperty(member, AnyMember).GetValue(target);
+    }
+
+    public static object Call(object target, string method, params object[] args)
+    {
+        return target.GetType().GetMethod(method, AnyMember).Invoke(target, args);
+    }
+
+    // The account/sns/game/pay HTTP servers on the port ServerConfig names, and the team server; dispose it.
+    public GameServers GameServers;
+
+    public GameServers StartGameServers()
+    {
+        GameServers = new GameServers();
+        GameServers.Start();
+        return GameServers;
+    }
+
     public void Dispose()
     {
         if (Server != null)

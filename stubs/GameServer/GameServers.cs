@@ -1,0 +1,259 @@
+// Stand-in for the game's account/sns/game/pay HTTP servers: accounts, sessions, profiles and relations in memory.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using usercmd;
+
+namespace GameServer
+{
+    // Wire format as NetManager.cs documents it: the body is a ReqHttpArgData, the reply one marker byte (0 = the
+    // reply type, 1 = RetErrorMsg) and the protobuf. Commands are told apart by Cmd alone, whatever the path; a
+    // command kept nothing for gets marker 0 and an empty body, which decodes as an empty message of any type.
+    public class GameServers : IDisposable
+    {
+        public const int Port = 18080; // where the shipped ServerConfig.xml points
+        public const string CookieName = "session";
+
+        public class Account
+        {
+            public ulong Id;
+            public string Name;
+            public string Password = string.Empty; // MD5 as the client sends it; a device account has none
+            public string Device;
+            public bool Newbie = true;
+            public readonly HashSet<ulong> Follows = new HashSet<ulong>();
+            public readonly HashSet<ulong> Fans = new HashSet<ulong>();
+            public int NewFans; // since the last relation counters asked for
+        }
+
+        public class Command
+        {
+            public string Path;
+            public int Cmd;
+            public Dictionary<string, string> Args;
+            public ulong Player; // 0: no session
+        }
+
+        readonly Server http = new Server();
+        readonly object sync = new object();
+        readonly Dictionary<ulong, Account> accounts = new Dictionary<ulong, Account>();
+        readonly Dictionary<string, Account> sessions = new Dictionary<string, Account>();
+        readonly List<Command> commands = new List<Command>();
+        ulong nextId = 10001;
+
+        public readonly TeamServer Team;
+
+        public GameServers()
+        {
+            Team = new TeamServer(Session);
+        }
+
+        public List<Command> Commands
+        {
+            get { lock (sync) { return new List<Command>(commands); } }
+        }
+
+        public void Start()
+        {
+            foreach (string prefix in new[] { "/account/", "/sns/", "/game/", "/pay/" })
+            {
+                http.Route(prefix, Handle);
+            }
+            http.Route("/game/echo", req => HttpResponse.Text("1"));
+            http.Start(Port);
+            Team.Start();
+        }
+
+        public void Dispose()
+        {
+            http.Stop();
+            Team.Stop();
+        }
+
+        public Account Session(string key)
+        {
+            lock (sync)
+            {
+                Account a;
+                return key != null && sessions.TryGetValue(key, out a) ? a : null;
+            }
+        }
+
+        public Account DeviceAccount(string device)
+        {
+            lock (sync)
+            {
+                Account a = accounts.Values.FirstOrDefault(x => x.Device == device);
+                if (a == null)
+                {
+                    a = new Account { Id = nextId++, Device = device };
+                    a.Name = "guest" + a.Id;
+                    accounts[a.Id] = a;
+                }
+                return a;
+            }
+        }
+
+        public void Follow(ulong from, ulong to)
+        {
+            lock (sync)
+            {
+                if (from != to && accounts.ContainsKey(from) && accounts.ContainsKey(to) && accounts[from].Follows.Add(to))
+                {
+                    accounts[to].Fans.Add(from);
+                    accounts[to].NewFans++;
+                }
+            }
+        }
+
+        HttpResponse Handle(HttpRequest req)
+        {
+            ReqHttpArgData data = ProtoBuf.Serializer.Deserialize<ReqHttpArgData>(new MemoryStream(req.Body));
+            var args = new Dictionary<string, string>();
+            foreach (ReqHttpArgData.KeyVal kv in data.Args)
+            {
+                args[kv.Key] = kv.Val;
+            }
+            string cookie;
+            req.Headers.TryGetValue("Cookie", out cookie);
+            lock (sync)
+            {
+                Account self = cookie == null ? null : cookie.Split(';').Select(c => Session(c.Trim().Replace(CookieName + "=", string.Empty))).FirstOrDefault(a => a != null);
+                commands.Add(new Command { Path = req.Path, Cmd = (int)data.Cmd, Args = args, Player = self == null ? 0 : self.Id });
+                Console.WriteLine("[server] " + req.Path + " cmd " + data.Cmd + " " + string.Join(",", args.Select(kv => kv.Key + "=" + kv.Value)));
+                return Answer((int)data.Cmd, args, self);
+            }
+        }
+
+        HttpResponse Answer(int cmd, Dictionary<string, string> args, Account self)
+        {
+            Account other;
+            switch (cmd)
+            {
+                case NetCmd.MSG_REQLOGIN:
+                    return Login(args);
+                case NetCmd.MSG_DETAILINFO:
+                    other = Find(args, "u", self);
+                    return other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(new RetDetailInfo
+                    {
+                        Id = other.Id, Account = other.Name, Password = string.Empty, Sign = string.Empty, Level = 1,
+                        FollowNum = (uint)other.Follows.Count, FansNum = (uint)other.Fans.Count, IsFollow = self != null && self.Follows.Contains(other.Id),
+                        CanModify = other == self, IsBind = other.Password.Length > 0
+                    });
+                case NetCmd.MSG_RETRELATIONSTAT:
+                    other = Find(args, "u", self);
+                    if (other == null)
+                    {
+                        return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
+                    }
+                    var stat = new RetRelationStat { FansNum = other.Fans.Count };
+                    if (other == self)
+                    {
+                        stat.FansAddNum = self.NewFans;
+                        self.NewFans = 0;
+                    }
+                    return Reply(stat);
+                case NetCmd.MSG_SNS_USER_INFO:
+                    other = Find(args, "toid", self);
+                    return other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(new SnsUserInfo { Uid = other.Id, Level = 1 });
+                case NetCmd.MSG_RET_TEAM_ADDR:
+                    return self == null ? Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID) : Reply(new RetTeamAddr { Address = Team.Address, Key = sessions.First(s => s.Value == self).Key });
+                case NetCmd.MSG_ADDFOLLOW:
+                    other = args.ContainsKey("a") ? accounts.Values.FirstOrDefault(a => a.Name == args["a"]) : Find(args, "u", null);
+                    if (self == null || other == null)
+                    {
+                        return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
+                    }
+                    Follow(self.Id, other.Id);
+                    return Reply(null);
+                case NetCmd.MSG_ASK_CHANGE_PWD_SUBMIT:
+                    if (self == null || !string.Equals(self.Password, Arg(args, "old"), StringComparison.OrdinalIgnoreCase))
+                    {
+                        return Error(NetCmd.MSG_ERROR_ERROR_BAD_PASSWD);
+                    }
+                    self.Password = Arg(args, "new");
+                    return Reply(null);
+                case NetCmd.MSG_DELFOLLOW:
+                    other = Find(args, "u", null);
+                    if (self != null && other != null && self.Follows.Remove(other.Id))
+                    {
+                        other.Fans.Remove(self.Id);
+                    }
+                    return Reply(null);
+            }
+            return Reply(null);
+        }
+
+        // New device ("a" empty, or "r" asking for a new account): the device's account, made on first sight.
+        // Named account: its MD5 password must match.
+        HttpResponse Login(Dictionary<string, string> args)
+        {
+            string name = Arg(args, "a"), password = Arg(args, "p");
+            Account a;
+            if (name.Length == 0 || Arg(args, "r") == "1")
+            {
+                a = DeviceAccount(Arg(args, "dev"));
+            }
+            else
+            {
+                a = accounts.Values.FirstOrDefault(x => x.Name == name);
+                if (a == null)
+                {
+                    return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
+                }
+                if (!string.Equals(a.Password, password, StringComparison.OrdinalIgnoreCase))
+                {
+                    return Error(NetCmd.MSG_ERROR_ERROR_BAD_PASSWD);
+                }
+            }
+            foreach (string old in sessions.Where(s => s.Value == a).Select(s => s.Key).ToList())
+            {
+                sessions.Remove(old);
+            }
+            string key = Guid.NewGuid().ToString("N");
+            sessions[key] = a;
+            HttpResponse res = Reply(new RetLoginMsg { Id = a.Id, Account = a.Name, IsNewbie = a.Newbie, TimeNow = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+            res.Headers["Set-Cookie"] = CookieName + "=" + key + "; Path=/";
+            return res;
+        }
+
+        Account Find(Dictionary<string, string> args, string key, Account self)
+        {
+            ulong id;
+            Account a;
+            if (!ulong.TryParse(Arg(args, key), out id) || id == 0)
+            {
+                return self;
+            }
+            return accounts.TryGetValue(id, out a) ? a : null;
+        }
+
+        static string Arg(Dictionary<string, string> args, string key)
+        {
+            string v;
+            return args.TryGetValue(key, out v) ? v : string.Empty;
+        }
+
+        static HttpResponse Reply(object msg)
+        {
+            return Body(0, msg);
+        }
+
+        static HttpResponse Error(int code)
+        {
+            return Body(1, new RetErrorMsg { RetCode = (uint)code });
+        }
+
+        static HttpResponse Body(byte marker, object msg)
+        {
+            var stream = new MemoryStream();
+            stream.WriteByte(marker);
+            if (msg != null)
+            {
+                ProtoBuf.Serializer.NonGeneric.Serialize(stream, msg);
+            }
+            return new HttpResponse { Body = stream.ToArray() };
+        }
+    }
+}

@@ -1,0 +1,530 @@
+// Stand-in for the game's room server: one arena over TCP on loopback with plain rules (move, split, feed, eat,
+// death, relife, end of room). Frames as in NetManager: [int32 LE length of the rest][int32 command][protobuf body].
+using System;
+using System.Buffers.Binary;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using usercmd;
+
+namespace GameServer
+{
+    public class RoomServer : IDisposable
+    {
+        public const int StepMs = 100;          // room time of one Tick
+        public const int MapSize = 30000;       // wire units: scene units x 100 (GameData.MapSize 300, SizeAcc 100)
+        public const uint StartScore = 1000;    // wire scores are the client's scores x 100
+        public const uint FoodScore = 100;
+        public const uint FeedScore = 1400;
+        public const int FoodCount = 12;
+        public const int MaxBalls = 16;
+        public const ulong BotId = 900000001;   // the other player of the room, a ball that stays at the centre
+        public const int SpawnX = MapSize / 2 - 2000, SpawnY = MapSize / 2;
+        public const int FlashLives = 3;        // flash rooms (model 5): lives, then the end of the player's match
+
+        public int RoomSeconds = 300;
+
+        private class Ball
+        {
+            public uint Id;
+            public ulong Own;
+            public int Type;                    // DrawCircle.DrawType: Player 1, Food 2, NormalMove 4
+            public int X, Y, Vx, Vy;
+            public uint Score;
+        }
+
+        private class Player
+        {
+            public ulong Id;
+            public string Name;
+            public Socket Socket;
+            public bool Alive;
+            public bool Flash;
+            public int Power, Way, Kills, BornTick, JoinTick, Lives;
+            public ulong MaxScore;
+            public HashSet<uint> Known = new HashSet<uint>();
+        }
+
+        private readonly object sync = new object();
+        private readonly Dictionary<string, Player> keys = new Dictionary<string, Player>();
+        private readonly Dictionary<ulong, Player> players = new Dictionary<ulong, Player>();
+        private readonly Dictionary<uint, Ball> balls = new Dictionary<uint, Ball>();
+        private readonly HashSet<uint> scored = new HashSet<uint>();
+        private readonly List<int> received = new List<int>();
+        private readonly Random random = new Random(7);
+        private TcpListener listener;
+        private System.Threading.Timer timer;
+        private uint nextBall;
+        private int ticks;
+
+        // False: the room steps only when Tick is called (tests).
+        public bool AutoTick = true;
+
+        public int Port { get; private set; }
+
+        // The commands received from the clients, in order.
+        public List<int> Received
+        {
+            get { lock (sync) { return new List<int>(received); } }
+        }
+
+        public string Address
+        {
+            get { return "127.0.0.1:" + Port; }
+        }
+
+        public void Start()
+        {
+            listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Reset();
+            TcpListener l = listener;
+            new Thread(() => AcceptLoop(l)) { IsBackground = true, Name = "RoomServer" }.Start();
+            timer = new System.Threading.Timer(_ =>
+            {
+                if (AutoTick)
+                {
+                    Tick();
+                }
+            }, null, StepMs, StepMs);
+        }
+
+        public void Dispose()
+        {
+            if (timer != null)
+            {
+                timer.Dispose();
+            }
+            if (listener != null)
+            {
+                listener.Stop();
+            }
+            lock (sync)
+            {
+                foreach (Player p in players.Values)
+                {
+                    p.Socket?.Close();
+                }
+            }
+        }
+
+        // MSG_INTO_F_ROOM: the room address and a key that MSG_LOGIN must bring.
+        public RetIntoFRoom Admit(ulong id, string name, int model)
+        {
+            string key = Guid.NewGuid().ToString("N");
+            lock (sync)
+            {
+                keys[key] = new Player { Id = id, Name = name, Flash = model == 5, Lives = model == 5 ? FlashLives : 0 };
+            }
+            return new RetIntoFRoom { Err = 0, Addr = Address, Key = key };
+        }
+
+        private void Reset()
+        {
+            players.Clear();
+            balls.Clear();
+            keys.Clear();
+            ticks = 0;
+            NewBall(BotId, 1, MapSize / 2, MapSize / 2, 5000);
+            for (int i = 0; i < FoodCount; i++)
+            {
+                AddFood();
+            }
+        }
+
+        private Ball NewBall(ulong own, int type, int x, int y, uint score)
+        {
+            Ball b = new Ball { Id = ++nextBall, Own = own, Type = type, X = Clamp(x), Y = Clamp(y), Score = score };
+            balls[b.Id] = b;
+            return b;
+        }
+
+        // Foods lie in the upper half, off the line from the spawn to the bot.
+        private void AddFood()
+        {
+            NewBall(0, 2, random.Next(MapSize), random.Next(MapSize / 2 + 3000, MapSize), FoodScore);
+        }
+
+        private static int Clamp(int v)
+        {
+            return Math.Max(0, Math.Min(MapSize, v));
+        }
+
+        // The client's radius (DrawCircle.Score2Radius) and speed (GameData.getSpeed) in wire units.
+        private static double Radius(uint score)
+        {
+            return Math.Sqrt(score / 100.0 * 0.165 + 0.6) * 50;
+        }
+
+        private static double Speed(uint score)
+        {
+            return Math.Min(5.0, 9.0 / (Radius(score) / 100 + 1) + 0.7) * 100 * StepMs / 1000;
+        }
+
+        private IEnumerable<Ball> BallsOf(ulong id)
+        {
+            return balls.Values.Where(b => b.Own == id && b.Type == 1).ToList();
+        }
+
+        private ulong Total(ulong id)
+        {
+            return (ulong)BallsOf(id).Sum(b => (long)b.Score) / 100;
+        }
+
+        private List<ulong> Ranking()
+        {
+            return players.Keys.Concat(new[] { BotId }).OrderByDescending(Total).ToList();
+        }
+
+        private string NameOf(ulong id)
+        {
+            Player p;
+            return id == BotId ? "Bot" : players.TryGetValue(id, out p) ? p.Name : string.Empty;
+        }
+
+        // One step of the room: moves, eats, deaths, scene and top to each player, the end when the time is over.
+        public void Tick()
+        {
+            lock (sync)
+            {
+                ticks++;
+                var moves = new List<BallMove>();
+                foreach (Ball b in balls.Values.Where(x => x.Type == 1).ToList())
+                {
+                    Player p;
+                    if (players.TryGetValue(b.Own, out p) && p.Power > 0)
+                    {
+                        double s = Speed(b.Score) * p.Power / 100;
+                        b.Vx = (int)Math.Round(Math.Cos(p.Way * Math.PI / 180) * s);
+                        b.Vy = (int)Math.Round(-Math.Sin(p.Way * Math.PI / 180) * s);
+                    }
+                    else
+                    {
+                        b.Vx = b.Vy = 0;
+                    }
+                    b.X = Clamp(b.X + b.Vx);
+                    b.Y = Clamp(b.Y + b.Vy);
+                    bool moving = b.Vx != 0 || b.Vy != 0;
+                    moves.Add(new BallMove { id = b.Id, x = b.X, y = b.Y, nx = moving ? b.X + b.Vx : 0, ny = moving ? b.Y + b.Vy : 0 });
+                }
+                var eats = new List<BallEat>();
+                foreach (Ball a in balls.Values.Where(x => x.Type == 1).OrderByDescending(x => x.Score).ToList())
+                {
+                    if (!balls.ContainsKey(a.Id))
+                    {
+                        continue;
+                    }
+                    double r = Radius(a.Score);
+                    foreach (Ball b in balls.Values.Where(x => x.Own != a.Own).ToList())
+                    {
+                        bool bigger = b.Type == 1 ? a.Score * 10 > b.Score * 13 : a.Score > b.Score;
+                        if (bigger && Math.Sqrt((double)(a.X - b.X) * (a.X - b.X) + (double)(a.Y - b.Y) * (a.Y - b.Y)) < r)
+                        {
+                            a.Score += b.Score;
+                            balls.Remove(b.Id);
+                            scored.Add(a.Id);
+                            eats.Add(new BallEat { source = a.Id, target = b.Id });
+                            if (b.Type == 1 && !BallsOf(b.Own).Any())
+                            {
+                                Died(b.Own, a.Own);
+                            }
+                        }
+                    }
+                }
+                while (balls.Values.Count(b => b.Type == 2) < FoodCount)
+                {
+                    AddFood();
+                }
+                foreach (Player p in players.Values)
+                {
+                    p.MaxScore = Math.Max(p.MaxScore, Total(p.Id));
+                }
+                var scores = scored.Where(balls.ContainsKey).Select(id => new BallScore { id = id, score = balls[id].Score }).ToList();
+                scored.Clear();
+                foreach (Player p in players.Values.Where(x => x.Socket != null).ToList())
+                {
+                    var scene = new MsgScene();
+                    scene.adds.AddRange(balls.Values.Where(b => !p.Known.Contains(b.Id)).Select(ToMsg));
+                    scene.eats.AddRange(eats.Where(e => p.Known.Contains(e.target)));
+                    scene.score.AddRange(scores);
+                    scene.moves.AddRange(moves.Where(m => balls.ContainsKey(m.id)));
+                    scene.removes.AddRange(p.Known.Where(id => !balls.ContainsKey(id) && !eats.Any(e => e.target == id)));
+                    p.Known = new HashSet<uint>(balls.Keys);
+                    Send(p, NetCmd.MSG_SCENE, scene);
+                    if (ticks % 10 == 1)
+                    {
+                        SendTop(p);
+                    }
+                }
+                if (ticks * StepMs >= RoomSeconds * 1000)
+                {
+                    EndRoom();
+                }
+            }
+        }
+
+        private void Died(ulong id, ulong by)
+        {
+            Player killer;
+            if (players.TryGetValue(by, out killer))
+            {
+                killer.Kills++;
+            }
+            Player p;
+            if (id == BotId)
+            {
+                NewBall(BotId, 1, MapSize / 2, MapSize / 2, 5000);
+            }
+            else if (players.TryGetValue(id, out p) && p.Flash)
+            {
+                p.Alive = false;
+                p.Lives = Math.Max(0, p.Lives - 1);
+                Send(p, NetCmd.MSG_DEATH_NEW, new RetQuickDeath { KillName = NameOf(by), LifeNum = p.Lives, Rank = (uint)Ranking().IndexOf(id) + 1, RelifeCd = 3 });
+            }
+            else if (p != null)
+            {
+                p.Alive = false;
+                Send(p, NetCmd.MSG_DEATH, new MsgDeath
+                {
+                    killName = NameOf(by),
+                    killNum = p.Kills,
+                    liveTime = (uint)((ticks - p.BornTick) * StepMs / 1000),
+                    maxScore = p.MaxScore,
+                    top = Ranking().IndexOf(id) + 1
+                });
+            }
+        }
+
+        private void EndRoom()
+        {
+            List<ulong> ranking = Ranking();
+            var ends = ranking.Select((id, i) => new EndPlayer { Id = id, Name = NameOf(id), UName = NameOf(id), Rank = (uint)i + 1, Score = Total(id), KillNum = (uint)(players.ContainsKey(id) ? players[id].Kills : 0) }).ToList();
+            foreach (Player p in players.Values.Where(x => x.Flash))
+            {
+                Send(p, NetCmd.MSG_ENDROOM_NEW, EndQRoom(p));
+            }
+            foreach (Player p in players.Values.Where(x => !x.Flash))
+            {
+                var end = new MsgEndRoom { UserSelf = ends.First(e => e.Id == p.Id) };
+                end.players.AddRange(ends);
+                Send(p, NetCmd.MSG_ENDROOM, end);
+            }
+            Reset();
+        }
+
+        // A flash player's end: time in the room, lives left, and a reward by rank.
+        private RetEndQRoom EndQRoom(Player p)
+        {
+            List<ulong> ranking = Ranking();
+            int rank = ranking.IndexOf(p.Id) + 1;
+            return new RetEndQRoom { LifeTime = (uint)((ticks - p.JoinTick) * StepMs / 1000), LifeNum = p.Lives, Rank = (uint)rank, Reward = 10 * (ranking.Count - rank + 1) };
+        }
+
+        private void SendTop(Player p)
+        {
+            if (p.Flash)
+            {
+                var rank = new RetQuickRankList { EndTime = (uint)Math.Max(0, RoomSeconds - ticks * StepMs / 1000), LifeNum = p.Lives };
+                rank.Users.AddRange(Ranking().Take(10).Select(id => new RetQuickRankList.QuickRank { Id = id, Name = NameOf(id), Num = players.ContainsKey(id) ? players[id].Lives : 0 }));
+                Send(p, NetCmd.MSG_RANK_NEW, rank);
+                return;
+            }
+            var top = new MsgTop { EndTime = (uint)Math.Max(0, RoomSeconds - ticks * StepMs / 1000), Rank = (uint)Ranking().IndexOf(p.Id) + 1 };
+            top.players.AddRange(Ranking().Take(10).Select(id => new MsgPlayer { id = id, name = NameOf(id) }));
+            Send(p, NetCmd.MSG_TOP, top);
+        }
+
+        private static MsgBall ToMsg(Ball b)
+        {
+            return new MsgBall { id = b.Id, own = b.Own, type = b.Type, x = b.X, y = b.Y, score = b.Score, color = b.Id % 255 };
+        }
+
+        private void Spawn(Player p)
+        {
+            p.Alive = true;
+            p.BornTick = ticks;
+            p.MaxScore = StartScore / 100;
+            if (!BallsOf(p.Id).Any())
+            {
+                NewBall(p.Id, 1, SpawnX, SpawnY, StartScore);
+            }
+        }
+
+        private void Login(Socket socket, MsgLogin msg)
+        {
+            Player seat;
+            if (!keys.TryGetValue(msg.key ?? string.Empty, out seat))
+            {
+                SendTo(socket, NetCmd.MSG_LOGIN_RESULT, new MsgLoginResult { ok = false });
+                return;
+            }
+            Player p;
+            if (!players.TryGetValue(seat.Id, out p))
+            {
+                p = seat;
+                p.JoinTick = ticks;
+                players[p.Id] = p;
+                Spawn(p);
+            }
+            p.Name = string.IsNullOrEmpty(msg.name) ? seat.Name : msg.name;
+            p.Socket = socket;
+            var result = new MsgLoginResult { ok = true, id = p.Id, name = p.Name, frame = (uint)ticks, time = ticks * StepMs, RoomName = "Room " + Port, LifeNum = p.Lives };
+            result.balls.AddRange(balls.Values.Select(ToMsg));
+            result.others.AddRange(players.Values.Where(x => x != p).Select(x => new MsgPlayer { id = x.Id, name = x.Name }));
+            result.others.Add(new MsgPlayer { id = BotId, name = NameOf(BotId) });
+            p.Known = new HashSet<uint>(balls.Keys);
+            Send(p, NetCmd.MSG_LOGIN_RESULT, result);
+            SendTop(p);
+        }
+
+        private void Handle(Socket socket, int cmd, MemoryStream body)
+        {
+            Player p = players.Values.FirstOrDefault(x => x.Socket == socket);
+            if (cmd == NetCmd.MSG_LOGIN)
+            {
+                Login(socket, ProtoBuf.Serializer.Deserialize<MsgLogin>(body));
+            }
+            else if (p == null)
+            {
+                return;
+            }
+            else if (cmd == NetCmd.MSG_SER_HEARTBEAT)
+            {
+                Send(p, cmd, new ClientHeartBeat());
+            }
+            else if (cmd == NetCmd.MSG_MOVE)
+            {
+                MsgMove move = ProtoBuf.Serializer.Deserialize<MsgMove>(body);
+                p.Power = Math.Max(0, Math.Min(100, move.power));
+                p.Way = move.way;
+            }
+            else if (cmd == NetCmd.MSG_BREAK && p.Alive)
+            {
+                // Each ball of at least the start score splits into two halves, the new one ahead in the move's way.
+                foreach (Ball b in BallsOf(p.Id).Where(x => x.Score >= StartScore).ToList())
+                {
+                    if (BallsOf(p.Id).Count() >= MaxBalls)
+                    {
+                        break;
+                    }
+                    b.Score /= 2;
+                    scored.Add(b.Id);
+                    int d = (int)(2 * Radius(b.Score));
+                    NewBall(p.Id, 1, b.X + (int)(Math.Cos(p.Way * Math.PI / 180) * d), b.Y - (int)(Math.Sin(p.Way * Math.PI / 180) * d), b.Score);
+                }
+                Send(p, cmd, new MsgBreak { BeBreak = 0 });
+            }
+            else if (cmd == NetCmd.MSG_FEED && p.Alive)
+            {
+                foreach (Ball b in BallsOf(p.Id).Where(x => x.Score >= 2 * FeedScore).ToList())
+                {
+                    b.Score -= FeedScore;
+                    scored.Add(b.Id);
+                    int d = (int)(Radius(b.Score) + 2 * Radius(FeedScore));
+                    NewBall(p.Id, 4, b.X + (int)(Math.Cos(p.Way * Math.PI / 180) * d), b.Y - (int)(Math.Sin(p.Way * Math.PI / 180) * d), FeedScore);
+                }
+                Send(p, cmd, new MsgFeed());
+            }
+            else if (cmd == NetCmd.MSG_ENDROOM_NEW && p.Flash)
+            {
+                Send(p, cmd, EndQRoom(p));
+                players.Remove(p.Id);
+                foreach (Ball b in BallsOf(p.Id))
+                {
+                    balls.Remove(b.Id);
+                }
+            }
+            else if (cmd == NetCmd.MSG_RELIFE)
+            {
+                MsgRelife relife = ProtoBuf.Serializer.Deserialize<MsgRelife>(body);
+                p.Name = string.IsNullOrEmpty(relife.name) ? p.Name : relife.name;
+                Spawn(p);
+                p.Known.Clear();
+                Send(p, cmd, new MsgRelife { name = p.Name, frame = (uint)ticks, time = ticks * StepMs });
+            }
+        }
+
+        private void Send(Player p, int cmd, object msg)
+        {
+            if (p.Socket != null && !SendTo(p.Socket, cmd, msg))
+            {
+                p.Socket = null;
+            }
+        }
+
+        private static bool SendTo(Socket socket, int cmd, object msg)
+        {
+            using (var stream = new MemoryStream())
+            {
+                stream.Write(new byte[8], 0, 8);
+                ProtoBuf.Serializer.NonGeneric.Serialize(stream, msg);
+                byte[] frame = stream.ToArray();
+                BinaryPrimitives.WriteInt32LittleEndian(frame, frame.Length - 4);
+                BinaryPrimitives.WriteInt32LittleEndian(frame.AsSpan(4), cmd);
+                try
+                {
+                    socket.Send(frame);
+                    return true;
+                }
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+                {
+                    return false;
+                }
+            }
+        }
+
+        private void AcceptLoop(TcpListener l)
+        {
+            while (true)
+            {
+                Socket socket;
+                try
+                {
+                    socket = l.AcceptSocket();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                socket.NoDelay = true;
+                new Thread(() => Serve(socket)) { IsBackground = true, Name = "RoomServer client" }.Start();
+            }
+        }
+
+        private void Serve(Socket socket)
+        {
+            byte[] head = new byte[8];
+            try
+            {
+                using (var stream = new NetworkStream(socket, true))
+                {
+                    while (true)
+                    {
+                        stream.ReadExactly(head, 0, 8);
+                        byte[] body = new byte[BinaryPrimitives.ReadInt32LittleEndian(head) - 4];
+                        stream.ReadExactly(body, 0, body.Length);
+                        lock (sync)
+                        {
+                            received.Add(BinaryPrimitives.ReadInt32LittleEndian(head.AsSpan(4)));
+                            Handle(socket, BinaryPrimitives.ReadInt32LittleEndian(head.AsSpan(4)), new MemoryStream(body));
+                        }
+                    }
+                }
+            }
+            catch (Exception e) when (e is IOException || e is EndOfStreamException || e is ObjectDisposedException)
+            {
+            }
+            lock (sync)
+            {
+                foreach (Player p in players.Values.Where(x => x.Socket == socket))
+                {
+                    p.Socket = null;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,125 @@
+// Stand-in for the game's team server (TCP): admits a player whose key is a login session, answers heartbeats.
+using System;
+using System.Buffers.Binary;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using usercmd;
+
+namespace GameServer
+{
+    // Frames as NetManager.cs documents them: [int32 LE length][int32 command][int64 room id if chat-forward][protobuf].
+    public class TeamServer
+    {
+        readonly Func<string, GameServers.Account> session;
+        readonly List<string> logins = new List<string>();
+        TcpListener listener;
+        int heartBeats;
+
+        public TeamServer(Func<string, GameServers.Account> session)
+        {
+            this.session = session;
+        }
+
+        public string Address { get; private set; }
+
+        // Names of the players logged in, in order.
+        public List<string> Logins
+        {
+            get { lock (logins) { return new List<string>(logins); } }
+        }
+
+        public int HeartBeats
+        {
+            get { return heartBeats; }
+        }
+
+        public void Start()
+        {
+            listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Address = "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            TcpListener l = listener;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        Socket client = l.AcceptSocket();
+                        new Thread(() => Serve(client)) { IsBackground = true, Name = "team client" }.Start();
+                    }
+                }
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+                {
+                }
+            }) { IsBackground = true, Name = "team server" }.Start();
+        }
+
+        public void Stop()
+        {
+            if (listener != null)
+            {
+                listener.Stop();
+                listener = null;
+            }
+        }
+
+        void Serve(Socket client)
+        {
+            using (client)
+            using (var stream = new NetworkStream(client))
+            {
+                GameServers.Account player = null;
+                byte[] head = new byte[8];
+                try
+                {
+                    while (true)
+                    {
+                        stream.ReadExactly(head, 0, 8);
+                        int size = BinaryPrimitives.ReadInt32LittleEndian(head);
+                        int cmd = BinaryPrimitives.ReadInt32LittleEndian(head.AsSpan(4));
+                        byte[] body = new byte[size - 4];
+                        stream.ReadExactly(body, 0, body.Length);
+                        int skip = (cmd & NetManager.MsgType_ChatForward) != 0 ? 8 : 0;
+                        var msg = new MemoryStream(body, skip, body.Length - skip);
+                        if (cmd == NetCmd.MSG_TEAM_LOGIN)
+                        {
+                            player = session(ProtoBuf.Serializer.Deserialize<ReqTeamLogin>(msg).Key);
+                            if (player == null)
+                            {
+                                return;
+                            }
+                            lock (logins) { logins.Add(player.Name); }
+                            Send(stream, cmd, new RetTeamLogin());
+                        }
+                        else if (cmd == (int)TeamCmd.HeartBeat && player != null)
+                        {
+                            Interlocked.Increment(ref heartBeats);
+                            Send(stream, cmd, new ReqHeartBeat());
+                        }
+                    }
+                }
+                catch (Exception e) when (e is IOException || e is EndOfStreamException || e is SocketException)
+                {
+                }
+            }
+        }
+
+        static void Send(Stream stream, int cmd, object msg)
+        {
+            var frame = new MemoryStream();
+            frame.Write(new byte[8], 0, 8);
+            ProtoBuf.Serializer.NonGeneric.Serialize(frame, msg);
+            byte[] bytes = frame.ToArray();
+            BinaryPrimitives.WriteInt32LittleEndian(bytes, bytes.Length - 4);
+            BinaryPrimitives.WriteInt32LittleEndian(bytes.AsSpan(4), cmd);
+            lock (stream)
+            {
+                stream.Write(bytes, 0, bytes.Length);
+            }
+        }
+    }
+}

@@ -1,0 +1,231 @@
+using System;
+using System.Buffers.Binary;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using GameServer;
+using Xunit;
+
+// Login (J3), the lobby's data (J5) and connection health (J10) on the running program against the server stand-in.
+public class NetworkTests
+{
+    // Starts the program up to the lobby with the game servers listening.
+    private static Harness Lobby()
+    {
+        Harness h = new Harness();
+        h.StartGameServers();
+        h.StartServer();
+        h.Start();
+        if (!h.StepFor(() => h.Game != null && Panel(h) == "GameName", 60))
+        {
+            h.GameServers.Dispose();
+            h.Dispose();
+            Assert.Fail("the program did not reach the lobby");
+        }
+        return h;
+    }
+
+    private static string Panel(Harness h)
+    {
+        object ui = Get(h, "UICenter", "instance");
+        return ui == null ? null : Get(h, "UICenter", "CurUIPanel", ui).ToString();
+    }
+
+    private static object Get(Harness h, string type, string name, object target = null)
+    {
+        Type t = h.GameType(type);
+        const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+        PropertyInfo p = t.GetProperty(name, all);
+        return p != null ? p.GetValue(target) : t.GetField(name, all).GetValue(target);
+    }
+
+    private static void Set(Harness h, string type, string name, object value)
+    {
+        h.GameType(type).GetField(name).SetValue(null, value);
+    }
+
+    private static object Updater(Harness h)
+    {
+        return Get(h, "NetworkUpdater", "instance");
+    }
+
+    // What the lobby does once a server answers its /echo probe: choose the first server of ServerConfig and log in
+    // through NetworkUpdater.HttpReqLogo with PlayerHandle.OnRecordIDAndAccount as the callback.
+    private static void Login(Harness h, string account = null, string password = null)
+    {
+        IDictionary servers = (IDictionary)h.GameType("Config.ConfigObj.ServerConfig").GetMethod("Get", Type.EmptyTypes).Invoke(null, null);
+        string key = servers.Keys.Cast<string>().First();
+        h.GameType("LocalDataManager").GetProperty("Server").SetValue(null, key);
+        h.GameType("NetworkUpdater").GetMethod("RefreshSeverUrl").Invoke(null, new object[] { key });
+        Call(h, "HttpReqLogo", "OnRecordIDAndAccount", account, password, 0, true);
+    }
+
+    // NetworkUpdater.instance.<method>(PlayerHandle.Instance.<handler>, args...)
+    private static void Call(Harness h, string method, string handler, params object[] args)
+    {
+        MethodInfo m = h.GameType("NetworkUpdater").GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length + 1);
+        Delegate cb = Delegate.CreateDelegate(m.GetParameters()[0].ParameterType, Get(h, "PlayerHandle", "Instance"), handler);
+        m.Invoke(Updater(h), new object[] { cb }.Concat(args).ToArray());
+    }
+
+    private static ulong Id(Harness h)
+    {
+        return (ulong)Get(h, "LocalDataManager", "ID");
+    }
+
+    private static bool TeamLoggedIn(Harness h)
+    {
+        object team = Get(h, "NetManager", "instanceTeam");
+        return (bool)team.GetType().GetProperty("isConnectedLoginOK").GetValue(team);
+    }
+
+    [Fact]
+    public void NewDevice_HttpReqLogo_StoresIdAndLogsIntoTeamServer()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            Login(h);
+            Assert.True(h.StepFor(() => TeamLoggedIn(h)));
+
+            GameServers.Command login = gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN);
+            Assert.Equal("/account/msg", login.Path);
+            Assert.Equal("", login.Args["a"]);
+            GameServers.Account account = gs.DeviceAccount(login.Args["dev"]);
+            Assert.Equal(account.Id, Id(h));
+            Assert.Equal(account.Name, Get(h, "LocalDataManager", "PlayerAccount"));
+            Assert.Equal(new[] { account.Name }, gs.Team.Logins);
+            // The follow-up requests carry the session of the login.
+            Assert.Contains(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_VIP_INFO && c.Player == account.Id);
+        }
+    }
+
+    [Fact]
+    public void WrongPassword_ErrorReplyReachesErrCodeTips()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            Login(h);
+            Assert.True(h.StepFor(() => Id(h) != 0));
+            object net = Get(h, "NetManager", "instance");
+            FieldInfo errCallBack = net.GetType().GetField("OnHttpMsgErrCallBack");
+            Action<object> game = (Action<object>)errCallBack.GetValue(net);
+            List<object> routed = new List<object>();
+            errCallBack.SetValue(net, (Action<object>)(err => { routed.Add(err); game(err); }));
+            h.StepUntil(() => false, 110); // HttpReqLogo ignores a call within 1.7 s of the last
+
+            Login(h, (string)Get(h, "LocalDataManager", "PlayerAccount"), "not the password");
+            Assert.True(h.StepFor(() => routed.Count > 0));
+
+            Assert.Equal("RetErrorMsg", routed[0].GetType().Name);
+            Assert.Equal((uint)usercmd.NetCmd.MSG_ERROR_ERROR_BAD_PASSWD, (uint)Get(h, "usercmd.RetErrorMsg", "RetCode", routed[0]));
+            Assert.Equal(32, gs.Commands.Last().Args["p"].Length); // sent as MD5
+            // ErrMsgConfig row 3 has no pop text of its own: ErrCodeTips shows language 271 and opens ChangeName.
+            // The pop item is shown (Items) or, its tween done, kept for reuse (OldItems).
+            IEnumerable<object> pops = ((IEnumerable)Get(h, "PopMessageUIItem", "Items")).Cast<object>().Concat(((IEnumerable)Get(h, "PopMessageUIItem", "OldItems")).Cast<object>());
+            Assert.Contains("Wrong password.", pops.Select(p => ((UILabel)Get(h, "PopMessageUIItem", "Text", p)).text));
+            object ui = Get(h, "UICenter", "instance");
+            Assert.Equal("ChangeName", Get(h, "UICenter", "CurUIPopPanel", ui).ToString());
+        }
+    }
+
+    [Fact]
+    public void Lobby_FillsFromSelfDetailInfoAndRelationCounters()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            Login(h);
+            Assert.True(h.StepFor(() => Id(h) != 0));
+            gs.Follow(gs.DeviceAccount("another device").Id, Id(h));
+
+            // What the lobby's PlayerInfo asks for: the own detail info, then the relation counters.
+            Call(h, "HttpReqDetailInfoSelf", "SelfDetailInfo");
+            Call(h, "HttpReRelationStat", "RequestRelationInGameName", false);
+            object data = Get(h, "UINetData", "Instance");
+            Assert.True(h.StepFor(() => Get(h, "UINetData", "SelfPlayerDetailInfo", data) != null && Get(h, "UINetData", "RelationStat", data) != null));
+
+            object info = Get(h, "UINetData", "SelfPlayerDetailInfo", data);
+            Assert.Equal(Id(h), Get(h, "usercmd.RetDetailInfo", "Id", info));
+            Assert.Equal(Get(h, "LocalDataManager", "PlayerAccount"), Get(h, "usercmd.RetDetailInfo", "Account", info));
+            Assert.Equal(1u, Get(h, "usercmd.RetDetailInfo", "FansNum", info));
+            Assert.Equal(1, Get(h, "LocalDataManager", "FansNum")); // the lobby's red counter of new fans
+        }
+    }
+
+    [Fact]
+    public void TeamHeartbeatAnswered_AndLostCheckAfterAMinuteAwayLogsInAgain()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            Login(h);
+            Assert.True(h.StepFor(() => TeamLoggedIn(h)));
+            Set(h, "NetworkUpdater", "nextHeartBeatTime", DateTime.Now);
+            // The answer moves the next heartbeat 15 s on (sending alone sets 5 s).
+            Assert.True(h.StepFor(() => (DateTime)Get(h, "NetworkUpdater", "nextHeartBeatTime") > DateTime.Now.AddSeconds(10)));
+            Assert.Equal(1, gs.Team.HeartBeats);
+
+            // LostCheck compares wall time across its one-second checks: frames stopped for over 60 s (the app
+            // suspended) count as a lost connection, which goes back to the lobby and logs in again.
+            h.StepUntil(() => false, 110);
+            Func<int> logins = () => gs.Commands.Count(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN);
+            Assert.Equal(1, logins());
+            Set(h, "NetworkUpdater", "cutTime", DateTime.Now.AddSeconds(-61));
+            Assert.True(h.StepFor(() => logins() == 2));
+            Assert.Equal("GameName", Panel(h));
+        }
+    }
+
+    private static byte[] Frame(int cmd, object msg)
+    {
+        System.IO.MemoryStream stream = new System.IO.MemoryStream();
+        stream.Write(new byte[8], 0, 8);
+        ProtoBuf.Serializer.NonGeneric.Serialize(stream, msg);
+        byte[] frame = stream.ToArray();
+        BinaryPrimitives.WriteInt32LittleEndian(frame, frame.Length - 4);
+        BinaryPrimitives.WriteInt32LittleEndian(frame.AsSpan(4), cmd);
+        return frame;
+    }
+
+    [Fact]
+    public void TcpFrameSplitAcrossReads_IsDispatchedOnce()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        NetManager net = new NetManager();
+        try
+        {
+            List<float> got = new List<float>();
+            net.getTcpMessageData.RegHandle<usercmd.RetTeamLogin>(usercmd.NetCmd.MSG_TEAM_LOGIN, m => got.Add(m.RemTime));
+            net.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            using (Socket server = listener.AcceptSocket())
+            {
+                byte[] first = Frame(usercmd.NetCmd.MSG_TEAM_LOGIN, new usercmd.RetTeamLogin { RemTime = 2.5f });
+                byte[] second = Frame(usercmd.NetCmd.MSG_TEAM_LOGIN, new usercmd.RetTeamLogin { RemTime = 3.5f });
+                server.Send(first, 0, 6, SocketFlags.None);
+                Thread.Sleep(200);
+                net.Update();
+                Assert.Empty(got);
+
+                server.Send(first.Skip(6).Concat(second).ToArray());
+                for (int i = 0; i < 100 && got.Count < 2; i++)
+                {
+                    Thread.Sleep(20);
+                    net.Update();
+                }
+                Assert.Equal(new[] { 2.5f, 3.5f }, got);
+            }
+        }
+        finally
+        {
+            net.Disconnect(true);
+            listener.Stop();
+        }
+    }
+}
