@@ -10,7 +10,7 @@ namespace GameServer
     // Wire format as NetManager.cs documents it: the body is a ReqHttpArgData, the reply one marker byte (0 = the
     // reply type, 1 = RetErrorMsg) and the protobuf. Commands are told apart by Cmd alone, whatever the path; a
     // command kept nothing for gets marker 0 and an empty body, which decodes as an empty message of any type.
-    public class GameServers : IDisposable
+    public partial class GameServers : IDisposable
     {
         public const int Port = 18080; // where the shipped ServerConfig.xml points
         public const string CookieName = "session";
@@ -54,14 +54,20 @@ namespace GameServer
             get { lock (sync) { return new List<Command>(commands); } }
         }
 
-        public void Start()
+        public int HttpPort
+        {
+            get { return http.Port; }
+        }
+
+        // The Player listens where the shipped ServerConfig points; tests take a free port (0) and point it there.
+        public void Start(int port = Port)
         {
             foreach (string prefix in new[] { "/account/", "/sns/", "/game/", "/pay/" })
             {
                 http.Route(prefix, Handle);
             }
             http.Route("/game/echo", req => HttpResponse.Text("1"));
-            http.Start(Port);
+            http.Start(port);
             Team.Start();
         }
 
@@ -182,7 +188,7 @@ namespace GameServer
                     }
                     return Reply(null);
             }
-            return Reply(null);
+            return AnswerAccountSecurity(cmd, args, self) ?? AnswerRoom(cmd, args, self) ?? AnswerEvents(cmd, args, self) ?? Reply(null);
         }
 
         // New device ("a" empty, or "r" asking for a new account): the device's account, made on first sight.

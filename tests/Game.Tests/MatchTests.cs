@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using GameServer;
@@ -15,6 +16,7 @@ public class MatchTests
         public readonly Harness H = new Harness();
         public readonly RoomServer Room = new RoomServer { AutoTick = false };
         public dynamic Center, Pm;
+        private readonly Dictionary<int, int> seen = new Dictionary<int, int>();
 
         public Match(int model = 0)
         {
@@ -80,10 +82,13 @@ public class MatchTests
             return true;
         }
 
-        // Waits until the room has the client's command, then steps the room, a frame after each step.
+        // Waits until the room has the client's next command of that number, then steps the room, a frame after
+        // each step.
         public void Steps(int ticks, int command = 0)
         {
-            Assert.True(SpinWait.SpinUntil(() => command == 0 || Room.Received.Contains(command), 5000));
+            int n = seen.ContainsKey(command) ? seen[command] : 0;
+            seen[command] = n + 1;
+            Assert.True(SpinWait.SpinUntil(() => command == 0 || Room.Received.Count(c => c == command) > n, 5000));
             for (int i = 0; i < ticks; i++)
             {
                 Room.Tick();
@@ -98,7 +103,7 @@ public class MatchTests
             Vector3 right = Vector3.right;
             Pm.Move(ref right);
             Engine.Frames(5);
-            Steps(0, usercmd.NetCmd.MSG_MOVE);
+            Assert.True(SpinWait.SpinUntil(() => Room.Received.Contains(usercmd.NetCmd.MSG_MOVE), 5000)); // once: it holds
             for (int i = 0; i < 60 && !eaten(); i++)
             {
                 Steps(1);
