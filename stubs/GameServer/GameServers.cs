@@ -25,6 +25,7 @@ namespace GameServer
             public readonly HashSet<ulong> Follows = new HashSet<ulong>();
             public readonly HashSet<ulong> Fans = new HashSet<ulong>();
             public int NewFans; // since the last relation counters asked for
+            public string LoginDevice; // the device of the last login
         }
 
         public class Command
@@ -75,6 +76,7 @@ namespace GameServer
         {
             http.Stop();
             Team.Stop();
+            Room.Dispose();
         }
 
         public Account Session(string key)
@@ -109,6 +111,8 @@ namespace GameServer
                 {
                     accounts[to].Fans.Add(from);
                     accounts[to].NewFans++;
+                    var user = new RetPushMsgCmd.FollowUser { Account = accounts[from].Name, UID = from };
+                    Team.Push(to, NetCmd.MSG_TEAM_PUSH_MSG, new RetPushMsgCmd { MsgType = NetCmd.Pushmsg_FollowUser, FUser = user });
                 }
             }
         }
@@ -217,6 +221,12 @@ namespace GameServer
             {
                 sessions.Remove(old);
             }
+            // A login from another device ends the one before: its team connection is told so.
+            if (a.LoginDevice != null && a.LoginDevice != Arg(args, "dev"))
+            {
+                Team.Push(a.Id, NetCmd.MSG_TEAM_ERR, new RetErrorCmd { RetCode = NetCmd.MSG_ERROR_ERROR_OTHER_PLACE_LOGIN });
+            }
+            a.LoginDevice = Arg(args, "dev");
             string key = Guid.NewGuid().ToString("N");
             sessions[key] = a;
             HttpResponse res = Reply(new RetLoginMsg { Id = a.Id, Account = a.Name, IsNewbie = a.Newbie, TimeNow = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });

@@ -1,4 +1,4 @@
-// Stand-in for the game's team server (TCP): admits a player whose key is a login session, answers heartbeats.
+// Stand-in for the game's team server (TCP): admits a player whose key is a login session, answers heartbeats, pushes to a logged-in player.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
@@ -15,6 +15,7 @@ namespace GameServer
     {
         readonly Func<string, GameServers.Account> session;
         readonly List<string> logins = new List<string>();
+        readonly Dictionary<ulong, NetworkStream> players = new Dictionary<ulong, NetworkStream>();
         TcpListener listener;
         int heartBeats;
 
@@ -34,6 +35,34 @@ namespace GameServer
         public int HeartBeats
         {
             get { return heartBeats; }
+        }
+
+        // Sends to the player's team connection, if logged in.
+        public void Push(ulong id, int cmd, object msg)
+        {
+            NetworkStream stream;
+            lock (players) { players.TryGetValue(id, out stream); }
+            if (stream != null)
+            {
+                try
+                {
+                    Send(stream, cmd, msg);
+                }
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException)
+                {
+                }
+            }
+        }
+
+        // Closes the player's team connection, as a server restart would.
+        public void Drop(ulong id)
+        {
+            NetworkStream stream;
+            lock (players) { players.TryGetValue(id, out stream); }
+            if (stream != null)
+            {
+                stream.Close();
+            }
         }
 
         public void Start()
@@ -70,7 +99,7 @@ namespace GameServer
         void Serve(Socket client)
         {
             using (client)
-            using (var stream = new NetworkStream(client))
+            using (var stream = new NetworkStream(client, true))
             {
                 GameServers.Account player = null;
                 byte[] head = new byte[8];
@@ -93,6 +122,7 @@ namespace GameServer
                                 return;
                             }
                             lock (logins) { logins.Add(player.Name); }
+                            lock (players) { players[player.Id] = stream; }
                             Send(stream, cmd, new RetTeamLogin());
                         }
                         else if (cmd == (int)TeamCmd.HeartBeat && player != null)
@@ -102,8 +132,16 @@ namespace GameServer
                         }
                     }
                 }
-                catch (Exception e) when (e is IOException || e is EndOfStreamException || e is SocketException)
+                catch (Exception e) when (e is IOException || e is EndOfStreamException || e is SocketException || e is ObjectDisposedException)
                 {
+                }
+                lock (players)
+                {
+                    NetworkStream current;
+                    if (player != null && players.TryGetValue(player.Id, out current) && current == stream)
+                    {
+                        players.Remove(player.Id);
+                    }
                 }
             }
         }

@@ -14,14 +14,15 @@ public class MatchTests
     private sealed class Match : IDisposable
     {
         public readonly Harness H = new Harness();
-        public readonly RoomServer Room = new RoomServer { AutoTick = false };
+        public readonly RoomServer Room;
         public dynamic Center, Pm;
         private readonly Dictionary<int, int> seen = new Dictionary<int, int>();
 
         public Match(int model = 0)
         {
+            Room = H.StartGameServers().Room;
+            Room.AutoTick = false;
             H.StartServer();
-            Room.Start();
             H.Start();
             Assert.True(H.StepFor(() => H.Game != null && Static("UICenter", "instance") != null && Panel == "GameName"));
             Center = Static("UICenter", "instance");
@@ -30,15 +31,20 @@ public class MatchTests
             // reaches through AccumulationManager.Dispose, is given as the prefab would.
             object lobby = Static("GameNameUIPanel", "instance");
             lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
-            // The room address and key as MSG_INTO_F_ROOM gives them; ReconnectRoom logs in with them.
-            ulong id = (ulong)Static("LocalDataManager", "ID");
-            usercmd.RetIntoFRoom into = Room.Admit(id == 0 ? 1 : id, "Tester", model);
+            // The lobby's server choice (its drop-down is art), then what its buttons call: StartGame's Login for a
+            // free match (account login, then MSG_INTO_F_ROOM), FlashPanel's LoginFlash for a flash match.
+            string server = ((System.Collections.IDictionary)H.GameType("Config.ConfigObj.ServerConfig").GetMethod("Get", Type.EmptyTypes).Invoke(null, null)).Keys.Cast<string>().First();
+            H.GameType("NetworkUpdater").GetMethod("RefreshSeverUrl").Invoke(null, new object[] { server });
+            H.GameType("LocalDataManager").GetProperty("PlayerName").SetValue(null, "Tester");
             dynamic nu = Static("NetworkUpdater", "instance");
-            nu.ServerIP = into.Addr.Split(':')[0];
-            nu.ServerPort = int.Parse(into.Addr.Split(':')[1]);
-            nu.LoginKey = into.Key;
-            nu.PlayerName = "Tester";
-            nu.ReconnectRoom();
+            if (model == 5)
+            {
+                nu.LoginFlash(0);
+            }
+            else
+            {
+                nu.Login("Tester");
+            }
             Assert.True(Wait(() => Panel == "PlayerInGame" && Pm.SelfPlayerBalls.Count == 1));
         }
 
@@ -127,6 +133,7 @@ public class MatchTests
         public void Dispose()
         {
             Room.Dispose();
+            H.GameServers.Dispose();
             H.Dispose();
         }
     }
@@ -136,6 +143,12 @@ public class MatchTests
     {
         using (Match m = new Match())
         {
+            // The game server sent the logged-in account to the room.
+            GameServers.Command into = m.H.GameServers.Commands.Single(c => c.Cmd == usercmd.NetCmd.MSG_INTO_F_ROOM);
+            Assert.Equal("0", into.Args["model"]);
+            Assert.NotEqual(0ul, into.Player);
+            Assert.Equal(into.Player, (ulong)m.Pm.SelfPlayerID);
+            Assert.Equal(into.Player, (ulong)m.Static("LocalDataManager", "ID"));
             dynamic ball = m.Ball(0);
             Assert.Equal(RoomServer.SpawnX / 100f, (float)ball.SelfTF.localPosition.x, 2);
             Assert.Equal(RoomServer.StartScore / 100f, (float)ball.SelfDC.Score);
@@ -209,6 +222,7 @@ public class MatchTests
     {
         using (Match m = new Match(5))
         {
+            Assert.Equal("5", m.H.GameServers.Commands.Single(c => c.Cmd == usercmd.NetCmd.MSG_INTO_F_ROOM).Args["model"]);
             Assert.Equal("Flash", m.Pm.curRoomType.ToString());
             for (int lives = RoomServer.FlashLives - 1; lives > 0; lives--)
             {

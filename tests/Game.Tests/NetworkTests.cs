@@ -8,16 +8,18 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 // Login (J3), the lobby's data (J5) and connection health (J10) on the running program against the server stand-in.
 public class NetworkTests
 {
-    // Starts the program up to the lobby with the game servers listening.
-    private static Harness Lobby()
+    // Starts the program up to the lobby with the game servers listening (served: a change to the served tables).
+    private static Harness Lobby(Action<Harness> served = null)
     {
         Harness h = new Harness();
         h.StartGameServers();
+        served?.Invoke(h);
         h.StartServer();
         h.Start();
         if (!h.StepFor(() => h.Game != null && Panel(h) == "GameName", 60))
@@ -179,6 +181,144 @@ public class NetworkTests
             Set(h, "NetworkUpdater", "cutTime", DateTime.Now.AddSeconds(-61));
             Assert.True(h.StepFor(() => logins() == 2));
             Assert.Equal("GameName", Panel(h));
+        }
+    }
+
+    private static string Md5(string text)
+    {
+        return Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(text)));
+    }
+
+    [Fact]
+    public void ChangeNameFinish_SwitchesToTheNamedAccount_AndKeepsBothInHistory()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            Login(h);
+            Assert.True(h.StepFor(() => TeamLoggedIn(h)));
+            string first = Id(h) + "," + Get(h, "LocalDataManager", "PlayerAccount") + ",";
+            GameServers.Account other = gs.DeviceAccount("another device");
+            other.Password = Md5("secret");
+            h.StepUntil(() => false, 110); // HttpReqLogo ignores a call within 1.7 s of the last
+
+            // The dialog as the settings page opens it (its Open fails on the prefab's parts, which do not ship);
+            // the player types into its inputs.
+            Assert.Throws<TargetInvocationException>(() => Harness.Call(Get(h, "UICenter", "instance"), "OpenPopPanel", h.GameEnum("UIPopPanelType", "ChangeName")));
+            object panel = Get(h, "ChangeNamePopPanel", "instance");
+            GameObject go = ((Component)panel).gameObject;
+            UIInput name = go.AddComponent<UIInput>(), password = go.AddComponent<UIInput>();
+            name.value = other.Name;
+            password.value = "secret";
+            panel.GetType().GetField("inputName").SetValue(panel, name);
+            panel.GetType().GetField("inputPassword").SetValue(panel, password);
+            Harness.Call(panel, "Finish");
+
+            // The team connection follows once ConnectTeamSever's 5 s gap since the last connect has passed.
+            Assert.True(h.StepFor(() => Id(h) == other.Id && gs.Team.Logins.Last() == other.Name && TeamLoggedIn(h)));
+            Assert.Equal(other.Name, Get(h, "LocalDataManager", "PlayerAccount"));
+            string[] history = (string[])h.GameType("LocalDataManager").GetMethod("GetAccountList").Invoke(null, null);
+            Assert.Equal(other.Id + "," + other.Name + "," + Md5("secret"), history[0]);
+            Assert.StartsWith(first, history[1]);
+        }
+    }
+
+    [Fact]
+    public void LoginUnansweredFor7s_SwitchesToTheBackupServer()
+    {
+        TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        int dead = ((IPEndPoint)closed.LocalEndpoint).Port;
+        closed.Stop();
+        // The account server of the served ServerConfig does not answer; its backup is the stand-in.
+        using (Harness h = Lobby(x =>
+        {
+            string config = System.IO.Path.Combine(x.Served, "common/config/ServerConfig.xml"), live = "http://127.0.0.1:" + x.GameServers.HttpPort + "/account";
+            System.IO.File.WriteAllText(config, System.IO.File.ReadAllText(config).Replace("account=\"" + live, "account=\"http://127.0.0.1:" + dead + "/account").Replace("backup=\"\"", "backup=\"" + live + "\""));
+        }))
+        using (GameServers gs = h.GameServers)
+        {
+            Login(h);
+            h.StepUntil(() => false, 60 * 6);
+            Assert.Equal("http://127.0.0.1:" + dead + "/account", Get(h, "NetworkUpdater", "AccountServer"));
+            Assert.True(h.StepUntil(() => (string)Get(h, "NetworkUpdater", "AccountServer") == "http://127.0.0.1:" + gs.HttpPort + "/account", 120));
+
+            // The next login (the player trying again) reaches the backup.
+            Call(h, "HttpReqLogo", "OnRecordIDAndAccount", null, null, 0, true);
+            Assert.True(h.StepFor(() => Id(h) != 0 && TeamLoggedIn(h)));
+            Assert.Equal(gs.DeviceAccount(gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN).Args["dev"]).Id, Id(h));
+        }
+    }
+
+    [Fact]
+    public void FollowPushFromTeamServer_QueuesTheNewFollowerTip()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            Login(h);
+            Assert.True(h.StepFor(() => TeamLoggedIn(h)));
+            GameServers.Account fan = gs.DeviceAccount("a fan's phone");
+            gs.Follow(fan.Id, Id(h));
+
+            // MSG_TEAM_PUSH_MSG FollowUser → BeAddFollowTips, which takes the follower from its queue to show.
+            Func<object> shown = () =>
+            {
+                object tips = Get(h, "BeAddFollowTips", "instance");
+                return tips == null ? null : Get(h, "BeAddFollowTips", "curuser", tips);
+            };
+            Assert.True(h.StepFor(() => shown() != null));
+            Assert.Equal(fan.Name, Get(h, "usercmd.RetPushMsgCmd+FollowUser", "Account", shown()));
+            Assert.Equal(fan.Id, Get(h, "usercmd.RetPushMsgCmd+FollowUser", "UID", shown()));
+        }
+    }
+
+    [Fact]
+    public void LoginElsewhere_ForcesLogoutWithoutTeamReconnect()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            Login(h);
+            Assert.True(h.StepFor(() => TeamLoggedIn(h)));
+            GameServers.Account self = gs.DeviceAccount(gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN).Args["dev"]);
+            self.Password = Md5("pw");
+
+            // The same account logs in on another phone.
+            usercmd.ReqHttpArgData req = new usercmd.ReqHttpArgData { Cmd = (uint)usercmd.NetCmd.MSG_REQLOGIN };
+            foreach (string[] kv in new[] { new[] { "a", self.Name }, new[] { "p", Md5("pw") }, new[] { "dev", "another phone" } })
+            {
+                req.Args.Add(new usercmd.ReqHttpArgData.KeyVal { Key = kv[0], Val = kv[1] });
+            }
+            System.IO.MemoryStream body = new System.IO.MemoryStream();
+            ProtoBuf.Serializer.Serialize(body, req);
+            using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+            {
+                Assert.Equal(0, client.PostAsync("http://127.0.0.1:" + gs.HttpPort + "/account/msg", new System.Net.Http.ByteArrayContent(body.ToArray())).Result.Content.ReadAsByteArrayAsync().Result[0]);
+            }
+
+            // MSG_TEAM_ERR OTHER_PLACE_LOGIN → ErrCodeTips → OnLoginOther: session and team connection dropped, no reconnect.
+            Assert.True(h.StepFor(() => !(bool)Get(h, "UnityNetwork.HttpClient", "HaveCookie") && !TeamLoggedIn(h)));
+            Assert.True((DateTime)Get(h, "NetworkUpdater", "reconnectTeamTime") > DateTime.Now.AddDays(1));
+            h.StepFor(() => false, 3);
+            Assert.Single(gs.Team.Logins);
+            Assert.Equal("GameName", Panel(h));
+        }
+    }
+
+    [Fact]
+    public void TeamServerDrop_ClientReconnectsAndLogsInAgain()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            Login(h);
+            Assert.True(h.StepFor(() => TeamLoggedIn(h)));
+            gs.Team.Drop(Id(h));
+
+            // listenClose → OnLostTeamConnect → a new team address and a team login with the new key.
+            Assert.True(h.StepFor(() => gs.Team.Logins.Count == 2 && TeamLoggedIn(h)));
+            Assert.Equal(2, gs.Commands.Count(c => c.Cmd == usercmd.NetCmd.MSG_RET_TEAM_ADDR));
         }
     }
 

@@ -1,0 +1,247 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+using GameServer;
+using Xunit;
+
+// Daily sign-in (J32), red bags (J33), reports (J38) and deep links (J40) on the running program against the server
+// stand-in, driven through the panels' static entry points and the NetworkUpdater requests their buttons make.
+public class EventsTests
+{
+    private const int Refused = usercmd.NetCmd.MSG_ERROR_ERROR_TRY_TOO_MANY;
+
+    private static Harness Lobby()
+    {
+        Harness h = new Harness();
+        h.StartGameServers();
+        h.StartServer();
+        h.Start();
+        if (!h.StepFor(() => h.Game != null && Static(h, "UICenter", "instance") != null && Harness.Get(Static(h, "UICenter", "instance"), "CurUIPanel").ToString() == "GameName", 60))
+        {
+            h.GameServers.Dispose();
+            h.Dispose();
+            Assert.Fail("the program did not reach the lobby");
+        }
+        IDictionary servers = (IDictionary)h.GameType("Config.ConfigObj.ServerConfig").GetMethod("Get", Type.EmptyTypes).Invoke(null, null);
+        string key = servers.Keys.Cast<string>().First();
+        h.GameType("LocalDataManager").GetProperty("Server").SetValue(null, key);
+        h.GameType("NetworkUpdater").GetMethod("RefreshSeverUrl").Invoke(null, new object[] { key });
+        Login(h, "", "", "OnRecordIDAndAccount");
+        Assert.True(h.StepFor(() => Id(h) != 0));
+        return h;
+    }
+
+    private static object Static(Harness h, string type, string member)
+    {
+        return Harness.Get(null, member, h.GameType(type));
+    }
+
+    private static ulong Id(Harness h)
+    {
+        return (ulong)Static(h, "LocalDataManager", "ID");
+    }
+
+    // NetworkUpdater.instance.<method>(callback, args...): steps until the callback ran (or an error reply reached
+    // ErrCodeTips) and gives its arguments.
+    private static object[] Ask(Harness h, string method, params object[] args)
+    {
+        MethodInfo m = h.GameType("NetworkUpdater").GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length + 1);
+        Type type = m.GetParameters()[0].ParameterType;
+        ParameterExpression[] ps = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+        object[] got = null;
+        Action<object[]> record = a => got = a;
+        Delegate callback = Expression.Lambda(type, Expression.Invoke(Expression.Constant(record),
+            Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object))))), ps).Compile();
+        object net = Static(h, "NetManager", "instance");
+        FieldInfo errors = net.GetType().GetField("OnHttpMsgErrCallBack");
+        Action<object> game = (Action<object>)errors.GetValue(net);
+        object routed = null;
+        errors.SetValue(net, (Action<object>)(err => { routed = err; game(err); }));
+        m.Invoke(Static(h, "NetworkUpdater", "instance"), new object[] { callback }.Concat(args).ToArray());
+        Assert.True(h.StepFor(() => got != null || routed != null), method + " got no answer");
+        errors.SetValue(net, game);
+        return got ?? new[] { routed };
+    }
+
+    private static uint Code(Harness h, string method, params object[] args)
+    {
+        return (uint)Harness.Get(Ask(h, method, args).Last(), "RetCode");
+    }
+
+    private static void Login(Harness h, string account, string password, string handler)
+    {
+        h.StepUntil(() => false, 110); // HttpReqLogo ignores a call within 1.7 s of the last
+        object[] got = Ask(h, "HttpReqLogo", account, password, 0, true);
+        Assert.Null(got[1]);
+        Harness.Call(Static(h, "PlayerHandle", "Instance"), handler, got);
+    }
+
+    // A second account on the server, its password the MD5 of "pw" as the client sends it.
+    private static GameServers.Account Other(Harness h, string device)
+    {
+        GameServers.Account other = h.GameServers.DeviceAccount(device);
+        other.Password = (string)h.GameType("SecretInfo").GetMethod("ToMd5").Invoke(null, new object[] { "pw" });
+        return other;
+    }
+
+    // Runs a panel's handler whose view work stops on the prefab parts that do not ship, after its request went out.
+    private static void Click(Type type, object target, string method, params object[] args)
+    {
+        try
+        {
+            type.GetMethod(method).Invoke(target, args);
+        }
+        catch (TargetInvocationException e) when (e.InnerException is NullReferenceException || e.InnerException is ArgumentOutOfRangeException || e.InnerException is DivideByZeroException)
+        {
+        }
+    }
+
+    [Fact]
+    public void Signin_TodayAndMadeUpDaysTakeMoney_SevenDayRewardCollectedOnceThenRefused()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong id = Id(h);
+            Type panel = h.GameType("SigninPopUIPanel");
+            DateTime today = ((DateTime)Static(h, "UINetData", "SeverTime")).Date;
+            gs.Joined(id, today.AddDays(-6));
+            Func<object> info = () => Static(h, "SigninPopUIPanel", "curInfo");
+
+            // RightButtonPanel's sign-in button: the month asked for, the calendar opened.
+            panel.GetMethod("Show").Invoke(null, null);
+            Assert.True(h.StepFor(() => info() != null && Static(h, "SigninPopUIPanel", "instance") != null));
+            Assert.Equal(6, Static(h, "SigninPopUIPanel", "LeakNum"));
+            Assert.Equal(0, Static(h, "SigninPopUIPanel", "SigninNum"));
+
+            // Today's button, then a made-up day picked six days back: every day since is filled, 100 money each.
+            object calendar = Static(h, "SigninPopUIPanel", "instance");
+            Click(panel, calendar, "SigninClick", new object[] { null });
+            Assert.True(h.StepFor(() => ((IList)Static(h, "SigninPopUIPanel", "CurDays")).Contains(today.Day)));
+            GameServers.Command sign = gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_ADD_SIGNIN);
+            Assert.Equal(new[] { today.Month.ToString(), today.Day.ToString() }, new[] { sign.Args["month"], sign.Args["day"] });
+            panel.GetField("SelectTime").SetValue(null, today.AddDays(-6));
+            panel.GetField("SelectDay").SetValue(null, today.AddDays(-6).Day);
+            Click(panel, calendar, "FillSigninClick", new object[] { null });
+            Assert.True(h.StepFor(() => gs.Money(id) != 1000));
+            Assert.Equal(1000 - 6 * 100, gs.Money(id));
+
+            panel.GetMethod("Show").Invoke(null, null);
+            Assert.True(h.StepFor(() => (int)Static(h, "SigninPopUIPanel", "SigninNum") == 7));
+            Assert.Equal(0, Static(h, "SigninPopUIPanel", "LeakNum"));
+            Assert.Equal(Enumerable.Range(today.Day - 6, 7), ((IList)Static(h, "SigninPopUIPanel", "CurDays")).Cast<int>());
+
+            // The 7-day chest (SigninTakePop's take button): taken once, refused the second time; not yet 14 days.
+            // What Reward7Click opens (it reads the month's chest at index month - 1 of the year's list; the table
+            // lists only the months it covers, so it is looked up by its month here).
+            IList months = (IList)((IDictionary)Static(h, "Config.ConfigObj.CheckinConfig", "CheckinYearDic"))[today.Year];
+            object days7 = Harness.Get(months.Cast<object>().First(m => (int)Harness.Get(m, "Month") == today.Month), "Days7");
+            Type take = h.GameType("SigninTakePop");
+            Click(take, null, "Show", 7, today.Month, days7, true, null, null);
+            Click(take, Static(h, "SigninTakePop", "instance"), "TakeBtn", new object[] { null });
+            Assert.True(h.StepFor(() => gs.Commands.Any(c => c.Cmd == usercmd.NetCmd.MSG_RECV_SREWARD)));
+            panel.GetMethod("Show").Invoke(null, null);
+            Assert.True(h.StepFor(() => (bool)Harness.Get(info(), "Day7Award")));
+            Assert.Equal((uint)Refused, Code(h, "RecvSReward", today.Month, 7));
+            Assert.Equal((uint)Refused, Code(h, "RecvSReward", today.Month, 14));
+        }
+    }
+
+    [Fact]
+    public void RedBag_SentToFans_OpenedAndTakenByAnother()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong sender = Id(h);
+            GameServers.Account fan = Other(h, "fan-device");
+            gs.Follow(fan.Id, sender);
+
+            // RedBagSendPage.RealSend with a text message; one a day.
+            string text = (string)h.GameType("chatspace.ChatUtils").GetMethod("WriteAudioString").Invoke(null, new object[] { "Happy new year", 0, 0f });
+            Assert.Equal(0u, Code(h, "RedSendRedEnvelope", text));
+            Assert.Equal((uint)Refused, Code(h, "RedSendRedEnvelope", text));
+
+            // The fan logs in: RightButtonPanel's check, the list it shows, scratch open, take.
+            Login(h, fan.Name, "pw", "OnRecordIDAndAccountLogo");
+            Assert.Equal(fan.Id, Id(h));
+            object check = Ask(h, "RedRetCheckRedEnvelope")[0];
+            Assert.True((bool)Harness.Get(check, "HaveEnv"));
+            Assert.Equal(1, Harness.Get(check, "UNum"));
+            object list = Ask(h, "RedRetRedEnvelopeList")[0];
+            Click(h.GameType("RedBagMainPopUIPanel"), null, "Show", list);
+            object bag = ((IList)Harness.Get(Static(h, "RedBagMainPopUIPanel", "Info"), "RedEnvs"))[0];
+            Assert.Equal(new object[] { sender, text, 0 }, new[] { Harness.Get(bag, "FromId"), Harness.Get(bag, "Text"), Harness.Get(bag, "State") });
+            string rid = (string)Harness.Get(bag, "Id");
+            Assert.Equal(0u, Code(h, "RedOpenRedEnvelope", rid));
+            Assert.Equal(10, Harness.Get(Ask(h, "RedGetRedEnvelope", rid)[0], "EMoney"));
+            Assert.Equal(1010, gs.Money(fan.Id));
+            Assert.Equal((uint)Refused, Code(h, "RedGetRedEnvelope", rid));
+            Assert.Equal(1u, Harness.Get(Ask(h, "RedRetRedEnvelopeList")[0], "OpenNum"));
+            Assert.False((bool)Harness.Get(Ask(h, "RedRetCheckRedEnvelope")[0], "HaveEnv"));
+        }
+    }
+
+    [Fact]
+    public void DeepLink_AddFriend_FollowsThatPlayerOnce()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            GameServers.Account friend = Other(h, "friend-device");
+            object updater = Static(h, "NetworkUpdater", "instance");
+            // The native side hands the link that opened the app to SetActionUrlParma; the same link again is ignored.
+            Harness.Call(updater, "SetActionUrlParma", "ballgame://addFriend?id=" + friend.Id);
+            Harness.Call(updater, "SetActionUrlParma", "ballgame://addFriend?id=" + friend.Id);
+            Assert.True(h.StepFor(() => friend.Fans.Contains(Id(h))));
+            h.StepUntil(() => false, 10);
+            Assert.Equal(friend.Id.ToString(), Assert.Single(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_ADDFOLLOW).Args["u"]);
+        }
+    }
+
+    [Fact]
+    public void Report_FiledOnce_ThenSeenAsReportedAndRefused()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            string rid = Other(h, "bad-device").Id.ToString();
+            int record = (int)h.GameEnum("ReprotType", "Record");
+            // PlayerMainHomePage asks first; ReportUIPanel files the report with the reason picked.
+            Assert.False((bool)Harness.Get(Ask(h, "CheckReported", record, rid)[0], "Ret"));
+            Assert.Equal(0u, Code(h, "AddReport", record, rid, 2));
+            Assert.True((bool)Harness.Get(Ask(h, "CheckReported", record, rid)[0], "Ret"));
+            Assert.Equal((uint)Refused, Code(h, "AddReport", record, rid, 2));
+            Assert.Equal("2", gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_ADD_REPORT).Args["rtype"]);
+        }
+    }
+
+    [Fact]
+    public void QRCode_OfATeamInvitation_DecodesBackAndAsksToJoinThatTeam()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong id = Id(h);
+            string account = (string)Static(h, "LocalDataManager", "PlayerAccount");
+            Type qr = h.GameType("QRCodePopPanel");
+            // InvideBeInvidePanel's QR button: the leader's invitation with the team's code. The panel's texture part
+            // does not ship: the first Show makes the panel, a texture is given it, the second Show draws the code.
+            object[] invite = { 1, id, account, string.Empty, "T42" };
+            Click(qr, null, "Show", invite);
+            UnityEngine.Component texture = UnityEngine.Engine.CreatePlaceholder("QRTexture").AddComponent(typeof(UITexture));
+            qr.GetField("QRTexture", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Harness.Get(null, "instance", qr), texture);
+            Click(qr, null, "Show", invite);
+            UnityEngine.Texture2D picture = (UnityEngine.Texture2D)((UITexture)texture).mainTexture;
+
+            // QRScanerPopUIPanel's reading of the picture, and what it does with the text.
+            string text = null;
+            Harness.Call(Static(h, "ShareTool", "Instance"), "ReadQRCode", picture.GetPixels(), picture.width, picture.height, (Action<string>)(t => text = t));
+            Assert.Equal("http://127.0.0.1:18080/share?id=" + id + "&Account=" + Uri.EscapeDataString(account) + "&1=&QRCode=T42", text);
+            Assert.True((bool)h.GameType("QRScanerPopUIPanel").GetMethod("HandleQRText").Invoke(null, new object[] { text }));
+            Assert.NotNull(Harness.Get(Static(h, "NetworkUpdater", "instance"), "DoInviteOK"));
+        }
+    }
+}
