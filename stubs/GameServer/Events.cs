@@ -47,9 +47,9 @@ namespace GameServer
             lock (sync) { joined[id] = day.Date; }
         }
 
-        static DateTime Today
+        DateTime Today
         {
-            get { return DateTime.UtcNow.AddHours(8).Date; }
+            get { return Now.UtcDateTime.AddHours(8).Date; }
         }
 
         // The tables the resource server serves next to the program (res/common/config).
@@ -77,15 +77,15 @@ namespace GameServer
         }
 
         // A day of the last twelve months by its month and day.
-        static DateTime? AskedDay(Dictionary<string, string> args)
+        DateTime? AskedDay(string monthText, string dayText)
         {
             int month, day;
-            if (!int.TryParse(Arg(args, "month"), out month) || month < 1 || month > 12)
+            if (!int.TryParse(monthText, out month) || month < 1 || month > 12)
             {
                 return null;
             }
             int year = month > Today.Month ? Today.Year - 1 : Today.Year;
-            int.TryParse(Arg(args, "day"), out day);
+            int.TryParse(dayText, out day);
             return day >= 1 && day <= DateTime.DaysInMonth(year, month) ? new DateTime(year, month, day) : (DateTime?)null;
         }
 
@@ -158,7 +158,7 @@ namespace GameServer
                     return Reply(info);
                 case NetCmd.MSG_ADD_SIGNIN:
                     days = Signed(self);
-                    asked = AskedDay(args);
+                    asked = AskedDay(Arg(args, "month"), Arg(args, "day"));
                     if (asked != Today || days.Contains(Today))
                     {
                         return Error(Refused);
@@ -170,7 +170,7 @@ namespace GameServer
                 case NetCmd.MSG_ADD_SIGNIN_ADB:
                     // Every unsigned day from the one asked up to yesterday, at the table's price a day.
                     days = Signed(self);
-                    asked = AskedDay(args);
+                    asked = AskedDay(Arg(args, "month"), Arg(args, "day"));
                     List<DateTime> fill = new List<DateTime>();
                     for (DateTime day = asked ?? Today; day < Today; day = day.AddDays(1))
                     {
@@ -196,7 +196,7 @@ namespace GameServer
                     // The 7/14/28-day reward of a month ("day"), once, when that many days of it are signed.
                     days = Signed(self);
                     int need;
-                    asked = AskedDay(new Dictionary<string, string> { { "month", Arg(args, "month") }, { "day", "1" } });
+                    asked = AskedDay(Arg(args, "month"), "1");
                     int.TryParse(Arg(args, "day"), out need);
                     string key = asked == null ? null : self.Id + "/" + asked.Value.Year + "/" + asked.Value.Month + "/" + need;
                     if (key == null || (need != 7 && need != 14 && need != 28) || days.Count(d => d.Year == asked.Value.Year && d.Month == asked.Value.Month) < need || !signRewards.Add(key))

@@ -55,6 +55,14 @@ namespace GameServer
             get { lock (sync) { return new List<Command>(commands); } }
         }
 
+        // The servers' clock (the client takes its time from the login reply); tests may set it.
+        public DateTimeOffset Now
+        {
+            get { return DateTimeOffset.UtcNow + ClockShift; }
+        }
+
+        public TimeSpan ClockShift;
+
         public int HttpPort
         {
             get { return http.Port; }
@@ -229,7 +237,7 @@ namespace GameServer
             a.LoginDevice = Arg(args, "dev");
             string key = Guid.NewGuid().ToString("N");
             sessions[key] = a;
-            HttpResponse res = Reply(new RetLoginMsg { Id = a.Id, Account = a.Name, IsNewbie = a.Newbie, TimeNow = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+            HttpResponse res = Reply(new RetLoginMsg { Id = a.Id, Account = a.Name, IsNewbie = a.Newbie, TimeNow = Now.ToUnixTimeSeconds() });
             res.Headers["Set-Cookie"] = CookieName + "=" + key + "; Path=/";
             return res;
         }

@@ -1,23 +1,81 @@
-// Stand-in for the game server's match start: MSG_INTO_F_ROOM sends the player to the room server with a key.
+// Stand-in for the game server's match commands: MSG_INTO_F_ROOM sends the player to the room server with a key,
+// MSG_REQ_CONNECT_CHECK tells a player back in the lobby of the room still running; flash tickets and their shop.
 using System.Collections.Generic;
+using System.Linq;
 using usercmd;
 
 namespace GameServer
 {
     public partial class GameServers
     {
+        public const int StartEMoney = 150;
+        // No error code tells of short money or a used-up offer: the generic "try again later".
+        const int TicketRefused = NetCmd.MSG_ERROR_ERROR_TRY_TOO_MANY;
+
+        // An offer of the ticket shop (the client lists it from ShopConfig, EquipType 10): Num tickets for Price
+        // money, Times times at most.
+        public class TicketOffer
+        {
+            public int Id, Price, Num, Times;
+        }
+
+        public readonly List<TicketOffer> TicketOffers = new List<TicketOffer> { new TicketOffer { Id = 10001, Price = 100, Num = 1, Times = 5 } };
+
         // The room of the free and flash matches (model 0 and 5); it starts with the first player sent to it.
         public readonly RoomServer Room = new RoomServer();
 
+        readonly Dictionary<ulong, int> emoney = new Dictionary<ulong, int>();
+        readonly Dictionary<ulong, int> tickets = new Dictionary<ulong, int>();
+        readonly Dictionary<(ulong, int), int> bought = new Dictionary<(ulong, int), int>();
+
+        // The money tickets are bought with.
+        public int EMoney(ulong id)
+        {
+            lock (sync) { int m; return emoney.TryGetValue(id, out m) ? m : StartEMoney; }
+        }
+
+        public int Tickets(ulong id)
+        {
+            lock (sync) { int t; return tickets.TryGetValue(id, out t) ? t : 0; }
+        }
+
         HttpResponse AnswerRoom(int cmd, Dictionary<string, string> args, Account self)
         {
-            if (cmd != NetCmd.MSG_INTO_F_ROOM)
+            switch (cmd)
             {
-                return null;
+                case NetCmd.MSG_INTO_F_ROOM:
+                case NetCmd.MSG_REQ_CONNECT_CHECK:
+                case NetCmd.MSG_RET_QUICK_TICKET_LIST:
+                case NetCmd.MSG_RET_TICKET_LIST:
+                case NetCmd.MSG_BUY_TICKET:
+                    break;
+                default:
+                    return null;
             }
             if (self == null)
             {
                 return Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID);
+            }
+            switch (cmd)
+            {
+                case NetCmd.MSG_REQ_CONNECT_CHECK:
+                    return Reply(Room.CheckConnect(self.Id));
+                case NetCmd.MSG_RET_QUICK_TICKET_LIST:
+                    return Reply(new RetQuickTicket { TicketNum = Tickets(self.Id), Playing = Tickets(self.Id) > 0 });
+                case NetCmd.MSG_RET_TICKET_LIST:
+                    var list = new RetTicketList { EMoney = EMoney(self.Id), TicketNum = Tickets(self.Id) };
+                    list.Tickets.AddRange(TicketOffers.Select(o => new RetTicketList.TicketNode { Id = o.Id, Num = Bought(self.Id, o.Id) }));
+                    return Reply(list);
+                case NetCmd.MSG_BUY_TICKET:
+                    TicketOffer offer = TicketOffers.FirstOrDefault(o => o.Id.ToString() == Arg(args, "id"));
+                    if (offer == null || EMoney(self.Id) < offer.Price || Bought(self.Id, offer.Id) >= offer.Times)
+                    {
+                        return Error(TicketRefused);
+                    }
+                    emoney[self.Id] = EMoney(self.Id) - offer.Price;
+                    tickets[self.Id] = Tickets(self.Id) + offer.Num;
+                    bought[(self.Id, offer.Id)] = Bought(self.Id, offer.Id) + 1;
+                    return Reply(null);
             }
             if (Room.Port == 0)
             {
@@ -26,6 +84,12 @@ namespace GameServer
             int model;
             int.TryParse(Arg(args, "model"), out model);
             return Reply(Room.Admit(self.Id, self.Name, model));
+        }
+
+        int Bought(ulong id, int offer)
+        {
+            int n;
+            return bought.TryGetValue((id, offer), out n) ? n : 0;
         }
     }
 }

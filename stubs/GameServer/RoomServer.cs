@@ -26,6 +26,7 @@ namespace GameServer
         public const int FlashLives = 3;        // flash rooms (model 5): lives, then the end of the player's match
 
         public int RoomSeconds = 300;
+        public uint SpawnScore = StartScore;    // a player's ball at (re)spawn
 
         private class Ball
         {
@@ -121,6 +122,21 @@ namespace GameServer
                 keys[key] = new Player { Id = id, Name = name, Flash = model == 5, Lives = model == 5 ? FlashLives : 0 };
             }
             return new RetIntoFRoom { Err = 0, Addr = Address, Key = key };
+        }
+
+        // MSG_REQ_CONNECT_CHECK: whether the player still has a place in the running room (after a lost connection),
+        // its model and the seconds left.
+        public RetCheckConnect CheckConnect(ulong id)
+        {
+            lock (sync)
+            {
+                Player p;
+                if (!players.TryGetValue(id, out p))
+                {
+                    return new RetCheckConnect();
+                }
+                return new RetCheckConnect { NeedConn = true, Model = p.Flash ? 5u : 0u, ETime = (uint)Math.Max(0, RoomSeconds - ticks * StepMs / 1000) };
+            }
         }
 
         private void Reset()
@@ -347,10 +363,10 @@ namespace GameServer
         {
             p.Alive = true;
             p.BornTick = ticks;
-            p.MaxScore = StartScore / 100;
+            p.MaxScore = SpawnScore / 100;
             if (!BallsOf(p.Id).Any())
             {
-                NewBall(p.Id, 1, SpawnX, SpawnY, StartScore);
+                NewBall(p.Id, 1, SpawnX, SpawnY, SpawnScore);
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Reflection;
 using GameServer;
 using Xunit;
@@ -12,77 +11,11 @@ public class EventsTests
 {
     private const int Refused = usercmd.NetCmd.MSG_ERROR_ERROR_TRY_TOO_MANY;
 
-    private static Harness Lobby()
-    {
-        Harness h = new Harness();
-        h.StartGameServers();
-        h.StartServer();
-        h.Start();
-        if (!h.StepFor(() => h.Game != null && Static(h, "UICenter", "instance") != null && Harness.Get(Static(h, "UICenter", "instance"), "CurUIPanel").ToString() == "GameName", 60))
-        {
-            h.GameServers.Dispose();
-            h.Dispose();
-            Assert.Fail("the program did not reach the lobby");
-        }
-        IDictionary servers = (IDictionary)h.GameType("Config.ConfigObj.ServerConfig").GetMethod("Get", Type.EmptyTypes).Invoke(null, null);
-        string key = servers.Keys.Cast<string>().First();
-        h.GameType("LocalDataManager").GetProperty("Server").SetValue(null, key);
-        h.GameType("NetworkUpdater").GetMethod("RefreshSeverUrl").Invoke(null, new object[] { key });
-        Login(h, "", "", "OnRecordIDAndAccount");
-        Assert.True(h.StepFor(() => Id(h) != 0));
-        return h;
-    }
-
-    private static object Static(Harness h, string type, string member)
-    {
-        return Harness.Get(null, member, h.GameType(type));
-    }
-
-    private static ulong Id(Harness h)
-    {
-        return (ulong)Static(h, "LocalDataManager", "ID");
-    }
-
-    // NetworkUpdater.instance.<method>(callback, args...): steps until the callback ran (or an error reply reached
-    // ErrCodeTips) and gives its arguments.
-    private static object[] Ask(Harness h, string method, params object[] args)
-    {
-        MethodInfo m = h.GameType("NetworkUpdater").GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length + 1);
-        Type type = m.GetParameters()[0].ParameterType;
-        ParameterExpression[] ps = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
-        object[] got = null;
-        Action<object[]> record = a => got = a;
-        Delegate callback = Expression.Lambda(type, Expression.Invoke(Expression.Constant(record),
-            Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object))))), ps).Compile();
-        object net = Static(h, "NetManager", "instance");
-        FieldInfo errors = net.GetType().GetField("OnHttpMsgErrCallBack");
-        Action<object> game = (Action<object>)errors.GetValue(net);
-        object routed = null;
-        errors.SetValue(net, (Action<object>)(err => { routed = err; game(err); }));
-        m.Invoke(Static(h, "NetworkUpdater", "instance"), new object[] { callback }.Concat(args).ToArray());
-        Assert.True(h.StepFor(() => got != null || routed != null), method + " got no answer");
-        errors.SetValue(net, game);
-        return got ?? new[] { routed };
-    }
-
-    private static uint Code(Harness h, string method, params object[] args)
-    {
-        return (uint)Harness.Get(Ask(h, method, args).Last(), "RetCode");
-    }
-
-    private static void Login(Harness h, string account, string password, string handler)
-    {
-        h.StepUntil(() => false, 110); // HttpReqLogo ignores a call within 1.7 s of the last
-        object[] got = Ask(h, "HttpReqLogo", account, password, 0, true);
-        Assert.Null(got[1]);
-        Harness.Call(Static(h, "PlayerHandle", "Instance"), handler, got);
-    }
-
     // A second account on the server, its password the MD5 of "pw" as the client sends it.
     private static GameServers.Account Other(Harness h, string device)
     {
         GameServers.Account other = h.GameServers.DeviceAccount(device);
-        other.Password = (string)h.GameType("SecretInfo").GetMethod("ToMd5").Invoke(null, new object[] { "pw" });
+        other.Password = Harness.Md5("pw");
         return other;
     }
 
@@ -101,25 +34,27 @@ public class EventsTests
     [Fact]
     public void Signin_TodayAndMadeUpDaysTakeMoney_SevenDayRewardCollectedOnceThenRefused()
     {
-        using (Harness h = Lobby())
+        // A fixed day the shipped CheckinConfig covers (2026-2028), late enough in its month that six days back
+        // stay in it: 12:00 of 18 December in the servers' and the client's UTC+8.
+        using (Harness h = Harness.Lobby(clock: new DateTimeOffset(2026, 12, 18, 4, 0, 0, TimeSpan.Zero)))
         using (GameServers gs = h.GameServers)
         {
-            ulong id = Id(h);
+            ulong id = h.Id();
             Type panel = h.GameType("SigninPopUIPanel");
-            DateTime today = ((DateTime)Static(h, "UINetData", "SeverTime")).Date;
+            DateTime today = ((DateTime)h.Static("UINetData", "SeverTime")).Date;
             gs.Joined(id, today.AddDays(-6));
-            Func<object> info = () => Static(h, "SigninPopUIPanel", "curInfo");
+            Func<object> info = () => h.Static("SigninPopUIPanel", "curInfo");
 
             // RightButtonPanel's sign-in button: the month asked for, the calendar opened.
             panel.GetMethod("Show").Invoke(null, null);
-            Assert.True(h.StepFor(() => info() != null && Static(h, "SigninPopUIPanel", "instance") != null));
-            Assert.Equal(6, Static(h, "SigninPopUIPanel", "LeakNum"));
-            Assert.Equal(0, Static(h, "SigninPopUIPanel", "SigninNum"));
+            Assert.True(h.StepFor(() => info() != null && h.Static("SigninPopUIPanel", "instance") != null));
+            Assert.Equal(6, h.Static("SigninPopUIPanel", "LeakNum"));
+            Assert.Equal(0, h.Static("SigninPopUIPanel", "SigninNum"));
 
             // Today's button, then a made-up day picked six days back: every day since is filled, 100 money each.
-            object calendar = Static(h, "SigninPopUIPanel", "instance");
+            object calendar = h.Static("SigninPopUIPanel", "instance");
             Click(panel, calendar, "SigninClick", new object[] { null });
-            Assert.True(h.StepFor(() => ((IList)Static(h, "SigninPopUIPanel", "CurDays")).Contains(today.Day)));
+            Assert.True(h.StepFor(() => ((IList)h.Static("SigninPopUIPanel", "CurDays")).Contains(today.Day)));
             GameServers.Command sign = gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_ADD_SIGNIN);
             Assert.Equal(new[] { today.Month.ToString(), today.Day.ToString() }, new[] { sign.Args["month"], sign.Args["day"] });
             panel.GetField("SelectTime").SetValue(null, today.AddDays(-6));
@@ -129,73 +64,73 @@ public class EventsTests
             Assert.Equal(1000 - 6 * 100, gs.Money(id));
 
             panel.GetMethod("Show").Invoke(null, null);
-            Assert.True(h.StepFor(() => (int)Static(h, "SigninPopUIPanel", "SigninNum") == 7));
-            Assert.Equal(0, Static(h, "SigninPopUIPanel", "LeakNum"));
-            Assert.Equal(Enumerable.Range(today.Day - 6, 7), ((IList)Static(h, "SigninPopUIPanel", "CurDays")).Cast<int>());
+            Assert.True(h.StepFor(() => (int)h.Static("SigninPopUIPanel", "SigninNum") == 7));
+            Assert.Equal(0, h.Static("SigninPopUIPanel", "LeakNum"));
+            Assert.Equal(Enumerable.Range(today.Day - 6, 7), ((IList)h.Static("SigninPopUIPanel", "CurDays")).Cast<int>());
 
             // The 7-day chest (SigninTakePop's take button): taken once, refused the second time; not yet 14 days.
             // What Reward7Click opens (it reads the month's chest at index month - 1 of the year's list; the table
             // lists only the months it covers, so it is looked up by its month here).
-            IList months = (IList)((IDictionary)Static(h, "Config.ConfigObj.CheckinConfig", "CheckinYearDic"))[today.Year];
+            IList months = (IList)((IDictionary)h.Static("Config.ConfigObj.CheckinConfig", "CheckinYearDic"))[today.Year];
             object days7 = Harness.Get(months.Cast<object>().First(m => (int)Harness.Get(m, "Month") == today.Month), "Days7");
             Type take = h.GameType("SigninTakePop");
             Click(take, null, "Show", 7, today.Month, days7, true, null, null);
-            Click(take, Static(h, "SigninTakePop", "instance"), "TakeBtn", new object[] { null });
+            Click(take, h.Static("SigninTakePop", "instance"), "TakeBtn", new object[] { null });
             Assert.True(h.StepFor(() => gs.Commands.Any(c => c.Cmd == usercmd.NetCmd.MSG_RECV_SREWARD)));
             panel.GetMethod("Show").Invoke(null, null);
             Assert.True(h.StepFor(() => (bool)Harness.Get(info(), "Day7Award")));
-            Assert.Equal((uint)Refused, Code(h, "RecvSReward", today.Month, 7));
-            Assert.Equal((uint)Refused, Code(h, "RecvSReward", today.Month, 14));
+            Assert.Equal((uint)Refused, h.Code("RecvSReward", today.Month, 7));
+            Assert.Equal((uint)Refused, h.Code("RecvSReward", today.Month, 14));
         }
     }
 
     [Fact]
     public void RedBag_SentToFans_OpenedAndTakenByAnother()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby())
         using (GameServers gs = h.GameServers)
         {
-            ulong sender = Id(h);
+            ulong sender = h.Id();
             GameServers.Account fan = Other(h, "fan-device");
             gs.Follow(fan.Id, sender);
 
             // RedBagSendPage.RealSend with a text message; one a day.
             string text = (string)h.GameType("chatspace.ChatUtils").GetMethod("WriteAudioString").Invoke(null, new object[] { "Happy new year", 0, 0f });
-            Assert.Equal(0u, Code(h, "RedSendRedEnvelope", text));
-            Assert.Equal((uint)Refused, Code(h, "RedSendRedEnvelope", text));
+            Assert.Equal(0u, h.Code("RedSendRedEnvelope", text));
+            Assert.Equal((uint)Refused, h.Code("RedSendRedEnvelope", text));
 
             // The fan logs in: RightButtonPanel's check, the list it shows, scratch open, take.
-            Login(h, fan.Name, "pw", "OnRecordIDAndAccountLogo");
-            Assert.Equal(fan.Id, Id(h));
-            object check = Ask(h, "RedRetCheckRedEnvelope")[0];
+            h.Login(fan.Name, "pw", "OnRecordIDAndAccountLogo");
+            Assert.Equal(fan.Id, h.Id());
+            object check = h.Ask("RedRetCheckRedEnvelope")[0];
             Assert.True((bool)Harness.Get(check, "HaveEnv"));
             Assert.Equal(1, Harness.Get(check, "UNum"));
-            object list = Ask(h, "RedRetRedEnvelopeList")[0];
+            object list = h.Ask("RedRetRedEnvelopeList")[0];
             Click(h.GameType("RedBagMainPopUIPanel"), null, "Show", list);
-            object bag = ((IList)Harness.Get(Static(h, "RedBagMainPopUIPanel", "Info"), "RedEnvs"))[0];
+            object bag = ((IList)Harness.Get(h.Static("RedBagMainPopUIPanel", "Info"), "RedEnvs"))[0];
             Assert.Equal(new object[] { sender, text, 0 }, new[] { Harness.Get(bag, "FromId"), Harness.Get(bag, "Text"), Harness.Get(bag, "State") });
             string rid = (string)Harness.Get(bag, "Id");
-            Assert.Equal(0u, Code(h, "RedOpenRedEnvelope", rid));
-            Assert.Equal(10, Harness.Get(Ask(h, "RedGetRedEnvelope", rid)[0], "EMoney"));
+            Assert.Equal(0u, h.Code("RedOpenRedEnvelope", rid));
+            Assert.Equal(10, Harness.Get(h.Ask("RedGetRedEnvelope", rid)[0], "EMoney"));
             Assert.Equal(1010, gs.Money(fan.Id));
-            Assert.Equal((uint)Refused, Code(h, "RedGetRedEnvelope", rid));
-            Assert.Equal(1u, Harness.Get(Ask(h, "RedRetRedEnvelopeList")[0], "OpenNum"));
-            Assert.False((bool)Harness.Get(Ask(h, "RedRetCheckRedEnvelope")[0], "HaveEnv"));
+            Assert.Equal((uint)Refused, h.Code("RedGetRedEnvelope", rid));
+            Assert.Equal(1u, Harness.Get(h.Ask("RedRetRedEnvelopeList")[0], "OpenNum"));
+            Assert.False((bool)Harness.Get(h.Ask("RedRetCheckRedEnvelope")[0], "HaveEnv"));
         }
     }
 
     [Fact]
     public void DeepLink_AddFriend_FollowsThatPlayerOnce()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby())
         using (GameServers gs = h.GameServers)
         {
             GameServers.Account friend = Other(h, "friend-device");
-            object updater = Static(h, "NetworkUpdater", "instance");
+            object updater = h.Static("NetworkUpdater", "instance");
             // The native side hands the link that opened the app to SetActionUrlParma; the same link again is ignored.
             Harness.Call(updater, "SetActionUrlParma", "ballgame://addFriend?id=" + friend.Id);
             Harness.Call(updater, "SetActionUrlParma", "ballgame://addFriend?id=" + friend.Id);
-            Assert.True(h.StepFor(() => friend.Fans.Contains(Id(h))));
+            Assert.True(h.StepFor(() => friend.Fans.Contains(h.Id())));
             h.StepUntil(() => false, 10);
             Assert.Equal(friend.Id.ToString(), Assert.Single(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_ADDFOLLOW).Args["u"]);
         }
@@ -204,16 +139,16 @@ public class EventsTests
     [Fact]
     public void Report_FiledOnce_ThenSeenAsReportedAndRefused()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby())
         using (GameServers gs = h.GameServers)
         {
             string rid = Other(h, "bad-device").Id.ToString();
             int record = (int)h.GameEnum("ReprotType", "Record");
             // PlayerMainHomePage asks first; ReportUIPanel files the report with the reason picked.
-            Assert.False((bool)Harness.Get(Ask(h, "CheckReported", record, rid)[0], "Ret"));
-            Assert.Equal(0u, Code(h, "AddReport", record, rid, 2));
-            Assert.True((bool)Harness.Get(Ask(h, "CheckReported", record, rid)[0], "Ret"));
-            Assert.Equal((uint)Refused, Code(h, "AddReport", record, rid, 2));
+            Assert.False((bool)Harness.Get(h.Ask("CheckReported", record, rid)[0], "Ret"));
+            Assert.Equal(0u, h.Code("AddReport", record, rid, 2));
+            Assert.True((bool)Harness.Get(h.Ask("CheckReported", record, rid)[0], "Ret"));
+            Assert.Equal((uint)Refused, h.Code("AddReport", record, rid, 2));
             Assert.Equal("2", gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_ADD_REPORT).Args["rtype"]);
         }
     }
@@ -221,11 +156,11 @@ public class EventsTests
     [Fact]
     public void QRCode_OfATeamInvitation_DecodesBackAndAsksToJoinThatTeam()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby())
         using (GameServers gs = h.GameServers)
         {
-            ulong id = Id(h);
-            string account = (string)Static(h, "LocalDataManager", "PlayerAccount");
+            ulong id = h.Id();
+            string account = (string)h.Static("LocalDataManager", "PlayerAccount");
             Type qr = h.GameType("QRCodePopPanel");
             // InvideBeInvidePanel's QR button: the leader's invitation with the team's code. The panel's texture part
             // does not ship: the first Show makes the panel, a texture is given it, the second Show draws the code.
@@ -238,10 +173,10 @@ public class EventsTests
 
             // QRScanerPopUIPanel's reading of the picture, and what it does with the text.
             string text = null;
-            Harness.Call(Static(h, "ShareTool", "Instance"), "ReadQRCode", picture.GetPixels(), picture.width, picture.height, (Action<string>)(t => text = t));
+            Harness.Call(h.Static("ShareTool", "Instance"), "ReadQRCode", picture.GetPixels(), picture.width, picture.height, (Action<string>)(t => text = t));
             Assert.Equal("http://127.0.0.1:18080/share?id=" + id + "&Account=" + Uri.EscapeDataString(account) + "&1=&QRCode=T42", text);
             Assert.True((bool)h.GameType("QRScanerPopUIPanel").GetMethod("HandleQRText").Invoke(null, new object[] { text }));
-            Assert.NotNull(Harness.Get(Static(h, "NetworkUpdater", "instance"), "DoInviteOK"));
+            Assert.NotNull(Harness.Get(h.Static("NetworkUpdater", "instance"), "DoInviteOK"));
         }
     }
 }

@@ -1,10 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using GameServer;
 using UnityEngine;
+using Xunit;
 
 // Starts the program as the Player does: engine on a temp root, resource server on loopback over a copy of the
 // shipped res folder, the scene roots as placeholders, Driver added; then steps frames.
@@ -141,6 +144,125 @@ public sealed class Harness : IDisposable
         string config = Path.Combine(Served, "common/config/ServerConfig.xml");
         File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:" + GameServers.Port, "127.0.0.1:" + GameServers.HttpPort));
         return GameServers;
+    }
+
+    // Starts the game servers (on a free port; served: a change to the served tables first), the resource server
+    // and the program up to the lobby; then, the servers' clock set to the one given, logs in by device unless told
+    // not to. Dispose its GameServers too.
+    public static Harness Lobby(bool login = true, Action<Harness> served = null, DateTimeOffset? clock = null)
+    {
+        Harness h = new Harness();
+        h.StartGameServers();
+        served?.Invoke(h);
+        if (!h.StartToLobby())
+        {
+            h.GameServers.Dispose();
+            h.Dispose();
+            Assert.Fail("the program did not reach the lobby");
+        }
+        if (clock.HasValue)
+        {
+            h.GameServers.ClockShift = clock.Value - DateTimeOffset.UtcNow;
+        }
+        if (login)
+        {
+            h.LogInByDevice();
+            Assert.True(h.StepFor(() => h.Id() != 0));
+        }
+        return h;
+    }
+
+    // Starts the resource server and the program, and steps until UICenter shows the GameName lobby.
+    public bool StartToLobby(double seconds = 60)
+    {
+        StartServer();
+        Start();
+        return StepFor(() => CurrentPanel() == "GameName", seconds);
+    }
+
+    // UICenter.instance of the loaded game (null before it is made), and the name of its current panel.
+    public object Center
+    {
+        get { return Game == null ? null : Static("UICenter", "instance"); }
+    }
+
+    public string CurrentPanel()
+    {
+        object center = Center;
+        return center == null ? null : Get(center, "CurUIPanel").ToString();
+    }
+
+    // What the lobby does once a server answers its /echo probe: choose the first server of ServerConfig.
+    public void ChooseFirstServer()
+    {
+        IDictionary servers = (IDictionary)GameType("Config.ConfigObj.ServerConfig").GetMethod("Get", Type.EmptyTypes).Invoke(null, null);
+        string key = servers.Keys.Cast<string>().First();
+        GameType("LocalDataManager").GetProperty("Server").SetValue(null, key);
+        GameType("NetworkUpdater").GetMethod("RefreshSeverUrl").Invoke(null, new object[] { key });
+    }
+
+    // ... and log in by device, the reply handed to PlayerHandle.OnRecordIDAndAccount.
+    public void LogInByDevice()
+    {
+        ChooseFirstServer();
+        Login("", "", "OnRecordIDAndAccount");
+    }
+
+    // A static member of a type of the loaded game.
+    public object Static(string type, string member)
+    {
+        return Get(null, member, GameType(type));
+    }
+
+    // LocalDataManager.ID: the player logged in (0 before).
+    public ulong Id()
+    {
+        return (ulong)Static("LocalDataManager", "ID");
+    }
+
+    // The MD5 of a secret as the client sends it (32 lower-case hex digits), computed apart from the game's.
+    public static string Md5(string text)
+    {
+        return Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(text)));
+    }
+
+    // NetworkUpdater.instance.<method>(callback, args...): steps until the callback ran (or an error reply reached
+    // ErrCodeTips) and gives its arguments (or the error reply).
+    public object[] Ask(string method, params object[] args)
+    {
+        MethodInfo m = GameType("NetworkUpdater").GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length + 1);
+        Type type = m.GetParameters()[0].ParameterType;
+        ParameterExpression[] ps = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+        object[] got = null;
+        Action<object[]> record = a => got = a;
+        Delegate callback = Expression.Lambda(type, Expression.Invoke(Expression.Constant(record),
+            Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object))))), ps).Compile();
+        // An error reply goes to ErrCodeTips first, whose message box may stop on the missing prefab parts.
+        object net = Static("NetManager", "instance");
+        FieldInfo errors = net.GetType().GetField("OnHttpMsgErrCallBack");
+        Action<object> game = (Action<object>)errors.GetValue(net);
+        object routed = null;
+        errors.SetValue(net, (Action<object>)(err => { routed = err; game(err); }));
+        m.Invoke(Static("NetworkUpdater", "instance"), new object[] { callback }.Concat(args).ToArray());
+        Assert.True(StepFor(() => got != null || routed != null), method + " got no answer");
+        errors.SetValue(net, game);
+        return got ?? new[] { routed };
+    }
+
+    // The reply code of an acknowledgement (0 done).
+    public uint Code(string method, params object[] args)
+    {
+        return (uint)Get(Ask(method, args).Last(), "RetCode");
+    }
+
+    // HttpReqLogo (which ignores a call within 1.7 s of the last) with the reply handed to a panel's handler
+    // (PlayerHandle.Instance's by default).
+    public void Login(string account, string password, string handler, object panel = null)
+    {
+        StepUntil(() => false, 110);
+        object[] got = Ask("HttpReqLogo", account, password, 0, true);
+        Assert.Null(got[1]);
+        Call(panel ?? Static("PlayerHandle", "Instance"), handler, got);
     }
 
     public void Dispose()

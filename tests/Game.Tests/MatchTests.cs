@@ -18,10 +18,11 @@ public class MatchTests
         public dynamic Center, Pm;
         private readonly Dictionary<int, int> seen = new Dictionary<int, int>();
 
-        public Match(int model = 0)
+        public Match(int model = 0, uint score = RoomServer.StartScore)
         {
             Room = H.StartGameServers().Room;
             Room.AutoTick = false;
+            Room.SpawnScore = score;
             H.StartServer();
             H.Start();
             Assert.True(H.StepFor(() => H.Game != null && Static("UICenter", "instance") != null && Panel == "GameName"));
@@ -125,9 +126,14 @@ public class MatchTests
             {
                 action();
             }
-            catch (Exception e) when (e is NullReferenceException || e is ArgumentException)
+            catch (Exception e) when (Art(e) || (e is TargetInvocationException && Art(e.InnerException)))
             {
             }
+        }
+
+        private static bool Art(Exception e)
+        {
+            return e is NullReferenceException || e is ArgumentException;
         }
 
         public void Dispose()
@@ -239,6 +245,106 @@ public class MatchTests
             Assert.Equal("FlashOver", m.Panel);
             Assert.Equal(10, (int)m.Static("FlashOverUIPanel", "RewardList")); // rank 2 of 2
             Assert.Equal(0, (int)m.Static("PlayerManager", "HeartCount"));
+        }
+    }
+
+    [Fact]
+    public void LostConnection_LobbyOffersTheRunningRoomAndRejoins()
+    {
+        using (Match m = new Match())
+        {
+            // The login before the match asked, and with no room running the box stayed shut.
+            Type box = m.H.GameType("ToReconectBoxPanel");
+            Assert.Contains(m.H.GameServers.Commands, c => c.Cmd == usercmd.NetCmd.MSG_REQ_CONNECT_CHECK);
+            Assert.Null(Harness.Get(null, "instance", box));
+
+            // Back in the lobby with the room still running (its exit button), and logged in again as OnLostConnect
+            // does: the login's connect check offers the room.
+            Match.Click(() => m.Pm.LeaveRoom());
+            Engine.Frames(120); // past HttpReqLogo's 1.7 s guard
+            object nu = m.Static("NetworkUpdater", "instance"), handle = m.Static("PlayerHandle", "Instance");
+            MethodInfo relogin = nu.GetType().GetMethod("HttpReqLogo");
+            relogin.Invoke(nu, new object[] { Delegate.CreateDelegate(relogin.GetParameters()[0].ParameterType, handle, "OnRecordIDAndAccount"), null, null, 0, true });
+            Assert.True(m.Wait(() => Harness.Get(null, "instance", box) != null));
+            Assert.Equal("GameName", m.Panel);
+            object panel = Harness.Get(null, "instance", box);
+            object check = Harness.Get(panel, "curCheckConnect");
+            Assert.True((bool)Harness.Get(check, "NeedConn"));
+            Assert.Equal(0u, (uint)Harness.Get(check, "Model"));
+            Assert.Equal((uint)m.Room.RoomSeconds, (uint)Harness.Get(check, "ETime"));
+
+            // Its connect button: the free match again, the same ball.
+            m.Room.Tick();
+            Match.Click(() => Harness.Call(panel, "ToConect", new object[] { null }));
+            Assert.True(m.Wait(() => m.Panel == "PlayerInGame" && m.Pm.SelfPlayerBalls.Count == 1));
+            Assert.Equal(2, m.H.GameServers.Commands.Count(c => c.Cmd == usercmd.NetCmd.MSG_INTO_F_ROOM));
+        }
+    }
+
+    [Fact]
+    public void HeartbeatAndFeed_AnsweredByTheRoom()
+    {
+        using (Match m = new Match(0, 3000))
+        {
+            // An idle second sends the heartbeat; its answer gives the ping the HUD shows.
+            object pm = m.Static("PlayerManager", "instance");
+            pm.GetType().GetField("PingTimeSpan").SetValue(pm, TimeSpan.FromHours(1));
+            // The login result's handler stops at the in-game panel's parts (art is not shipped) before it marks the
+            // room login done, as it would next.
+            object net = m.Static("NetManager", "instance");
+            net.GetType().GetField("LoginOk").SetValue(net, true);
+            Assert.True(m.Wait(() => ((TimeSpan)Harness.Get(pm, "PingTimeSpan")).TotalSeconds < 1));
+            Assert.Contains(usercmd.NetCmd.MSG_SER_HEARTBEAT, m.Room.Received);
+
+            // Spit: the ball gives a feed ball of its mass away.
+            Match.Click(() => Harness.Call(pm, "SelfPlayerEvent", m.H.GameEnum("PlayerInGameButton+ButtonType", "Spit")));
+            m.Steps(1, usercmd.NetCmd.MSG_FEED);
+            Assert.True(m.Wait(() => m.Pm.BallDic.Count == 3 + RoomServer.FoodCount)); // the feed ball next to the bot and foods
+            Assert.Equal((3000 - RoomServer.FeedScore) / 100f, (float)m.Ball(0).SelfDC.Score);
+            Assert.Equal(1, (int)m.Pm.SelfPlayerBalls.Count);
+        }
+    }
+
+    [Fact]
+    public void FlashTickets_ListedThenBoughtUntilTheMoneyIsShort()
+    {
+        using (Match m = new Match())
+        {
+            Match.Click(() => m.Pm.LeaveRoom());
+            object nu = m.Static("NetworkUpdater", "instance"), data = m.Static("UINetData", "Instance");
+            ulong self = (ulong)m.Pm.SelfPlayerID;
+            // FlashPanel's question (its own first lines stop at the lobby's server drop-down, which is art): no ticket.
+            data.GetType().GetProperty("TicketCount").SetValue(data, -1);
+            MethodInfo quick = nu.GetType().GetMethod("RetQuickTicket");
+            quick.Invoke(nu, new object[] { Delegate.CreateDelegate(quick.GetParameters()[0].ParameterType, m.Static("PlayerHandle", "Instance"), "OnRetQuickTicket") });
+            Assert.True(m.Wait(() => (int)Harness.Get(data, "TicketCount") == 0));
+
+            // The flash start pop and the ticket panel as their buttons open them (they stop at their prefab parts),
+            // and a ticket node of the served offer, which the panel builds from its ShopConfig entry.
+            object center = m.Static("UICenter", "instance");
+            Match.Click(() => Harness.Call(center, "OpenPopPanel", m.H.GameEnum("UIPopPanelType", "FlashStart")));
+            Match.Click(() => Harness.Call(center, "ChangePanel", m.H.GameEnum("UIPanelType", "TicketPanel")));
+            object panel = m.Static("TicketUIPanel", "instance"), start = m.Static("FlashStartUIPopPanel", "instance");
+            Component node = new GameObject("node").AddComponent(m.H.GameType("UITicketNode"));
+            object conf = Activator.CreateInstance(m.H.GameType("Config.ConfigObj.ShopConfig"));
+            conf.GetType().GetField("Id").SetValue(conf, m.H.GameServers.TicketOffers[0].Id);
+            node.GetType().GetField("m_conf", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(node, conf);
+            panel.GetType().GetField("m_currentNode").SetValue(panel, node);
+
+            // The confirm button: bought, and the list the panel asks for again shows it.
+            Harness.Call(panel, "Request", false, 0);
+            Assert.True(m.Wait(() => (int)Harness.Get(data, "TicketCount") == 1));
+            int price = m.H.GameServers.TicketOffers[0].Price;
+            Assert.Equal(GameServers.StartEMoney - price, (int)Harness.Get(data, "BBtCount"));
+            object bought = ((System.Collections.IList)Harness.Get(Harness.Get(start, "ListItems"), "Tickets"))[0];
+            Assert.Equal(1, (int)Harness.Get(bought, "Num"));
+
+            // Again with the money short: refused, nothing taken, the button free again.
+            Harness.Call(panel, "Request", false, 0);
+            Assert.True(m.Wait(() => (bool)Harness.Get(panel, "isRequestOk")));
+            Assert.Equal(2, m.H.GameServers.Commands.Count(c => c.Cmd == usercmd.NetCmd.MSG_BUY_TICKET));
+            Assert.Equal(GameServers.StartEMoney - price, m.H.GameServers.EMoney(self));
+            Assert.Equal(1, m.H.GameServers.Tickets(self));
         }
     }
 

@@ -14,29 +14,6 @@ using Xunit;
 // Login (J3), the lobby's data (J5) and connection health (J10) on the running program against the server stand-in.
 public class NetworkTests
 {
-    // Starts the program up to the lobby with the game servers listening (served: a change to the served tables).
-    private static Harness Lobby(Action<Harness> served = null)
-    {
-        Harness h = new Harness();
-        h.StartGameServers();
-        served?.Invoke(h);
-        h.StartServer();
-        h.Start();
-        if (!h.StepFor(() => h.Game != null && Panel(h) == "GameName", 60))
-        {
-            h.GameServers.Dispose();
-            h.Dispose();
-            Assert.Fail("the program did not reach the lobby");
-        }
-        return h;
-    }
-
-    private static string Panel(Harness h)
-    {
-        object ui = Get(h, "UICenter", "instance");
-        return ui == null ? null : Get(h, "UICenter", "CurUIPanel", ui).ToString();
-    }
-
     private static object Get(Harness h, string type, string name, object target = null)
     {
         Type t = h.GameType(type);
@@ -59,10 +36,7 @@ public class NetworkTests
     // through NetworkUpdater.HttpReqLogo with PlayerHandle.OnRecordIDAndAccount as the callback.
     private static void Login(Harness h, string account = null, string password = null)
     {
-        IDictionary servers = (IDictionary)h.GameType("Config.ConfigObj.ServerConfig").GetMethod("Get", Type.EmptyTypes).Invoke(null, null);
-        string key = servers.Keys.Cast<string>().First();
-        h.GameType("LocalDataManager").GetProperty("Server").SetValue(null, key);
-        h.GameType("NetworkUpdater").GetMethod("RefreshSeverUrl").Invoke(null, new object[] { key });
+        h.ChooseFirstServer();
         Call(h, "HttpReqLogo", "OnRecordIDAndAccount", account, password, 0, true);
     }
 
@@ -74,11 +48,6 @@ public class NetworkTests
         m.Invoke(Updater(h), new object[] { cb }.Concat(args).ToArray());
     }
 
-    private static ulong Id(Harness h)
-    {
-        return (ulong)Get(h, "LocalDataManager", "ID");
-    }
-
     private static bool TeamLoggedIn(Harness h)
     {
         object team = Get(h, "NetManager", "instanceTeam");
@@ -88,7 +57,7 @@ public class NetworkTests
     [Fact]
     public void NewDevice_HttpReqLogo_StoresIdAndLogsIntoTeamServer()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby(login: false))
         using (GameServers gs = h.GameServers)
         {
             Login(h);
@@ -98,7 +67,7 @@ public class NetworkTests
             Assert.Equal("/account/msg", login.Path);
             Assert.Equal("", login.Args["a"]);
             GameServers.Account account = gs.DeviceAccount(login.Args["dev"]);
-            Assert.Equal(account.Id, Id(h));
+            Assert.Equal(account.Id, h.Id());
             Assert.Equal(account.Name, Get(h, "LocalDataManager", "PlayerAccount"));
             Assert.Equal(new[] { account.Name }, gs.Team.Logins);
             // The follow-up requests carry the session of the login.
@@ -109,11 +78,11 @@ public class NetworkTests
     [Fact]
     public void WrongPassword_ErrorReplyReachesErrCodeTips()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby(login: false))
         using (GameServers gs = h.GameServers)
         {
             Login(h);
-            Assert.True(h.StepFor(() => Id(h) != 0));
+            Assert.True(h.StepFor(() => h.Id() != 0));
             object net = Get(h, "NetManager", "instance");
             FieldInfo errCallBack = net.GetType().GetField("OnHttpMsgErrCallBack");
             Action<object> game = (Action<object>)errCallBack.GetValue(net);
@@ -139,12 +108,12 @@ public class NetworkTests
     [Fact]
     public void Lobby_FillsFromSelfDetailInfoAndRelationCounters()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby(login: false))
         using (GameServers gs = h.GameServers)
         {
             Login(h);
-            Assert.True(h.StepFor(() => Id(h) != 0));
-            gs.Follow(gs.DeviceAccount("another device").Id, Id(h));
+            Assert.True(h.StepFor(() => h.Id() != 0));
+            gs.Follow(gs.DeviceAccount("another device").Id, h.Id());
 
             // What the lobby's PlayerInfo asks for: the own detail info, then the relation counters.
             Call(h, "HttpReqDetailInfoSelf", "SelfDetailInfo");
@@ -153,7 +122,7 @@ public class NetworkTests
             Assert.True(h.StepFor(() => Get(h, "UINetData", "SelfPlayerDetailInfo", data) != null && Get(h, "UINetData", "RelationStat", data) != null));
 
             object info = Get(h, "UINetData", "SelfPlayerDetailInfo", data);
-            Assert.Equal(Id(h), Get(h, "usercmd.RetDetailInfo", "Id", info));
+            Assert.Equal(h.Id(), Get(h, "usercmd.RetDetailInfo", "Id", info));
             Assert.Equal(Get(h, "LocalDataManager", "PlayerAccount"), Get(h, "usercmd.RetDetailInfo", "Account", info));
             Assert.Equal(1u, Get(h, "usercmd.RetDetailInfo", "FansNum", info));
             Assert.Equal(1, Get(h, "LocalDataManager", "FansNum")); // the lobby's red counter of new fans
@@ -163,7 +132,7 @@ public class NetworkTests
     [Fact]
     public void TeamHeartbeatAnswered_AndLostCheckAfterAMinuteAwayLogsInAgain()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby(login: false))
         using (GameServers gs = h.GameServers)
         {
             Login(h);
@@ -180,26 +149,21 @@ public class NetworkTests
             Assert.Equal(1, logins());
             Set(h, "NetworkUpdater", "cutTime", DateTime.Now.AddSeconds(-61));
             Assert.True(h.StepFor(() => logins() == 2));
-            Assert.Equal("GameName", Panel(h));
+            Assert.Equal("GameName", h.CurrentPanel());
         }
-    }
-
-    private static string Md5(string text)
-    {
-        return Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(text)));
     }
 
     [Fact]
     public void ChangeNameFinish_SwitchesToTheNamedAccount_AndKeepsBothInHistory()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby(login: false))
         using (GameServers gs = h.GameServers)
         {
             Login(h);
             Assert.True(h.StepFor(() => TeamLoggedIn(h)));
-            string first = Id(h) + "," + Get(h, "LocalDataManager", "PlayerAccount") + ",";
+            string first = h.Id() + "," + Get(h, "LocalDataManager", "PlayerAccount") + ",";
             GameServers.Account other = gs.DeviceAccount("another device");
-            other.Password = Md5("secret");
+            other.Password = Harness.Md5("secret");
             h.StepUntil(() => false, 110); // HttpReqLogo ignores a call within 1.7 s of the last
 
             // The dialog as the settings page opens it (its Open fails on the prefab's parts, which do not ship);
@@ -215,10 +179,10 @@ public class NetworkTests
             Harness.Call(panel, "Finish");
 
             // The team connection follows once ConnectTeamSever's 5 s gap since the last connect has passed.
-            Assert.True(h.StepFor(() => Id(h) == other.Id && gs.Team.Logins.Last() == other.Name && TeamLoggedIn(h)));
+            Assert.True(h.StepFor(() => h.Id() == other.Id && gs.Team.Logins.Last() == other.Name && TeamLoggedIn(h)));
             Assert.Equal(other.Name, Get(h, "LocalDataManager", "PlayerAccount"));
             string[] history = (string[])h.GameType("LocalDataManager").GetMethod("GetAccountList").Invoke(null, null);
-            Assert.Equal(other.Id + "," + other.Name + "," + Md5("secret"), history[0]);
+            Assert.Equal(other.Id + "," + other.Name + "," + Harness.Md5("secret"), history[0]);
             Assert.StartsWith(first, history[1]);
         }
     }
@@ -231,7 +195,7 @@ public class NetworkTests
         int dead = ((IPEndPoint)closed.LocalEndpoint).Port;
         closed.Stop();
         // The account server of the served ServerConfig does not answer; its backup is the stand-in.
-        using (Harness h = Lobby(x =>
+        using (Harness h = Harness.Lobby(false, x =>
         {
             string config = System.IO.Path.Combine(x.Served, "common/config/ServerConfig.xml"), live = "http://127.0.0.1:" + x.GameServers.HttpPort + "/account";
             System.IO.File.WriteAllText(config, System.IO.File.ReadAllText(config).Replace("account=\"" + live, "account=\"http://127.0.0.1:" + dead + "/account").Replace("backup=\"\"", "backup=\"" + live + "\""));
@@ -245,21 +209,21 @@ public class NetworkTests
 
             // The next login (the player trying again) reaches the backup.
             Call(h, "HttpReqLogo", "OnRecordIDAndAccount", null, null, 0, true);
-            Assert.True(h.StepFor(() => Id(h) != 0 && TeamLoggedIn(h)));
-            Assert.Equal(gs.DeviceAccount(gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN).Args["dev"]).Id, Id(h));
+            Assert.True(h.StepFor(() => h.Id() != 0 && TeamLoggedIn(h)));
+            Assert.Equal(gs.DeviceAccount(gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN).Args["dev"]).Id, h.Id());
         }
     }
 
     [Fact]
     public void FollowPushFromTeamServer_QueuesTheNewFollowerTip()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby(login: false))
         using (GameServers gs = h.GameServers)
         {
             Login(h);
             Assert.True(h.StepFor(() => TeamLoggedIn(h)));
             GameServers.Account fan = gs.DeviceAccount("a fan's phone");
-            gs.Follow(fan.Id, Id(h));
+            gs.Follow(fan.Id, h.Id());
 
             // MSG_TEAM_PUSH_MSG FollowUser → BeAddFollowTips, which takes the follower from its queue to show.
             Func<object> shown = () =>
@@ -276,17 +240,17 @@ public class NetworkTests
     [Fact]
     public void LoginElsewhere_ForcesLogoutWithoutTeamReconnect()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby(login: false))
         using (GameServers gs = h.GameServers)
         {
             Login(h);
             Assert.True(h.StepFor(() => TeamLoggedIn(h)));
             GameServers.Account self = gs.DeviceAccount(gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN).Args["dev"]);
-            self.Password = Md5("pw");
+            self.Password = Harness.Md5("pw");
 
             // The same account logs in on another phone.
             usercmd.ReqHttpArgData req = new usercmd.ReqHttpArgData { Cmd = (uint)usercmd.NetCmd.MSG_REQLOGIN };
-            foreach (string[] kv in new[] { new[] { "a", self.Name }, new[] { "p", Md5("pw") }, new[] { "dev", "another phone" } })
+            foreach (string[] kv in new[] { new[] { "a", self.Name }, new[] { "p", Harness.Md5("pw") }, new[] { "dev", "another phone" } })
             {
                 req.Args.Add(new usercmd.ReqHttpArgData.KeyVal { Key = kv[0], Val = kv[1] });
             }
@@ -302,19 +266,19 @@ public class NetworkTests
             Assert.True((DateTime)Get(h, "NetworkUpdater", "reconnectTeamTime") > DateTime.Now.AddDays(1));
             h.StepFor(() => false, 3);
             Assert.Single(gs.Team.Logins);
-            Assert.Equal("GameName", Panel(h));
+            Assert.Equal("GameName", h.CurrentPanel());
         }
     }
 
     [Fact]
     public void TeamServerDrop_ClientReconnectsAndLogsInAgain()
     {
-        using (Harness h = Lobby())
+        using (Harness h = Harness.Lobby(login: false))
         using (GameServers gs = h.GameServers)
         {
             Login(h);
             Assert.True(h.StepFor(() => TeamLoggedIn(h)));
-            gs.Team.Drop(Id(h));
+            gs.Team.Drop(h.Id());
 
             // listenClose → OnLostTeamConnect → a new team address and a team login with the new key.
             Assert.True(h.StepFor(() => gs.Team.Logins.Count == 2 && TeamLoggedIn(h)));

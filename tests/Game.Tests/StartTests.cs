@@ -10,15 +10,8 @@ public class StartTests
     // Starts the program and steps until UICenter shows the GameName lobby; returns UICenter.instance of the loaded game.
     private static object Lobby(Harness h)
     {
-        h.StartServer();
-        h.Start();
-        Assert.True(h.StepFor(() => h.Game != null && Center(h) != null && Panel(Center(h)) == "GameName"));
-        return Center(h);
-    }
-
-    private static object Center(Harness h)
-    {
-        return Harness.Get(null, "instance", h.GameType("UICenter"));
+        Assert.True(h.StartToLobby(20));
+        return h.Center;
     }
 
     private static string Panel(object center, string field = "CurUIPanel")
