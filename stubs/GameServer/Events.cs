@@ -34,6 +34,18 @@ namespace GameServer
         readonly List<RedBag> redBags = new List<RedBag>();
         readonly Dictionary<ulong, DateTime> redBagSent = new Dictionary<ulong, DateTime>();
         readonly HashSet<string> reports = new HashSet<string>();
+        readonly List<string[]> notices = new List<string[]>();
+        readonly HashSet<ulong> lapsed = new HashSet<ulong>();
+        readonly HashSet<ulong> back = new HashSet<ulong>();
+        readonly Dictionary<ulong, ulong> recalledBy = new Dictionary<ulong, ulong>(); // back player -> who called it (0 none)
+        readonly HashSet<ulong> recallViewed = new HashSet<ulong>();
+        readonly HashSet<string> recallRewards = new HashSet<string>();
+        readonly Dictionary<ulong, string> surveyCodes = new Dictionary<ulong, string>();
+        readonly HashSet<ulong> surveyDeclined = new HashSet<ulong>();
+
+        // The recall event's end; its reward for each lapsed player back by one's call.
+        public DateTimeOffset RecallEnd = DateTimeOffset.UtcNow.AddDays(14);
+        const int RecallMoney = 50;
 
         // The money that make-up sign-ins take and red bags give.
         public int Money(ulong id)
@@ -45,6 +57,48 @@ namespace GameServer
         public void Joined(ulong id, DateTime day)
         {
             lock (sync) { joined[id] = day.Date; }
+        }
+
+        // A pop notice of the served notice file, in order (UICenter.LoadingNotice, NoticeConfig).
+        public void AddNotice(string name, string text, string img = "", bool showTime = false)
+        {
+            lock (sync) { notices.Add(new[] { name, text, img, showTime ? "1" : "0" }); }
+        }
+
+        // An account away long enough that its friends may call it back; its next recall request shows it back.
+        public void Lapsed(ulong id)
+        {
+            lock (sync) { lapsed.Add(id); }
+        }
+
+        // The survey code an account got for its answers (null before).
+        public string SurveyCode(ulong id)
+        {
+            lock (sync) { string c; return surveyCodes.TryGetValue(id, out c) ? c : null; }
+        }
+
+        // "/notice/Notice_<language>.xml": the notices for every language.
+        HttpResponse Notices(HttpRequest req)
+        {
+            if (!req.Path.StartsWith("/notice/Notice_") || !req.Path.EndsWith(".xml"))
+            {
+                return null;
+            }
+            lock (sync)
+            {
+                var root = new XmlDocument().CreateElement("Config");
+                for (int i = 0; i < notices.Count; i++)
+                {
+                    XmlElement x = root.OwnerDocument.CreateElement("x");
+                    x.SetAttribute("Id", (i + 1).ToString());
+                    x.SetAttribute("Name", notices[i][0]);
+                    x.SetAttribute("Text", notices[i][1]);
+                    x.SetAttribute("Img", notices[i][2]);
+                    x.SetAttribute("ShowTime", notices[i][3]);
+                    root.AppendChild(x);
+                }
+                return HttpResponse.Text(root.OuterXml);
+            }
         }
 
         DateTime Today
@@ -124,7 +178,16 @@ namespace GameServer
                 case NetCmd.MSG_GET_REDENVELOPE:
                 case NetCmd.MSG_ISREPORTED:
                 case NetCmd.MSG_ADD_REPORT:
-                    return self == null ? Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID) : AnswerSignin(cmd, args, self) ?? AnswerRedBag(cmd, args, self) ?? AnswerReport(cmd, args, self);
+                case NetCmd.MSG_RET_RECALL_LIST:
+                case NetCmd.MSG_VIEW_RECALL_LIST:
+                case NetCmd.MSG_SET_RECALL_USER:
+                case NetCmd.MSG_RET_RECALL_REWARD:
+                case NetCmd.MSG_PBESURVEY_GET:
+                case NetCmd.MSG_PBESURVEY_REWARDED:
+                case NetCmd.MSG_PBESURVEY_SURVEY:
+                case NetCmd.MSG_PBESURVEY_CODE:
+                    return self == null ? Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID) : AnswerSignin(cmd, args, self) ?? AnswerRedBag(cmd, args, self) ?? AnswerReport(cmd, args, self)
+                        ?? AnswerRecall(cmd, args, self) ?? AnswerSurvey(cmd, args, self);
             }
             return null;
         }
@@ -275,6 +338,96 @@ namespace GameServer
                     return Reply(new IsReportMsg { Ret = reports.Contains(key) });
                 case NetCmd.MSG_ADD_REPORT:
                     return reports.Add(key) ? Reply(null) : Error(Refused);
+            }
+            return null;
+        }
+
+        // Recall: one's relations that are lapsed, each with its state: 0 away, 1 away and seen in the list, 2 back,
+        // 3 back and naming one as its caller (reward to take), 4 reward taken. A player back names its caller once
+        // among its relations still playing (Calleds).
+        HttpResponse AnswerRecall(int cmd, Dictionary<string, string> args, Account self)
+        {
+            if (lapsed.Remove(self.Id))
+            {
+                back.Add(self.Id);
+            }
+            ulong u;
+            ulong.TryParse(Arg(args, "u"), out u);
+            var friends = self.Follows.Union(self.Fans).ToList();
+            switch (cmd)
+            {
+                case NetCmd.MSG_RET_RECALL_LIST:
+                    var list = new RetRecallList { EndTime = Math.Max(0, (RecallEnd - Now).TotalSeconds) };
+                    foreach (ulong f in friends.Where(f => lapsed.Contains(f) || back.Contains(f)))
+                    {
+                        ulong by;
+                        int state = lapsed.Contains(f) ? (recallViewed.Contains(self.Id) ? 1 : 0) : !recalledBy.TryGetValue(f, out by) || by != self.Id ? 2 : recallRewards.Contains(self.Id + "/" + f) ? 4 : 3;
+                        list.Users.Add(new RetRecallList.RecallUser { CallType = state });
+                    }
+                    if (back.Contains(self.Id) && !recalledBy.ContainsKey(self.Id))
+                    {
+                        foreach (Account a in friends.Where(f => !lapsed.Contains(f)).Select(f => accounts[f]))
+                        {
+                            list.Calleds.Add(new RetRecallList.RecalledUser { Id = a.Id, Account = a.Name });
+                        }
+                    }
+                    return Reply(list);
+                case NetCmd.MSG_VIEW_RECALL_LIST:
+                    recallViewed.Add(self.Id);
+                    return Reply(null);
+                case NetCmd.MSG_SET_RECALL_USER:
+                    if (!back.Contains(self.Id) || recalledBy.ContainsKey(self.Id) || (u != 0 && (!friends.Contains(u) || lapsed.Contains(u))))
+                    {
+                        return Error(Refused);
+                    }
+                    recalledBy[self.Id] = u;
+                    return Reply(null);
+                case NetCmd.MSG_RET_RECALL_REWARD:
+                    ulong caller;
+                    if (!recalledBy.TryGetValue(u, out caller) || caller != self.Id || !recallRewards.Add(self.Id + "/" + u))
+                    {
+                        return Error(Refused);
+                    }
+                    money[self.Id] = Money(self.Id) + RecallMoney;
+                    return Reply(new RetRecallReward());
+            }
+            return null;
+        }
+
+        // Survey (WenJuanConfig): offered to every account (Right 1) until declined (0) or answered (2, with a code).
+        // An answer is one part a question, "|"-separated, of choices "i*j" counted from 1; a single-choice question
+        // (option 0) takes one.
+        HttpResponse AnswerSurvey(int cmd, Dictionary<string, string> args, Account self)
+        {
+            bool answered = surveyCodes.ContainsKey(self.Id);
+            switch (cmd)
+            {
+                case NetCmd.MSG_PBESURVEY_GET:
+                    return Reply(new UserPbeRight { Right = answered ? 2u : surveyDeclined.Contains(self.Id) ? 0u : 1u });
+                case NetCmd.MSG_PBESURVEY_REWARDED:
+                    if (Arg(args, "r") == "1" && !answered)
+                    {
+                        surveyDeclined.Add(self.Id);
+                    }
+                    return Reply(null);
+                case NetCmd.MSG_PBESURVEY_SURVEY:
+                    var questions = Table("WenJuanConfig").ChildNodes.OfType<XmlElement>().ToList();
+                    string[] parts = Arg(args, "answer").Split('|');
+                    bool valid = parts.Length == questions.Count && parts.Select((p, i) =>
+                    {
+                        int n = questions[i].GetAttribute("answer").Split('|').Length, c;
+                        string[] picks = p.Split('*');
+                        return (picks.Length == 1 || questions[i].GetAttribute("option") != "0") && picks.Distinct().Count() == picks.Length
+                            && picks.All(x => int.TryParse(x, out c) && c >= 1 && c <= n);
+                    }).All(ok => ok);
+                    if (answered || !valid)
+                    {
+                        return Error(Refused);
+                    }
+                    surveyCodes[self.Id] = "PBE" + self.Id + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+                    return Reply(null);
+                case NetCmd.MSG_PBESURVEY_CODE:
+                    return answered ? Reply(new PbeCode { Code = surveyCodes[self.Id] }) : Error(Refused);
             }
             return null;
         }

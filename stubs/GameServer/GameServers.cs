@@ -76,6 +76,7 @@ namespace GameServer
                 http.Route(prefix, Handle);
             }
             http.Route("/game/echo", req => HttpResponse.Text("1"));
+            http.Route("/notice/", Notices);
             http.Start(port);
             Team.Start();
         }
@@ -200,7 +201,7 @@ namespace GameServer
                     }
                     return Reply(null);
             }
-            return AnswerAccountSecurity(cmd, args, self) ?? AnswerRoom(cmd, args, self) ?? AnswerEvents(cmd, args, self) ?? Reply(null);
+            return AnswerAccountSecurity(cmd, args, self) ?? AnswerRoom(cmd, args, self) ?? AnswerEvents(cmd, args, self) ?? AnswerShop(cmd, args, self) ?? Reply(null);
         }
 
         // New device ("a" empty, or "r" asking for a new account): the device's account, made on first sight.

@@ -1,5 +1,6 @@
 // Stand-in for the game server's match commands: MSG_INTO_F_ROOM sends the player to the room server with a key,
-// MSG_REQ_CONNECT_CHECK tells a player back in the lobby of the room still running; flash tickets and their shop.
+// MSG_REQ_CONNECT_CHECK tells a player back in the lobby of the room still running; flash tickets and their shop;
+// the loves given from the result list.
 using System.Collections.Generic;
 using System.Linq;
 using usercmd;
@@ -27,6 +28,7 @@ namespace GameServer
         readonly Dictionary<ulong, int> emoney = new Dictionary<ulong, int>();
         readonly Dictionary<ulong, int> tickets = new Dictionary<ulong, int>();
         readonly Dictionary<(ulong, int), int> bought = new Dictionary<(ulong, int), int>();
+        readonly Dictionary<ulong, int> loves = new Dictionary<ulong, int>();
 
         // The money tickets are bought with.
         public int EMoney(ulong id)
@@ -39,6 +41,16 @@ namespace GameServer
             lock (sync) { int t; return tickets.TryGetValue(id, out t) ? t : 0; }
         }
 
+        public int Loves(ulong id)
+        {
+            lock (sync) { int n; return loves.TryGetValue(id, out n) ? n : 0; }
+        }
+
+        public bool Following(ulong from, ulong to)
+        {
+            lock (sync) { return accounts.ContainsKey(from) && accounts[from].Follows.Contains(to); }
+        }
+
         HttpResponse AnswerRoom(int cmd, Dictionary<string, string> args, Account self)
         {
             switch (cmd)
@@ -48,6 +60,7 @@ namespace GameServer
                 case NetCmd.MSG_RET_QUICK_TICKET_LIST:
                 case NetCmd.MSG_RET_TICKET_LIST:
                 case NetCmd.MSG_BUY_TICKET:
+                case NetCmd.MSG_ADDLOVE:
                     break;
                 default:
                     return null;
@@ -56,8 +69,16 @@ namespace GameServer
             {
                 return Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID);
             }
+            ulong target;
             switch (cmd)
             {
+                case NetCmd.MSG_ADDLOVE:
+                    if (!ulong.TryParse(Arg(args, "t"), out target) || !accounts.ContainsKey(target))
+                    {
+                        return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
+                    }
+                    loves[target] = Loves(target) + 1;
+                    return Reply(null);
                 case NetCmd.MSG_REQ_CONNECT_CHECK:
                     return Reply(Room.CheckConnect(self.Id));
                 case NetCmd.MSG_RET_QUICK_TICKET_LIST:
@@ -80,6 +101,8 @@ namespace GameServer
             if (Room.Port == 0)
             {
                 Room.Start();
+                // The room's other player is a player of the game too: it can be followed and loved.
+                accounts[RoomServer.BotId] = new Account { Id = RoomServer.BotId, Name = "Bot", Newbie = false };
             }
             int model;
             int.TryParse(Arg(args, "model"), out model);

@@ -5,7 +5,7 @@ using System.Reflection;
 using GameServer;
 using Xunit;
 
-// Daily sign-in (J32), red bags (J33), reports (J38) and deep links (J40) on the running program against the server
+// Daily sign-in (J32), red bags (J33), notices (J34), recall (J35), surveys (J36), reports (J38) and deep links (J40) on the running program against the server
 // stand-in, driven through the panels' static entry points and the NetworkUpdater requests their buttons make.
 public class EventsTests
 {
@@ -177,6 +177,112 @@ public class EventsTests
             Assert.Equal("http://127.0.0.1:18080/share?id=" + id + "&Account=" + Uri.EscapeDataString(account) + "&1=&QRCode=T42", text);
             Assert.True((bool)h.GameType("QRScanerPopUIPanel").GetMethod("HandleQRText").Invoke(null, new object[] { text }));
             Assert.NotNull(Harness.Get(h.Static("NetworkUpdater", "instance"), "DoInviteOK"));
+        }
+    }
+
+    [Fact]
+    public void Notices_ServedByTheServer_PopInOrder()
+    {
+        // GameConfig's NoticeUrl names the Player's port: the served table points it at this run's server.
+        using (Harness h = Harness.Lobby(login: false, served: x =>
+        {
+            x.GameServers.AddNotice("Update", "New maps\\nthis week");
+            x.GameServers.AddNotice("Event", string.Empty, "a.png#b.png");
+            x.GameServers.AddNotice("Rules", "Play fair", showTime: true);
+            string config = System.IO.Path.Combine(x.Served, "common/config/GameConfig.xml");
+            System.IO.File.WriteAllText(config, System.IO.File.ReadAllText(config).Replace("127.0.0.1:18080/notice", "127.0.0.1:" + x.GameServers.HttpPort + "/notice"));
+        }))
+        using (GameServers gs = h.GameServers)
+        {
+            // What UICenter.Start does after opening the lobby (whose Open stops on the prefab parts that do not ship
+            // before it gets there): load the notices and pop the first; the queue keeps the rest in order.
+            object center = h.Center;
+            Action pop1 = () => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "PopMenuNotice"));
+            ((UnityEngine.MonoBehaviour)center).StartCoroutine((IEnumerator)Harness.Call(center, "LoadingNotice", false, pop1));
+            Func<string[]> queued = () => ((IEnumerable)Harness.Get(center, "noticeQuene")).Cast<object>().Select(n => (string)Harness.Get(n, "Name")).ToArray();
+            Assert.True(h.StepFor(() => Harness.Get(h.Center, "CurUIPopPanel").ToString() == "PopMenuNotice"));
+            Assert.Equal(new[] { "Event", "Rules" }, queued());
+            object list = h.Static("Config.ConfigObj.NoticeConfig", "TextList");
+            Assert.Equal(new object[] { 1, "a.png#b.png", true }, new[] { Harness.Get(((IList)list)[0], "Id"), Harness.Get(((IList)list)[1], "Img"), Harness.Get(((IList)list)[2], "ShowTime") });
+
+            // Its close button chains to the next queued notice.
+            object pop = ((IDictionary)Harness.Get(h.Center, "PopPanelDic"))[h.GameEnum("UIPopPanelType", "PopMenuNotice")];
+            Harness.Call(pop, "OverButton", new object[] { null });
+            Assert.True(h.StepFor(() => queued().Length == 1));
+            Assert.Equal(new[] { "Rules" }, queued());
+            Assert.Equal("PopMenuNotice", Harness.Get(h.Center, "CurUIPopPanel").ToString());
+        }
+    }
+
+    [Fact]
+    public void Recall_LapsedFriendComesBack_NamesItsCaller_RewardTakenOnce()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong caller = h.Id();
+            GameServers.Account friend = Other(h, "away-device");
+            gs.Follow(caller, friend.Id);
+            gs.Lapsed(friend.Id);
+            Func<int[]> states = () => ((IList)Harness.Get(h.Ask("RetRecallList")[0], "Users")).Cast<object>().Select(u => (int)Harness.Get(u, "CallType")).ToArray();
+
+            // RightButtonPanel's recall list; CallPlayerPopUI marks it seen.
+            object list = h.Ask("RetRecallList")[0];
+            Assert.Equal(new[] { 0 }, states());
+            Assert.True((double)Harness.Get(list, "EndTime") > 0);
+            Assert.Equal(0u, h.Code("ViewRecallList"));
+            Assert.Equal(new[] { 1 }, states());
+
+            // The friend comes back: RightButtonPanel.OnCallPlayerList opens SelectCallYouPlayerPopUI with its callers.
+            h.Login(friend.Name, "pw", "OnRecordIDAndAccountLogo");
+            list = h.Ask("RetRecallList")[0];
+            h.GameType("UINetData").GetField("RecallList").SetValue(null, list);
+            Type select = h.GameType("SelectCallYouPlayerPopUI");
+            Click(select, null, "Show");
+            object pop = h.Static("SelectCallYouPlayerPopUI", "Instance");
+            object who = Assert.Single((IList)Harness.Get(list, "Calleds"));
+            Assert.Equal(caller, Harness.Get(who, "Id"));
+            select.GetField("selectUser").SetValue(pop, who);
+            Harness.Call(pop, "SetRecallUser");
+            Assert.True(h.StepFor(() => gs.Commands.Any(c => c.Cmd == usercmd.NetCmd.MSG_SET_RECALL_USER)));
+            Assert.Equal(caller.ToString(), gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_SET_RECALL_USER).Args["u"]);
+            Assert.Empty((IList)Harness.Get(h.Ask("RetRecallList")[0], "Calleds"));
+
+            // The caller sees the friend back by its call and takes the reward once.
+            h.Login(string.Empty, string.Empty, "OnRecordIDAndAccount");
+            Assert.Equal(caller, h.Id());
+            Assert.Equal(new[] { 3 }, states());
+            Assert.Equal((uint)Refused, h.Code("RetRecallReward", caller));
+            Assert.NotNull(h.Ask("RetRecallReward", friend.Id)[0]);
+            Assert.Equal(1000 + 50, gs.Money(caller));
+            Assert.Equal((uint)Refused, h.Code("RetRecallReward", friend.Id));
+            Assert.Equal(new[] { 4 }, states());
+        }
+    }
+
+    [Fact]
+    public void Survey_AnsweredOnce_ItsCodeShown()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // RightButtonPanel.CheckWenJuan: offered; WenJuan2PopPanel's answers, one a question of the shipped
+            // WenJuanConfig ("|"-separated, several choices "*"-joined where the question allows).
+            Assert.Equal(1u, Harness.Get(h.Ask("PbesurveyPbeRight")[0], "Right"));
+            Assert.Equal((uint)Refused, h.Code("PbesurveyPbeSureyAnswer", "1*2|3"));
+            Assert.Equal(0u, h.Code("PbesurveyPbeSureyAnswer", "2|1*3"));
+            Assert.Equal((uint)Refused, h.Code("PbesurveyPbeSureyAnswer", "2|1*3"));
+            Assert.Equal(2u, Harness.Get(h.Ask("PbesurveyPbeRight")[0], "Right"));
+
+            // WenJuanDownLoadPopPanel (what the survey button opens now) asks for the code and shows it.
+            Type pop = h.GameType("WenJuanDownLoadPopPanel");
+            object center = h.Center;
+            Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "WenJuanDownLoadPopPanel"));
+            object panel = ((IDictionary)Harness.Get(center, "PopPanelDic"))[h.GameEnum("UIPopPanelType", "WenJuanDownLoadPopPanel")];
+            UILabel label = UnityEngine.Engine.CreatePlaceholder("numberLabel").AddComponent(typeof(UILabel)) as UILabel;
+            pop.GetField("numberLabel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, label);
+            Assert.True(h.StepFor(() => !string.IsNullOrEmpty(label.text)));
+            Assert.Equal(gs.SurveyCode(h.Id()), label.text);
         }
     }
 }

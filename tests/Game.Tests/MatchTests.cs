@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -15,7 +16,7 @@ public class MatchTests
     {
         public readonly Harness H = new Harness();
         public readonly RoomServer Room;
-        public dynamic Center, Pm;
+        public readonly object Pm; // PlayerManager.instance
         private readonly Dictionary<int, int> seen = new Dictionary<int, int>();
 
         public Match(int model = 0, uint score = RoomServer.StartScore)
@@ -23,10 +24,7 @@ public class MatchTests
             Room = H.StartGameServers().Room;
             Room.AutoTick = false;
             Room.SpawnScore = score;
-            H.StartServer();
-            H.Start();
-            Assert.True(H.StepFor(() => H.Game != null && Static("UICenter", "instance") != null && Panel == "GameName"));
-            Center = Static("UICenter", "instance");
+            Assert.True(H.StartToLobby());
             Pm = Static("PlayerManager", "instance");
             // Art is not shipped: the lobby prefab's accumulation panel (its UIReference part 32), which ReadyGame
             // reaches through AccumulationManager.Dispose, is given as the prefab would.
@@ -34,42 +32,76 @@ public class MatchTests
             lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
             // The lobby's server choice (its drop-down is art), then what its buttons call: StartGame's Login for a
             // free match (account login, then MSG_INTO_F_ROOM), FlashPanel's LoginFlash for a flash match.
-            string server = ((System.Collections.IDictionary)H.GameType("Config.ConfigObj.ServerConfig").GetMethod("Get", Type.EmptyTypes).Invoke(null, null)).Keys.Cast<string>().First();
-            H.GameType("NetworkUpdater").GetMethod("RefreshSeverUrl").Invoke(null, new object[] { server });
+            H.ChooseFirstServer();
             H.GameType("LocalDataManager").GetProperty("PlayerName").SetValue(null, "Tester");
-            dynamic nu = Static("NetworkUpdater", "instance");
+            object nu = Static("NetworkUpdater", "instance");
             if (model == 5)
             {
-                nu.LoginFlash(0);
+                Harness.Call(nu, "LoginFlash", 0);
             }
             else
             {
-                nu.Login("Tester");
+                Harness.Call(nu, "Login", "Tester");
             }
-            Assert.True(Wait(() => Panel == "PlayerInGame" && Pm.SelfPlayerBalls.Count == 1));
+            Assert.True(Wait(() => Panel == "PlayerInGame" && SelfBalls == 1));
         }
 
         public string Panel
         {
-            get { dynamic center = Static("UICenter", "instance"); return center == null ? null : center.CurUIPanel.ToString(); }
+            get { return H.CurrentPanel(); }
         }
 
         public string Pop
         {
-            get { return Center.CurUIPopPanel.ToString(); }
+            get { return Harness.Get(H.Center, "CurUIPopPanel").ToString(); }
+        }
+
+        // PlayerManager's member, and its method called.
+        public object Of(string member)
+        {
+            return Harness.Get(Pm, member);
+        }
+
+        public object Do(string method, params object[] args)
+        {
+            return Harness.Call(Pm, method, args);
+        }
+
+        public int SelfBalls
+        {
+            get { return ((IList)Of("SelfPlayerBalls")).Count; }
+        }
+
+        public int Balls
+        {
+            get { return ((IDictionary)Of("BallDic")).Count; }
+        }
+
+        // The player's ball (a ControlBase), its score and position as drawn.
+        public object Ball(int index)
+        {
+            return ((IDictionary)Of("BallDic"))[((IList)Of("SelfPlayerBalls"))[index]];
+        }
+
+        public float Score(int index)
+        {
+            return (float)Harness.Get(Harness.Get(Ball(index), "SelfDC"), "Score");
+        }
+
+        public Vector3 Position(int index)
+        {
+            return ((Transform)Harness.Get(Ball(index), "SelfTF")).localPosition;
+        }
+
+        // An entry of PlayerManager.ResultRankDatas, and a member of it.
+        public object Result(int index, string member)
+        {
+            return Harness.Get(((IList)Of("ResultRankDatas"))[index], member);
         }
 
         public object Static(string type, string member)
         {
-            Type t = H.Game.GetType(type, true);
-            const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-            FieldInfo f = t.GetField(member, all);
-            return f != null ? f.GetValue(null) : t.GetProperty(member, all).GetValue(null);
-        }
-
-        public dynamic Ball(int index)
-        {
-            return Pm.BallDic[Pm.SelfPlayerBalls[index]];
+            return H.Static(type, member);
         }
 
         // Frames at the player's pace (60 a second) until done, so that the program's timeouts (ReadyGame 8.5 s,
@@ -108,7 +140,7 @@ public class MatchTests
         public void RunIntoTheBot(Func<bool> eaten)
         {
             Vector3 right = Vector3.right;
-            Pm.Move(ref right);
+            Do("Move", right);
             Engine.Frames(5);
             Assert.True(SpinWait.SpinUntil(() => Room.Received.Contains(usercmd.NetCmd.MSG_MOVE), 5000)); // once: it holds
             for (int i = 0; i < 60 && !eaten(); i++)
@@ -153,14 +185,13 @@ public class MatchTests
             GameServers.Command into = m.H.GameServers.Commands.Single(c => c.Cmd == usercmd.NetCmd.MSG_INTO_F_ROOM);
             Assert.Equal("0", into.Args["model"]);
             Assert.NotEqual(0ul, into.Player);
-            Assert.Equal(into.Player, (ulong)m.Pm.SelfPlayerID);
+            Assert.Equal(into.Player, (ulong)m.Of("SelfPlayerID"));
             Assert.Equal(into.Player, (ulong)m.Static("LocalDataManager", "ID"));
-            dynamic ball = m.Ball(0);
-            Assert.Equal(RoomServer.SpawnX / 100f, (float)ball.SelfTF.localPosition.x, 2);
-            Assert.Equal(RoomServer.StartScore / 100f, (float)ball.SelfDC.Score);
-            Assert.Contains(RoomServer.BotId, (IEnumerable<ulong>)m.Pm.PlayerDic.Keys);
+            Assert.Equal(RoomServer.SpawnX / 100f, m.Position(0).x, 2);
+            Assert.Equal(RoomServer.StartScore / 100f, m.Score(0));
+            Assert.True(((IDictionary)m.Of("PlayerDic")).Contains(RoomServer.BotId));
             m.Steps(1);
-            Assert.True(m.Wait(() => m.Pm.BallDic.Count == 2 + RoomServer.FoodCount)); // and the bot and the foods
+            Assert.True(m.Wait(() => m.Balls == 2 + RoomServer.FoodCount)); // and the bot and the foods
         }
     }
 
@@ -170,19 +201,19 @@ public class MatchTests
         using (Match m = new Match())
         {
             Vector3 down = new Vector3(0, -1, 0); // way 90: away from the bot and the foods
-            m.Pm.Move(ref down);
+            m.Do("Move", down);
             Engine.Frames(5);
             m.Steps(10, usercmd.NetCmd.MSG_MOVE);
             // Ten steps of 0.5 down, and the client runs one step ahead along the served velocity.
             float y = RoomServer.SpawnY / 100f - 5.5f;
-            Assert.True(m.Wait(() => Math.Abs((float)m.Ball(0).SelfTF.localPosition.y - y) < 0.01f));
-            Assert.Equal(RoomServer.SpawnX / 100f, (float)m.Ball(0).SelfTF.localPosition.x, 2);
+            Assert.True(m.Wait(() => Math.Abs(m.Position(0).y - y) < 0.01f));
+            Assert.Equal(RoomServer.SpawnX / 100f, m.Position(0).x, 2);
 
-            m.Pm.SelfPlayerEvent((dynamic)m.H.GameEnum("PlayerInGameButton+ButtonType", "Devide"));
+            m.Do("SelfPlayerEvent", m.H.GameEnum("PlayerInGameButton+ButtonType", "Devide"));
             m.Steps(1, usercmd.NetCmd.MSG_BREAK);
-            Assert.True(m.Wait(() => m.Pm.SelfPlayerBalls.Count == 2));
-            Assert.Equal(RoomServer.StartScore / 200f, (float)m.Ball(0).SelfDC.Score);
-            Assert.Equal(RoomServer.StartScore / 200f, (float)m.Ball(1).SelfDC.Score);
+            Assert.True(m.Wait(() => m.SelfBalls == 2));
+            Assert.Equal(RoomServer.StartScore / 200f, m.Score(0));
+            Assert.Equal(RoomServer.StartScore / 200f, m.Score(1));
         }
     }
 
@@ -192,13 +223,13 @@ public class MatchTests
         using (Match m = new Match())
         {
             m.RunIntoTheBot(() => m.Pop == "GameResultPop");
-            Assert.Equal(0, (int)m.Pm.SelfPlayerBalls.Count);
-            Assert.Equal("Bot", (string)m.Pm.EatedName);
+            Assert.Equal(0, m.SelfBalls);
+            Assert.Equal("Bot", (string)m.Of("EatedName"));
 
             // The pop's countdown start: it sends MSG_RELIFE; the room's answer brings the player back.
-            ((dynamic)m.Static("GameResultPopUIPanel", "instance")).RestartGame();
+            Harness.Call(m.Static("GameResultPopUIPanel", "instance"), "RestartGame");
             m.Steps(1, usercmd.NetCmd.MSG_RELIFE);
-            Assert.True(m.Wait(() => m.Pm.SelfPlayerBalls.Count == 1));
+            Assert.True(m.Wait(() => m.SelfBalls == 1));
             Assert.Equal("PlayerInGame", m.Panel);
         }
     }
@@ -211,15 +242,14 @@ public class MatchTests
             m.Room.RoomSeconds = 1;
             m.Steps(10);
             Assert.True(m.Wait(() => m.Static("GameResultRankPop", "instance") != null)); // the first of the queue
-            Match.Click(() => m.Pm.GameOverSkipAll()); // the result pop's skip button
+            Match.Click(() => m.Do("GameOverSkipAll")); // the result pop's skip button
             Assert.Equal("GameResultRank", m.Panel);
-            Assert.Equal(2, (int)m.Pm.ResultRankDatas.Count);
-            dynamic bot = m.Pm.ResultRankDatas[0], self = m.Pm.ResultRankDatas[1];
-            Assert.Equal("Bot", (string)bot.UserName);
-            Assert.Equal(50u, (uint)bot.Wight);
-            Assert.Equal(2u, (uint)self.Rank);
-            Assert.Equal(RoomServer.StartScore / 100, (uint)self.Wight);
-            Assert.True((bool)self.isPlayer);
+            Assert.Equal(2, ((IList)m.Of("ResultRankDatas")).Count);
+            Assert.Equal("Bot", (string)m.Result(0, "UserName"));
+            Assert.Equal(50ul, (ulong)m.Result(0, "Wight"));
+            Assert.Equal(2u, (uint)m.Result(1, "Rank"));
+            Assert.Equal(RoomServer.StartScore / 100, (ulong)m.Result(1, "Wight"));
+            Assert.True((bool)m.Result(1, "isPlayer"));
         }
     }
 
@@ -229,19 +259,20 @@ public class MatchTests
         using (Match m = new Match(5))
         {
             Assert.Equal("5", m.H.GameServers.Commands.Single(c => c.Cmd == usercmd.NetCmd.MSG_INTO_F_ROOM).Args["model"]);
-            Assert.Equal("Flash", m.Pm.curRoomType.ToString());
+            Assert.Equal("Flash", m.Of("curRoomType").ToString());
             for (int lives = RoomServer.FlashLives - 1; lives > 0; lives--)
             {
                 m.RunIntoTheBot(() => (int)m.Static("PlayerManager", "HeartCount") == lives);
                 Assert.Equal("GameResultPop", m.Pop);
-                ((dynamic)m.Static("GameResultPopUIPanel", "instance")).RestartGame();
+                Harness.Call(m.Static("GameResultPopUIPanel", "instance"), "RestartGame");
                 m.Steps(1, usercmd.NetCmd.MSG_RELIFE);
-                Assert.True(m.Wait(() => m.Pm.SelfPlayerBalls.Count == 1));
+                Assert.True(m.Wait(() => m.SelfBalls == 1));
             }
             m.RunIntoTheBot(() => m.Panel == "FlashDeath");
-            ((dynamic)m.Center.PanelDic[m.Center.CurUIPanel]).ExitClick(null); // the last life: leave
-            Assert.True(m.Wait(() => m.Pm.CheckHaveGameOverPop()));
-            Match.Click(() => m.Pm.GameOverSkipAll()); // the Win/NotWin pop's skip
+            object death = ((IDictionary)Harness.Get(m.H.Center, "PanelDic"))[Harness.Get(m.H.Center, "CurUIPanel")];
+            Harness.Call(death, "ExitClick", new object[] { null }); // the last life: leave
+            Assert.True(m.Wait(() => (bool)m.Do("CheckHaveGameOverPop")));
+            Match.Click(() => m.Do("GameOverSkipAll")); // the Win/NotWin pop's skip
             Assert.Equal("FlashOver", m.Panel);
             Assert.Equal(10, (int)m.Static("FlashOverUIPanel", "RewardList")); // rank 2 of 2
             Assert.Equal(0, (int)m.Static("PlayerManager", "HeartCount"));
@@ -260,11 +291,8 @@ public class MatchTests
 
             // Back in the lobby with the room still running (its exit button), and logged in again as OnLostConnect
             // does: the login's connect check offers the room.
-            Match.Click(() => m.Pm.LeaveRoom());
-            Engine.Frames(120); // past HttpReqLogo's 1.7 s guard
-            object nu = m.Static("NetworkUpdater", "instance"), handle = m.Static("PlayerHandle", "Instance");
-            MethodInfo relogin = nu.GetType().GetMethod("HttpReqLogo");
-            relogin.Invoke(nu, new object[] { Delegate.CreateDelegate(relogin.GetParameters()[0].ParameterType, handle, "OnRecordIDAndAccount"), null, null, 0, true });
+            Match.Click(() => m.Do("LeaveRoom"));
+            m.H.Login("", "", "OnRecordIDAndAccount");
             Assert.True(m.Wait(() => Harness.Get(null, "instance", box) != null));
             Assert.Equal("GameName", m.Panel);
             object panel = Harness.Get(null, "instance", box);
@@ -276,7 +304,7 @@ public class MatchTests
             // Its connect button: the free match again, the same ball.
             m.Room.Tick();
             Match.Click(() => Harness.Call(panel, "ToConect", new object[] { null }));
-            Assert.True(m.Wait(() => m.Panel == "PlayerInGame" && m.Pm.SelfPlayerBalls.Count == 1));
+            Assert.True(m.Wait(() => m.Panel == "PlayerInGame" && m.SelfBalls == 1));
             Assert.Equal(2, m.H.GameServers.Commands.Count(c => c.Cmd == usercmd.NetCmd.MSG_INTO_F_ROOM));
         }
     }
@@ -287,21 +315,20 @@ public class MatchTests
         using (Match m = new Match(0, 3000))
         {
             // An idle second sends the heartbeat; its answer gives the ping the HUD shows.
-            object pm = m.Static("PlayerManager", "instance");
-            pm.GetType().GetField("PingTimeSpan").SetValue(pm, TimeSpan.FromHours(1));
+            m.Pm.GetType().GetField("PingTimeSpan").SetValue(m.Pm, TimeSpan.FromHours(1));
             // The login result's handler stops at the in-game panel's parts (art is not shipped) before it marks the
             // room login done, as it would next.
             object net = m.Static("NetManager", "instance");
             net.GetType().GetField("LoginOk").SetValue(net, true);
-            Assert.True(m.Wait(() => ((TimeSpan)Harness.Get(pm, "PingTimeSpan")).TotalSeconds < 1));
+            Assert.True(m.Wait(() => ((TimeSpan)m.Of("PingTimeSpan")).TotalSeconds < 1));
             Assert.Contains(usercmd.NetCmd.MSG_SER_HEARTBEAT, m.Room.Received);
 
             // Spit: the ball gives a feed ball of its mass away.
-            Match.Click(() => Harness.Call(pm, "SelfPlayerEvent", m.H.GameEnum("PlayerInGameButton+ButtonType", "Spit")));
+            m.Do("SelfPlayerEvent", m.H.GameEnum("PlayerInGameButton+ButtonType", "Spit"));
             m.Steps(1, usercmd.NetCmd.MSG_FEED);
-            Assert.True(m.Wait(() => m.Pm.BallDic.Count == 3 + RoomServer.FoodCount)); // the feed ball next to the bot and foods
-            Assert.Equal((3000 - RoomServer.FeedScore) / 100f, (float)m.Ball(0).SelfDC.Score);
-            Assert.Equal(1, (int)m.Pm.SelfPlayerBalls.Count);
+            Assert.True(m.Wait(() => m.Balls == 3 + RoomServer.FoodCount)); // the feed ball next to the bot and foods
+            Assert.Equal((3000 - RoomServer.FeedScore) / 100f, m.Score(0));
+            Assert.Equal(1, m.SelfBalls);
         }
     }
 
@@ -310,20 +337,19 @@ public class MatchTests
     {
         using (Match m = new Match())
         {
-            Match.Click(() => m.Pm.LeaveRoom());
-            object nu = m.Static("NetworkUpdater", "instance"), data = m.Static("UINetData", "Instance");
-            ulong self = (ulong)m.Pm.SelfPlayerID;
-            // FlashPanel's question (its own first lines stop at the lobby's server drop-down, which is art): no ticket.
-            data.GetType().GetProperty("TicketCount").SetValue(data, -1);
-            MethodInfo quick = nu.GetType().GetMethod("RetQuickTicket");
-            quick.Invoke(nu, new object[] { Delegate.CreateDelegate(quick.GetParameters()[0].ParameterType, m.Static("PlayerHandle", "Instance"), "OnRetQuickTicket") });
-            Assert.True(m.Wait(() => (int)Harness.Get(data, "TicketCount") == 0));
+            Match.Click(() => m.Do("LeaveRoom"));
+            object data = m.Static("UINetData", "Instance");
+            ulong self = m.H.Id();
+            // FlashPanel's question (its own first lines stop at the lobby's server drop-down, which is art): no
+            // ticket, so no start.
+            object quick = m.H.Ask("RetQuickTicket")[0];
+            Assert.Equal(0, (int)Harness.Get(quick, "TicketNum"));
+            Assert.False((bool)Harness.Get(quick, "Playing"));
 
             // The flash start pop and the ticket panel as their buttons open them (they stop at their prefab parts),
             // and a ticket node of the served offer, which the panel builds from its ShopConfig entry.
-            object center = m.Static("UICenter", "instance");
-            Match.Click(() => Harness.Call(center, "OpenPopPanel", m.H.GameEnum("UIPopPanelType", "FlashStart")));
-            Match.Click(() => Harness.Call(center, "ChangePanel", m.H.GameEnum("UIPanelType", "TicketPanel")));
+            Match.Click(() => Harness.Call(m.H.Center, "OpenPopPanel", m.H.GameEnum("UIPopPanelType", "FlashStart")));
+            Match.Click(() => Harness.Call(m.H.Center, "ChangePanel", m.H.GameEnum("UIPanelType", "TicketPanel")));
             object panel = m.Static("TicketUIPanel", "instance"), start = m.Static("FlashStartUIPopPanel", "instance");
             Component node = new GameObject("node").AddComponent(m.H.GameType("UITicketNode"));
             object conf = Activator.CreateInstance(m.H.GameType("Config.ConfigObj.ShopConfig"));
@@ -336,8 +362,9 @@ public class MatchTests
             Assert.True(m.Wait(() => (int)Harness.Get(data, "TicketCount") == 1));
             int price = m.H.GameServers.TicketOffers[0].Price;
             Assert.Equal(GameServers.StartEMoney - price, (int)Harness.Get(data, "BBtCount"));
-            object bought = ((System.Collections.IList)Harness.Get(Harness.Get(start, "ListItems"), "Tickets"))[0];
+            object bought = ((IList)Harness.Get(Harness.Get(start, "ListItems"), "Tickets"))[0];
             Assert.Equal(1, (int)Harness.Get(bought, "Num"));
+            Assert.True((bool)Harness.Get(m.H.Ask("RetQuickTicket")[0], "Playing"));
 
             // Again with the money short: refused, nothing taken, the button free again.
             Harness.Call(panel, "Request", false, 0);
@@ -345,6 +372,32 @@ public class MatchTests
             Assert.Equal(2, m.H.GameServers.Commands.Count(c => c.Cmd == usercmd.NetCmd.MSG_BUY_TICKET));
             Assert.Equal(GameServers.StartEMoney - price, m.H.GameServers.EMoney(self));
             Assert.Equal(1, m.H.GameServers.Tickets(self));
+        }
+    }
+
+    [Fact]
+    public void Results_FollowAndLoveTheRankedPlayer()
+    {
+        using (Match m = new Match())
+        {
+            m.Room.RoomSeconds = 1;
+            m.Steps(10);
+            Assert.True(m.Wait(() => m.Static("GameResultRankPop", "instance") != null));
+            Match.Click(() => m.Do("GameOverSkipAll"));
+            Assert.Equal("GameResultRank", m.Panel);
+            ulong self = m.H.Id();
+
+            // The result list's rows are art: a row holding the served result of the first, the bot, stands in for
+            // the prefab's. Then its follow and love buttons.
+            object panel = m.Static("GameResultRankPanel", "instance");
+            Type rowType = m.H.GameType("ResultUIItem");
+            object row = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(rowType);
+            rowType.GetProperty("Data").SetValue(row, ((IList)m.Of("ResultRankDatas"))[0]);
+            ((IList)Harness.Get(panel, "RankItemList")).Add(row);
+            Match.Click(() => panel.GetType().GetMethod("Attention", new[] { typeof(int) }).Invoke(panel, new object[] { 0 }));
+            Assert.True(m.Wait(() => m.H.GameServers.Following(self, RoomServer.BotId)));
+            Match.Click(() => panel.GetType().GetMethod("Praise", new[] { typeof(int) }).Invoke(panel, new object[] { 0 }));
+            Assert.True(m.Wait(() => m.H.GameServers.Loves(RoomServer.BotId) == 1));
         }
     }
 
