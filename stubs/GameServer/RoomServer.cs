@@ -124,8 +124,8 @@ namespace GameServer
             return new RetIntoFRoom { Err = 0, Addr = Address, Key = key };
         }
 
-        // MSG_REQ_CONNECT_CHECK: whether the player still has a place in the running room (after a lost connection),
-        // its model and the seconds left.
+        // MSG_REQ_CONNECT_CHECK: whether the player still has a place in the running room (kept after leaving or a
+        // lost connection, until the room ends), its model and the seconds left.
         public RetCheckConnect CheckConnect(ulong id)
         {
             lock (sync)

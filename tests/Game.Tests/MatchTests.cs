@@ -14,25 +14,25 @@ public class MatchTests
 {
     private sealed class Match : IDisposable
     {
-        public readonly Harness H = new Harness();
+        public readonly Harness H = Harness.Lobby();
         public readonly RoomServer Room;
         public readonly object Pm; // PlayerManager.instance
         private readonly Dictionary<int, int> seen = new Dictionary<int, int>();
 
         public Match(int model = 0, uint score = RoomServer.StartScore)
         {
-            Room = H.StartGameServers().Room;
+            Room = H.GameServers.Room;
             Room.AutoTick = false;
             Room.SpawnScore = score;
-            Assert.True(H.StartToLobby());
             Pm = Static("PlayerManager", "instance");
             // Art is not shipped: the lobby prefab's accumulation panel (its UIReference part 32), which ReadyGame
             // reaches through AccumulationManager.Dispose, is given as the prefab would.
             object lobby = Static("GameNameUIPanel", "instance");
             lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
-            // The lobby's server choice (its drop-down is art), then what its buttons call: StartGame's Login for a
-            // free match (account login, then MSG_INTO_F_ROOM), FlashPanel's LoginFlash for a flash match.
-            H.ChooseFirstServer();
+            // Logged in, the lobby connects to the team server, whose answer stops the updater's coroutines (a room
+            // connection started before would go with them); the player's Start comes after. Then what the lobby's
+            // buttons call: StartGame's Login for a free match, FlashPanel's LoginFlash for a flash match.
+            Assert.True(Wait(() => (bool)Harness.Get(Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
             H.GameType("LocalDataManager").GetProperty("PlayerName").SetValue(null, "Tester");
             object nu = Static("NetworkUpdater", "instance");
             if (model == 5)
