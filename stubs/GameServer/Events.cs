@@ -10,7 +10,6 @@ namespace GameServer
 {
     public partial class GameServers
     {
-        const int StartMoney = 1000;
         const int RedBagMoney = 10;
         // A repeat (signed, collected, sent, got, reported already) or a day or bag not allowed: "try again later".
         const int Refused = NetCmd.MSG_ERROR_ERROR_TRY_TOO_MANY;
@@ -26,8 +25,6 @@ namespace GameServer
             public int EMoney;
             public DateTime Taken;
         }
-
-        readonly Dictionary<ulong, int> money = new Dictionary<ulong, int>();
         readonly Dictionary<ulong, DateTime> joined = new Dictionary<ulong, DateTime>();
         readonly Dictionary<ulong, HashSet<DateTime>> signed = new Dictionary<ulong, HashSet<DateTime>>();
         readonly HashSet<string> signRewards = new HashSet<string>();
@@ -47,10 +44,10 @@ namespace GameServer
         public DateTimeOffset RecallEnd = DateTimeOffset.UtcNow.AddDays(14);
         const int RecallMoney = 50;
 
-        // The money that make-up sign-ins take and red bags give.
+        // The money that make-up sign-ins take and red bags give: the player's gold (Shop.cs keeps the purse).
         public int Money(ulong id)
         {
-            lock (sync) { int m; return money.TryGetValue(id, out m) ? m : StartMoney; }
+            return (int)PurseOf(id).Money;
         }
 
         // The first day the sign-in calendar counts for the account (its first sight, unless set).
@@ -247,7 +244,7 @@ namespace GameServer
                     {
                         return Error(Refused);
                     }
-                    money[self.Id] = Money(self.Id) - cost;
+                    PurseOf(self.Id).Money = (uint)(Money(self.Id) - cost);
                     var made = new RetAddSignins();
                     foreach (DateTime day in fill)
                     {
@@ -322,7 +319,7 @@ namespace GameServer
                     bag.State = 2;
                     bag.Taken = Today;
                     bag.EMoney = RedBagMoney;
-                    money[self.Id] = Money(self.Id) + bag.EMoney;
+                    PurseOf(self.Id).Money = (uint)(Money(self.Id) + bag.EMoney);
                     return Reply(new RetGetRedEnvelope { EMoney = bag.EMoney });
             }
             return null;
@@ -388,7 +385,7 @@ namespace GameServer
                     {
                         return Error(Refused);
                     }
-                    money[self.Id] = Money(self.Id) + RecallMoney;
+                    PurseOf(self.Id).Money = (uint)(Money(self.Id) + RecallMoney);
                     return Reply(new RetRecallReward());
             }
             return null;

@@ -25,20 +25,18 @@ namespace GameServer
         // The room of the free and flash matches (model 0 and 5); it starts with the first player sent to it.
         public readonly RoomServer Room = new RoomServer();
 
-        readonly Dictionary<ulong, int> emoney = new Dictionary<ulong, int>();
-        readonly Dictionary<ulong, int> tickets = new Dictionary<ulong, int>();
         readonly Dictionary<(ulong, int), int> bought = new Dictionary<(ulong, int), int>();
         readonly Dictionary<ulong, int> loves = new Dictionary<ulong, int>();
 
-        // The money tickets are bought with.
+        // The money tickets are bought with, and the tickets: the player's purse (Shop.cs).
         public int EMoney(ulong id)
         {
-            lock (sync) { int m; return emoney.TryGetValue(id, out m) ? m : StartEMoney; }
+            return (int)PurseOf(id).EMoney;
         }
 
         public int Tickets(ulong id)
         {
-            lock (sync) { int t; return tickets.TryGetValue(id, out t) ? t : 0; }
+            return (int)PurseOf(id).Tickets;
         }
 
         public int Loves(ulong id)
@@ -93,8 +91,8 @@ namespace GameServer
                     {
                         return Error(TicketRefused);
                     }
-                    emoney[self.Id] = EMoney(self.Id) - offer.Price;
-                    tickets[self.Id] = Tickets(self.Id) + offer.Num;
+                    PurseOf(self.Id).EMoney = (uint)(EMoney(self.Id) - offer.Price);
+                    PurseOf(self.Id).Tickets = (uint)(Tickets(self.Id) + offer.Num);
                     bought[(self.Id, offer.Id)] = Bought(self.Id, offer.Id) + 1;
                     return Reply(null);
             }

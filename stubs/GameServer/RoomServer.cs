@@ -87,9 +87,16 @@ namespace GameServer
             new Thread(() => AcceptLoop(l)) { IsBackground = true, Name = "RoomServer" }.Start();
             timer = new System.Threading.Timer(_ =>
             {
-                if (AutoTick)
+                try
                 {
-                    Tick();
+                    if (AutoTick)
+                    {
+                        Tick();
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("[room] " + e);
                 }
             }, null, StepMs, StepMs);
         }
@@ -531,8 +538,12 @@ namespace GameServer
                     }
                 }
             }
-            catch (Exception e) when (e is IOException || e is EndOfStreamException || e is ObjectDisposedException)
+            catch (Exception e)
             {
+                if (!(e is IOException || e is EndOfStreamException || e is ObjectDisposedException))
+                {
+                    Console.Error.WriteLine("[room] " + e);
+                }
             }
             lock (sync)
             {

@@ -15,7 +15,7 @@ namespace GameServer
         // The player's currencies as RetWidgetShop carries them, items by id (State 1 owned, 2 in use), VIP exp.
         public class Purse
         {
-            public uint Money = 1000, EMoney, Mushroom, Tickets, DEMoney, HEMoney, Level = 1;
+            public uint Money = 1000, EMoney = StartEMoney, Mushroom, Tickets, DEMoney, HEMoney, Level = 1;
             public readonly Dictionary<uint, RetWidgetShop.WidNode> Items = new Dictionary<uint, RetWidgetShop.WidNode>();
             public uint VipExp;
         }

@@ -132,8 +132,12 @@ namespace GameServer
                         }
                     }
                 }
-                catch (Exception e) when (e is IOException || e is EndOfStreamException || e is SocketException || e is ObjectDisposedException)
+                catch (Exception e)
                 {
+                    if (!(e is IOException || e is EndOfStreamException || e is SocketException || e is ObjectDisposedException))
+                    {
+                        Console.Error.WriteLine("[team] " + e);
+                    }
                 }
                 lock (players)
                 {

@@ -41,7 +41,7 @@ public class ShopTests
             Assert.Equal(0u, h.Code("RetUseWidget", 1011));
             Refresh(h);
             object shop = Harness.Get(data, "WidgetShop");
-            Assert.Equal(new object[] { 900u, 0u }, new[] { Harness.Get(shop, "Money"), Harness.Get(shop, "EMoney") });
+            Assert.Equal(new object[] { 900u, (uint)GameServers.StartEMoney }, new[] { Harness.Get(shop, "Money"), Harness.Get(shop, "EMoney") });
             IDictionary mine = (IDictionary)Harness.Get(data, "MyWidgetDic");
             Assert.Equal(new[] { 1011 }, mine.Keys.Cast<int>());
             Assert.Equal(2, Harness.Get(mine[1011], "State"));

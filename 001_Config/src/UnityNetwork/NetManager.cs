@@ -281,7 +281,7 @@ public class NetManager
                 length -= start;
             }
         }
-        catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidDataException)
+        catch (Exception e)
         {
             if (gen == generation)
             {
@@ -457,7 +457,7 @@ public class NetManager
                     }
                 }
             }
-            catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+            catch (Exception)
             {
             }
         }) { IsBackground = true, Name = "NetManager udp" }.Start();
