@@ -201,7 +201,7 @@ namespace GameServer
                     }
                     return Reply(null);
             }
-            return AnswerAccountSecurity(cmd, args, self) ?? AnswerRoom(cmd, args, self) ?? AnswerEvents(cmd, args, self) ?? AnswerShop(cmd, args, self) ?? Reply(null);
+            return AnswerAccountSecurity(cmd, args, self) ?? AnswerRoom(cmd, args, self) ?? AnswerEvents(cmd, args, self) ?? AnswerShop(cmd, args, self) ?? AnswerProgress(cmd, args, self) ?? AnswerSocial(cmd, args, self) ?? Reply(null);
         }
 
         // New device ("a" empty, or "r" asking for a new account): the device's account, made on first sight.
