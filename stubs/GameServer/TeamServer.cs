@@ -81,8 +81,9 @@ namespace GameServer
                         new Thread(() => Serve(client)) { IsBackground = true, Name = "team client" }.Start();
                     }
                 }
-                catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException)
                 {
+                    // stopped, also before the first accept
                 }
             }) { IsBackground = true, Name = "team server" }.Start();
         }
