@@ -48,6 +48,11 @@ namespace GameServer
         public GameServers()
         {
             Team = new TeamServer(Session);
+            Team.Handlers.Add(ChatCommand);
+            Team.Handlers.Add(TeamCommand);
+            Room.Ending += EndProgress;
+            Room.Ending += EndBoxes;
+            Room.Ending += EndCorpsBattle;
         }
 
         public List<Command> Commands
@@ -77,6 +82,8 @@ namespace GameServer
             }
             http.Route("/game/echo", req => HttpResponse.Text("1"));
             http.Route("/notice/", Notices);
+            RoutesSocial();
+            RoutesWatch();
             http.Start(port);
             Team.Start();
         }
@@ -201,7 +208,8 @@ namespace GameServer
                     }
                     return Reply(null);
             }
-            return AnswerAccountSecurity(cmd, args, self) ?? AnswerRoom(cmd, args, self) ?? AnswerEvents(cmd, args, self) ?? AnswerShop(cmd, args, self) ?? AnswerProgress(cmd, args, self) ?? AnswerSocial(cmd, args, self) ?? Reply(null);
+            return AnswerAccountSecurity(cmd, args, self) ?? AnswerRoom(cmd, args, self) ?? AnswerEvents(cmd, args, self) ?? AnswerShop(cmd, args, self) ?? AnswerProgress(cmd, args, self) ?? AnswerSocial(cmd, args, self)
+                ?? AnswerTeams(cmd, args, self) ?? AnswerCorps(cmd, args, self) ?? AnswerWatch(cmd, args, self) ?? Reply(null);
         }
 
         // New device ("a" empty, or "r" asking for a new account): the device's account, made on first sight.

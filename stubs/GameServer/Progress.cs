@@ -19,6 +19,11 @@ namespace GameServer
 
         readonly Dictionary<ulong, Standing> standings = new Dictionary<ulong, Standing>();
 
+        // End of room: stars and level from the result.
+        void EndProgress(ulong id, MsgEndRoom end)
+        {
+        }
+
         public Standing StandingOf(ulong id)
         {
             lock (sync)

@@ -12,7 +12,7 @@ using usercmd;
 
 namespace GameServer
 {
-    public class RoomServer : IDisposable
+    public partial class RoomServer : IDisposable
     {
         public const int StepMs = 100;          // room time of one Tick
         public const int MapSize = 30000;       // wire units: scene units x 100 (GameData.MapSize 300, SizeAcc 100)
@@ -60,6 +60,9 @@ namespace GameServer
         private System.Threading.Timer timer;
         private uint nextBall;
         private int ticks;
+
+        // Called for each player's end of room before it is sent: the game server adds what it keeps (stars, boxes, ...).
+        public Action<ulong, MsgEndRoom> Ending;
 
         // False: the room steps only when Tick is called (tests).
         public bool AutoTick = true;
@@ -334,6 +337,7 @@ namespace GameServer
             {
                 var end = new MsgEndRoom { UserSelf = ends.First(e => e.Id == p.Id) };
                 end.players.AddRange(ends);
+                Ending?.Invoke(p.Id, end);
                 Send(p, NetCmd.MSG_ENDROOM, end);
             }
             Reset();

@@ -8,6 +8,11 @@ namespace GameServer
 {
     public partial class GameServers
     {
+        // End of room: a box earned in the match.
+        void EndBoxes(ulong id, MsgEndRoom end)
+        {
+        }
+
         const int NoMoney = 22; // what the client shows for money short (ShopUIPanel.BuyAndUseBtn's own check)
         const int NotPaid = 1;
         const float ShopLevelExp = 100; // no shipped table gives the shop levels' experience

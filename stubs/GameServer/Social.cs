@@ -14,6 +14,11 @@ namespace GameServer
         readonly Dictionary<string, HashSet<ulong>> stars = new Dictionary<string, HashSet<ulong>>();
         int nextMessage = 1;
 
+        // The upload and download addresses (photos, voice).
+        void RoutesSocial()
+        {
+        }
+
         HttpResponse AnswerSocial(int cmd, Dictionary<string, string> args, Account self)
         {
             Account other;

@@ -3,6 +3,7 @@ using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -17,6 +18,10 @@ namespace GameServer
         readonly List<string> logins = new List<string>();
         readonly Dictionary<ulong, NetworkStream> players = new Dictionary<ulong, NetworkStream>();
         TcpListener listener;
+
+        // What the game server answers beyond login and heartbeat (chat, teams, ...): the first that takes the
+        // command (player, command, chat room id or 0, body) returns true.
+        public readonly List<Func<GameServers.Account, int, long, MemoryStream, bool>> Handlers = new List<Func<GameServers.Account, int, long, MemoryStream, bool>>();
         int heartBeats;
 
         public TeamServer(Func<string, GameServers.Account> session)
@@ -130,6 +135,11 @@ namespace GameServer
                         {
                             Interlocked.Increment(ref heartBeats);
                             Send(stream, cmd, new ReqHeartBeat());
+                        }
+                        else if (player != null)
+                        {
+                            long room = skip == 8 ? BinaryPrimitives.ReadInt64LittleEndian(body) : 0;
+                            Handlers.Any(h => h(player, cmd, room, msg));
                         }
                     }
                 }
