@@ -28,8 +28,8 @@ public class MicPhoneCenter : MonoBehaviour
     /// Seconds of voice a normal playback clip can hold; StartPlayMic overwrites it.
     /// </summary>
     public static int RTime = 7;
-    public AudioDecoder OldAudioDecoder;
-    public AudioDecoder NewAudioDecoder;
+    public AudioDecoder OldAudioDecoder = new AudioDecoder();
+    public AudioDecoder NewAudioDecoder = new AudioDecoder();
     private AudioSource aud;
     private AudioSource liveAud;
     /// <summary>
@@ -338,6 +338,30 @@ public class MicPhoneCenter : MonoBehaviour
         {
             heartTime = Time.time;
             RegisterMic();
+        }
+        SendRecorded();
+    }
+
+    // While buffering, the samples the looping microphone clip took since the last frame go out; a timed
+    // recording ends when its time is up.
+    private void SendRecorded()
+    {
+        if (isRecord && RecordClip != null)
+        {
+            int length = (Microphone.GetPosition(Mics[0]) - recordIndex % RecordClip.samples + RecordClip.samples) % RecordClip.samples;
+            if (length > 0)
+            {
+                float[] samples = new float[length];
+                RecordClip.GetData(samples, recordIndex % RecordClip.samples);
+                RecordVolume = GetVolume(samples);
+                PreSendMic(recordIndex, length, samples);
+                recordIndex += length;
+            }
+        }
+        if (isRecording && (leftTime -= Time.deltaTime) <= 0)
+        {
+            isRecording = false;
+            EndRecordMic();
         }
     }
 

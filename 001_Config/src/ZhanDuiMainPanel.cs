@@ -127,6 +127,12 @@ public class ZhanDuiCreateOKPop : BasePanel
 					UINetData.Instance.SelfCorpInfo = ok;
 			}, info.CorpId);
 		}
+		if (info.Type == (uint)RetType.Invided)
+		{
+			Init();
+			instance.curCorpInfo = info;
+			instance.Open();
+		}
 		
 	}
 

@@ -31,7 +31,9 @@ namespace GameServer
         readonly List<RedBag> redBags = new List<RedBag>();
         readonly Dictionary<ulong, DateTime> redBagSent = new Dictionary<ulong, DateTime>();
         readonly HashSet<string> reports = new HashSet<string>();
+        readonly List<KeyValuePair<ulong, int>> reportsUntold = new List<KeyValuePair<ulong, int>>(); // reported player, class
         readonly List<string[]> notices = new List<string[]>();
+        readonly Dictionary<int, string> systemNotices = new Dictionary<int, string>();
         readonly HashSet<ulong> lapsed = new HashSet<ulong>();
         readonly HashSet<ulong> back = new HashSet<ulong>();
         readonly Dictionary<ulong, ulong> recalledBy = new Dictionary<ulong, ulong>(); // back player -> who called it (0 none)
@@ -74,9 +76,48 @@ namespace GameServer
             lock (sync) { string c; return surveyCodes.TryGetValue(id, out c) ? c : null; }
         }
 
-        // "/notice/Notice_<language>.xml": the notices for every language.
+        // The text of a system notice by its version (ChatUtils.LoadingSysNotice), for notices shown in the system chat.
+        public void AddSystemNotice(int version, string text)
+        {
+            lock (sync) { systemNotices[version] = text; }
+        }
+
+        // MSG_TEAM_SEND_NOTICE to every player on the team server: a marquee (SeverNoticeMessage shows the notice
+        // file's third notice) for the seconds given, or an item of the system chat (the system notice of textVer).
+        public void SendNotice(NoticeShowType type, ulong noticeId, int textVer, double seconds)
+        {
+            var notice = new RetSendNotice { MsgType = type, NoticeId = noticeId, TextVer = textVer, LastTm = seconds };
+            foreach (ulong id in AccountIds())
+            {
+                Team.Push(id, NetCmd.MSG_TEAM_SEND_NOTICE, notice);
+            }
+        }
+
+        // MSG_TEAM_STOP_NOTICE to every player on the team server: the notice sent under that id is withdrawn.
+        public void StopNotice(NoticeShowType type, ulong noticeId)
+        {
+            foreach (ulong id in AccountIds())
+            {
+                Team.Push(id, NetCmd.MSG_TEAM_STOP_NOTICE, new RetStopNotice { MsgType = type, NoticeId = noticeId });
+            }
+        }
+
+        List<ulong> AccountIds()
+        {
+            lock (sync) { return accounts.Keys.ToList(); }
+        }
+
+        // "/notice/Notice_<language>.xml": the notices for every language; "/notice/System/<version>_<language>.xml":
+        // a system notice's text.
         HttpResponse Notices(HttpRequest req)
         {
+            string text;
+            if (req.Path.StartsWith("/notice/System/") && req.Path.EndsWith(".xml"))
+            {
+                int version;
+                int.TryParse(req.Path.Substring(15).Split('_')[0], out version);
+                lock (sync) { return systemNotices.TryGetValue(version, out text) ? HttpResponse.Text(text) : null; }
+            }
             if (!req.Path.StartsWith("/notice/Notice_") || !req.Path.EndsWith(".xml"))
             {
                 return null;
@@ -175,6 +216,7 @@ namespace GameServer
                 case NetCmd.MSG_GET_REDENVELOPE:
                 case NetCmd.MSG_ISREPORTED:
                 case NetCmd.MSG_ADD_REPORT:
+                case NetCmd.MSG_RET_REPORT:
                 case NetCmd.MSG_RET_RECALL_LIST:
                 case NetCmd.MSG_VIEW_RECALL_LIST:
                 case NetCmd.MSG_SET_RECALL_USER:
@@ -325,18 +367,59 @@ namespace GameServer
             return null;
         }
 
-        // A report of a photo, danmu or player ("class", "rid") is filed once by each reporter.
+        // A report of a photo, leave message or player ("class", "rid") is filed once by each reporter; the one it is
+        // about is told of it once (SnsUserInfo.IsReportMsg, then MSG_RET_REPORT; BeJuBaoTips).
         HttpResponse AnswerReport(int cmd, Dictionary<string, string> args, Account self)
         {
-            string key = self.Id + "/" + Arg(args, "class") + "/" + Arg(args, "rid");
+            int kind;
+            int.TryParse(Arg(args, "class"), out kind);
+            string key = self.Id + "/" + kind + "/" + Arg(args, "rid");
             switch (cmd)
             {
                 case NetCmd.MSG_ISREPORTED:
                     return Reply(new IsReportMsg { Ret = reports.Contains(key) });
                 case NetCmd.MSG_ADD_REPORT:
-                    return reports.Add(key) ? Reply(null) : Error(Refused);
+                    if (!reports.Add(key))
+                    {
+                        return Error(Refused);
+                    }
+                    ulong about = ReportedOwner(kind, Arg(args, "rid"));
+                    if (about != 0)
+                    {
+                        reportsUntold.Add(new KeyValuePair<ulong, int>(about, kind));
+                    }
+                    return Reply(null);
+                case NetCmd.MSG_RET_REPORT:
+                    var told = new RetReportMsgList();
+                    foreach (var r in reportsUntold.Where(r => r.Key == self.Id))
+                    {
+                        told.Data.Add(new RetReportMsgList.ReportMsg { RClass = r.Value });
+                    }
+                    reportsUntold.RemoveAll(r => r.Key == self.Id);
+                    return Reply(told);
             }
             return null;
+        }
+
+        bool Reported(ulong id)
+        {
+            return reportsUntold.Any(r => r.Key == id);
+        }
+
+        // Whose photo (1), leave message (2) or self (3) a report is about; 0 unknown.
+        ulong ReportedOwner(int kind, string rid)
+        {
+            ulong id;
+            switch (kind)
+            {
+                case 1:
+                    return photos.Where(p => p.Id == rid).Select(p => p.Owner).FirstOrDefault();
+                case 2:
+                    return messages.Where(m => m.MId == rid).Select(m => m.UId).FirstOrDefault();
+                case 3:
+                    return ulong.TryParse(rid, out id) && accounts.ContainsKey(id) ? id : 0;
+            }
+            return 0;
         }
 
         // Recall: one's relations that are lapsed, each with its state: 0 away, 1 away and seen in the list, 2 back,

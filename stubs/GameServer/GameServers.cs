@@ -50,6 +50,7 @@ namespace GameServer
             Team = new TeamServer(Session);
             Team.Handlers.Add(ChatCommand);
             Team.Handlers.Add(TeamCommand);
+            Team.Handlers.Add(CorpsCommand);
             Room.Ending += EndProgress;
             Room.Ending += EndBoxes;
             Room.Ending += EndCorpsBattle;
@@ -161,12 +162,12 @@ namespace GameServer
                     return Login(args);
                 case NetCmd.MSG_DETAILINFO:
                     other = Find(args, "u", self);
-                    return other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(new RetDetailInfo
+                    return other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(Progressed(WithCorp(Card(new RetDetailInfo
                     {
-                        Id = other.Id, Account = other.Name, Password = string.Empty, Sign = string.Empty, Level = 1,
+                        Id = other.Id, Account = other.Name, Password = string.Empty,
                         FollowNum = (uint)other.Follows.Count, FansNum = (uint)other.Fans.Count, IsFollow = self != null && self.Follows.Contains(other.Id),
                         CanModify = other == self, IsBind = other.Password.Length > 0
-                    });
+                    }, other, self)))); // sign, icon, location, love and the rest: Card in Social.cs
                 case NetCmd.MSG_RETRELATIONSTAT:
                     other = Find(args, "u", self);
                     if (other == null)
@@ -182,7 +183,7 @@ namespace GameServer
                     return Reply(stat);
                 case NetCmd.MSG_SNS_USER_INFO:
                     other = Find(args, "toid", self);
-                    return other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(new SnsUserInfo { Uid = other.Id, Level = 1 });
+                    return other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(new SnsUserInfo { Uid = other.Id, Level = 1, SoundId = StandingOf(other.Id).SoundId, IsReportMsg = other == self && Reported(self.Id) });
                 case NetCmd.MSG_RET_TEAM_ADDR:
                     return self == null ? Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID) : Reply(new RetTeamAddr { Address = Team.Address, Key = sessions.First(s => s.Value == self).Key });
                 case NetCmd.MSG_ADDFOLLOW:
@@ -246,7 +247,7 @@ namespace GameServer
             a.LoginDevice = Arg(args, "dev");
             string key = Guid.NewGuid().ToString("N");
             sessions[key] = a;
-            HttpResponse res = Reply(new RetLoginMsg { Id = a.Id, Account = a.Name, IsNewbie = a.Newbie, TimeNow = Now.ToUnixTimeSeconds() });
+            HttpResponse res = Reply(new RetLoginMsg { Id = a.Id, Account = a.Name, IsNewbie = a.Newbie, TimeNow = Now.ToUnixTimeSeconds(), Reward = SeasonReward(a.Id) });
             res.Headers["Set-Cookie"] = CookieName + "=" + key + "; Path=/";
             return res;
         }

@@ -44,6 +44,7 @@ namespace GameServer
             public Socket Socket;
             public bool Alive;
             public bool Flash;
+            public ulong Watching;              // a spectator (model 2): the player it watches
             public int Power, Way, Kills, BornTick, JoinTick, Lives;
             public ulong MaxScore;
             public HashSet<uint> Known = new HashSet<uint>();
@@ -85,6 +86,7 @@ namespace GameServer
             listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            StartRelay();
             Reset();
             TcpListener l = listener;
             new Thread(() => AcceptLoop(l)) { IsBackground = true, Name = "RoomServer" }.Start();
@@ -116,20 +118,27 @@ namespace GameServer
             }
             lock (sync)
             {
-                foreach (Player p in players.Values)
+                foreach (Player p in players.Values.Concat(watchers))
                 {
                     p.Socket?.Close();
                 }
             }
+            relay?.Close();
         }
 
         // MSG_INTO_F_ROOM: the room address and a key that MSG_LOGIN must bring.
         public RetIntoFRoom Admit(ulong id, string name, int model)
         {
+            return Admit(id, name, model, model == 2 && WatchTarget != null ? WatchTarget(id) : 0);
+        }
+
+        // watched: the player a spectator (model 2) watches.
+        public RetIntoFRoom Admit(ulong id, string name, int model, ulong watched)
+        {
             string key = Guid.NewGuid().ToString("N");
             lock (sync)
             {
-                keys[key] = new Player { Id = id, Name = name, Flash = model == 5, Lives = model == 5 ? FlashLives : 0 };
+                keys[key] = new Player { Id = id, Name = name, Flash = model == 5, Lives = model == 5 ? FlashLives : 0, Watching = watched };
             }
             return new RetIntoFRoom { Err = 0, Addr = Address, Key = key };
         }
@@ -154,6 +163,7 @@ namespace GameServer
             players.Clear();
             balls.Clear();
             keys.Clear();
+            ResetWatch();
             ticks = 0;
             NewBall(BotId, 1, MapSize / 2, MapSize / 2, 5000);
             for (int i = 0; i < FoodCount; i++)
@@ -271,7 +281,7 @@ namespace GameServer
                 }
                 var scores = scored.Where(balls.ContainsKey).Select(id => new BallScore { id = id, score = balls[id].Score }).ToList();
                 scored.Clear();
-                foreach (Player p in players.Values.Where(x => x.Socket != null).ToList())
+                foreach (Player p in players.Values.Concat(watchers).Where(x => x.Socket != null).ToList())
                 {
                     var scene = new MsgScene();
                     scene.adds.AddRange(balls.Values.Where(b => !p.Known.Contains(b.Id)).Select(ToMsg));
@@ -339,6 +349,10 @@ namespace GameServer
                 end.players.AddRange(ends);
                 Ending?.Invoke(p.Id, end);
                 Send(p, NetCmd.MSG_ENDROOM, end);
+                foreach (Player w in WatchersOf(p.Id).ToList())
+                {
+                    Send(w, NetCmd.MSG_ENDROOM, end);
+                }
             }
             Reset();
         }
@@ -353,6 +367,7 @@ namespace GameServer
 
         private void SendTop(Player p)
         {
+            ulong self = p.Watching != 0 ? p.Watching : p.Id;
             if (p.Flash)
             {
                 var rank = new RetQuickRankList { EndTime = (uint)Math.Max(0, RoomSeconds - ticks * StepMs / 1000), LifeNum = p.Lives };
@@ -360,7 +375,7 @@ namespace GameServer
                 Send(p, NetCmd.MSG_RANK_NEW, rank);
                 return;
             }
-            var top = new MsgTop { EndTime = (uint)Math.Max(0, RoomSeconds - ticks * StepMs / 1000), Rank = (uint)Ranking().IndexOf(p.Id) + 1 };
+            var top = new MsgTop { EndTime = (uint)Math.Max(0, RoomSeconds - ticks * StepMs / 1000), Rank = (uint)Ranking().IndexOf(self) + 1, WatchNum = (uint)WatchersOf(self).Count() };
             top.players.AddRange(Ranking().Take(10).Select(id => new MsgPlayer { id = id, name = NameOf(id) }));
             Send(p, NetCmd.MSG_TOP, top);
         }
@@ -389,6 +404,11 @@ namespace GameServer
                 SendTo(socket, NetCmd.MSG_LOGIN_RESULT, new MsgLoginResult { ok = false });
                 return;
             }
+            if (seat.Watching != 0)
+            {
+                WatchLogin(socket, seat);
+                return;
+            }
             Player p;
             if (!players.TryGetValue(seat.Id, out p))
             {
@@ -406,11 +426,12 @@ namespace GameServer
             p.Known = new HashSet<uint>(balls.Keys);
             Send(p, NetCmd.MSG_LOGIN_RESULT, result);
             SendTop(p);
+            SendVoice(p);
         }
 
         private void Handle(Socket socket, int cmd, MemoryStream body)
         {
-            Player p = players.Values.FirstOrDefault(x => x.Socket == socket);
+            Player p = players.Values.Concat(watchers).FirstOrDefault(x => x.Socket == socket);
             if (cmd == NetCmd.MSG_LOGIN)
             {
                 Login(socket, ProtoBuf.Serializer.Deserialize<MsgLogin>(body));
@@ -422,6 +443,9 @@ namespace GameServer
             else if (cmd == NetCmd.MSG_SER_HEARTBEAT)
             {
                 Send(p, cmd, new ClientHeartBeat());
+            }
+            else if (WatchCommand(p, cmd, body))
+            {
             }
             else if (cmd == NetCmd.MSG_MOVE)
             {
@@ -554,6 +578,10 @@ namespace GameServer
                 foreach (Player p in players.Values.Where(x => x.Socket == socket))
                 {
                     p.Socket = null;
+                }
+                foreach (Player w in watchers.Where(x => x.Socket == socket).ToList())
+                {
+                    Unwatch(w);
                 }
             }
         }

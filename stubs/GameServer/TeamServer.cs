@@ -20,7 +20,7 @@ namespace GameServer
         TcpListener listener;
 
         // What the game server answers beyond login and heartbeat (chat, teams, ...): the first that takes the
-        // command (player, command, chat room id or 0, body) returns true.
+        // command (player, command, chat room id or 0, body) returns true. They also see each login, after its reply.
         public readonly List<Func<GameServers.Account, int, long, MemoryStream, bool>> Handlers = new List<Func<GameServers.Account, int, long, MemoryStream, bool>>();
         int heartBeats;
 
@@ -37,13 +37,19 @@ namespace GameServer
             get { lock (logins) { return new List<string>(logins); } }
         }
 
+        public bool Online(ulong id)
+        {
+            lock (players) { return players.ContainsKey(id); }
+        }
+
         public int HeartBeats
         {
             get { return heartBeats; }
         }
 
-        // Sends to the player's team connection, if logged in.
-        public void Push(ulong id, int cmd, object msg)
+        // Sends to the player's team connection, if logged in (a chat-forward command with its chat room id);
+        // false when not sent.
+        public bool Push(ulong id, int cmd, object msg, long room = 0)
         {
             NetworkStream stream;
             lock (players) { players.TryGetValue(id, out stream); }
@@ -51,12 +57,14 @@ namespace GameServer
             {
                 try
                 {
-                    Send(stream, cmd, msg);
+                    Send(stream, cmd, msg, room);
+                    return true;
                 }
                 catch (Exception e) when (e is IOException || e is ObjectDisposedException)
                 {
                 }
             }
+            return false;
         }
 
         // Closes the player's team connection, as a server restart would.
@@ -130,6 +138,7 @@ namespace GameServer
                             lock (logins) { logins.Add(player.Name); }
                             lock (players) { players[player.Id] = stream; }
                             Send(stream, cmd, new RetTeamLogin());
+                            Handlers.Any(h => h(player, cmd, 0, msg));
                         }
                         else if (cmd == (int)TeamCmd.HeartBeat && player != null)
                         {
@@ -161,14 +170,19 @@ namespace GameServer
             }
         }
 
-        static void Send(Stream stream, int cmd, object msg)
+        static void Send(Stream stream, int cmd, object msg, long room = 0)
         {
             var frame = new MemoryStream();
-            frame.Write(new byte[8], 0, 8);
+            int head = (cmd & NetManager.MsgType_ChatForward) != 0 ? 16 : 8;
+            frame.Write(new byte[head], 0, head);
             ProtoBuf.Serializer.NonGeneric.Serialize(frame, msg);
             byte[] bytes = frame.ToArray();
             BinaryPrimitives.WriteInt32LittleEndian(bytes, bytes.Length - 4);
             BinaryPrimitives.WriteInt32LittleEndian(bytes.AsSpan(4), cmd);
+            if (head == 16)
+            {
+                BinaryPrimitives.WriteInt64LittleEndian(bytes.AsSpan(8), room);
+            }
             lock (stream)
             {
                 stream.Write(bytes, 0, bytes.Length);

@@ -1,18 +1,106 @@
 // Stand-in for the game's watch channel: lists of rooms to watch, spectators, barrage, gifts and the voice relay.
 using System.Collections.Generic;
+using System.Linq;
 using usercmd;
 
 namespace GameServer
 {
     public partial class GameServers
     {
+        const int WatchPairs = 2, WatchRow = 3; // players a tab shows: the followed and corps tabs two, the others three
+
         void RoutesWatch()
         {
+            // The spectator's seat: the player its last MSG_INTO_F_ROOM (model 2) named in "oid".
+            Room.WatchTarget = id =>
+            {
+                ulong oid;
+                lock (sync)
+                {
+                    Command into = commands.LastOrDefault(c => c.Player == id && c.Cmd == NetCmd.MSG_INTO_F_ROOM);
+                    return into != null && ulong.TryParse(Arg(into.Args, "oid"), out oid) ? oid : 0;
+                }
+            };
+            // A gift in a room goes to every logged-in player's team connection too.
+            Room.Gifted = gift =>
+            {
+                foreach (ulong id in accounts.Keys.ToList())
+                {
+                    Team.Push(id, NetCmd.MSG_BROADGIVEGIFT, new ReqBroadGiveGift { FromAcc = gift.FromAcc, ToAcc = gift.ToAcc, ToId = gift.ToId });
+                }
+            };
+        }
+
+        // A room player as a watch list shows it.
+        WatchedPlayer Watched((ulong Id, string Name, int Watchers, bool Anchor) p)
+        {
+            return new WatchedPlayer { UID = p.Id, Account = p.Name, Level = 1, WatchNum = p.Watchers };
+        }
+
+        // The candidates, those shown last ("idlist") after the others, as many as the tab shows.
+        List<WatchedPlayer> Batch(IEnumerable<(ulong Id, string Name, int Watchers, bool Anchor)> candidates, Dictionary<string, string> args, int count)
+        {
+            var shown = new HashSet<string>(Arg(args, "idlist").Split('|'));
+            return candidates.OrderBy(p => shown.Contains(p.Id.ToString())).Take(count).Select(Watched).ToList();
         }
 
         HttpResponse AnswerWatch(int cmd, Dictionary<string, string> args, Account self)
         {
-            return null;
+            switch (cmd)
+            {
+                case NetCmd.MSG_RET_WATCHED_PLAYERLIST:
+                case NetCmd.MSG_RET_WATCHED_CORPLIST:
+                case NetCmd.MSG_RET_HOT_LIST:
+                case NetCmd.MSG_RET_ANCHER_LIST:
+                case NetCmd.MSG_SEND_GIFT:
+                case NetCmd.MSG_ADD_BANLIST:
+                case NetCmd.MSG_GET_WEEKLYLOVE:
+                    break;
+                default:
+                    return null;
+            }
+            if (self == null)
+            {
+                return Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID);
+            }
+            var playing = Room.Port == 0 ? new List<(ulong Id, string Name, int Watchers, bool Anchor)>() : Room.Playing.Where(p => p.Id != self.Id).ToList();
+            ulong to;
+            switch (cmd)
+            {
+                case NetCmd.MSG_RET_WATCHED_PLAYERLIST:
+                    var followed = new WatchedPlayerList { RoomId = (ulong)Room.Port };
+                    followed.PlayerList.AddRange(Batch(playing.Where(p => self.Follows.Contains(p.Id)), args, WatchPairs));
+                    return Reply(followed);
+                case NetCmd.MSG_RET_WATCHED_CORPLIST:
+                    // No corps are kept here: no corps plays.
+                    return Reply(new PlayerCorpList { RoomId = (ulong)Room.Port });
+                case NetCmd.MSG_RET_HOT_LIST:
+                    var hot = new HotGameRoom { RoomId = (ulong)Room.Port };
+                    hot.PlayerList.AddRange(Batch(playing.OrderByDescending(p => p.Watchers), args, WatchRow));
+                    return Reply(hot);
+                case NetCmd.MSG_RET_ANCHER_LIST:
+                    var anchors = new AncherPlayerList { RoomId = (ulong)Room.Port };
+                    anchors.PlayerList.AddRange(Batch(playing.Where(p => p.Anchor), args, WatchRow));
+                    return Reply(anchors);
+                case NetCmd.MSG_SEND_GIFT:
+                    if (!ulong.TryParse(Arg(args, "toid"), out to) || !playing.Any(p => p.Id == to))
+                    {
+                        return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
+                    }
+                    int type;
+                    int.TryParse(Arg(args, "type"), out type);
+                    Room.Gift(self.Name, to, type, 1);
+                    return Reply(null);
+                case NetCmd.MSG_ADD_BANLIST:
+                    if (ulong.TryParse(Arg(args, "toid"), out to))
+                    {
+                        Room.Ban(self.Id, to);
+                    }
+                    return Reply(null);
+                default:
+                    ulong.TryParse(Arg(args, "uid"), out to);
+                    return Reply(new WeekLoveInfo { LoveNum = Loves(to) + Room.LovesTo(to) });
+            }
         }
     }
 }

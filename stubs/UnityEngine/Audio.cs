@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's audio (AudioSource, AudioClip, Microphone): samples and values are kept, nothing is played.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -110,22 +111,35 @@ namespace UnityEngine
         }
     }
 
-    // No microphone is attached: devices is empty, Start still gives a silent clip of the asked length.
+    // One microphone, which hears what Speak gives it (silence otherwise): as game time passes, the looping
+    // recording clip takes the heard samples at the frequency asked.
     public static class Microphone
     {
         static string recording;
         static float startTime;
         static AudioClip clip;
+        static int recorded;
+        static readonly Queue<float> heard = new Queue<float>();
 
         public static string[] devices
         {
-            get { return new string[0]; }
+            get { return new[] { "Microphone" }; }
+        }
+
+        public static void Speak(float[] samples)
+        {
+            foreach (float s in samples)
+            {
+                heard.Enqueue(s);
+            }
         }
 
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
             recording = deviceName ?? string.Empty;
             startTime = Time.time;
+            recorded = 0;
+            heard.Clear();
             clip = AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false);
             return clip;
         }
@@ -146,7 +160,15 @@ namespace UnityEngine
             {
                 return 0;
             }
-            return (int)((Time.time - startTime) * clip.frequency) % clip.samples;
+            int position = (int)((Time.time - startTime) * clip.frequency) % clip.samples;
+            float[] taken = new float[(position - recorded + clip.samples) % clip.samples];
+            for (int i = 0; i < taken.Length && heard.Count > 0; i++)
+            {
+                taken[i] = heard.Dequeue();
+            }
+            clip.SetData(taken, recorded);
+            recorded = position;
+            return position;
         }
     }
 }

@@ -100,6 +100,14 @@ namespace UnityEngine
                     b.Call("OnApplicationQuit");
                 }
             }
+            // Then, as the player ends, every object is destroyed (connections closed in OnDestroy end with it).
+            foreach (MonoBehaviour b in behaviours.ToArray())
+            {
+                if (!b.destroyed)
+                {
+                    b.Call("OnDestroy");
+                }
+            }
             PlayerPrefs.Save();
         }
 

@@ -5,7 +5,7 @@ using System.Reflection;
 using GameServer;
 using Xunit;
 
-// Daily sign-in (J32), red bags (J33), notices (J34), recall (J35), surveys (J36), reports (J38) and deep links (J40) on the running program against the server
+// Daily sign-in (J32), red bags (J33), notices and marquee (J34), recall (J35), surveys (J36), reports and feedback (J38) and deep links (J40) on the running program against the server
 // stand-in, driven through the panels' static entry points and the NetworkUpdater requests their buttons make.
 public class EventsTests
 {
@@ -120,7 +120,7 @@ public class EventsTests
     }
 
     [Fact]
-    public void DeepLink_AddFriend_FollowsThatPlayerOnce()
+    public void PlatformCallbacks_DeepLinkFollowsOnce_LocationSent_ScannedCardOpensFollowPop()
     {
         using (Harness h = Harness.Lobby())
         using (GameServers gs = h.GameServers)
@@ -133,16 +133,29 @@ public class EventsTests
             Assert.True(h.StepFor(() => friend.Fans.Contains(h.Id())));
             h.StepUntil(() => false, 10);
             Assert.Equal(friend.Id.ToString(), Assert.Single(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_ADDFOLLOW).Args["u"]);
+
+            // The phone's location ("|"-separated: latitude, longitude, province, country code) goes to the server.
+            Harness.Call(updater, "SetGPS", "0|31.23|121.47|x|Shanghai|x|CN");
+            Assert.True(h.StepFor(() => gs.Commands.Any(c => c.Cmd == usercmd.NetCmd.MSG_UPDATEGPS)));
+            GameServers.Command gps = gs.Commands.Single(c => c.Cmd == usercmd.NetCmd.MSG_UPDATEGPS);
+            Assert.Equal(new[] { "31.23", "121.47", "Shanghai", "CN" }, new[] { gps.Args["latitude"], gps.Args["longitude"], gps.Args["city"], gps.Args["citycode"] });
+
+            // The barcode scanner's result: a player's share card opens the follow pop for that player.
+            Harness.Call(updater, "BarcodeResult", "http://127.0.0.1:18080/share?id=" + friend.Id + "&Account=" + friend.Name);
+            Type follow = h.GameType("AddFollowPopPanel");
+            Assert.True(h.StepFor(() => Harness.Get(null, "instance", follow) != null));
+            Assert.Equal(friend.Id, Harness.Get(Harness.Get(null, "instance", follow), "ID"));
         }
     }
 
     [Fact]
-    public void Report_FiledOnce_ThenSeenAsReportedAndRefused()
+    public void Report_FiledOnce_ThenSeenAsReportedAndRefused_ReportedPlayerToldOnce()
     {
         using (Harness h = Harness.Lobby())
         using (GameServers gs = h.GameServers)
         {
-            string rid = Other(h, "bad-device").Id.ToString();
+            GameServers.Account bad = Other(h, "bad-device");
+            string rid = bad.Id.ToString();
             int record = (int)h.GameEnum("ReprotType", "Record");
             // PlayerMainHomePage asks first; ReportUIPanel files the report with the reason picked.
             Assert.False((bool)Harness.Get(h.Ask("CheckReported", record, rid)[0], "Ret"));
@@ -150,6 +163,62 @@ public class EventsTests
             Assert.True((bool)Harness.Get(h.Ask("CheckReported", record, rid)[0], "Ret"));
             Assert.Equal((uint)Refused, h.Code("AddReport", record, rid, 2));
             Assert.Equal("2", gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_ADD_REPORT).Args["rtype"]);
+
+            // The reported player logs in and is told once (BeJuBaoTips, its label given it: the prefab does not ship).
+            Type tips = h.GameType("BeJuBaoTips");
+            tips.GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            UILabel label = (UILabel)UnityEngine.Engine.CreatePlaceholder("Text").AddComponent(typeof(UILabel));
+            tips.GetField("Text", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Harness.Get(null, "instance", tips), label);
+            h.Login(bad.Name, "pw", "OnRecordIDAndAccountLogo");
+            string told = (string)h.GameType("LanguageManager").GetMethod("GetLanguage").Invoke(null, new object[] { "1923", new object[] { 1 } });
+            Assert.True(h.StepFor(() => label.text == told));
+            Assert.Empty((IList)Harness.Get(h.Ask("RetReportMsgList")[0], "Data"));
+        }
+    }
+
+    [Fact]
+    public void Advice_WithAPhotoPicked_UploadsTheScreenshotAndPostsIt()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // RightButtonPanel's feedback button; the form's prefab parts do not ship, so its inputs are given it.
+            Type advice = h.GameType("AdviceUIPanel");
+            Click(advice, null, "Show", 1);
+            object form = h.Static("AdviceUIPanel", "Instance");
+            Func<string, Type, UnityEngine.Component> part = (name, type) =>
+            {
+                UnityEngine.Component c = UnityEngine.Engine.CreatePlaceholder(name).AddComponent(type);
+                advice.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, c);
+                return c;
+            };
+            ((UIInput)part("AdviceInput", typeof(UIInput))).value = "The map freezes after a split";
+            ((UIInput)part("QQInput", typeof(UIInput))).value = "12345";
+            part("TelInput", typeof(UIInput));
+            part("Title", typeof(UILabel));
+            UITexture photo = (UITexture)part("MyPhoto", typeof(UITexture));
+
+            // The photo button, the gallery choice, and the phone's picker handing back the picture it saved.
+            Harness.Call(form, "AddPhoto", new object[] { null });
+            Harness.Call(h.Static("AdvicePhotoPanel", "Instance"), "PhotoClick", new object[] { null });
+            UnityEngine.Texture2D shot = new UnityEngine.Texture2D(4, 3);
+            shot.SetPixels(Enumerable.Repeat(new UnityEngine.Color(1, 0, 0, 1), 12).ToArray());
+            byte[] png = shot.EncodeToPNG();
+            System.IO.File.WriteAllBytes(h.Static("DXLoad", "PhotoPath") + "/shot.png", png);
+            Harness.Call(h.Static("DXLoad", "instance"), "SelectPhotoOK", "shot.png");
+            Assert.True(h.StepFor(() => photo.mainTexture != null));
+
+            // Submit: the screenshot goes up first, then the advice names it (cmd 3004 on /pbeadvice).
+            Harness.Call(form, "SubmitClick", new object[] { null });
+            Assert.True(h.StepFor(() => gs.Commands.Any(c => c.Cmd == 3004)));
+            GameServers.Command post = gs.Commands.Single(c => c.Cmd == 3004);
+            Assert.Equal("/game/pbeadvice", post.Path);
+            Assert.Equal(new[] { "1", "The map freezes after a split", "QQ:12345", h.Id().ToString() }, new[] { post.Args["type"], post.Args["advice"], post.Args["content"], post.Args["id"] });
+            string url = System.Text.Json.JsonDocument.Parse(post.Args["purls"]).RootElement.GetProperty("Data").GetProperty("UploadUrl").GetString();
+            using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+            {
+                Assert.Equal(png, http.GetByteArrayAsync("http://127.0.0.1:" + gs.HttpPort + "/download/" + url).Result);
+            }
         }
     }
 
@@ -211,6 +280,55 @@ public class EventsTests
             Assert.True(h.StepFor(() => queued().Length == 1));
             Assert.Equal(new[] { "Rules" }, queued());
             Assert.Equal("PopMenuNotice", Harness.Get(h.Center, "CurUIPopPanel").ToString());
+        }
+    }
+
+    [Fact]
+    public void TeamNotices_MarqueeShowsTheServedNoticeUntilItsTimeEnds_ChatNoticeStopped()
+    {
+        using (Harness h = Harness.Lobby(served: x =>
+        {
+            x.GameServers.AddNotice("Update", "New maps");
+            x.GameServers.AddNotice("Event", "Double stars");
+            x.GameServers.AddNotice("Maintenance ", "Servers restart at 22:00", showTime: true);
+            x.GameServers.AddSystemNotice(5, "Welcome back");
+            string config = System.IO.Path.Combine(x.Served, "common/config/GameConfig.xml");
+            System.IO.File.WriteAllText(config, System.IO.File.ReadAllText(config).Replace("127.0.0.1:18080/notice", "127.0.0.1:" + x.GameServers.HttpPort + "/notice"));
+        }))
+        using (GameServers gs = h.GameServers)
+        {
+            Assert.True(h.StepFor(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
+            // The marquee's prefab parts do not ship: its labels are given it.
+            Type marquee = h.GameType("SeverNoticeMessage");
+            object bar = h.Static("SeverNoticeMessage", "instance");
+            UILabel title = (UILabel)UnityEngine.Engine.CreatePlaceholder("Title").AddComponent(typeof(UILabel));
+            UILabel text = (UILabel)UnityEngine.Engine.CreatePlaceholder("Text").AddComponent(typeof(UILabel));
+            marquee.GetField("Title").SetValue(bar, title);
+            marquee.GetField("TimeLable").SetValue(bar, UnityEngine.Engine.CreatePlaceholder("Time").AddComponent(typeof(UILabel)));
+            marquee.GetField("Text").SetValue(bar, text);
+            marquee.GetField("TextTF").SetValue(bar, text.transform);
+
+            // The team server's marquee notice: the third served notice scrolls, titled with the time left, then ends.
+            gs.SendNotice(usercmd.NoticeShowType.ShowInSeverNotice, 7, 1, 2);
+            Assert.True(h.StepFor(() => text.text == "Servers restart at 22:00"));
+            float x0 = text.transform.localPosition.x;
+            Assert.True(h.StepFor(() => title.text.StartsWith("Maintenance ") && title.text.Length > "Maintenance ".Length));
+            Assert.True(text.transform.localPosition.x < x0);
+            Assert.True((bool)h.Static("SeverNoticeMessage", "isOpen"));
+            Assert.True(h.StepFor(() => !(bool)h.Static("SeverNoticeMessage", "isOpen"), 6));
+
+            // A notice in the system chat, withdrawn by the stop notice.
+            object chat = Harness.Get(null, "Instance", h.GameType("chatspace.ChatData").BaseType);
+            Func<object> item = () =>
+            {
+                object contact = Harness.Call(chat, "GetContact", "@0");
+                return contact == null ? null : Harness.Call(contact, "GetChatItem", 8UL);
+            };
+            gs.SendNotice(usercmd.NoticeShowType.ShowInChatNotice, 8, 5, 0);
+            Assert.True(h.StepFor(() => item() != null));
+            Assert.Equal("Welcome back", Harness.Get(item(), "Text"));
+            gs.StopNotice(usercmd.NoticeShowType.ShowInChatNotice, 8);
+            Assert.True(h.StepFor(() => item() == null));
         }
     }
 

@@ -1,13 +1,71 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
-// Ranking lists (J25) on the running program against the server stand-in, driven through the lobby's rank button
-// request and RankPanel's menu buttons.
+// Levels (J23), the ladder (J24), ranking lists (J25) and season rewards (J26) on the running program against the
+// server stand-in, driven through the lobby's requests, the match end's pops and the panels' buttons.
 public class ProgressTests
 {
+    // Frames at the player's pace while the servers answer over sockets.
+    private static bool Wait(Func<bool> done, double seconds = 10)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (watch.Elapsed.TotalSeconds > seconds)
+            {
+                return false;
+            }
+            Engine.Frame();
+            Thread.Sleep(16);
+        }
+        return true;
+    }
+
+    // What a button runs, as the engine runs it: a pop whose prefab parts are art stops there (Unity logs it).
+    private static void Click(Action action)
+    {
+        try
+        {
+            action();
+        }
+        catch (TargetInvocationException e) when (e.InnerException is NullReferenceException)
+        {
+        }
+    }
+
+    // A free match as MatchTests plays it, the player spawned bigger than the bot so that it ends first, played to
+    // the end of room; the lobby's accumulation panel (a prefab part ReadyGame reaches) given as the prefab would,
+    // and the player's card asked for as the lobby does (BaseGameNameUIPanel, past the art its Open stops at).
+    private static object WinAMatch(Harness h)
+    {
+        Harness.Call(h.Static("PlayerHandle", "Instance"), "SelfDetailInfo", h.Ask("HttpReqDetailInfoSelf"));
+        RoomServer room = h.GameServers.Room;
+        room.AutoTick = false;
+        room.SpawnScore = 8000;
+        object lobby = h.Static("GameNameUIPanel", "instance");
+        lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
+        Assert.True(Wait(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
+        h.GameType("LocalDataManager").GetProperty("PlayerName").SetValue(null, "Tester");
+        Harness.Call(h.Static("NetworkUpdater", "instance"), "Login", "Tester");
+        object pm = h.Static("PlayerManager", "instance");
+        Assert.True(Wait(() => h.CurrentPanel() == "PlayerInGame" && ((IList)Harness.Get(pm, "SelfPlayerBalls")).Count == 1));
+        room.RoomSeconds = 1;
+        for (int i = 0; i < 10; i++)
+        {
+            room.Tick();
+            Engine.Frame();
+            Thread.Sleep(5);
+        }
+        Assert.True(Wait(() => h.Static("GameResultRankPop", "instance") != null));
+        return pm;
+    }
     // The ids of a list UINetData holds, in its order (null before it came).
     private static ulong[] Ids(Harness h, string list, string players = "Players")
     {
@@ -52,7 +110,7 @@ public class ProgressTests
             Harness.Call(panel, "Eat");
             Assert.True(h.StepFor(() => Ids(h, "EatNumList") != null));
             Assert.Equal(new[] { self, b, a }, Ids(h, "EatNumList"));
-            Assert.Equal(usercmd.NetCmd.MSG_EATNUMRANKLIST, gs.Commands.Last().Cmd);
+            Assert.Contains(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_EATNUMRANKLIST);
 
             // A region chosen (CityItem.Click sets it), then the level menu: the accounts of that region only.
             gs.StandingOf(a).Location = 7;
@@ -62,7 +120,124 @@ public class ProgressTests
             Harness.Call(panel, "Level");
             Assert.True(h.StepFor(() => Ids(h, "LevelRankList") != null));
             Assert.Equal(new[] { a, self }, Ids(h, "LevelRankList"));
-            Assert.Equal("7", gs.Commands.Last().Args["location"]);
+            Assert.Equal("7", gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_RET_GAMELEVEL_LIST).Args["location"]);
+        }
+    }
+
+    [Fact]
+    public void WonMatch_LevelUpPanelShowsTheOldAndNewLevel()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            object pm = WinAMatch(h);
+            // Won: a star and floor 2's six stars (LadderConfig) over level 1's four (LevelConfig) make level 2 with 3.
+            GameServers.Standing s = gs.StandingOf(h.Id());
+            Assert.Equal(new uint[] { 2, 3, 1, 2 }, new[] { s.Level, s.Stars, s.Mvp, s.Floor });
+
+            // The result pops in their queue, as their buttons go on: the rank, the MVP, then the level change.
+            Click(() => Harness.Call(pm, "GameOverPop"));
+            Click(() => Harness.Call(pm, "GameOverPop"));
+            Assert.Equal("LevelUpPanel", Harness.Get(h.Center, "CurUIPopPanel").ToString());
+            Type up = h.GameType("LevelUpPanel");
+            Assert.Equal(new object[] { 1, 0, 2, 3 }, new[] { "OldLevel", "OldStar", "NewLevel", "NewStar" }.Select(f => up.GetField(f).GetValue(null)).ToArray());
+
+            // What it draws of each (delayInitInfo's InitInfo) into the parts its prefab has: LevelConfig's name and
+            // star count.
+            object panel = ((IDictionary)Harness.Get(h.Center, "PopPanelDic"))[h.GameEnum("UIPopPanelType", "LevelUpPanel")];
+            foreach (string part in new[] { "Level", "LevelName", "MaxStarsCount" })
+            {
+                up.GetField(part).SetValue(panel, new GameObject(part).AddComponent(up.GetField(part).FieldType));
+            }
+            up.GetField("MaxLevel").SetValue(panel, new GameObject("MaxLevel"));
+            up.GetField("StarRoot").SetValue(panel, new GameObject("StarRoot").transform);
+            var stars = (System.Collections.Generic.List<UISprite>)up.GetField("Stars").GetValue(panel);
+            var backs = (System.Collections.Generic.List<UISprite>)up.GetField("StarsBack").GetValue(panel);
+            for (int i = 0; i < 9; i++)
+            {
+                stars.Add(new GameObject("star").AddComponent<UISprite>());
+                backs.Add(new GameObject("back").AddComponent<UISprite>());
+            }
+            Type levels = h.GameType("Config.ConfigObj.LevelConfig");
+            MethodInfo language = h.GameType("LanguageManager").GetMethod("GetLanguage");
+            foreach (int level in new[] { 1, 2 })
+            {
+                Harness.Call(panel, "InitInfo", level, level == 1 ? 0 : 3);
+                object name = levels.GetMethod("GetNameByID").Invoke(null, new object[] { level, -1 });
+                Assert.Equal(language.Invoke(null, new[] { name, new object[0] }), ((UILabel)up.GetField("LevelName").GetValue(panel)).text);
+                Assert.Equal(levels.GetMethod("GetCountByID").Invoke(null, new object[] { level }), stars.Count(x => x.enabled));
+            }
+            Assert.Equal(3, stars.Count(x => x.enabled && x.spriteName == "xing"));
+        }
+    }
+
+    [Fact]
+    public void Ladder_FloorFromTheEndOfRoomAndAFriendsFloor()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong self = h.Id(), friend = gs.DeviceAccount("ladder-friend").Id;
+            gs.Follow(self, friend);
+            gs.Follow(friend, self);
+            gs.StandingOf(friend).Floor = 5;
+            object pm = WinAMatch(h);
+            object end = Harness.Get(pm, "CurEndRoom");
+            Assert.Equal(new uint[] { 1, 2 }, new[] { "OldFloor", "Floor" }.Select(f => (uint)Harness.Get(Harness.Get(end, "LLevel"), f)).ToArray());
+            // The floor's stars as the tower shows them (LadderConfig) came with the win's one.
+            object step = h.GameType("Config.ConfigObj.LadderConfig").GetMethod("Get").Invoke(null, new object[] { 1, 2 });
+            Assert.Equal(1 + (int)Harness.Get(step, "Stars"), 4 + (int)(uint)Harness.Get(end, "Scores"));
+
+            // Back in the lobby, the protection card's pop (the lobby's protect button) asks for the player's floor;
+            // its use button spends the card, which guards the floor until the next end of room.
+            Click(() => Harness.Call(pm, "LeaveRoom"));
+            Type data = h.GameType("UINetData");
+            Click(() => h.GameType("ProtectUsePopUI").GetMethod("Show").Invoke(null, new object[] { null }));
+            object pop = null;
+            Assert.True(Wait(() => (pop = h.Static("ProtectUsePopUI", "instance")) != null));
+            object mine = data.GetField("SelfLadderInfo").GetValue(null);
+            Assert.Equal(new uint[] { 2, 2 }, new[] { "Floor", "MaxFloor" }.Select(f => (uint)Harness.Get(mine, f)).ToArray());
+            Click(() => Harness.Call(pop, "UseClick"));
+            Assert.True(Wait(() => gs.StandingOf(self).FState == 2 && (uint)Harness.Get(mine, "FState") == 2));
+            Assert.Equal(0, gs.StandingOf(self).GuardBar);
+
+            // The ladder's friends ranking (the lobby's floor rank button): the friends' floors go onto the lobby's
+            // tower (its floor rank button, part 31 of the prefab, given as the prefab would), then the ranking opens.
+            object lobby = h.Static("GameNameUIPanel", "instance");
+            lobby.GetType().GetField("FloorRankGO", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("FloorRank"));
+            Click(() => h.GameType("LadderRankPop").GetMethod("Show").Invoke(null, null));
+            IDictionary friends = (IDictionary)data.GetField("FriendLadderInfoDic").GetValue(null);
+            Assert.True(Wait(() => Harness.Get(h.Center, "CurUIPopPanel").ToString() == "LadderRankPop"));
+            IDictionary tower = (IDictionary)h.Static("AccumulationManager", "LadderInfoDic");
+            Assert.Equal(new object[] { friend }, friends.Keys.Cast<object>().ToArray());
+            Assert.Equal(5u, (uint)Harness.Get(friends[friend], "Floor"));
+            Assert.Equal(friend, (ulong)Harness.Get(((IList)tower[5u])[0], "Id"));
+        }
+    }
+
+    [Fact]
+    public void SeasonEnd_RewardShownFromTheLoginReply()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong self = h.Id();
+            gs.StandingOf(self).Level = 2;
+            gs.StandingOf(self).Stars = 3;
+            int emoney = gs.EMoney(self);
+            gs.EndSeason();
+
+            // The next login's reply carries the reward; its handler shows SeaconRewoardPanel with it.
+            Click(() => h.Login("", "", "OnRecordIDAndAccount"));
+            object panel = null;
+            Assert.True(Wait(() => (panel = Harness.Get(null, "minstance", h.GameType("SeaconRewoardPanel"))) != null));
+            object reward = Harness.Get(panel, "curReward");
+            Assert.Equal(new[] { 1, 2, 3, 1, 100 }, new[] { "OldSeason", "OldLevel", "OldScores", "NewLevel", "EMoney" }.Select(f => (int)Harness.Get(reward, f)).ToArray());
+            Assert.Equal(emoney + 100, gs.EMoney(self));
+            Assert.Equal(2u, (uint)Harness.Get(h.Ask("HttpReqDetailInfo", self)[0], "SeasonId"));
+            // The ended season among the player's honors (HonoralHomePage's list).
+            object honor = ((IList)Harness.Get(h.Ask("RetHonorList", self)[0], "Honors")).Cast<object>().Single();
+            Assert.Equal(new uint[] { 1, 2, 3, 1 }, new[] { "Season", "Level", "Scores", "Rank" }.Select(f => (uint)Harness.Get(honor, f)).ToArray());
         }
     }
 }

@@ -6,11 +6,13 @@ using System.Xml;
 using GameServer;
 using Xunit;
 
-// Shop (J27), VIP (J29) and recharge (J30) on the running program against the server stand-in, driven through the
-// NetworkUpdater requests the shop panels make and the pay entry points (PayTool, the store's callback).
+// Shop (J27), chests (J28), VIP (J29) and recharge (J30) on the running program against the server stand-in, driven
+// through the NetworkUpdater requests the shop panels make, their buttons and the pay entry points (PayTool, the store's
+// callback).
 public class ShopTests
 {
     private const uint NoMoney = 22; // the code ShopUIPanel.BuyAndUseBtn shows for money short
+    private const uint Refused = usercmd.NetCmd.MSG_ERROR_ERROR_TRY_TOO_MANY; // the stand-in's refusal
 
     // The lobby's shop refresh (PlayerHandle, ShopUIPanel.StateChanged): the list handed to UINetData, whose lobby
     // red point then stops on the lobby's prefab parts that do not ship.
@@ -112,5 +114,71 @@ public class ShopTests
         Assert.Equal(5u, Config.ConfigObj.VIPConfig.GetVIPMaxLevel());
         Assert.Equal(500f, Config.ConfigObj.VIPConfig.GetVIPLevel(5).maxexp);
         Assert.Null(Config.ConfigObj.VIPConfig.GetVIPLevel(6));
+    }
+
+    // A free match played to its end of room, as MatchTests plays it (the lobby's accumulation panel given as the
+    // prefab would, StartGame's Login, the room stepped by the test).
+    private static void PlayToTheEnd(Harness h)
+    {
+        RoomServer room = h.GameServers.Room;
+        room.AutoTick = false;
+        room.RoomSeconds = 1;
+        object lobby = h.Static("GameNameUIPanel", "instance");
+        lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new UnityEngine.GameObject("AccmulationPanel").AddComponent<UIPanel>());
+        Assert.True(h.StepFor(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
+        Harness.Call(h.Static("NetworkUpdater", "instance"), "Login", "Tester");
+        Assert.True(h.StepFor(() => h.CurrentPanel() == "PlayerInGame"));
+        for (int i = 0; i < 10; i++)
+        {
+            room.Tick();
+            UnityEngine.Engine.Frame();
+        }
+        Assert.True(h.StepFor(() => Harness.Get(h.Static("PlayerManager", "instance"), "NBInfo") != null));
+    }
+
+    private static object Slot(Harness h, int index)
+    {
+        object list = h.Ask("HttpReqNewBoxList")[0];
+        Harness.Call(h.Static("UINetData", "Instance"), "OnChsetsInfo", list);
+        return ((IList)Harness.Get(list, "Slots"))[index];
+    }
+
+    [Fact]
+    public void Chest_EarnedInAMatch_OpensAfterItsTime_ThenItsRewardsArrive()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // The slots open once 10 lollipops were earned by sharing (GameConfig UnLockBoxNeedBBT).
+            Assert.Equal(Refused, h.Code("HttpReqUnLockNewBox"));
+            gs.PurseOf(h.Id()).HEMoney = 10;
+            Assert.Equal(0u, h.Code("HttpReqUnLockNewBox"));
+
+            // The match's end of room tells of ShopConfig's chest (9001, an hour to open) put in slot 1.
+            PlayToTheEnd(h);
+            object earned = Harness.Get(h.Static("PlayerManager", "instance"), "NBInfo");
+            Assert.Equal(new object[] { 9001, true, 1u }, new[] { Harness.Get(earned, "ObjId"), Harness.Get(earned, "IsAdded"), Harness.Get(earned, "Index") });
+            object slot = Slot(h, 0);
+            Assert.Equal(new object[] { 9001u, 0, 0 }, new[] { Harness.Get(slot, "Id"), Harness.Get(slot, "State"), Harness.Get(slot, "Cd") });
+
+            // ChestsOpenPanel's open button starts the hour; collecting is refused until the server's clock passed it.
+            Assert.Equal(Refused, h.Code("HttpReqRecvNewBox", 1u));
+            object panel = new UnityEngine.GameObject("ChestsOpenPanel").AddComponent(h.GameType("ChestsOpenPanel"));
+            panel.GetType().GetField("Info").SetValue(panel, slot);
+            Harness.Call(panel, "OpenBtnClick", new object[] { null });
+            Assert.True(h.StepFor(() => (int)Harness.Get(Harness.Get(panel, "Info"), "State") == 1));
+            slot = Slot(h, 0);
+            Assert.InRange((int)Harness.Get(slot, "Cd"), 3590, 3600);
+            Assert.Equal(Refused, h.Code("HttpReqRecvNewBox", 1u));
+            gs.ClockShift = TimeSpan.FromHours(1);
+            Assert.Equal(0, Harness.Get(Slot(h, 0), "Cd"));
+
+            // Its receive button: PreviewConfig's items for the chest arrive in the shop list, the slot is free again.
+            Harness.Call(panel, "ReceiveBtnClick", new object[] { null });
+            IDictionary mine = null;
+            Assert.True(h.StepFor(() => (mine = (IDictionary)Harness.Get(h.Static("UINetData", "Instance"), "MyWidgetDic")).Contains(10001)));
+            Assert.Equal(new object[] { 1u, 1u }, new[] { Harness.Get(mine[7011], "Num"), Harness.Get(mine[10001], "Num") });
+            Assert.Equal(0u, Harness.Get(Slot(h, 0), "Id"));
+        }
     }
 }

@@ -1,11 +1,15 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using GameServer;
 using Xunit;
 
-// Relations (J20) and the home pages' leave messages (J22) on the running program against the server stand-in, driven
-// through the NetworkUpdater requests RelationPanel, PlayerMiniInfoUIPanel and LeaveMessagePanel make.
+// Relations (J20), finding friends (J21) and the home pages (J22) on the running program against the server stand-in,
+// driven through the NetworkUpdater requests RelationPanel, FindFriendsPopPanel, PlayerMiniInfoUIPanel, PersonalHomePage
+// and LeaveMessagePanel make, DXUpload/DXLoad and QRScanerPopUIPanel.HandleQRText.
 public class SocialTests
 {
     private static List<object> Items(object list, string member)
@@ -80,6 +84,137 @@ public class SocialTests
             object reply = Items(h.Ask("GetNewMessages", b.Id, mid)[0], "Datas").Single();
             Assert.Equal("and again", Harness.Get(reply, "Text"));
             Assert.Equal("hello B", Harness.Get(reply, "RText"));
+        }
+    }
+
+    // A second account that the client can log in as (password "pw").
+    private static GameServers.Account Other(Harness h, string device)
+    {
+        GameServers.Account other = h.GameServers.DeviceAccount(device);
+        other.Password = Harness.Md5("pw");
+        return other;
+    }
+
+    private static object Run(Harness h, string type, string method, params object[] args)
+    {
+        return h.GameType(type).GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
+    }
+
+    [Fact]
+    public void QRText_OfEachType_RoutedToFollowTeamRoomAndCorps()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            GameServers.Account b = gs.DeviceAccount("b's phone");
+            Assert.True(h.StepFor(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK"))); // types 1 and 2 go there
+            var team = new List<(int Cmd, ulong Id, string Code)>();
+            gs.Team.Handlers.Insert(0, (player, cmd, room, body) =>
+            {
+                if (cmd == usercmd.NetCmd.MSG_JOIN_TROOM)
+                {
+                    var join = ProtoBuf.Serializer.Deserialize<usercmd.ReqJoinTRoom>(body);
+                    lock (team) { team.Add((cmd, join.UserId, join.QrCode)); }
+                }
+                else if (cmd == usercmd.NetCmd.MSG_TEAM_DO_INVITE)
+                {
+                    var invite = ProtoBuf.Serializer.Deserialize<usercmd.ReqDoInvite>(body);
+                    lock (team) { team.Add((cmd, invite.LeaderId, invite.QrCode)); }
+                }
+                body.Position = 0; // for the team server's own handlers
+                return false;
+            });
+            Func<string, bool> scan = text => (bool)Run(h, "QRScanerPopUIPanel", "HandleQRText", text);
+            string head = "http://127.0.0.1/share?id=" + b.Id + "&Account=" + Uri.EscapeDataString(b.Name);
+
+            // 0: add friend, the card of that player (AddFollowPopPanel) with its base info.
+            Assert.True(scan(head + "&0=&QRCode="));
+            Type follow = h.GameType("AddFollowPopPanel");
+            Assert.True(h.StepFor(() => Harness.Get(null, "instance", follow) != null));
+            Assert.Equal(b.Id, Harness.Get(Harness.Get(null, "instance", follow), "ID"));
+            Assert.Equal(b.Name, Harness.Get(Harness.Get(Harness.Get(null, "instance", follow), "curBaseInfo"), "Account"));
+            // 1: a team's invitation with its code; 2: a custom room; 3: a corps' card.
+            Assert.True(scan(head + "&1=&QRCode=T1"));
+            Assert.True(scan(head + "&2=&QRCode=R2"));
+            Assert.True(scan(head + "&3=&QRCode="));
+            Assert.True(h.StepFor(() => { lock (team) { return team.Count == 2; } }));
+            Assert.Equal(new[] { (usercmd.NetCmd.MSG_TEAM_DO_INVITE, b.Id, "T1"), (usercmd.NetCmd.MSG_JOIN_TROOM, b.Id, "R2") }, team);
+            Assert.True(h.StepFor(() => gs.Commands.Any(c => c.Cmd == usercmd.NetCmd.MSG_GET_CORP_INFO && c.Args["cid"] == b.Id.ToString())));
+            Assert.False(scan("no account here"));
+        }
+    }
+
+    [Fact]
+    public void NearbyUsers_FoundAfterBothReportTheirPositions()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // B (the device's account) lets the phone report its position; so does A, a few streets away.
+            ulong b = h.Id();
+            object updater = h.Static("NetworkUpdater", "instance");
+            Harness.Call(updater, "SetGPSInfo", "gps|30.2741|120.1551|0|Zhejiang|0|86");
+            Assert.True(h.StepFor(() => gs.ProfileOf(b).Located));
+            GameServers.Account far = gs.DeviceAccount("far phone");
+            gs.ProfileOf(far.Id).Lat = 39.9;
+            gs.ProfileOf(far.Id).Located = true;
+            GameServers.Account a = Other(h, "a's phone");
+            h.Login(a.Name, "pw", "OnRecordIDAndAccountLogo");
+            Assert.Empty(Items(h.Ask("HttpGetNearUser", 0)[0], "Players")); // A has not reported yet
+            Harness.Call(updater, "SetGPSInfo", "gps|30.2800|120.1600|0|Zhejiang|0|86");
+            Assert.True(h.StepFor(() => gs.ProfileOf(a.Id).Located));
+
+            // FindFriendsNearPeoplePanel's list: B with its position, not the far one, and A's own position.
+            object near = h.Ask("HttpGetNearUser", 0)[0];
+            object found = Items(near, "Players").Single();
+            Assert.Equal(b, Harness.Get(found, "Id"));
+            Assert.Equal(30.2741, Harness.Get(found, "Latitude"));
+            Assert.Equal(30.28, Harness.Get(near, "MyLati"));
+            // Radar: found only while both have it open.
+            Assert.Equal(0u, h.Code("RadarOpen", "30.2800", "120.1600", "86"));
+            Assert.Empty(Items(h.Ask("RadarGetUser")[0], "Users"));
+            gs.ProfileOf(b).Radar = true;
+            Assert.Equal(b, Harness.Get(Items(h.Ask("RadarGetUser")[0], "Users").Single(), "Id"));
+        }
+    }
+
+    [Fact]
+    public void HomePage_ShowsItsSignAndAnUploadedPhoto_SameBytesDownloaded_AndAMessageItsOwnerReads()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // B (the device's account) writes its sign and uploads a photo through DXUpload, as PhotoHomePage does.
+            ulong b = h.Id();
+            Assert.Equal(0u, h.Code("HttpReqSetUserSign", "sign of B"));
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAIAAAACCAIAAAD91JpzAAAAEklEQVR4nGP4z8DwHwyBNJgDAJ2eCfdCt4J1AAAAAElFTkSuQmCC");
+            var picture = new UnityEngine.Texture2D(2, 2);
+            picture.LoadImage(png);
+            string uploaded = null;
+            Run(h, "DXUpload", "Upload", picture, (Action<string>)(text => uploaded = text), 1);
+            Assert.True(h.StepFor(() => uploaded != null));
+
+            // A opens B's home page: the sign, the photo, whose download gives the uploaded bytes.
+            GameServers.Account a = Other(h, "a's phone");
+            h.Login(a.Name, "pw", "OnRecordIDAndAccountLogo");
+            Assert.Equal("sign of B", Harness.Get(h.Ask("HttpReqDetailInfo", b)[0], "Sign"));
+            object photo = Items(h.Ask("RetPhotoList", b)[0], "Data").Single();
+            string url = (string)Harness.Get(photo, "UploadUrl");
+            Assert.Contains(url, uploaded);
+            object loaded = null;
+            Harness.Call(h.Static("DXLoad", "instance"), "DownLoadTexture", url, (Action<UnityEngine.Texture2D>)(t => loaded = t), null, false);
+            string saved = Path.Combine((string)h.Static("DXLoad", "PhotoPath"), url);
+            Assert.True(h.StepFor(() => loaded != null && File.Exists(saved) && new FileInfo(saved).Length == png.Length));
+            Assert.Equal(png, File.ReadAllBytes(saved));
+            Assert.Equal(2, ((UnityEngine.Texture2D)loaded).width);
+
+            // A leaves a message; B, back on its phone, reads it on its own page.
+            Assert.Equal(0u, h.Code("RetLeaveMessage", b, "nice photo"));
+            h.LogInByDevice();
+            Assert.Equal(b, h.Id());
+            object message = Items(h.Ask("RetNextMessage", b, "")[0], "Datas").Single();
+            Assert.Equal("nice photo", Harness.Get(message, "Text"));
+            Assert.Equal(a.Id, Harness.Get(message, "UId"));
         }
     }
 }

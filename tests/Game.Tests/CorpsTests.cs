@@ -1,0 +1,184 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using usercmd;
+using Xunit;
+
+// Corps (J14) and the corps battle (J15) on the running program against the server stand-in: the first account
+// through the NetworkUpdater requests the ZhanDui pages make, the others from the server side.
+public class CorpsTests
+{
+    private static List<object> Items(object list, string member)
+    {
+        return ((IEnumerable)Harness.Get(list, member)).Cast<object>().ToList();
+    }
+
+    private static T Served<T>(HttpResponse res)
+    {
+        Assert.Equal(0, res.Body[0]); // not an error
+        return ProtoBuf.Serializer.Deserialize<T>(new MemoryStream(res.Body, 1, res.Body.Length - 1));
+    }
+
+    // A creates the corps and sets its logo (the create page's steps), invites four founders who sign: the corps is
+    // made, and its push tells A's client.
+    private static ulong Found(Harness h, string name)
+    {
+        GameServers gs = h.GameServers;
+        Assert.Equal(0u, h.Code("CheckCorpName", name));
+        object info = h.Ask("CreateCorp", name, 0)[0];
+        ulong cid = (ulong)Harness.Get(info, "CorpId");
+        Assert.Equal((int)CorpStatus.CorpStatus_WaitLogo, Harness.Get(info, "Status"));
+        Assert.Equal(0u, h.Code("UpdateCorpLogo", cid, "", 2000000));
+        List<ulong> founders = Enumerable.Range(1, GameServers.CorpFounders - 1).Select(i => gs.DeviceAccount(name + " founder " + i).Id).ToList();
+        Assert.Equal(0u, h.Code("InviteCreateCorp", cid, founders));
+        foreach (ulong f in founders)
+        {
+            Assert.Equal(cid, CorpInviting(gs, f));
+            Served<RetErrorMsg>(gs.CorpsRequest(f, NetCmd.MSG_CORP_PRE_AGREE, "cid", cid, "agree", 1));
+        }
+        object self = h.Static("UINetData", "Instance");
+        Assert.True(h.StepFor(() => (ulong)Harness.Get(Harness.Get(self, "SelfPlayerDetailInfo"), "CorpId") == cid, 10));
+        Assert.True(h.StepFor(() => Harness.Get(self, "SelfCorpInfo") != null, 10));
+        Assert.Equal((int)CorpStatus.CorpStatus_Normal, Harness.Get(h.Ask("GetCorpInfo", cid)[0], "Status"));
+        return cid;
+    }
+
+    private static ulong CorpInviting(GameServers gs, ulong player)
+    {
+        return Served<CorpInviting>(gs.CorpsRequest(player, NetCmd.MSG_GET_CORP_INVITING)).Inviting.Single().CorpId;
+    }
+
+    // The lobby's own detail info, and the team connection up.
+    private static void TeamLoggedIn(Harness h)
+    {
+        Harness.Call(h.Static("PlayerHandle", "Instance"), "SelfDetailInfo", h.Ask("HttpReqDetailInfoSelf"));
+        Assert.True(h.StepFor(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK"), 10));
+    }
+
+    [Fact]
+    public void Corps_CreatedThenAJoinRequestAccepted_BothInTheMemberList()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            TeamLoggedIn(h);
+            ulong a = h.Id();
+            ulong cid = Found(h, "Alpha");
+            Assert.NotNull(h.Static("ZhanDuiCreateOKPop", "instance")); // the push opened the created pop
+            Assert.NotEqual(0u, h.Code("CheckCorpName", "Alpha")); // taken now
+
+            // B asks to join; A sees the request and accepts it.
+            GameServers.Account b = gs.DeviceAccount("b's phone");
+            Served<RetErrorMsg>(gs.CorpsRequest(b.Id, NetCmd.MSG_USER_ASK_JOIN, "cid", cid));
+            Assert.Equal(1, Harness.Get(h.Ask("AskJoinCorpNum")[0], "Num"));
+            object ask = Items(h.Ask("GetAskJoinCorpList", 0ul, 10)[0], "UserList").Single();
+            Assert.Equal(b.Id, Harness.Get(ask, "Id"));
+            Assert.Equal(0u, h.Code("AgreeAskJoinCorp", Harness.Get(ask, "AskId"), 1));
+
+            // Both see each other in the member list, A as its leader.
+            List<object> members = Items(h.Ask("GetCorpMembersList", cid, 0, 9, 0)[0], "Players");
+            Assert.Equal(new[] { a, b.Id }, members.Select(m => (ulong)Harness.Get(m, "Id")).Where(id => id == a || id == b.Id));
+            Assert.Equal(0, Harness.Get(members[0], "MemType"));
+            List<ulong> seenByB = Served<RetCorpMembersList>(gs.CorpsRequest(b.Id, NetCmd.MSG_GET_CORP_MEMBER_LIST, "cid", cid, "p", "0,9")).Players.Select(m => m.Id).ToList();
+            Assert.Contains(a, seenByB);
+            Assert.Contains(b.Id, seenByB);
+            Assert.Equal(GameServers.CorpFounders + 1, seenByB.Count);
+            Assert.Equal(cid, gs.CorpOf(b.Id).Id);
+            Assert.Equal(cid, Harness.Get(h.Ask("HttpReqDetailInfo", b.Id)[0], "CorpId")); // B's card
+
+            // The corps' events tell of the join, newest first.
+            object routine = Items(h.Ask("GetCorpRoutine", 0ul, 10, cid)[0], "CorpRoutine")[0];
+            Assert.Equal((ulong)CorpRoutineSubType.JoinCorp, Harness.Get(routine, "SubType"));
+            Assert.Contains(b.Name, (string)Harness.Get(routine, "Param"));
+        }
+    }
+
+    [Fact]
+    public void CorpsBattle_StartReachesTheReadyPanel_ThenTheResultScreensShowTheServedResult()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            TeamLoggedIn(h);
+            ulong cid = Found(h, "Alpha");
+            gs.BattleWait = 3;
+            gs.Room.AutoTick = false;
+
+            // Another corps, made and started from the server side, waits for the battle.
+            GameServers.Account c = gs.DeviceAccount("c's phone");
+            ulong other = Served<CorpInfo>(gs.CorpsRequest(c.Id, NetCmd.MSG_CREATE_CORP, "n", "Gamma", "logo", 0)).CorpId;
+            Served<RetErrorMsg>(gs.CorpsRequest(c.Id, NetCmd.MSG_UPDATE_CORP_LOGO, "cid", other, "p", "", "logoid", 1000000));
+            List<ulong> founders = Enumerable.Range(1, GameServers.CorpFounders - 1).Select(i => gs.DeviceAccount("Gamma founder " + i).Id).ToList();
+            Served<RetErrorMsg>(gs.CorpsRequest(c.Id, NetCmd.MSG_CORP_PRE_INVITE, "cid", other, "uid", string.Join("|", founders)));
+            founders.ForEach(f => Served<RetErrorMsg>(gs.CorpsRequest(f, NetCmd.MSG_CORP_PRE_AGREE, "cid", other, "agree", 1)));
+            gs.CorpsTeamCommand(c.Id, NetCmd.MSG_CREATE_BATTLE, new ReqCreateBattle());
+            gs.CorpsTeamCommand(c.Id, NetCmd.MSG_BATTLE_START, new ReqStartBGame());
+
+            // A's lobby invite button with the corps chosen: the battle team is made; its start button.
+            object lobby = h.Static("GameNameUIPanel", "instance");
+            lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
+            object nu = h.Static("NetworkUpdater", "instance");
+            bool created = false;
+            Harness.Call(nu, "ReqCreateBattle", (Action)(() => created = true));
+            Assert.True(h.StepFor(() => created, 10));
+            Harness.Call(nu, "ReqStartBGame", 0u);
+            Assert.True(h.StepFor(() => Harness.Get(h.Center, "CurUIPopPanel").ToString() == "ZhanDuiReadyPanel", 10));
+            object ready = h.Static("ZhanDuiReadyPanel", "curStartBGame");
+            Assert.Equal(new[] { other, cid }, Items(ready, "Corps").Select(x => (ulong)Harness.Get(x, "Id")));
+            Assert.Equal(3, Harness.Get(ready, "LTime"));
+
+            // The wait over, the room: A plays, the room ends; the result screens show the corps battle's result.
+            Assert.True(Wait(() => h.CurrentPanel() == "PlayerInGame", 15));
+            gs.Room.RoomSeconds = 1;
+            for (int i = 0; i < 10; i++)
+            {
+                gs.Room.Tick();
+                Engine.Frame();
+            }
+            Type result = h.GameType("GameResultCorp");
+            Assert.True(Wait(() => Harness.Get(null, "instance", result) != null, 10));
+            object end = h.Static("PlayerManager", "instance");
+            object blevel = Harness.Get(Harness.Get(end, "CurEndRoom"), "BLevel");
+            List<object> teams = Items(blevel, "Teams");
+            Assert.Equal(new[] { cid, other }, teams.Select(t => (ulong)Harness.Get(t, "Id")));
+            Assert.Equal("Alpha", Harness.Get(teams[0], "Name"));
+            Assert.Equal(0, Harness.Get(blevel, "OldCupNum"));
+            Assert.Equal(GameServers.BattleCups, Harness.Get(blevel, "CupNum"));
+
+            // Its next button: the cups won.
+            try
+            {
+                Harness.Call(Harness.Get(null, "instance", result), "Next");
+            }
+            catch (TargetInvocationException)
+            {
+                // the reward screen stops at its prefab parts (art is not shipped)
+            }
+            Assert.NotNull(h.Static("GameResultCorpReward", "instance"));
+            Assert.Equal(GameServers.BattleCups, gs.CorpOf(h.Id()).Cups);
+        }
+    }
+
+    // Frames at the player's pace while the room and the timers answer on their threads.
+    private static bool Wait(Func<bool> done, double seconds)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (watch.Elapsed.TotalSeconds > seconds)
+            {
+                return false;
+            }
+            Engine.Frame();
+            Thread.Sleep(16);
+        }
+        return true;
+    }
+}

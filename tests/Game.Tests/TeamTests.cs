@@ -1,0 +1,184 @@
+using System;
+using System.Buffers.Binary;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+using usercmd;
+using Xunit;
+
+// Team-up (J11) and custom rooms (J12): A is the program, driven through the NetworkUpdater requests its panels make;
+// B is a phone of raw wire clients of the stand-in's HTTP, team and room servers.
+public class TeamTests
+{
+    // B's phone: logged in by device over HTTP, then on the team server with its session key.
+    private sealed class Phone : IDisposable
+    {
+        private readonly TcpClient team = new TcpClient();
+        public readonly ulong Id;
+
+        public Phone(GameServers gs, string device)
+        {
+            var req = new ReqHttpArgData { Cmd = (uint)NetCmd.MSG_REQLOGIN };
+            req.Args.Add(new ReqHttpArgData.KeyVal { Key = "dev", Val = device });
+            var body = new MemoryStream();
+            ProtoBuf.Serializer.Serialize(body, req);
+            using (var http = new System.Net.Http.HttpClient())
+            {
+                var res = http.PostAsync("http://127.0.0.1:" + gs.HttpPort + "/account/msg", new System.Net.Http.ByteArrayContent(body.ToArray())).Result;
+                byte[] reply = res.Content.ReadAsByteArrayAsync().Result;
+                Id = ProtoBuf.Serializer.Deserialize<RetLoginMsg>(new MemoryStream(reply, 1, reply.Length - 1)).Id;
+                string key = res.Headers.GetValues("Set-Cookie").First().Split(';')[0].Split('=')[1];
+                string[] address = gs.Team.Address.Split(':');
+                team.Connect(address[0], int.Parse(address[1]));
+                team.ReceiveTimeout = 10000;
+                Send(NetCmd.MSG_TEAM_LOGIN, new ReqTeamLogin { Key = key });
+                Read<RetTeamLogin>(NetCmd.MSG_TEAM_LOGIN);
+            }
+        }
+
+        public void Send(int cmd, object msg)
+        {
+            Write(team.GetStream(), cmd, msg);
+        }
+
+        public T Read<T>(int cmd)
+        {
+            return Read<T>(team.GetStream(), cmd);
+        }
+
+        public static void Write(Stream stream, int cmd, object msg)
+        {
+            var frame = new MemoryStream();
+            frame.Write(new byte[8], 0, 8);
+            ProtoBuf.Serializer.NonGeneric.Serialize(frame, msg);
+            byte[] bytes = frame.ToArray();
+            BinaryPrimitives.WriteInt32LittleEndian(bytes, bytes.Length - 4);
+            BinaryPrimitives.WriteInt32LittleEndian(bytes.AsSpan(4), cmd);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        // The next frame of that command, those before it passed over.
+        public static T Read<T>(Stream stream, int cmd)
+        {
+            byte[] head = new byte[8];
+            while (true)
+            {
+                stream.ReadExactly(head, 0, 8);
+                byte[] body = new byte[BinaryPrimitives.ReadInt32LittleEndian(head) - 4];
+                stream.ReadExactly(body, 0, body.Length);
+                if (BinaryPrimitives.ReadInt32LittleEndian(head.AsSpan(4)) == cmd)
+                {
+                    return ProtoBuf.Serializer.Deserialize<T>(new MemoryStream(body));
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            team.Dispose();
+        }
+    }
+
+    private static Harness Lobby()
+    {
+        Harness h = Harness.Lobby();
+        object team = h.Static("NetManager", "instanceTeam");
+        Assert.True(h.StepFor(() => (bool)Harness.Get(team, "isConnectedLoginOK")));
+        return h;
+    }
+
+    private static object Updater(Harness h)
+    {
+        return h.Static("NetworkUpdater", "instance");
+    }
+
+    private static List<ulong> Ids(IEnumerable list, string member)
+    {
+        return list.Cast<object>().Select(x => (ulong)Harness.Get(x, member)).ToList();
+    }
+
+    [Fact]
+    public void TeamInviteAccepted_BothListedAndStartedInOneRoom()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        using (Phone b = new Phone(gs, "b's phone"))
+        {
+            ulong a = h.Id();
+            gs.Room.AutoTick = false;
+            // Art is not shipped: the lobby prefab's accumulation panel, which ReadyGame reaches, as MatchTests gives it.
+            object lobby = h.Static("GameNameUIPanel", "instance");
+            lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
+
+            // A makes a team (the lobby's Invite) and invites B from InvidingPanel.
+            Harness.Call(Updater(h), "ReqCreateTeam", new object[] { null });
+            Assert.True(h.StepFor(() => Harness.Get(h.Center, "CurUIPopPanel").ToString() == "InvidedPanel"));
+            Harness.Call(Updater(h), "ReqTeamInvite", new List<ulong> { b.Id }, 0u);
+            RetTeamInvite invite = b.Read<RetTeamInvite>(NetCmd.MSG_TEAM_INVITE);
+            Assert.Equal(a, invite.LeaderId);
+
+            // B accepts: both are listed, leader first, on B's phone and in A's InvidedPanel.
+            b.Send(NetCmd.MSG_TEAM_DO_INVITE, new ReqDoInvite { LeaderId = a, Options = 1 });
+            Assert.Equal(0, b.Read<RetDoInvite>(NetCmd.MSG_TEAM_DO_INVITE).RetCode);
+            Assert.Equal(new[] { a, b.Id }, b.Read<RetTeamInviteList>(NetCmd.MSG_TEAM_LIST).Players.Select(p => p.Id));
+            Func<object> shown = () => h.Static("InvidedPanel", "curTeamInfo");
+            Assert.True(h.StepFor(() => shown() != null));
+            Assert.Equal(new[] { a, b.Id }, Ids((IEnumerable)Harness.Get(shown(), "Players"), "Id"));
+
+            // A starts: both get the room's address with a key, and the room seats both.
+            Harness.Call(Updater(h), "ReqStartTeamGame");
+            RetStartGame start = b.Read<RetStartGame>(NetCmd.MSG_TEAM_START_GAME);
+            Assert.Equal(gs.Room.Address, start.Address);
+            // Frames at the player's pace, so that ReadyGame's timeout counts as on a phone while the room answers.
+            Assert.True(h.StepFor(() => { System.Threading.Thread.Sleep(16); return h.CurrentPanel() == "PlayerInGame"; }, 10));
+            using (TcpClient room = new TcpClient("127.0.0.1", gs.Room.Port))
+            {
+                room.ReceiveTimeout = 10000;
+                Phone.Write(room.GetStream(), NetCmd.MSG_LOGIN, new MsgLogin { key = start.Key, name = "B" });
+                MsgLoginResult result = Phone.Read<MsgLoginResult>(room.GetStream(), NetCmd.MSG_LOGIN_RESULT);
+                Assert.True(result.ok);
+                Assert.Contains(a, result.others.Select(o => o.id));
+            }
+            Assert.True(gs.Room.CheckConnect(a).NeedConn && gs.Room.CheckConnect(b.Id).NeedConn);
+        }
+    }
+
+    [Fact]
+    public void CustomRoomWithPassword_WrongRefusedRightAdmitted()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        using (Phone b = new Phone(gs, "b's phone"))
+        {
+            ulong a = h.Id();
+            // A creates a room (the lobby's Create room) and saves a password in its settings.
+            Harness.Call(Updater(h), "ToCreateRoom", new object[] { null });
+            Func<object> data = () => h.Static("CreateRoomPopUI", "curRoomData");
+            Assert.True(h.StepFor(() => data() != null));
+            object settings = Activator.CreateInstance(h.GameType("usercmd.ReqSetRoomData"));
+            foreach (var kv in new Dictionary<string, object> { { "Name", "A's room" }, { "Model", 2u }, { "Priv", 2u }, { "Passwd", "secret" }, { "GTime", 300u }, { "CanJoin", true }, { "TeamNum", 10u }, { "MemNum", 5u } })
+            {
+                settings.GetType().GetProperty(kv.Key).SetValue(settings, kv.Value);
+            }
+            Harness.Call(Updater(h), "ToReqSetRoomData", settings);
+            Assert.True(h.StepFor(() => (int)Harness.Get(data(), "Priv") == 2));
+
+            // B by A's link: a wrong password is refused, the right one admits B, listed with A on both sides.
+            b.Send(NetCmd.MSG_JOIN_TROOM, new ReqJoinTRoom { UserId = a, Passwd = "guess" });
+            Assert.Equal((uint)NetCmd.MSG_ERROR_ERROR_NEED_JOIN_PASSWD, b.Read<RetErrorCmd>(NetCmd.MSG_TEAM_ERR).RetCode);
+            Assert.Single(gs.CustomRoomOf(a).Members);
+            b.Send(NetCmd.MSG_JOIN_TROOM, new ReqJoinTRoom { UserId = a, Passwd = "secret" });
+            RetRoomTeamList list = b.Read<RetRoomTeamList>(NetCmd.MSG_ROOM_TEAM_LIST);
+            Assert.Equal("A's room", list.Name);
+            Assert.Equal(new[] { a, b.Id }, list.Teams[0].Mems.Select(m => m.UId));
+            Func<List<ulong>> shown = () => Ids((IEnumerable)Harness.Get(((IList)Harness.Get(data(), "Teams"))[0], "Mems"), "UId");
+            Assert.True(h.StepFor(() => shown().Count == 2));
+            Assert.Equal(new[] { a, b.Id }, shown());
+        }
+    }
+}
