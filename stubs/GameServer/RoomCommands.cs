@@ -104,7 +104,9 @@ namespace GameServer
             }
             int model;
             int.TryParse(Arg(args, "model"), out model);
-            return Reply(Room.Admit(self.Id, self.Name, model));
+            ulong watched;
+            ulong.TryParse(Arg(args, "oid"), out watched);
+            return Reply(Room.Admit(self.Id, self.Name, model, model == 2 ? watched : 0));
         }
 
         int Bought(ulong id, int offer)

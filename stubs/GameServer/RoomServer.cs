@@ -126,14 +126,9 @@ namespace GameServer
             relay?.Close();
         }
 
-        // MSG_INTO_F_ROOM: the room address and a key that MSG_LOGIN must bring.
-        public RetIntoFRoom Admit(ulong id, string name, int model)
-        {
-            return Admit(id, name, model, model == 2 && WatchTarget != null ? WatchTarget(id) : 0);
-        }
-
-        // watched: the player a spectator (model 2) watches.
-        public RetIntoFRoom Admit(ulong id, string name, int model, ulong watched)
+        // MSG_INTO_F_ROOM: the room address and a key that MSG_LOGIN must bring; watched: the player a spectator
+        // (model 2) watches.
+        public RetIntoFRoom Admit(ulong id, string name, int model, ulong watched = 0)
         {
             string key = Guid.NewGuid().ToString("N");
             lock (sync)

@@ -20,9 +20,6 @@ namespace GameServer
         private readonly Dictionary<ulong, HashSet<ulong>> bans = new Dictionary<ulong, HashSet<ulong>>();
         private readonly Dictionary<ulong, Dictionary<ulong, uint>> lovers = new Dictionary<ulong, Dictionary<ulong, uint>>();
 
-        // The player a spectator of this account asked to watch (the game server knows the request).
-        public Func<ulong, ulong> WatchTarget;
-
         // A gift given to a player of the room: the game server tells the team server's clients too.
         public Action<GiftInfo> Gifted;
 

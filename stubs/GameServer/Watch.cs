@@ -11,16 +11,6 @@ namespace GameServer
 
         void RoutesWatch()
         {
-            // The spectator's seat: the player its last MSG_INTO_F_ROOM (model 2) named in "oid".
-            Room.WatchTarget = id =>
-            {
-                ulong oid;
-                lock (sync)
-                {
-                    Command into = commands.LastOrDefault(c => c.Player == id && c.Cmd == NetCmd.MSG_INTO_F_ROOM);
-                    return into != null && ulong.TryParse(Arg(into.Args, "oid"), out oid) ? oid : 0;
-                }
-            };
             // A gift in a room goes to every logged-in player's team connection too.
             Room.Gifted = gift =>
             {

@@ -169,16 +169,6 @@ public class CorpsTests
     // Frames at the player's pace while the room and the timers answer on their threads.
     private static bool Wait(Func<bool> done, double seconds)
     {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (watch.Elapsed.TotalSeconds > seconds)
-            {
-                return false;
-            }
-            Engine.Frame();
-            Thread.Sleep(16);
-        }
-        return true;
+        return Harness.Paced(done, seconds);
     }
 }

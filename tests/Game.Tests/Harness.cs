@@ -106,6 +106,23 @@ public sealed class Harness : IDisposable
         return true;
     }
 
+    // Frames at the player's pace (60 a second) until done, so that the program's timeouts count as on a phone while
+    // the servers answer over sockets.
+    public static bool Paced(Func<bool> done, double seconds = 10)
+    {
+        System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done())
+        {
+            if (watch.Elapsed.TotalSeconds > seconds)
+            {
+                return false;
+            }
+            Engine.Frame();
+            System.Threading.Thread.Sleep(16);
+        }
+        return true;
+    }
+
     // A type of the loaded game (its statics are the program's), and a value of one of its enums.
     public Type GameType(string name)
     {

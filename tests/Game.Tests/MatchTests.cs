@@ -108,17 +108,7 @@ public class MatchTests
         // the login check 6 s) count as on a phone while the room answers over the socket.
         public bool Wait(Func<bool> done, double seconds = 10)
         {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (watch.Elapsed.TotalSeconds > seconds)
-                {
-                    return false;
-                }
-                Engine.Frame();
-                Thread.Sleep(16);
-            }
-            return true;
+            return Harness.Paced(done, seconds);
         }
 
         // Waits until the room has the client's next command of that number, then steps the room, a frame after

@@ -15,17 +15,7 @@ public class ProgressTests
     // Frames at the player's pace while the servers answer over sockets.
     private static bool Wait(Func<bool> done, double seconds = 10)
     {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (watch.Elapsed.TotalSeconds > seconds)
-            {
-                return false;
-            }
-            Engine.Frame();
-            Thread.Sleep(16);
-        }
-        return true;
+        return Harness.Paced(done, seconds);
     }
 
     // What a button runs, as the engine runs it: a pop whose prefab parts are art stops there (Unity logs it).

@@ -52,17 +52,7 @@ public class WatchTests
 
         public bool Wait(Func<bool> done, double seconds = 10)
         {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (watch.Elapsed.TotalSeconds > seconds)
-                {
-                    return false;
-                }
-                Engine.Frame();
-                Thread.Sleep(10);
-            }
-            return true;
+            return Harness.Paced(done, seconds);
         }
 
         public void Dispose()
