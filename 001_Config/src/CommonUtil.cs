@@ -31,18 +31,7 @@ public static class CommonUtil
     {
         using (stream)
         {
-            return (T)new BinaryFormatter { Binder = new OwnTypes() }.Deserialize(stream);
-        }
-    }
-
-    // The game's own types are taken from this copy of the game: it is loaded from bytes, and a lookup by the
-    // assembly's name would find another copy.
-    class OwnTypes : System.Runtime.Serialization.SerializationBinder
-    {
-        public override Type BindToType(string assemblyName, string typeName)
-        {
-            System.Reflection.Assembly own = typeof(CommonUtil).Assembly;
-            return Type.GetType(typeName + ", " + assemblyName, name => name.Name == own.GetName().Name ? own : System.Reflection.Assembly.Load(name), null, true);
+            return (T)new BinaryFormatter().Deserialize(stream);
         }
     }
 

@@ -33,6 +33,35 @@ public static class Program
 
     private static Assembly game;
 
+    // On a phone the game loaded from bytes is the one Assembly-CSharp: a lookup by name (the binary formatter's
+    // AccUtils.ValueClone) finds it. Here a build copy of that name sits beside the Player, so on the thread that
+    // loads the game a lookup by name is pointed at the loaded game.
+    static Program()
+    {
+        AppDomain.CurrentDomain.AssemblyLoad += (sender, e) =>
+        {
+            if (string.IsNullOrEmpty(e.LoadedAssembly.Location) && e.LoadedAssembly.GetName().Name == "Assembly-CSharp")
+            {
+                new LoadedGame(e.LoadedAssembly).EnterContextualReflection();
+            }
+        };
+    }
+
+    private class LoadedGame : System.Runtime.Loader.AssemblyLoadContext
+    {
+        private readonly Assembly loaded;
+
+        public LoadedGame(Assembly loaded)
+        {
+            this.loaded = loaded;
+        }
+
+        protected override Assembly Load(AssemblyName name)
+        {
+            return name.Name == loaded.GetName().Name ? loaded : null;
+        }
+    }
+
     // The scene: the named roots the code finds (blank placeholders; "UI Root" holds NGUI's UIRoot), and the
     // camera object that holds Driver (the game adds CameraFollow to it, which drives its Camera).
     public static GameObject CreateScene()
