@@ -428,19 +428,7 @@ namespace GameServer
                     {
                         return null;
                     }
-                    if (!stars.ContainsKey(message.MId))
-                    {
-                        stars[message.MId] = new HashSet<ulong>();
-                    }
-                    if (cmd == NetCmd.MSG_ADD_MES_STAR)
-                    {
-                        stars[message.MId].Add(self.Id);
-                    }
-                    else
-                    {
-                        stars[message.MId].Remove(self.Id);
-                    }
-                    return Reply(null);
+                    return Star(message, self.Id, cmd == NetCmd.MSG_ADD_MES_STAR);
                 case NetCmd.MSG_RET_NEXT_MSG:
                 case NetCmd.MSG_RET_NEW_MSG:
                 case NetCmd.MSG_GET_TOP_MSG:

@@ -54,6 +54,7 @@ namespace GameServer
             Room.Ending += EndProgress;
             Room.Ending += EndBoxes;
             Room.Ending += EndCorpsBattle;
+            Room.Experience = AddExp;
         }
 
         public List<Command> Commands
@@ -183,7 +184,7 @@ namespace GameServer
                     return Reply(stat);
                 case NetCmd.MSG_SNS_USER_INFO:
                     other = Find(args, "toid", self);
-                    return other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(new SnsUserInfo { Uid = other.Id, Level = 1, SoundId = StandingOf(other.Id).SoundId, IsReportMsg = other == self && Reported(self.Id) });
+                    return other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(new SnsUserInfo { Uid = other.Id, Level = StandingOf(other.Id).PlayerLevel, SoundId = StandingOf(other.Id).SoundId, IsReportMsg = other == self && Reported(self.Id) });
                 case NetCmd.MSG_RET_TEAM_ADDR:
                     return self == null ? Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID) : Reply(new RetTeamAddr { Address = Team.Address, Key = sessions.First(s => s.Value == self).Key });
                 case NetCmd.MSG_ADDFOLLOW:

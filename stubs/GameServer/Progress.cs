@@ -16,11 +16,12 @@ namespace GameServer
         const int SeasonEMoney = 50;   // lollipops a season's end gives for each level reached
 
         // A player's counters the ranking lists order by (the fans are the account's own), level and stars, ladder
-        // floors and protection cards, the eat sound chosen, past seasons, and a season's reward not yet shown. The
-        // stand-in keeps totals only, no history by day, week or month: each period lists the totals and no increase.
+        // floors and protection cards, the eat sound chosen, the player level and its experience, past seasons, and a
+        // season's reward not yet shown. The stand-in keeps totals only, no history by day, week or month: each period
+        // lists the totals and no increase.
         public class Standing
         {
-            public uint Level = 1, Stars, Eat, Mvp, Flowers, Love, Medals, Location;
+            public uint Level = 1, Stars, Eat, Mvp, Flowers, Love, Medals, Location, PlayerLevel = 1, Exp;
             public uint MaxLevel = 1, MaxStars, Floor = 1, MaxFloor = 1, FState, SoundId;
             public int GuardBar = StartGuardBars;
             public RetCheckSeason Reward;
@@ -89,6 +90,29 @@ namespace GameServer
             {
                 s.MaxLevel = s.Level;
                 s.MaxStars = s.Stars;
+            }
+        }
+
+        // Experience earned in the room (a death, a flash end), counted from the start of the current player level;
+        // on the highest level it adds up without end.
+        SLevelInfo AddExp(ulong id, uint exp)
+        {
+            Standing s = StandingOf(id);
+            lock (standings)
+            {
+                var info = new SLevelInfo { Exp = (int)exp, OldLevel = (int)s.PlayerLevel, OldExp = (int)s.Exp };
+                s.Exp += exp;
+                // A level's row of HonorConfig's levelexp holds the exp that fills its bar (PlayerLevelConfig.GetCapacity).
+                XmlElement levels = Table("HonorConfig"), bar;
+                while ((bar = levels.SelectSingleNode("levelexp/x[@level='" + s.PlayerLevel + "']") as XmlElement) != null
+                    && levels.SelectSingleNode("levelexp/x[@level='" + (s.PlayerLevel + 1) + "']") != null && s.Exp >= uint.Parse(bar.GetAttribute("exp")))
+                {
+                    s.Exp -= uint.Parse(bar.GetAttribute("exp"));
+                    s.PlayerLevel++;
+                }
+                info.NewLevel = (int)s.PlayerLevel;
+                info.NewExp = (int)s.Exp;
+                return info;
             }
         }
 

@@ -1,4 +1,5 @@
-// Stand-in for the game server's match commands: MSG_INTO_F_ROOM sends the player to the room server with a key,
+// Stand-in for the game server's match commands: MSG_INTO_F_ROOM sends the player to the room server with a key
+// (or, to join a friend in a team or custom room, to the team server),
 // MSG_REQ_CONNECT_CHECK tells a player back in the lobby of the room still running; flash tickets and their shop;
 // the loves given from the result list.
 using System.Collections.Generic;
@@ -12,6 +13,7 @@ namespace GameServer
         public const int StartEMoney = 150;
         // No error code tells of short money or a used-up offer: the generic "try again later".
         const int TicketRefused = NetCmd.MSG_ERROR_ERROR_TRY_TOO_MANY;
+        const int WithFriend = 1; // MSG_INTO_F_ROOM's model of "play together" (ModeType.JoinFriendGame)
 
         // An offer of the ticket shop (the client lists it from ShopConfig, EquipType 10): Num tickets for Price
         // money, Times times at most.
@@ -96,16 +98,33 @@ namespace GameServer
                     bought[(self.Id, offer.Id)] = Bought(self.Id, offer.Id) + 1;
                     return Reply(null);
             }
+            int model;
+            int.TryParse(Arg(args, "model"), out model);
+            ulong watched;
+            ulong.TryParse(Arg(args, "oid"), out watched);
+            if (model == WithFriend)
+            {
+                // A friend in a team or custom room whose match runs with the player in it: back in through the team
+                // server (ReqJoinTeamGame). A friend in a custom room: joined through the team server (JoinCreateRoom),
+                // with the password box first when the room has one (Priv 2) and the player is not in it yet.
+                TeamUp t = TeamOf(watched);
+                CustomRoom r = CustomRoomOf(watched);
+                bool inTeam = t != null && t == TeamOf(self.Id), inRoom = r != null && r == CustomRoomOf(self.Id);
+                if (inTeam && Running(t.Started, t.Members) || inRoom && Running(r.Started, r.Members.Select(m => m.UId)))
+                {
+                    return Reply(new RetIntoFRoom { Err = NetCmd.MSG_ERROR_ERROR_IN_SAME_ROOM, RoomId = (uint)Room.Port });
+                }
+                if (r != null)
+                {
+                    return Reply(new RetIntoFRoom { Err = NetCmd.MSG_ERROR_ERROR_NEED_JOIN_PASSWD, UId = r.Data.LeaderId, Priv = inRoom ? 0u : (uint)r.Data.Priv });
+                }
+            }
             if (Room.Port == 0)
             {
                 Room.Start();
                 // The room's other player is a player of the game too: it can be followed and loved.
                 accounts[RoomServer.BotId] = new Account { Id = RoomServer.BotId, Name = "Bot", Newbie = false };
             }
-            int model;
-            int.TryParse(Arg(args, "model"), out model);
-            ulong watched;
-            ulong.TryParse(Arg(args, "oid"), out watched);
             return Reply(Room.Admit(self.Id, self.Name, model, model == 2 ? watched : 0));
         }
 

@@ -24,6 +24,7 @@ namespace GameServer
         public const ulong BotId = 900000001;   // the other player of the room, a ball that stays at the centre
         public const int SpawnX = MapSize / 2 - 2000, SpawnY = MapSize / 2;
         public const int FlashLives = 3;        // flash rooms (model 5): lives, then the end of the player's match
+        public const int ScorePerExp = 10;      // a death's experience: one for each 10 of the life's best score
 
         public int RoomSeconds = 300;
         public uint SpawnScore = StartScore;    // a player's ball at (re)spawn
@@ -64,6 +65,10 @@ namespace GameServer
 
         // Called for each player's end of room before it is sent: the game server adds what it keeps (stars, boxes, ...).
         public Action<ulong, MsgEndRoom> Ending;
+
+        // Called with a player's experience earned (a death: its life's best score; a flash end: the reward): the game
+        // server gives the player level change it keeps.
+        public Func<ulong, uint, SLevelInfo> Experience;
 
         // False: the room steps only when Tick is called (tests).
         public bool AutoTick = true;
@@ -314,7 +319,7 @@ namespace GameServer
             {
                 p.Alive = false;
                 p.Lives = Math.Max(0, p.Lives - 1);
-                Send(p, NetCmd.MSG_DEATH_NEW, new RetQuickDeath { KillName = NameOf(by), LifeNum = p.Lives, Rank = (uint)Ranking().IndexOf(id) + 1, RelifeCd = 3 });
+                Send(p, NetCmd.MSG_DEATH_NEW, new RetQuickDeath { KillName = NameOf(by), LifeNum = p.Lives, Rank = (uint)Ranking().IndexOf(id) + 1, RelifeCd = 3, slevel = Experience?.Invoke(id, (uint)(p.MaxScore / ScorePerExp)) });
             }
             else if (p != null)
             {
@@ -325,7 +330,8 @@ namespace GameServer
                     killNum = p.Kills,
                     liveTime = (uint)((ticks - p.BornTick) * StepMs / 1000),
                     maxScore = p.MaxScore,
-                    top = Ranking().IndexOf(id) + 1
+                    top = Ranking().IndexOf(id) + 1,
+                    slevel = Experience?.Invoke(id, (uint)(p.MaxScore / ScorePerExp))
                 });
             }
         }
@@ -357,7 +363,8 @@ namespace GameServer
         {
             List<ulong> ranking = Ranking();
             int rank = ranking.IndexOf(p.Id) + 1;
-            return new RetEndQRoom { LifeTime = (uint)((ticks - p.JoinTick) * StepMs / 1000), LifeNum = p.Lives, Rank = (uint)rank, Reward = 10 * (ranking.Count - rank + 1) };
+            int reward = 10 * (ranking.Count - rank + 1);
+            return new RetEndQRoom { LifeTime = (uint)((ticks - p.JoinTick) * StepMs / 1000), LifeNum = p.Lives, Rank = (uint)rank, Reward = reward, slevel = Experience?.Invoke(p.Id, (uint)reward) };
         }
 
         private void SendTop(Player p)

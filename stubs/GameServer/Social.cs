@@ -521,6 +521,24 @@ namespace GameServer
             return null;
         }
 
+        // A star given to a leave message (home pages and corps boards), or taken back.
+        HttpResponse Star(RecentMessage message, ulong who, bool add)
+        {
+            if (!stars.ContainsKey(message.MId))
+            {
+                stars[message.MId] = new HashSet<ulong>();
+            }
+            if (add)
+            {
+                stars[message.MId].Add(who);
+            }
+            else
+            {
+                stars[message.MId].Remove(who);
+            }
+            return Reply(null);
+        }
+
         HttpResponse AnswerSocial(int cmd, Dictionary<string, string> args, Account self)
         {
             if (self != null && (AnswerProfile(cmd, args, self) ?? AnswerFinding(cmd, args, self)) is HttpResponse answer)
@@ -616,19 +634,7 @@ namespace GameServer
                     {
                         return null;
                     }
-                    if (!stars.ContainsKey(message.MId))
-                    {
-                        stars[message.MId] = new HashSet<ulong>();
-                    }
-                    if (cmd == NetCmd.MSG_ADD_MES_STAR)
-                    {
-                        stars[message.MId].Add(self.Id);
-                    }
-                    else
-                    {
-                        stars[message.MId].Remove(self.Id);
-                    }
-                    return Reply(null);
+                    return Star(message, self.Id, cmd == NetCmd.MSG_ADD_MES_STAR);
                 case NetCmd.MSG_RET_NEXT_MSG:
                 case NetCmd.MSG_RET_NEW_MSG:
                 case NetCmd.MSG_GET_TOP_MSG:

@@ -365,12 +365,13 @@ namespace GameServer
                     }
                     return true;
                 case NetCmd.MSG_JOIN_TROOM:
-                    // By a link or QR code to a room of UserId: a room with a password (Priv 2) wants it.
+                    // By a link, QR code or a friend's card to a room of UserId: a room with a password (Priv 2) wants it
+                    // of a player not in it.
                     ReqJoinTRoom join = ProtoBuf.Serializer.Deserialize<ReqJoinTRoom>(body);
                     CustomRoom joined = CustomRoomOf(join.UserId);
                     uint refused = joined == null ? (uint)NetCmd.MSG_ERROR_ERROR_NO_PLAYER
-                        : joined.Data.Priv == 2 && join.Passwd != joined.Passwd ? (uint)NetCmd.MSG_ERROR_ERROR_NEED_JOIN_PASSWD
-                        : joined == r ? NetCmd.MSG_ERROR_NONE : Admission(joined);
+                        : joined == r ? NetCmd.MSG_ERROR_NONE
+                        : joined.Data.Priv == 2 && join.Passwd != joined.Passwd ? (uint)NetCmd.MSG_ERROR_ERROR_NEED_JOIN_PASSWD : Admission(joined);
                     if (refused != NetCmd.MSG_ERROR_NONE)
                     {
                         Team.Push(id, NetCmd.MSG_TEAM_ERR, new RetErrorCmd { RetCode = refused });

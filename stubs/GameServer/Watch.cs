@@ -62,8 +62,19 @@ namespace GameServer
                     followed.PlayerList.AddRange(Batch(playing.Where(p => self.Follows.Contains(p.Id)), args, WatchPairs));
                     return Reply(followed);
                 case NetCmd.MSG_RET_WATCHED_CORPLIST:
-                    // No corps are kept here: no corps plays.
-                    return Reply(new PlayerCorpList { RoomId = (ulong)Room.Port });
+                    // Players of the corps the asker belongs to or follows, those of the corps shown last ("corpid") after
+                    // the others.
+                    var shownCorps = new HashSet<string>(Arg(args, "corpid").Split('|'));
+                    var corpsPlaying = new PlayerCorpList { RoomId = (ulong)Room.Port };
+                    corpsPlaying.CorpList.AddRange(playing.Select(p => (Player: p, Corp: CorpOf(p.Id)))
+                        .Where(x => x.Corp != null && (x.Corp.Members.Contains(self.Id) || x.Corp.Fans.Contains(self.Id)))
+                        .OrderBy(x => shownCorps.Contains(x.Corp.Id.ToString())).Take(WatchPairs).Select(x =>
+                        {
+                            WatchedPlayer w = Watched(x.Player);
+                            w.CorpId = (int)x.Corp.Id;
+                            return w;
+                        }));
+                    return Reply(corpsPlaying);
                 case NetCmd.MSG_RET_HOT_LIST:
                     var hot = new HotGameRoom { RoomId = (ulong)Room.Port };
                     hot.PlayerList.AddRange(Batch(playing.OrderByDescending(p => p.Watchers), args, WatchRow));

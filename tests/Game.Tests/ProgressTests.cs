@@ -30,10 +30,10 @@ public class ProgressTests
         }
     }
 
-    // A free match as MatchTests plays it, the player spawned bigger than the bot so that it ends first, played to
-    // the end of room; the lobby's accumulation panel (a prefab part ReadyGame reaches) given as the prefab would,
-    // and the player's card asked for as the lobby does (BaseGameNameUIPanel, past the art its Open stops at).
-    private static object WinAMatch(Harness h)
+    // A free (or flash) match as MatchTests plays it, the player spawned bigger than the bot so that it ends first,
+    // played to the end of room; the lobby's accumulation panel (a prefab part ReadyGame reaches) given as the prefab
+    // would, and the player's card asked for as the lobby does (BaseGameNameUIPanel, past the art its Open stops at).
+    private static object WinAMatch(Harness h, bool flash = false)
     {
         Harness.Call(h.Static("PlayerHandle", "Instance"), "SelfDetailInfo", h.Ask("HttpReqDetailInfoSelf"));
         RoomServer room = h.GameServers.Room;
@@ -43,7 +43,7 @@ public class ProgressTests
         lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
         Assert.True(Wait(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
         h.GameType("LocalDataManager").GetProperty("PlayerName").SetValue(null, "Tester");
-        Harness.Call(h.Static("NetworkUpdater", "instance"), "Login", "Tester");
+        Harness.Call(h.Static("NetworkUpdater", "instance"), flash ? "LoginFlash" : "Login", flash ? (object)0 : "Tester");
         object pm = h.Static("PlayerManager", "instance");
         Assert.True(Wait(() => h.CurrentPanel() == "PlayerInGame" && ((IList)Harness.Get(pm, "SelfPlayerBalls")).Count == 1));
         room.RoomSeconds = 1;
@@ -53,7 +53,7 @@ public class ProgressTests
             Engine.Frame();
             Thread.Sleep(5);
         }
-        Assert.True(Wait(() => h.Static("GameResultRankPop", "instance") != null));
+        Assert.True(Wait(() => flash ? Harness.Get(pm, "CurLevelInfo") != null : h.Static("GameResultRankPop", "instance") != null));
         return pm;
     }
     // The ids of a list UINetData holds, in its order (null before it came).
@@ -158,6 +158,23 @@ public class ProgressTests
                 Assert.Equal(levels.GetMethod("GetCountByID").Invoke(null, new object[] { level }), stars.Count(x => x.enabled));
             }
             Assert.Equal(3, stars.Count(x => x.enabled && x.spriteName == "xing"));
+        }
+    }
+
+    [Fact]
+    public void FlashEnd_PlayerLevelFromTheRewardAndHonorConfig()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // 90 experience on player level 1; the flash end's reward (first of two: 20) fills level 1's bar.
+            gs.StandingOf(h.Id()).Exp = 90;
+            object info = Harness.Get(WinAMatch(h, true), "CurLevelInfo");
+            Assert.Equal(20, (int)h.Static("FlashOverUIPanel", "RewardList"));
+            float need = (float)h.GameType("Config.ConfigObj.PlayerLevelConfig").GetMethod("GetCapacity").Invoke(null, new object[] { 1 });
+            Assert.Equal(new[] { 20, 1, 90, 2, 110 - (int)need }, new[] { "Exp", "OldLevel", "OldExp", "NewLevel", "NewExp" }.Select(f => (int)Harness.Get(info, f)).ToArray());
+            // The player level the home page's level button shows (SnsUserInfo).
+            Assert.Equal(2u, (uint)Harness.Get(h.Ask("GetSnsUserInfo", h.Id())[0], "Level"));
         }
     }
 

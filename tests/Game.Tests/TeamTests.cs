@@ -181,4 +181,40 @@ public class TeamTests
             Assert.Equal(new[] { a, b.Id }, shown());
         }
     }
+
+    [Fact]
+    public void JoinFriendInPasswordRoom_WrongRefusedRightAdmitted()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        using (Phone b = new Phone(gs, "b's phone"))
+        {
+            ulong a = h.Id();
+            // B makes a room with a password.
+            b.Send(NetCmd.MSG_ROOM_CREATE_OK, new ReqCreateRoom { Name = "B's room", Model = 2 });
+            b.Read<RetErrorMsg>(NetCmd.MSG_ROOM_CREATE_OK);
+            b.Send(NetCmd.MSG_ROOM_INFO_OK, new ReqSetRoomData { Name = "B's room", Model = 2, Priv = 2, Passwd = "secret", GTime = 300, CanJoin = true, TeamNum = 10, MemNum = 5 });
+            b.Read<RetSetRoomData>(NetCmd.MSG_ROOM_INFO_OK);
+
+            // A plays with B from B's card: the server wants the password, and the client asks for it.
+            Harness.Call(Updater(h), "LoginWithFriend", b.Id);
+            Func<object> box = () => h.Static("InputBoxPopPanel", "instance");
+            Assert.True(h.StepFor(() => box() != null));
+            // The box's input field, a part of its prefab, with what the player types; then its confirm button.
+            UIInput input = new GameObject("Input").AddComponent<UIInput>();
+            box().GetType().GetField("Input", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(box(), input);
+            input.value = "guess";
+            Harness.Call(box(), "CheckClick");
+            Func<IEnumerable<string>> pops = () => ((IEnumerable)h.Static("PopMessageUIItem", "Items")).Cast<object>().Select(p => ((UILabel)Harness.Get(p, "Text")).text);
+            Assert.True(h.StepFor(() => pops().Contains("This room needs a password.")));
+            Assert.Single(gs.CustomRoomOf(b.Id).Members);
+            input.value = "secret";
+            Harness.Call(box(), "CheckClick");
+            Func<object> data = () => h.Static("CreateRoomPopUI", "curRoomData");
+            Assert.True(h.StepFor(() => data() != null && Harness.Get(h.Center, "CurUIPopPanel").ToString() == "CreateRoomPopUI"));
+            Assert.Equal("B's room", Harness.Get(data(), "Name"));
+            Assert.Equal(new[] { b.Id, a }, gs.CustomRoomOf(b.Id).Members.Select(m => m.UId));
+            Assert.Equal(new[] { b.Id, a }, Ids((IEnumerable)Harness.Get(((IList)Harness.Get(data(), "Teams"))[0], "Mems"), "UId"));
+        }
+    }
 }
