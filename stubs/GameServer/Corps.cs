@@ -441,20 +441,7 @@ namespace GameServer
                     IEnumerable<RecentMessage> shown = cmd == NetCmd.MSG_GET_TOP_MSG ? Enumerable.Empty<RecentMessage>()
                         : cmd == NetCmd.MSG_RET_NEW_MSG ? board.Take(index < 0 ? board.Count : index)
                         : board.Skip(index + 1).Take(MessagePage);
-                    List<RecentMessage> datas = shown.Select(m => Seen(m, self)).ToList();
-                    if (cmd == NetCmd.MSG_GET_TOP_MSG)
-                    {
-                        return Reply(new RetGetTopMessages { MsgNum = board.Count });
-                    }
-                    if (cmd == NetCmd.MSG_RET_NEW_MSG)
-                    {
-                        var fresh = new RetNewMessages { MsgNum = board.Count };
-                        fresh.Datas.AddRange(datas);
-                        return Reply(fresh);
-                    }
-                    var recent = new RetRecentMessages { MsgNum = board.Count };
-                    recent.Datas.AddRange(datas);
-                    return Reply(recent);
+                    return Messages(cmd, board.Count, shown.Select(m => Seen(m, self)));
             }
             return null;
         }

@@ -521,6 +521,27 @@ namespace GameServer
             return null;
         }
 
+        // A page of leave messages (home pages and corps boards) in the reply type of the command that asked.
+        HttpResponse Messages(int cmd, int count, IEnumerable<RecentMessage> shown)
+        {
+            List<RecentMessage> datas = shown.ToList();
+            if (cmd == NetCmd.MSG_GET_TOP_MSG)
+            {
+                var top = new RetGetTopMessages { MsgNum = count };
+                top.Datas.AddRange(datas);
+                return Reply(top);
+            }
+            if (cmd == NetCmd.MSG_RET_NEW_MSG)
+            {
+                var fresh = new RetNewMessages { MsgNum = count };
+                fresh.Datas.AddRange(datas);
+                return Reply(fresh);
+            }
+            var recent = new RetRecentMessages { MsgNum = count };
+            recent.Datas.AddRange(datas);
+            return Reply(recent);
+        }
+
         // A star given to a leave message (home pages and corps boards), or taken back.
         HttpResponse Star(RecentMessage message, ulong who, bool add)
         {
@@ -649,22 +670,7 @@ namespace GameServer
                     IEnumerable<RecentMessage> shown = cmd == NetCmd.MSG_GET_TOP_MSG ? Enumerable.Empty<RecentMessage>()
                         : cmd == NetCmd.MSG_RET_NEW_MSG ? board.Where(m => !from || int.Parse(m.MId) > mid)
                         : board.Where(m => !from || int.Parse(m.MId) < mid).Take(MessagePage);
-                    List<RecentMessage> datas = shown.Select(m => Seen(m, self)).ToList();
-                    if (cmd == NetCmd.MSG_GET_TOP_MSG)
-                    {
-                        var top = new RetGetTopMessages { MsgNum = board.Count };
-                        top.Datas.AddRange(datas);
-                        return Reply(top);
-                    }
-                    if (cmd == NetCmd.MSG_RET_NEW_MSG)
-                    {
-                        var fresh = new RetNewMessages { MsgNum = board.Count };
-                        fresh.Datas.AddRange(datas);
-                        return Reply(fresh);
-                    }
-                    var recent = new RetRecentMessages { MsgNum = board.Count };
-                    recent.Datas.AddRange(datas);
-                    return Reply(recent);
+                    return Messages(cmd, board.Count, shown.Select(m => Seen(m, self)));
             }
             return null;
         }
