@@ -62,17 +62,17 @@ namespace GameServer
                     followed.PlayerList.AddRange(Batch(playing.Where(p => self.Follows.Contains(p.Id)), args, WatchPairs));
                     return Reply(followed);
                 case NetCmd.MSG_RET_WATCHED_CORPLIST:
-                    // Players of the corps the asker belongs to or follows, those of the corps shown last ("corpid") after
-                    // the others.
+                    // The corps the asker belongs to or follows with players in the room, those shown last ("corpid")
+                    // after the others.
                     var shownCorps = new HashSet<string>(Arg(args, "corpid").Split('|'));
                     var corpsPlaying = new PlayerCorpList { RoomId = (ulong)Room.Port };
-                    corpsPlaying.CorpList.AddRange(playing.Select(p => (Player: p, Corp: CorpOf(p.Id)))
-                        .Where(x => x.Corp != null && (x.Corp.Members.Contains(self.Id) || x.Corp.Fans.Contains(self.Id)))
-                        .OrderBy(x => shownCorps.Contains(x.Corp.Id.ToString())).Take(WatchPairs).Select(x =>
+                    corpsPlaying.CorpList.AddRange(playing.Where(p => CorpOf(p.Id) != null).GroupBy(p => CorpOf(p.Id))
+                        .Where(g => g.Key.Members.Contains(self.Id) || g.Key.Fans.Contains(self.Id))
+                        .OrderBy(g => shownCorps.Contains(g.Key.Id.ToString())).Take(WatchPairs).Select(g =>
                         {
-                            WatchedPlayer w = Watched(x.Player);
-                            w.CorpId = (int)x.Corp.Id;
-                            return w;
+                            var c = new PlayCorpInfo { CorpId = g.Key.Id, Name = g.Key.Name, Logo = g.Key.Logo, ClassicLogo = g.Key.ClassicLogo, Level = 1, CupNum = g.Key.Cups, WNum = g.Sum(p => p.Watchers) };
+                            c.PlayerList.AddRange(g.Select(p => p.Id));
+                            return c;
                         }));
                     return Reply(corpsPlaying);
                 case NetCmd.MSG_RET_HOT_LIST:

@@ -170,12 +170,12 @@ public class WatchTests
             // The hot tab lists A with its spectator.
             object hot = ((IList)Harness.Get(g.H.Ask("RetWatchGetHotPlayers", 0ul, string.Empty)[0], "PlayerList")).Cast<object>().Single();
             Assert.Equal(1, (int)Harness.Get(hot, "WatchNum"));
-            // A founds a corps that the program's account follows: the corps tab lists A with it.
+            // A founds a corps that the program's account follows: the corps tab lists it with A playing.
             g.H.GameServers.CorpsRequest(a.Id, NetCmd.MSG_CREATE_CORP, "n", "Alpha", "logo", 0);
             ulong cid = g.H.GameServers.CorpOf(a.Id).Id;
             g.H.GameServers.CorpsRequest(g.H.Id(), NetCmd.MSG_ADD_CORP_FANS, "cid", cid);
             object corp = ((IList)Harness.Get(g.H.Ask("RetWatchGetCorpList", 0ul, string.Empty)[0], "CorpList")).Cast<object>().Single();
-            Assert.Equal((a.Id, (int)cid), ((ulong)Harness.Get(corp, "UID"), (int)Harness.Get(corp, "CorpId")));
+            Assert.Equal((cid, a.Id), ((ulong)Harness.Get(corp, "CorpId"), ((IList)Harness.Get(corp, "PlayerList")).Cast<ulong>().Single()));
         }
     }
 

@@ -184,6 +184,8 @@ namespace usercmd
         public List<ulong> PlayerList { get; } = new List<ulong>();
         [ProtoMember(7, IsRequired = true, Name = @"WNum", DataFormat = DataFormat.TwosComplement)]
         public int WNum { get; set; }
+        [ProtoMember(8, IsRequired = true, Name = @"CorpId", DataFormat = DataFormat.TwosComplement)]
+        public ulong CorpId { get; set; }
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
           => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
@@ -421,7 +423,7 @@ namespace usercmd
     public class PlayerCorpList : IExtensible
     {
         [ProtoMember(1, Name = @"CorpList", DataFormat = DataFormat.Default)]
-        public List<WatchedPlayer> CorpList { get; } = new List<WatchedPlayer>();
+        public List<PlayCorpInfo> CorpList { get; } = new List<PlayCorpInfo>();
         [ProtoMember(2, IsRequired = true, Name = @"RoomId", DataFormat = DataFormat.TwosComplement)]
         public ulong RoomId { get; set; }
         private IExtension extensionObject;
