@@ -55,6 +55,7 @@ namespace GameServer
             Room.Ending += EndBoxes;
             Room.Ending += EndCorpsBattle;
             Room.Experience = AddExp;
+            Room.Worn = Worn;
         }
 
         public List<Command> Commands

@@ -70,6 +70,9 @@ namespace GameServer
         // server gives the player level change it keeps.
         public Func<ulong, uint, SLevelInfo> Experience;
 
+        // A player's shop items in use (skins, shells, ...), that the room shows on the player (MsgPlayer.Objects).
+        public Func<ulong, IEnumerable<uint>> Worn = id => new uint[0];
+
         // False: the room steps only when Tick is called (tests).
         public bool AutoTick = true;
 
@@ -398,6 +401,13 @@ namespace GameServer
             }
         }
 
+        private MsgPlayer Seen(Player x)
+        {
+            var seen = new MsgPlayer { id = x.Id, name = x.Name };
+            seen.Objects.AddRange(Worn(x.Id));
+            return seen;
+        }
+
         private void Login(Socket socket, MsgLogin msg)
         {
             Player seat;
@@ -422,8 +432,9 @@ namespace GameServer
             p.Name = string.IsNullOrEmpty(msg.name) ? seat.Name : msg.name;
             p.Socket = socket;
             var result = new MsgLoginResult { ok = true, id = p.Id, name = p.Name, frame = (uint)ticks, time = ticks * StepMs, RoomName = "Room " + Port, LifeNum = p.Lives };
+            result.Objects.AddRange(Worn(p.Id));
             result.balls.AddRange(balls.Values.Select(ToMsg));
-            result.others.AddRange(players.Values.Where(x => x != p).Select(x => new MsgPlayer { id = x.Id, name = x.Name }));
+            result.others.AddRange(players.Values.Where(x => x != p).Select(x => Seen(x)));
             result.others.Add(new MsgPlayer { id = BotId, name = NameOf(BotId) });
             p.Known = new HashSet<uint>(balls.Keys);
             Send(p, NetCmd.MSG_LOGIN_RESULT, result);

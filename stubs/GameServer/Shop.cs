@@ -1,5 +1,6 @@
 // Stand-in for the game server's shop commands: the player's items, widgets, boxes, VIP and orders (never paid).
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -200,6 +201,20 @@ namespace GameServer
             return true;
         }
 
+        // The items in use, for the room's players (MsgPlayer.Objects); kept apart as the room thread reads them.
+        readonly ConcurrentDictionary<ulong, uint[]> worn = new ConcurrentDictionary<ulong, uint[]>();
+
+        void Wear(ulong id, Purse p)
+        {
+            worn[id] = p.Items.Values.Where(o => o.State == 2).Select(o => o.Id).ToArray();
+        }
+
+        IEnumerable<uint> Worn(ulong id)
+        {
+            uint[] items;
+            return worn.TryGetValue(id, out items) ? items : new uint[0];
+        }
+
         static uint Price(uint id)
         {
             return uint.Parse(ShopRow(id.ToString()).GetAttribute("Money"));
@@ -373,11 +388,30 @@ namespace GameServer
                     {
                         return Error(Refused);
                     }
+                    // The row's price is the compose price ComposePop shows; the client does not check it.
+                    uint cost;
+                    if (uint.TryParse(ShopRow(id.ToString()).GetAttribute("Money"), out cost) && cost > 0 && !Pay(p, id, cost))
+                    {
+                        return Error(NoMoney);
+                    }
+                    // A level of a shell or pet (ShopConfig's levelled EquipTypes 6 and 11) takes the place of the
+                    // level held: the shop keeps one of each (ShopUIPanel.MyShellDic), in use if the old one was.
+                    RetWidgetShop.WidNode held = p.Items.Values.FirstOrDefault(o => o.Id / 10 == id / 10 && o.Id != id
+                        && new[] { "6", "11" }.Contains(ShopRow(o.Id.ToString())?.GetAttribute("EquipType")));
                     foreach (KeyValuePair<uint, uint> n in need)
                     {
-                        p.Items[n.Key].Num -= n.Value;
+                        if ((p.Items[n.Key].Num -= n.Value) == 0)
+                        {
+                            p.Items.Remove(n.Key); // a material used up is no longer held (ShopMaterialBoxPop lists what is)
+                        }
                     }
                     Give(p, new[] { new ObjNode { Id = id, Num = 1 } });
+                    if (held != null)
+                    {
+                        p.Items.Remove(held.Id);
+                        p.Items[id].State = held.State;
+                    }
+                    Wear(self.Id, p);
                     return Reply(new RetErrorMsg());
                 case NetCmd.MSG_OPEN_BOX:
                     if (!args.ContainsKey("id"))
@@ -550,6 +584,7 @@ namespace GameServer
                         other.State = 1;
                     }
                     item.State = cmd == NetCmd.MSG_USE_WIDGET ? 2 : 1;
+                    Wear(self.Id, p);
                     return Reply(new RetErrorMsg());
                 case NetCmd.MSG_VIP_INFO:
                     var vip = new VipInfo { Account = self.Name, VipCard = p.VipCard, VipBoxCd = p.VipCard == 0 || p.VipBoxDay != Today ? 0 : (float)(Today.AddDays(1) - Now.UtcDateTime.AddHours(8)).TotalSeconds };

@@ -116,24 +116,57 @@ public class ShopTests
         Assert.Null(Config.ConfigObj.VIPConfig.GetVIPLevel(6));
     }
 
-    // A free match played to its end of room, as MatchTests plays it (the lobby's accumulation panel given as the
-    // prefab would, StartGame's Login, the room stepped by the test).
-    private static void PlayToTheEnd(Harness h)
+    // A free match entered as MatchTests enters it: the lobby's accumulation panel given as the prefab would,
+    // StartGame's Login.
+    private static void EnterTheRoom(Harness h)
     {
-        RoomServer room = h.GameServers.Room;
-        room.AutoTick = false;
-        room.RoomSeconds = 1;
         object lobby = h.Static("GameNameUIPanel", "instance");
         lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new UnityEngine.GameObject("AccmulationPanel").AddComponent<UIPanel>());
         Assert.True(h.StepFor(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
         Harness.Call(h.Static("NetworkUpdater", "instance"), "Login", "Tester");
         Assert.True(h.StepFor(() => h.CurrentPanel() == "PlayerInGame"));
+    }
+
+    // A free match played to its end of room, the room stepped by the test.
+    private static void PlayToTheEnd(Harness h)
+    {
+        RoomServer room = h.GameServers.Room;
+        room.AutoTick = false;
+        room.RoomSeconds = 1;
+        EnterTheRoom(h);
         for (int i = 0; i < 10; i++)
         {
             room.Tick();
             UnityEngine.Engine.Frame();
         }
         Assert.True(h.StepFor(() => Harness.Get(h.Static("PlayerManager", "instance"), "NBInfo") != null));
+    }
+
+    [Fact]
+    public void Shell_ComposedFromBoughtMaterials_ThenUsed_ShowsOnThePlayerInTheRoom()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // ShopConfig: shell 6011 is made of ten 7011 (10 gold each) for 500 lollipops, the price ComposePop shows.
+            for (int i = 0; i < 10; i++)
+            {
+                Assert.Equal(0u, h.Code("RetBuyWidget", 7011));
+            }
+            Assert.Equal(NoMoney, h.Code("RetComposeImage", 6011));
+            gs.PurseOf(h.Id()).EMoney = 500;
+            Assert.Equal(0u, h.Code("RetComposeImage", 6011));
+            Assert.Equal(0u, h.Code("RetUseWidget", 6011));
+            Refresh(h);
+            object data = h.Static("UINetData", "Instance");
+            Assert.Equal(new[] { 6011 }, ((IDictionary)Harness.Get(data, "MyWidgetDic")).Keys.Cast<int>());
+            Assert.Equal(0u, Harness.Get(Harness.Get(data, "WidgetShop"), "EMoney"));
+
+            // In the room the player's ball carries the shell (PlayerBase.BallShengYiID from the login's Objects).
+            EnterTheRoom(h);
+            object self = ((IDictionary)Harness.Get(h.Static("PlayerManager", "instance"), "PlayerDic"))[h.Id()];
+            Assert.Equal(6011, Harness.Get(self, "BallShengYiID"));
+        }
     }
 
     private static object Slot(Harness h, int index)
