@@ -7,9 +7,10 @@ using usercmd;
 
 namespace GameServer
 {
-    // A message reaches the other members at once when they are connected, else it waits for their next Syn. The
-    // sender's own screen files what it sent itself, so only system messages (join, kick, rename, red bag) come back
-    // to the sender. A system message is "[sys=n]" and its content, as ChatContact.UpdateChatItem reads it.
+    // A message reaches the other members at once when they are connected, else it waits for their next Syn. It
+    // also comes back to its sender: the screen files a sent message as waiting under its "[msgkey=..]" and marks it
+    // sent when the server's copy arrives (ChatContact.UpdateOneChat). Leaving is told to the others only. A system
+    // message is "[sys=n]" and its content, as ChatContact.UpdateChatItem reads it.
     public partial class GameServers
     {
         class ChatRoom
@@ -54,6 +55,7 @@ namespace GameServer
                 {
                     Wait(to, string.Empty, from, msg.TalkId, text, msg.Time, from);
                 }
+                Team.Push(from, (int)ChatCmd.Private | NetManager.MsgType_Chat, msg);
             }
         }
 
@@ -212,7 +214,7 @@ namespace GameServer
                     case ChatCmd.Talk:
                         if (room != null)
                         {
-                            Talk(room, me, ((ReqChatTalk)req).Text, false);
+                            Talk(room, me, ((ReqChatTalk)req).Text, true);
                         }
                         break;
                     case ChatCmd.Private:

@@ -25,6 +25,7 @@ namespace GameServer
         {
             public string Sign = string.Empty, PassIcon = string.Empty, Position = string.Empty, AudienceUrl = string.Empty;
             public uint Icon, IconBox, AudienceNum, AudienceTime;
+            public int RepliesSeen; // the newest reply to its messages it has listed
             public double Lat, Lon;
             public bool Located, Radar;
             public DateTimeOffset Shaken = DateTimeOffset.MinValue;
@@ -176,7 +177,10 @@ namespace GameServer
                 if (!roomMatches.ContainsKey(key))
                 {
                     var room = new List<RetRoomMatchList.RoomMatchData>();
-                    room.AddRange(end.players.Select(p => new RetRoomMatchList.RoomMatchData { Id = p.Id, Account = p.Name, NickName = p.UName, Rank = (int)p.Rank, EatNum = (int)p.KillNum, Weight = (int)p.Score }));
+                    room.AddRange(end.players.Select(p => new RetRoomMatchList.RoomMatchData
+                    {
+                        Id = p.Id, Account = p.Name, NickName = p.UName, Rank = (int)p.Rank, EatNum = (int)p.KillNum, Weight = (int)p.Score, Icon = (int)ProfileOf(p.Id).Icon, PassIcon = ProfileOf(p.Id).PassIcon
+                    }));
                     roomMatches[key] = room;
                 }
                 if (!matches.ContainsKey(id))
@@ -184,7 +188,11 @@ namespace GameServer
                     matches[id] = new List<RetMatchList.MatchData>();
                 }
                 EndPlayer me = end.UserSelf;
-                matches[id].Insert(0, new RetMatchList.MatchData { NickName = me.UName ?? string.Empty, Time = (uint)Now.ToUnixTimeSeconds(), Rank = me.Rank, EatNum = me.KillNum, Weight = me.Score, OnlyStr = key });
+                matches[id].Insert(0, new RetMatchList.MatchData
+                {
+                    NickName = me.UName ?? string.Empty, Time = (uint)Now.ToUnixTimeSeconds(), Rank = me.Rank, EatNum = me.KillNum, Weight = me.Score, OnlyStr = key, Money = me.Money,
+                    Icon = ProfileOf(id).Icon, PassIcon = ProfileOf(id).PassIcon
+                });
             }
         }
 
@@ -198,7 +206,18 @@ namespace GameServer
             card.PassIcon = p.PassIcon;
             card.IconBox = p.IconBox;
             card.Position = p.Position;
-            card.ShowPos = filledInfo.ContainsKey(other.Id) && Arg(filledInfo[other.Id], "pos") == "1"; // the "show my position" setting
+            Dictionary<string, string> filled = filledInfo.TryGetValue(other.Id, out filled) ? filled : new Dictionary<string, string>();
+            card.ShowPos = Arg(filled, "pos") == "1"; // the "show my position" setting, with sex and age (MSG_RETFILLINFO)
+            card.Sex = uint.TryParse(Arg(filled, "s"), out uint sex) ? sex : 0;
+            card.Age = uint.TryParse(Arg(filled, "n"), out uint age) ? age : 0;
+            card.NewIcon = p.PassIcon; // a photo set as icon (ChangeIconPopPage reads it back as NewIcon), passed at once
+            card.OLState = Team.Online(other.Id) ? 1u : 0u; // 0: ENUM_OnlineState.SINGLE_OFFLINE
+            card.Money = PurseOf(other.Id).Money;
+            List<RetMatchList.MatchData> played = matches.TryGetValue(other.Id, out played) ? played : new List<RetMatchList.MatchData>();
+            card.PlayNum = (uint)played.Count;
+            card.FirstNum = (uint)played.Count(m => m.Rank == 1);
+            card.MaxWeight = played.Select(m => m.Weight).DefaultIfEmpty().Max();
+            card.KillNum = (uint)played.Sum(m => m.EatNum);
             card.LoveNum = (uint)Loves(other.Id);
             card.AudienceUrl = p.AudienceUrl;
             card.AudienceTime = p.AudienceTime;
@@ -656,6 +675,28 @@ namespace GameServer
                         return null;
                     }
                     return Star(message, self.Id, cmd == NetCmd.MSG_ADD_MES_STAR);
+                case NetCmd.MSG_RET_ALL_MYREPLIE:
+                case NetCmd.MSG_RET_NEW_REPLY:
+                    // Replies to this account's messages by others (LeaveMessagePopPanel, oldest first): "num" < 0 the
+                    // page before "mid", > 0 the one after it; the new-reply count is of those not yet listed.
+                    if (self == null)
+                    {
+                        return Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID);
+                    }
+                    List<RecentMessage> replies = messages.Where(m => m.UId != self.Id && messages.Any(o => o.MId == m.RMId && o.UId == self.Id)).ToList();
+                    Profile mine = ProfileOf(self.Id);
+                    if (cmd == NetCmd.MSG_RET_NEW_REPLY)
+                    {
+                        return Reply(new RetNewMsgRepliesFlag { Num = replies.Count(m => int.Parse(m.MId) > mine.RepliesSeen) });
+                    }
+                    int at, num;
+                    bool after = int.TryParse(Arg(args, "mid"), out at);
+                    int.TryParse(Arg(args, "num"), out num);
+                    mine.RepliesSeen = replies.Select(m => int.Parse(m.MId)).DefaultIfEmpty(mine.RepliesSeen).Max();
+                    var mineReplies = new RetMyMessageReplies { MsgNum = (uint)replies.Count };
+                    mineReplies.Datas.AddRange((num > 0 ? replies.Where(m => !after || int.Parse(m.MId) > at).Take(num)
+                        : replies.Where(m => !after || int.Parse(m.MId) < at).Reverse().Take(-num).Reverse()).Select(m => Seen(m, self)));
+                    return Reply(mineReplies);
                 case NetCmd.MSG_RET_NEXT_MSG:
                 case NetCmd.MSG_RET_NEW_MSG:
                 case NetCmd.MSG_GET_TOP_MSG:

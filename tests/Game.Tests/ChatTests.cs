@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Xunit;
@@ -15,7 +17,12 @@ public class ChatTests
     // The texts of B's chat contact with an account, as ChatData keeps them (null: no such contact).
     private static string[] Texts(Harness h, ulong other)
     {
-        object contact = Harness.Call(ChatData(h), "GetContact", "@" + other);
+        return Texts(h, "@" + other);
+    }
+
+    private static string[] Texts(Harness h, string contactId)
+    {
+        object contact = Harness.Call(ChatData(h), "GetContact", contactId);
         return contact == null ? null : ((IEnumerable)Harness.Get(contact, "ChatItems")).Cast<object>().Select(c => (string)Harness.Get(c, "Text")).ToArray();
     }
 
@@ -57,6 +64,40 @@ public class ChatTests
             Assert.True(h.StepFor(() => (window = h.Static("ChatWindowPanel", "instance")) != null && Harness.Get(window, "CurContact") != null));
             Assert.Equal("ChatUIPanel", h.CurrentPanel());
             Assert.Equal("@" + a.Id, Harness.Get(Harness.Get(window, "CurContact"), "UniqueID"));
+        }
+    }
+
+    // A (the client) makes a group with B, who is away, and writes in it as ChatWindowPanel.RealSend does: the message
+    // waits under its key until the server's copy marks it sent; B, logging in on the phone, gets the group and the
+    // message from the sync.
+    [Fact]
+    public void GroupMessage_FromTheClient_MarkedSentForItsSender_AndSyncedToAMemberAway()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong a = h.Id();
+            GameServers.Account b = gs.DeviceAccount("b's phone");
+            b.Password = Harness.Md5("pw");
+            Assert.True(h.StepFor(() => Synced(h)));
+            Type moduleType = h.GameType("chatspace.ChatModule");
+            object module = Harness.Get(null, "Instance", moduleType.BaseType);
+            moduleType.GetMethods().First(m => m.Name == "ToReqChatCreate" && m.GetParameters().Length == 5).Invoke(module, new object[] { 3, "", 0u, new List<ulong> { b.Id, a }, null });
+            object group = null;
+            Assert.True(h.StepFor(() => (group = Harness.Get(ChatData(h), "CurChatContact")) != null));
+            string room = (string)Harness.Get(group, "ContactID");
+
+            string text = "[msgkey=" + a + "|1]hello group[str]";
+            object item = Activator.CreateInstance(h.GameType("chatspace.ChatItem"));
+            item.GetType().GetField("UserId").SetValue(item, a);
+            item.GetType().GetField("Text").SetValue(item, text);
+            Harness.Call(group, "UpdateChatItem", item);
+            Harness.Call(module, "ToReqChatTalk", room, text);
+            Assert.True(h.StepFor(() => (bool)Harness.Get(item, "isSuccess")));
+
+            h.Login(b.Name, "pw", "OnRecordIDAndAccountLogo");
+            Assert.True(h.StepFor(() => h.Id() == b.Id && Synced(h) && Texts(h, room + "@")?.Length == 1));
+            Assert.Equal(new[] { text }, Texts(h, room + "@"));
         }
     }
 }
