@@ -93,13 +93,12 @@ public class ShopTests
         using (GameServers gs = h.GameServers)
         {
             // 100 fills level 1 and 200 level 2: 299 is level 2 with 199, 300 is level 3 with 0.
+            // (The reply to this request: the lobby's own VIP request may be answered in the same frame.)
             gs.PurseOf(h.Id()).VipExp = 299;
-            h.Ask("HttpReqVipInfo");
-            object info = Harness.Get(h.Static("UINetData", "Instance"), "RoleVipInfo");
+            object info = Harness.Get(h.Ask("HttpReqVipInfo")[0], "Info");
             Assert.Equal(new object[] { 2u, 199u }, new[] { Harness.Get(info, "VipLevel"), Harness.Get(info, "VipExp") });
             gs.PurseOf(h.Id()).VipExp = 300;
-            h.Ask("HttpReqVipInfo");
-            info = Harness.Get(h.Static("UINetData", "Instance"), "RoleVipInfo");
+            info = Harness.Get(h.Ask("HttpReqVipInfo")[0], "Info");
             Assert.Equal(new object[] { 3u, 0u }, new[] { Harness.Get(info, "VipLevel"), Harness.Get(info, "VipExp") });
         }
 
