@@ -93,7 +93,9 @@ public class ChatTests
             item.GetType().GetField("Text").SetValue(item, text);
             Harness.Call(group, "UpdateChatItem", item);
             Harness.Call(module, "ToReqChatTalk", room, text);
-            Assert.True(h.StepFor(() => (bool)Harness.Get(item, "isSuccess")));
+            // (The group's contact may be replaced by the room's info meanwhile: its current items are looked at.)
+            Assert.True(h.StepFor(() => ((IEnumerable)Harness.Get(Harness.Call(ChatData(h), "GetContact", room + "@"), "ChatItems")).Cast<object>()
+                .Any(c => (string)Harness.Get(c, "Text") == text && (bool)Harness.Get(c, "isSuccess"))));
 
             h.Login(b.Name, "pw", "OnRecordIDAndAccountLogo");
             Assert.True(h.StepFor(() => h.Id() == b.Id && Synced(h) && Texts(h, room + "@")?.Length == 1));
