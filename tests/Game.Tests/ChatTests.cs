@@ -23,7 +23,14 @@ public class ChatTests
     private static string[] Texts(Harness h, string contactId)
     {
         object contact = Harness.Call(ChatData(h), "GetContact", contactId);
-        return contact == null ? null : ((IEnumerable)Harness.Get(contact, "ChatItems")).Cast<object>().Select(c => (string)Harness.Get(c, "Text")).ToArray();
+        return contact == null ? null : Items(h, contactId).Select(c => (string)Harness.Get(c, "Text")).ToArray();
+    }
+
+    // The chat items of a contact (none while there is no such contact).
+    private static IEnumerable<object> Items(Harness h, string contactId)
+    {
+        object contact = Harness.Call(ChatData(h), "GetContact", contactId);
+        return contact == null ? new object[0] : ((IEnumerable)Harness.Get(contact, "ChatItems")).Cast<object>().ToList();
     }
 
     private static bool Synced(Harness h)
@@ -94,8 +101,7 @@ public class ChatTests
             Harness.Call(group, "UpdateChatItem", item);
             Harness.Call(module, "ToReqChatTalk", room, text);
             // (The group's contact may be replaced by the room's info meanwhile: its current items are looked at.)
-            Assert.True(h.StepFor(() => ((IEnumerable)Harness.Get(Harness.Call(ChatData(h), "GetContact", room + "@"), "ChatItems")).Cast<object>()
-                .Any(c => (string)Harness.Get(c, "Text") == text && (bool)Harness.Get(c, "isSuccess"))));
+            Assert.True(h.StepFor(() => Items(h, room + "@").Any(c => (string)Harness.Get(c, "Text") == text && (bool)Harness.Get(c, "isSuccess"))));
 
             h.Login(b.Name, "pw", "OnRecordIDAndAccountLogo");
             Assert.True(h.StepFor(() => h.Id() == b.Id && Synced(h) && Texts(h, room + "@")?.Length == 1));
