@@ -265,6 +265,20 @@ namespace GameServer
             return accounts.TryGetValue(id, out a) ? a : null;
         }
 
+        // A player's entry of a table kept by id, made on first sight, under the table's lock.
+        static T Of<T>(Dictionary<ulong, T> table, ulong id, object tableLock) where T : new()
+        {
+            lock (tableLock)
+            {
+                T entry;
+                if (!table.TryGetValue(id, out entry))
+                {
+                    table[id] = entry = new T();
+                }
+                return entry;
+            }
+        }
+
         static string Arg(Dictionary<string, string> args, string key)
         {
             string v;

@@ -212,15 +212,7 @@ namespace GameServer
 
         public Standing StandingOf(ulong id)
         {
-            lock (standings)
-            {
-                Standing s;
-                if (!standings.TryGetValue(id, out s))
-                {
-                    standings[id] = s = new Standing();
-                }
-                return s;
-            }
+            return Of(standings, id, standings);
         }
 
         // The accounts by a counter, the highest first (ties by id), in the region asked for (0: all).

@@ -408,6 +408,17 @@ namespace GameServer
             return seen;
         }
 
+        // The login result as the player viewed sees the room (a spectator is given the watched player's view).
+        private MsgLoginResult ViewOf(Player viewed)
+        {
+            var result = new MsgLoginResult { ok = true, id = viewed.Id, name = viewed.Name, frame = (uint)ticks, time = ticks * StepMs, RoomName = "Room " + Port };
+            result.Objects.AddRange(Worn(viewed.Id));
+            result.balls.AddRange(balls.Values.Select(ToMsg));
+            result.others.AddRange(players.Values.Where(x => x != viewed).Select(x => Seen(x)));
+            result.others.Add(new MsgPlayer { id = BotId, name = NameOf(BotId) });
+            return result;
+        }
+
         private void Login(Socket socket, MsgLogin msg)
         {
             Player seat;
@@ -431,11 +442,8 @@ namespace GameServer
             }
             p.Name = string.IsNullOrEmpty(msg.name) ? seat.Name : msg.name;
             p.Socket = socket;
-            var result = new MsgLoginResult { ok = true, id = p.Id, name = p.Name, frame = (uint)ticks, time = ticks * StepMs, RoomName = "Room " + Port, LifeNum = p.Lives };
-            result.Objects.AddRange(Worn(p.Id));
-            result.balls.AddRange(balls.Values.Select(ToMsg));
-            result.others.AddRange(players.Values.Where(x => x != p).Select(x => Seen(x)));
-            result.others.Add(new MsgPlayer { id = BotId, name = NameOf(BotId) });
+            MsgLoginResult result = ViewOf(p);
+            result.LifeNum = p.Lives;
             p.Known = new HashSet<uint>(balls.Keys);
             Send(p, NetCmd.MSG_LOGIN_RESULT, result);
             SendTop(p);

@@ -149,11 +149,7 @@ namespace GameServer
             }
             seat.Socket = socket;
             watchers.Add(seat);
-            var result = new MsgLoginResult { ok = true, id = watched.Id, name = watched.Name, frame = (uint)ticks, time = ticks * StepMs, RoomName = "Room " + Port };
-            result.Objects.AddRange(Worn(watched.Id));
-            result.balls.AddRange(balls.Values.Select(ToMsg));
-            result.others.AddRange(players.Values.Where(x => x != watched).Select(x => Seen(x)));
-            result.others.Add(new MsgPlayer { id = BotId, name = NameOf(BotId) });
+            MsgLoginResult result = ViewOf(watched);
             seat.Known = new HashSet<uint>(balls.Keys);
             Send(seat, NetCmd.MSG_LOGIN_RESULT, result);
             SendTop(seat);

@@ -107,28 +107,12 @@ namespace GameServer
 
         public Chests ChestsOf(ulong id)
         {
-            lock (boxSync)
-            {
-                Chests c;
-                if (!chests.TryGetValue(id, out c))
-                {
-                    chests[id] = c = new Chests();
-                }
-                return c;
-            }
+            return Of(chests, id, boxSync);
         }
 
         public Purse PurseOf(ulong id)
         {
-            lock (sync)
-            {
-                Purse p;
-                if (!purses.TryGetValue(id, out p))
-                {
-                    purses[id] = p = new Purse();
-                }
-                return p;
-            }
+            return Of(purses, id, sync);
         }
 
         public List<Order> Orders
