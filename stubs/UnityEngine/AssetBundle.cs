@@ -55,13 +55,26 @@ namespace UnityEngine
     {
         // Entry path (with '/' separators) to a reader of its bytes.
         readonly Dictionary<string, Func<byte[]>> entries = new Dictionary<string, Func<byte[]>>();
+        // The assembly that opened the bundle: a view's component types are looked up there first.
+        System.Reflection.Assembly owner;
 
         AssetBundle()
         {
         }
 
         // A bundle is a folder or a zip file; anything else gives null, as an unreadable bundle does.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static AssetBundle CreateFromFile(string path)
+        {
+            AssetBundle ab = Open(path);
+            if (ab != null)
+            {
+                ab.owner = System.Reflection.Assembly.GetCallingAssembly();
+            }
+            return ab;
+        }
+
+        static AssetBundle Open(string path)
         {
             if (Directory.Exists(path))
             {
@@ -144,7 +157,7 @@ namespace UnityEngine
         public Object Load(string name, Type type)
         {
             string key = FindEntry(name);
-            return Assets.Make(name, type, key, key == null ? null : entries[key], false);
+            return Assets.Make(name, type, key, key == null ? null : entries[key], false, owner);
         }
 
         public void Unload(bool unloadAllLoadedObjects)
@@ -200,10 +213,14 @@ namespace UnityEngine
         }
 
         // The asset of the wanted type made from a file (null when there is none).
-        internal static Object Make(string name, Type type, string file, Func<byte[]> read, bool blankWhenMissing)
+        internal static Object Make(string name, Type type, string file, Func<byte[]> read, bool blankWhenMissing, System.Reflection.Assembly owner = null)
         {
             type = type ?? typeof(Object);
             Object made;
+            if (type == typeof(GameObject) && file != null && Path.GetExtension(file).ToLowerInvariant() == ".txt")
+            {
+                return View.Read(name, new TextAsset(read()).text, owner);
+            }
             if (type == typeof(GameObject) || (file == null && type == typeof(Object) && blankWhenMissing))
             {
                 GameObject prefab = new GameObject(name, false);

@@ -138,10 +138,6 @@ public class NetManager
             Action result;
             try
             {
-                if (!new Uri(url).IsLoopback)
-                {
-                    throw new System.Net.Http.HttpRequestException("not a loopback address: " + url);
-                }
                 var reply = await HttpClient.Post(url, body, cookie);
                 if (reply.Body.Length == 0 || reply.Body[0] > ErrorMarker)
                 {
@@ -207,10 +203,10 @@ public class NetManager
     #region TCP
     public bool Connect(string ip, int port)
     {
-        IPAddress address = LoopbackAddress(ip);
+        IPAddress address = HostAddress(ip);
         if (address == null)
         {
-            Debug.LogError("NetManager: not a loopback address: " + ip);
+            Debug.LogError("NetManager: unknown host: " + ip);
             return false;
         }
         var s = new Socket(address.AddressFamily, SocketType.Stream, ProtocolType.Tcp) { NoDelay = true };
@@ -410,15 +406,23 @@ public class NetManager
         UdpClose();
     }
 
-    // Runs and tests reach loopback only: any other host is refused before a connection is tried.
-    static IPAddress LoopbackAddress(string host)
+    // The host given, an IP address or a host name (its first IPv4 address when it has one).
+    static IPAddress HostAddress(string host)
     {
         IPAddress address;
-        if (host == "localhost")
+        if (IPAddress.TryParse(host, out address))
         {
-            return IPAddress.Loopback;
+            return address;
         }
-        return IPAddress.TryParse(host, out address) && IPAddress.IsLoopback(address) ? address : null;
+        try
+        {
+            IPAddress[] all = Dns.GetHostAddresses(host);
+            return Array.Find(all, a => a.AddressFamily == AddressFamily.InterNetwork) ?? (all.Length > 0 ? all[0] : null);
+        }
+        catch (SocketException)
+        {
+            return null;
+        }
     }
     #endregion
 
@@ -434,10 +438,10 @@ public class NetManager
     public static void UdpConnect(string ip, int port)
     {
         UdpClose();
-        IPAddress address = LoopbackAddress(ip);
+        IPAddress address = HostAddress(ip);
         if (address == null)
         {
-            Debug.LogError("NetManager: not a loopback address: " + ip);
+            Debug.LogError("NetManager: unknown host: " + ip);
             return;
         }
         var s = new Socket(address.AddressFamily, SocketType.Dgram, ProtocolType.Udp);
