@@ -163,6 +163,7 @@ public class RightButtonPanel : MonoBehaviour
     {
         checkPostion();
         CheckRed();
+        CheckWenJuan();
 
         if (LocalDataManager.ID <= SignUserID)
         {

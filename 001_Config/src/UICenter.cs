@@ -51,6 +51,7 @@ public class UICenter : MonoBehaviour
         { UIPopPanelType.SigninPopUIPanel, typeof(SigninPopUIPanel) },
         { UIPopPanelType.KeyNameSkinPop, typeof(KeySkinUIPanel) },
         { UIPopPanelType.LBSPopPanel, typeof(LBSPopPanel) },
+        { UIPopPanelType.AppraisePopUIPanel, typeof(AppraisePopUIPanel) },
         { UIPopPanelType.QuickModifyUserNamePopPanel, typeof(QuickModifyUserNamePopPanel) },
         { UIPopPanelType.CreateRoomPopUI, typeof(CreateRoomPopUI) },
         { UIPopPanelType.GameResultPop, typeof(GameResultPopUIPanel) },

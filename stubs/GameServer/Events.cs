@@ -1,4 +1,4 @@
-// Stand-in for the game server's daily and event commands: sign-in, red bags, notices, recall, surveys, reports.
+// Stand-in for the game server's daily and event commands: sign-in, red bags, notices, recall, surveys, app reviews, reports.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +41,7 @@ namespace GameServer
         readonly HashSet<string> recallRewards = new HashSet<string>();
         readonly Dictionary<ulong, string> surveyCodes = new Dictionary<ulong, string>();
         readonly HashSet<ulong> surveyDeclined = new HashSet<ulong>();
+        readonly Dictionary<ulong, string> comments = new Dictionary<ulong, string>();
 
         // The recall event's end; its reward for each lapsed player back by one's call.
         public DateTimeOffset RecallEnd = DateTimeOffset.UtcNow.AddDays(14);
@@ -74,6 +75,12 @@ namespace GameServer
         public string SurveyCode(ulong id)
         {
             lock (sync) { string c; return surveyCodes.TryGetValue(id, out c) ? c : null; }
+        }
+
+        // The answer an account gave to the app-review pop (AppraisePopUIPanel, MSG_ADD_COMMENTS "t"; null before).
+        public string Comment(ulong id)
+        {
+            lock (sync) { string t; return comments.TryGetValue(id, out t) ? t : null; }
         }
 
         // The text of a system notice by its version (ChatUtils.LoadingSysNotice), for notices shown in the system chat.
@@ -225,6 +232,7 @@ namespace GameServer
                 case NetCmd.MSG_PBESURVEY_REWARDED:
                 case NetCmd.MSG_PBESURVEY_SURVEY:
                 case NetCmd.MSG_PBESURVEY_CODE:
+                case NetCmd.MSG_ADD_COMMENTS:
                     return self == null ? Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID) : AnswerSignin(cmd, args, self) ?? AnswerRedBag(cmd, args, self) ?? AnswerReport(cmd, args, self)
                         ?? AnswerRecall(cmd, args, self) ?? AnswerSurvey(cmd, args, self);
             }
@@ -474,7 +482,8 @@ namespace GameServer
             return null;
         }
 
-        // Survey (WenJuanConfig): offered to every account (Right 1) until declined (0) or answered (2, with a code).
+        // Survey (WenJuanConfig): while the table lists questions, offered to every account (Right 1) until declined (0) or
+        // answered (2, with a code); none without questions (0). The app-review answer is kept as it comes.
         // An answer is one part a question, "|"-separated, of choices "i*j" counted from 1; a single-choice question
         // (option 0) takes one.
         HttpResponse AnswerSurvey(int cmd, Dictionary<string, string> args, Account self)
@@ -483,7 +492,8 @@ namespace GameServer
             switch (cmd)
             {
                 case NetCmd.MSG_PBESURVEY_GET:
-                    return Reply(new UserPbeRight { Right = answered ? 2u : surveyDeclined.Contains(self.Id) ? 0u : 1u });
+                    bool open = Table("WenJuanConfig").SelectSingleNode("x") != null;
+                    return Reply(new UserPbeRight { Right = answered ? 2u : surveyDeclined.Contains(self.Id) || !open ? 0u : 1u });
                 case NetCmd.MSG_PBESURVEY_REWARDED:
                     if (Arg(args, "r") == "1" && !answered)
                     {
@@ -505,6 +515,9 @@ namespace GameServer
                         return Error(Refused);
                     }
                     surveyCodes[self.Id] = "PBE" + self.Id + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+                    return Reply(null);
+                case NetCmd.MSG_ADD_COMMENTS:
+                    comments[self.Id] = Arg(args, "t");
                     return Reply(null);
                 case NetCmd.MSG_PBESURVEY_CODE:
                     return answered ? Reply(new PbeCode { Code = surveyCodes[self.Id] }) : Error(Refused);

@@ -28,6 +28,7 @@ namespace GameServer
 
         public int RoomSeconds = 300;
         public uint SpawnScore = StartScore;    // a player's ball at (re)spawn
+        public int CommentAt = 3;               // a player's finished free match after which the room asks once for a comment
 
         private class Ball
         {
@@ -56,6 +57,7 @@ namespace GameServer
         private readonly Dictionary<ulong, Player> players = new Dictionary<ulong, Player>();
         private readonly Dictionary<uint, Ball> balls = new Dictionary<uint, Ball>();
         private readonly HashSet<uint> scored = new HashSet<uint>();
+        private readonly Dictionary<ulong, int> finished = new Dictionary<ulong, int>();
         private readonly List<int> received = new List<int>();
         private readonly Random random = new Random(7);
         private TcpListener listener;
@@ -352,6 +354,13 @@ namespace GameServer
                 var end = new MsgEndRoom { UserSelf = ends.First(e => e.Id == p.Id) };
                 end.players.AddRange(ends);
                 Ending?.Invoke(p.Id, end);
+                int n;
+                finished.TryGetValue(p.Id, out n);
+                finished[p.Id] = ++n;
+                if (n == CommentAt)
+                {
+                    Send(p, NetCmd.MSG_CMT, new RetAddComment());
+                }
                 Send(p, NetCmd.MSG_ENDROOM, end);
                 foreach (Player w in WatchersOf(p.Id).ToList())
                 {

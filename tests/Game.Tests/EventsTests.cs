@@ -379,6 +379,29 @@ public class EventsTests
     }
 
     [Fact]
+    public void Survey_LobbyShowsItsButtonWhileOpen_HidesItOnceDeclined()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // The lobby's opening: once the player's details arrive, PlayerInfo puts up RightButtonPanel and calls its
+            // InitPanel (called here as PlayerInfo calls it: PlayerInfo's earlier lines stop on lobby parts whose view
+            // is not complete yet). A survey is open: the shipped WenJuanConfig lists questions.
+            object lobby = h.Static("GameNameUIPanel", "instance");
+            Action open = () => h.GameType("BaseGameNameUIPanel").GetMethod("InitRightButtonPanel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lobby, null);
+            Func<UnityEngine.GameObject> button = () => (UnityEngine.GameObject)Harness.Get(h.Static("RightButtonPanel", "instance"), "wenjuanBtn");
+            open();
+            Assert.True(h.StepFor(() => button().activeSelf));
+
+            // Declined (WenJuan1PopPanel's request), none is open for the account: the lobby opened again hides it.
+            Assert.Equal(0u, h.Code("PbesurveyPbeRightAnswer", "1"));
+            Assert.True(button().activeSelf);
+            open();
+            Assert.True(h.StepFor(() => !button().activeSelf));
+        }
+    }
+
+    [Fact]
     public void Survey_AnsweredOnce_ItsCodeShown()
     {
         using (Harness h = Harness.Lobby())

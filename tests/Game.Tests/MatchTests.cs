@@ -244,6 +244,27 @@ public class MatchTests
     }
 
     [Fact]
+    public void EndOfRoom_WithTheRoomsRetAddComment_AppraisePopSendsTheAnswer()
+    {
+        using (Match m = new Match())
+        {
+            m.Room.CommentAt = 1; // the room asks at this first finished match
+            m.Room.RoomSeconds = 1;
+            m.Steps(10);
+            Assert.True(m.Wait(() => m.Static("GameResultRankPop", "instance") != null));
+            Match.Click(() => m.Do("GameOverSkipAll"));
+            Assert.True(m.Wait(() => m.Pop == "AppraisePopUIPanel"));
+
+            // Its second answer button.
+            object pop = ((IDictionary)Harness.Get(m.H.Center, "PopPanelDic"))[m.H.GameEnum("UIPopPanelType", "AppraisePopUIPanel")];
+            Component parts = ((Component)pop).GetComponent(m.H.GameType("UIReference"));
+            ((GameObject)((IList)Harness.Get(parts, "ObjectList"))[2]).SendMessage("OnClick");
+            Assert.Equal("None", m.Pop);
+            Assert.True(m.Wait(() => m.H.GameServers.Comment(m.H.Id()) == "2"));
+        }
+    }
+
+    [Fact]
     public void Flash_LivesThenFlashOverWithTheReward()
     {
         using (Match m = new Match(5))
