@@ -397,7 +397,8 @@ public class EventsTests
             Assert.Equal(0u, h.Code("PbesurveyPbeRightAnswer", "1"));
             Assert.True(button().activeSelf);
             open();
-            Assert.True(h.StepFor(() => !button().activeSelf));
+            Assert.True(h.StepFor(() => (uint)Harness.Get(h.Static("RightButtonPanel", "instance"), "WenJuanRight") == 0)); // the answer
+            Assert.False(button().activeSelf);
         }
     }
 
