@@ -270,6 +270,10 @@ public class CreateRoomPopUI : BaseUIPopPanel
     public override void Open()
     {
         base.Open();
+        if (curRoomData == null)
+        {
+            return;
+        }
         ChatPopUIPanel.CanOpenChatPanel = true;
 
         curSelectTeamID = 1;

@@ -34,7 +34,12 @@ public class KeySkinUIPanel : BaseUIPopPanel
 	{
 		base.Open();
 		this.ShopIDList = new List<int>();
-		foreach (int num in IconConfig.Get(KeySkinUIPanel.IconID).ShopIDList)
+		IconConfig iconConfig = IconConfig.Get(KeySkinUIPanel.IconID);
+		if (iconConfig == null)
+		{
+			return;
+		}
+		foreach (int num in iconConfig.ShopIDList)
 		{
 			bool flag = false;
 			foreach (ShopConfig shopConfig in ShopConfig.EquipLevelDic[num].Values)
