@@ -166,16 +166,11 @@ public class NetworkTests
             other.Password = Harness.Md5("secret");
             h.StepUntil(() => false, 110); // HttpReqLogo ignores a call within 1.7 s of the last
 
-            // The dialog as the settings page opens it (its Open fails on the prefab's parts, which do not ship);
-            // the player types into its inputs.
-            Assert.Throws<TargetInvocationException>(() => Harness.Call(Get(h, "UICenter", "instance"), "OpenPopPanel", h.GameEnum("UIPopPanelType", "ChangeName")));
+            // The dialog as the settings page opens it; the player types into its inputs.
+            Harness.Call(Get(h, "UICenter", "instance"), "OpenPopPanel", h.GameEnum("UIPopPanelType", "ChangeName"));
             object panel = Get(h, "ChangeNamePopPanel", "instance");
-            GameObject go = ((Component)panel).gameObject;
-            UIInput name = go.AddComponent<UIInput>(), password = go.AddComponent<UIInput>();
-            name.value = other.Name;
-            password.value = "secret";
-            panel.GetType().GetField("inputName").SetValue(panel, name);
-            panel.GetType().GetField("inputPassword").SetValue(panel, password);
+            ((UIInput)Harness.Get(panel, "inputName")).value = other.Name;
+            ((UIInput)Harness.Get(panel, "inputPassword")).value = "secret";
             Harness.Call(panel, "Finish");
 
             // The team connection follows once ConnectTeamSever's 5 s gap since the last connect has passed.
