@@ -270,10 +270,6 @@ public class CreateRoomPopUI : BaseUIPopPanel
     public override void Open()
     {
         base.Open();
-        if (curRoomData == null)
-        {
-            return;
-        }
         ChatPopUIPanel.CanOpenChatPanel = true;
 
         curSelectTeamID = 1;

@@ -34,12 +34,7 @@ public class KeySkinUIPanel : BaseUIPopPanel
 	{
 		base.Open();
 		this.ShopIDList = new List<int>();
-		IconConfig iconConfig = IconConfig.Get(KeySkinUIPanel.IconID);
-		if (iconConfig == null)
-		{
-			return;
-		}
-		foreach (int num in iconConfig.ShopIDList)
+		foreach (int num in IconConfig.Get(KeySkinUIPanel.IconID).ShopIDList)
 		{
 			bool flag = false;
 			foreach (ShopConfig shopConfig in ShopConfig.EquipLevelDic[num].Values)
