@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UICamera: the event camera; the last touch and hit are kept in statics set by whoever clicks.
+// Stand-in for NGUI's UICamera: the event camera; the last touch and hit are kept in statics set by whoever touches
+// (the Player), which sends the touch's messages to the touched object with Notify.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -15,4 +16,10 @@ public class UICamera : MonoBehaviour
 
     public bool useMouse = true;
     public bool useTouch = true;
+
+    // Sends a touch's message (OnPress, OnClick, OnDrag, ...) to the components of an active object.
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+    }
 }

@@ -116,31 +116,35 @@ public static class Program
             resourcesDone();
         };
 
-        bool stop = false;
         Console.CancelKeyPress += (sender, e) =>
         {
             e.Cancel = true;
             stop = true;
         };
-        long frames = seconds < 0 ? long.MaxValue : (long)Math.Round(seconds * 60);
-        string shown = string.Empty;
-        Stopwatch clock = Stopwatch.StartNew();
-        for (long frame = 0; frame < frames && !stop; frame++)
+        frames = seconds < 0 ? long.MaxValue : (long)Math.Round(seconds * 60);
+        Program.driverObject = driverObject;
+        clock = Stopwatch.StartNew();
+        // Standard input is read on its own thread; each command is carried out between frames on this one.
+        Thread reader = new Thread(() =>
         {
-            Engine.Frame();
-            if (LoadingUIManager.instance != null && LoadingUIManager.instance.loadingState.text != shown)
+            string line;
+            while ((line = Console.In.ReadLine()) != null)
             {
-                shown = LoadingUIManager.instance.loadingState.text;
-                Console.WriteLine("[player] loading screen: " + shown);
+                commands.Enqueue(line);
             }
-            if (game != null)
+        });
+        reader.IsBackground = true;
+        reader.Start();
+        while (Running())
+        {
+            string line;
+            if (commands.TryDequeue(out line))
             {
-                Watch(driverObject);
+                Command(line);
             }
-            long wait = (frame + 1) * 1000 / 60 - clock.ElapsedMilliseconds;
-            if (wait > 0)
+            else
             {
-                Thread.Sleep((int)wait);
+                Step();
             }
         }
         Engine.Quit();
@@ -148,6 +152,263 @@ public static class Program
         gameServers.Dispose();
         Console.WriteLine("[player] stopped after " + Time.time.ToString("F1") + " s of game time");
         return 0;
+    }
+
+    private static readonly System.Collections.Concurrent.ConcurrentQueue<string> commands = new System.Collections.Concurrent.ConcurrentQueue<string>();
+    private static GameObject driverObject;
+    private static bool stop;
+    private static long frame;
+    private static long frames;
+    private static Stopwatch clock;
+    private static string shown = string.Empty;
+
+    private static bool Running()
+    {
+        return frame < frames && !stop;
+    }
+
+    // One frame at 60 a second, then the loading screen's text and the game's start as they change.
+    private static void Step()
+    {
+        Engine.Frame();
+        frame++;
+        if (LoadingUIManager.instance != null && LoadingUIManager.instance.loadingState.text != shown)
+        {
+            shown = LoadingUIManager.instance.loadingState.text;
+            Console.WriteLine("[player] loading screen: " + shown);
+        }
+        if (game != null)
+        {
+            Watch(driverObject);
+        }
+        long wait = frame * 1000 / 60 - clock.ElapsedMilliseconds;
+        if (wait > 0)
+        {
+            Thread.Sleep((int)wait);
+        }
+    }
+
+    private static void Wait(double seconds)
+    {
+        for (long n = (long)Math.Round(seconds * 60); n > 0 && Running(); n--)
+        {
+            Step();
+        }
+    }
+
+    private const string Usage = @"[player] commands, one a line:
+  click PATH            a tap on the active object at PATH (its path from a scene root, as screen prints it)
+  type PATH TEXT        the on-screen keyboard: the UIInput at PATH takes TEXT and submits
+  drag PATH DX DY       a press, a drag by DX, DY pixels (over 10 frames) and a release on the object at PATH
+  key NAME SECONDS      holds the key KeyCode.NAME (UpArrow, DownArrow, LeftArrow, RightArrow, W, Space, ...)
+  wait SECONDS          runs that much game time
+  screen                prints the current panel and pop-up, what takes a tap or input, and the labels";
+
+    // Carries out one line of standard input; a line it cannot read prints the commands.
+    private static void Command(string line)
+    {
+        string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return;
+        }
+        Console.WriteLine("[player] " + Time.time.ToString("F1") + " s> " + string.Join(" ", words));
+        System.Globalization.CultureInfo invariant = System.Globalization.CultureInfo.InvariantCulture;
+        double seconds, dx, dy;
+        KeyCode key;
+        GameObject go;
+        if (words[0] == "click" && words.Length > 1)
+        {
+            if ((go = Target(words, words.Length, words.Length, false)) != null)
+            {
+                Tap(go);
+            }
+        }
+        else if (words[0] == "type" && words.Length > 1)
+        {
+            if ((go = Target(words, words.Length, 2, true)) != null)
+            {
+                int used = PathOf(go).Split(' ').Length + 1;
+                UIInput input = go.GetComponents<UIInput>()[0];
+                input.isSelected = true;
+                input.value = string.Join(" ", words, used, words.Length - used);
+                input.Submit();
+                input.isSelected = false;
+            }
+        }
+        else if (words[0] == "drag" && words.Length > 3 && double.TryParse(words[words.Length - 2], System.Globalization.NumberStyles.Float, invariant, out dx)
+            && double.TryParse(words[words.Length - 1], System.Globalization.NumberStyles.Float, invariant, out dy))
+        {
+            if ((go = Target(words, words.Length - 2, words.Length - 2, false)) != null)
+            {
+                Drag(go, new Vector2((float)dx, (float)dy));
+            }
+        }
+        else if (words[0] == "key" && words.Length == 3 && Enum.TryParse(words[1], out key) && Enum.IsDefined(typeof(KeyCode), key) && char.IsLetter(words[1][0])
+            && double.TryParse(words[2], System.Globalization.NumberStyles.Float, invariant, out seconds))
+        {
+            Engine.Key(key, true);
+            Wait(seconds);
+            Engine.Key(key, false);
+        }
+        else if (words[0] == "wait" && words.Length == 2 && double.TryParse(words[1], System.Globalization.NumberStyles.Float, invariant, out seconds))
+        {
+            Wait(seconds);
+        }
+        else if (words[0] == "screen" && words.Length == 1)
+        {
+            PrintScreen();
+        }
+        else
+        {
+            Console.WriteLine(Usage);
+        }
+    }
+
+    // The active object whose path from a scene root is words[1 .. n-1] for the longest n from longest down to
+    // shortest (a path may hold spaces: "UI Root/..."); with input, only an object that holds a UIInput.
+    private static GameObject Target(string[] words, int longest, int shortest, bool input)
+    {
+        for (int n = longest; n >= shortest; n--)
+        {
+            GameObject go = Find(string.Join(" ", words, 1, n - 1));
+            if (go != null && (!input || go.GetComponents<UIInput>().Length > 0))
+            {
+                return go;
+            }
+        }
+        Console.WriteLine("[player] no active object" + (input ? " with a UIInput" : string.Empty) + " at " + string.Join(" ", words, 1, longest - 1));
+        return null;
+    }
+
+    // Looks the path up among the objects that exist (Transform.Find would make a blank child on a placeholder).
+    private static GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        GameObject root = GameObject.Find("/" + names[0]);
+        Transform found = root == null ? null : root.transform;
+        for (int i = 1; i < names.Length && found != null; i++)
+        {
+            Transform parent = found;
+            found = null;
+            for (int c = 0; c < parent.childCount && found == null; c++)
+            {
+                Transform child = parent.GetChild(c);
+                if (child.name == names[i] && child.gameObject.activeInHierarchy)
+                {
+                    found = child;
+                }
+            }
+        }
+        return found == null ? null : found.gameObject;
+    }
+
+    private static string PathOf(GameObject go)
+    {
+        return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+    }
+
+    // Puts the finger at a screen point: UICamera's current and last touch, and the world point under it as seen by
+    // UICenter's camera.
+    private static void Touch(Vector3 screen)
+    {
+        UICamera.currentTouch.pos = screen;
+        UICamera.lastTouchPosition = screen;
+        Camera camera = CenterCamera();
+        UICamera.lastWorldPosition = camera == null ? Vector3.zero : camera.ScreenToWorldPoint(screen);
+    }
+
+    // The finger on the object: the screen point of its position.
+    private static Vector3 ScreenPoint(GameObject go)
+    {
+        Camera camera = CenterCamera();
+        return camera == null ? Vector3.zero : camera.WorldToScreenPoint(go.transform.position);
+    }
+
+    private static Camera CenterCamera()
+    {
+        Type center = game == null ? null : game.GetType("UICenter");
+        object instance = center == null ? null : center.GetField("instance").GetValue(null);
+        return instance == null ? null : (Camera)center.GetField("SelfCamera").GetValue(instance);
+    }
+
+    // A tap, as NGUI's UICamera sends it: OnPress(true), a frame, then OnPress(false) and OnClick.
+    private static void Tap(GameObject go)
+    {
+        Touch(ScreenPoint(go));
+        UICamera.Notify(go, "OnPress", true);
+        Step();
+        UICamera.Notify(go, "OnPress", false);
+        UICamera.Notify(go, "OnClick", null);
+    }
+
+    // A press, a frame, then a drag start and the move by delta in 10 steps, a frame each, then the drag's end and
+    // the release (a drag sends no OnClick).
+    private static void Drag(GameObject go, Vector2 delta)
+    {
+        Vector3 screen = ScreenPoint(go);
+        Touch(screen);
+        UICamera.Notify(go, "OnPress", true);
+        Step();
+        UICamera.Notify(go, "OnDragStart", null);
+        for (int i = 0; i < 10; i++)
+        {
+            screen += (Vector3)(delta / 10);
+            Touch(screen);
+            UICamera.Notify(go, "OnDrag", delta / 10);
+            Step();
+        }
+        UICamera.Notify(go, "OnDragEnd", null);
+        UICamera.Notify(go, "OnPress", false);
+    }
+
+    // The current panel and pop-up, then each active object under "UI Root" that takes a tap (a component with an
+    // OnClick method; a listener only with its onClick hooked) or input (UIInput), and each active label.
+    private static void PrintScreen()
+    {
+        Type center = game == null ? null : game.GetType("UICenter");
+        object instance = center == null ? null : center.GetField("instance").GetValue(null);
+        Console.WriteLine("[screen] panel " + (instance == null ? "-" : center.GetField("CurUIPanel").GetValue(instance)) + ", pop-up " + (instance == null ? "-" : center.GetField("CurUIPopPanel").GetValue(instance)));
+        Console.WriteLine("[screen] UI Root");
+        GameObject root = GameObject.Find("/UI Root");
+        if (root != null)
+        {
+            PrintScreen(root.transform);
+        }
+    }
+
+    private static void PrintScreen(Transform t)
+    {
+        string path = PathOf(t.gameObject);
+        foreach (Component c in t.gameObject.GetComponents<Component>())
+        {
+            FieldInfo hook = c.GetType().GetField("onClick");
+            if (hook != null && typeof(Delegate).IsAssignableFrom(hook.FieldType) ? hook.GetValue(c) != null
+                : c is MonoBehaviour && c.GetType().GetMethod("OnClick", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) != null)
+            {
+                Console.WriteLine("[screen]   tap   " + path + " (" + c.GetType().Name + ")");
+            }
+            else if (c is UIInput)
+            {
+                Console.WriteLine("[screen]   input " + path + ": " + Quote(((UIInput)c).value));
+            }
+            else if (c is UILabel)
+            {
+                Console.WriteLine("[screen]   label " + path + ": " + Quote(((UILabel)c).text));
+            }
+        }
+        for (int i = 0; i < t.childCount; i++)
+        {
+            if (t.GetChild(i).gameObject.activeSelf)
+            {
+                PrintScreen(t.GetChild(i));
+            }
+        }
+    }
+
+    private static string Quote(string text)
+    {
+        return "\"" + (text ?? string.Empty).Replace("\n", "\\n") + "\"";
     }
 
     private static int step;

@@ -123,6 +123,13 @@ namespace UnityEngine
             }
         }
 
+        // Holds or releases a key between frames: Input.GetKey answers it while held, GetKeyDown and GetKeyUp in the
+        // next frame.
+        public static void Key(KeyCode key, bool held)
+        {
+            Input.Hold(key, held);
+        }
+
         public static GameObject CreatePlaceholder(string name)
         {
             GameObject go = new GameObject(name);

@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine's input and device types (Input, KeyCode, Handheld, QualitySettings): nothing is pressed.
+// Stand-in for the Unity engine's input and device types (Input, KeyCode, Handheld, QualitySettings): a key is held
+// only while the Player holds it (Engine.Key); nothing else is pressed.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public enum KeyCode
@@ -47,14 +50,38 @@ namespace UnityEngine
             get { return DeviceOrientation.Unknown; }
         }
 
+        // The frame in which each key went down or up (the frame after Engine.Key, which is called between frames).
+        static readonly Dictionary<KeyCode, int> down = new Dictionary<KeyCode, int>();
+        static readonly Dictionary<KeyCode, int> up = new Dictionary<KeyCode, int>();
+
+        internal static void Hold(KeyCode key, bool held)
+        {
+            if (held && !down.ContainsKey(key))
+            {
+                down[key] = Time.frameCount + 1;
+                up.Remove(key);
+            }
+            else if (!held && down.Remove(key))
+            {
+                up[key] = Time.frameCount + 1;
+            }
+        }
+
         public static bool GetKey(KeyCode key)
         {
-            return false;
+            return down.ContainsKey(key);
         }
 
         public static bool GetKeyDown(KeyCode key)
         {
-            return false;
+            int frame;
+            return down.TryGetValue(key, out frame) && frame == Time.frameCount;
+        }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            int frame;
+            return up.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
 
         public static bool GetMouseButton(int button)
