@@ -125,10 +125,11 @@ public static class Program
         Program.driverObject = driverObject;
         clock = Stopwatch.StartNew();
         // Standard input is read on its own thread; each command is carried out between frames on this one.
+        TextReader input = Console.In;
         Thread reader = new Thread(() =>
         {
             string line;
-            while ((line = Console.In.ReadLine()) != null)
+            while ((line = input.ReadLine()) != null)
             {
                 commands.Enqueue(line);
             }
@@ -362,13 +363,15 @@ public static class Program
         UICamera.Notify(go, "OnPress", false);
     }
 
-    // The current panel and pop-up, then each active object under "UI Root" that takes a tap (a component with an
+    // The current panel and pop-up, the arena camera's position, then each active object under "UI Root" that takes a tap (a component with an
     // OnClick method; a listener only with its onClick hooked) or input (UIInput), and each active label.
     private static void PrintScreen()
     {
         Type center = game == null ? null : game.GetType("UICenter");
         object instance = center == null ? null : center.GetField("instance").GetValue(null);
         Console.WriteLine("[screen] panel " + (instance == null ? "-" : center.GetField("CurUIPanel").GetValue(instance)) + ", pop-up " + (instance == null ? "-" : center.GetField("CurUIPopPanel").GetValue(instance)));
+        // The arena as the phone shows it: the main camera, which CameraFollow keeps on the player's own balls.
+        Console.WriteLine("[screen] arena camera at " + driverObject.transform.position);
         Console.WriteLine("[screen] UI Root");
         GameObject root = GameObject.Find("/UI Root");
         if (root != null)
