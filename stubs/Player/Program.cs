@@ -203,7 +203,7 @@ public static class Program
   drag PATH DX DY       a press, a drag by DX, DY pixels (over 10 frames) and a release on the object at PATH
   key NAME SECONDS      holds the key KeyCode.NAME (UpArrow, DownArrow, LeftArrow, RightArrow, W, Space, ...)
   wait SECONDS          runs that much game time
-  screen                prints the current panel and pop-up, what takes a tap or input, and the labels";
+  screen                prints the current panel and pop-up, the arena camera, what takes a tap or input, and the labels";
 
     // Carries out one line of standard input; a line it cannot read prints the commands.
     private static void Command(string line)
