@@ -23,9 +23,9 @@ public class RewardXiaoHongHuaPanel : BasePanel
     {
         Init();
 
-        instance.Count.text = "x" + count;
-
         instance.Open();
+
+        instance.Count.text = "x" + count;
     }
 
     public override void Awake()

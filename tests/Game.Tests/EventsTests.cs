@@ -231,14 +231,11 @@ public class EventsTests
             ulong id = h.Id();
             string account = (string)h.Static("LocalDataManager", "PlayerAccount");
             Type qr = h.GameType("QRCodePopPanel");
-            // InvideBeInvidePanel's QR button: the leader's invitation with the team's code. The panel's texture part
-            // does not ship: the first Show makes the panel, a texture is given it, the second Show draws the code.
+            // InvideBeInvidePanel's QR button: the leader's invitation with the team's code, drawn on the panel's texture.
             object[] invite = { 1, id, account, string.Empty, "T42" };
             Click(qr, null, "Show", invite);
-            UnityEngine.Component texture = UnityEngine.Engine.CreatePlaceholder("QRTexture").AddComponent(typeof(UITexture));
-            qr.GetField("QRTexture", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Harness.Get(null, "instance", qr), texture);
-            Click(qr, null, "Show", invite);
-            UnityEngine.Texture2D picture = (UnityEngine.Texture2D)((UITexture)texture).mainTexture;
+            UITexture texture = (UITexture)qr.GetField("QRTexture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Harness.Get(null, "instance", qr));
+            UnityEngine.Texture2D picture = (UnityEngine.Texture2D)texture.mainTexture;
 
             // QRScanerPopUIPanel's reading of the picture, and what it does with the text.
             string text = null;
@@ -298,15 +295,11 @@ public class EventsTests
         using (GameServers gs = h.GameServers)
         {
             Assert.True(h.StepFor(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
-            // The marquee's prefab parts do not ship: its labels are given it.
+            // The marquee's labels, from its view.
             Type marquee = h.GameType("SeverNoticeMessage");
             object bar = h.Static("SeverNoticeMessage", "instance");
-            UILabel title = (UILabel)UnityEngine.Engine.CreatePlaceholder("Title").AddComponent(typeof(UILabel));
-            UILabel text = (UILabel)UnityEngine.Engine.CreatePlaceholder("Text").AddComponent(typeof(UILabel));
-            marquee.GetField("Title").SetValue(bar, title);
-            marquee.GetField("TimeLable").SetValue(bar, UnityEngine.Engine.CreatePlaceholder("Time").AddComponent(typeof(UILabel)));
-            marquee.GetField("Text").SetValue(bar, text);
-            marquee.GetField("TextTF").SetValue(bar, text.transform);
+            UILabel title = (UILabel)marquee.GetField("Title").GetValue(bar);
+            UILabel text = (UILabel)marquee.GetField("Text").GetValue(bar);
 
             // The team server's marquee notice: the third served notice scrolls, titled with the time left, then ends.
             gs.SendNotice(usercmd.NoticeShowType.ShowInSeverNotice, 7, 1, 2);
