@@ -122,8 +122,6 @@ public class CorpsTests
             gs.CorpsTeamCommand(c.Id, NetCmd.MSG_BATTLE_START, new ReqStartBGame());
 
             // A's lobby invite button with the corps chosen: the battle team is made; its start button.
-            object lobby = h.Static("GameNameUIPanel", "instance");
-            lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
             object nu = h.Static("NetworkUpdater", "instance");
             bool created = false;
             Harness.Call(nu, "ReqCreateBattle", (Action)(() => created = true));

@@ -25,10 +25,6 @@ public class MatchTests
             Room.AutoTick = false;
             Room.SpawnScore = score;
             Pm = Static("PlayerManager", "instance");
-            // Art is not shipped: the lobby prefab's accumulation panel (its UIReference part 32), which ReadyGame
-            // reaches through AccumulationManager.Dispose, is given as the prefab would.
-            object lobby = Static("GameNameUIPanel", "instance");
-            lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
             // Logged in, the lobby connects to the team server, whose answer stops the updater's coroutines (a room
             // connection started before would go with them); the player's Start comes after. Then what the lobby's
             // buttons call: StartGame's Login for a free match, FlashPanel's LoginFlash for a flash match.

@@ -31,16 +31,13 @@ public class ProgressTests
     }
 
     // A free (or flash) match as MatchTests plays it, the player spawned bigger than the bot so that it ends first,
-    // played to the end of room; the lobby's accumulation panel (a prefab part ReadyGame reaches) given as the prefab
-    // would, and the player's card asked for as the lobby does (BaseGameNameUIPanel, past the art its Open stops at).
+    // played to the end of room, and the player's card asked for as the lobby does (BaseGameNameUIPanel).
     private static object WinAMatch(Harness h, bool flash = false)
     {
         Harness.Call(h.Static("PlayerHandle", "Instance"), "SelfDetailInfo", h.Ask("HttpReqDetailInfoSelf"));
         RoomServer room = h.GameServers.Room;
         room.AutoTick = false;
         room.SpawnScore = 8000;
-        object lobby = h.Static("GameNameUIPanel", "instance");
-        lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
         Assert.True(Wait(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
         h.GameType("LocalDataManager").GetProperty("PlayerName").SetValue(null, "Tester");
         Harness.Call(h.Static("NetworkUpdater", "instance"), flash ? "LoginFlash" : "Login", flash ? (object)0 : "Tester");

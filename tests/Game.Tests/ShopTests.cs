@@ -115,12 +115,9 @@ public class ShopTests
         Assert.Null(Config.ConfigObj.VIPConfig.GetVIPLevel(6));
     }
 
-    // A free match entered as MatchTests enters it: the lobby's accumulation panel given as the prefab would,
-    // StartGame's Login.
+    // A free match entered as MatchTests enters it: StartGame's Login.
     private static void EnterTheRoom(Harness h)
     {
-        object lobby = h.Static("GameNameUIPanel", "instance");
-        lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new UnityEngine.GameObject("AccmulationPanel").AddComponent<UIPanel>());
         Assert.True(h.StepFor(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
         Harness.Call(h.Static("NetworkUpdater", "instance"), "Login", "Tester");
         Assert.True(h.StepFor(() => h.CurrentPanel() == "PlayerInGame"));

@@ -111,9 +111,6 @@ public class TeamTests
         {
             ulong a = h.Id();
             gs.Room.AutoTick = false;
-            // Art is not shipped: the lobby prefab's accumulation panel, which ReadyGame reaches, as MatchTests gives it.
-            object lobby = h.Static("GameNameUIPanel", "instance");
-            lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
 
             // A makes a team (the lobby's Invite) and invites B from InvidingPanel.
             Harness.Call(Updater(h), "ReqCreateTeam", new object[] { null });

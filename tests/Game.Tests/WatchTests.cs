@@ -26,9 +26,7 @@ public class WatchTests
         public Game()
         {
             Room = H.GameServers.Room;
-            // As in MatchTests: the lobby's accumulation panel is art that ReadyGame reaches; the team login first.
-            object lobby = H.Static("GameNameUIPanel", "instance");
-            lobby.GetType().GetField("AccmulationPanel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("AccmulationPanel").AddComponent<UIPanel>());
+            // As in MatchTests: the team login first.
             Assert.True(Wait(() => (bool)Harness.Get(H.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
             H.GameType("LocalDataManager").GetProperty("PlayerName").SetValue(null, "Tester");
         }
