@@ -24,7 +24,7 @@ namespace GameServer
             public bool Newbie = true;
             public readonly HashSet<ulong> Follows = new HashSet<ulong>();
             public readonly HashSet<ulong> Fans = new HashSet<ulong>();
-            public int NewFans; // since the last relation counters asked for
+            public int NewFans; // since the own fans list was last read
             public string LoginDevice; // the device of the last login
         }
 
@@ -180,7 +180,6 @@ namespace GameServer
                     if (other == self)
                     {
                         stat.FansAddNum = self.NewFans;
-                        self.NewFans = 0;
                     }
                     return Reply(stat);
                 case NetCmd.MSG_SNS_USER_INFO:

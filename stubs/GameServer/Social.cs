@@ -613,6 +613,10 @@ namespace GameServer
                     {
                         return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
                     }
+                    if (other == self)
+                    {
+                        self.NewFans = 0;
+                    }
                     var fans = new RetFansList();
                     foreach (ulong id in Page(other.Fans, args))
                     {

@@ -74,6 +74,10 @@ public sealed class Harness : IDisposable
         typeof(BaseCheckDownLoad).GetField("checkCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 3);
         ResmgrNative.Instance.Clear();
         lock (fromBytes) { loadedBefore = fromBytes.Count; }
+        // The binary formatter (AccUtils.ValueClone) keeps the types it found by name for the process: let it find
+        // this start's game, not the copy an earlier test loaded.
+        ((IDictionary)typeof(System.Runtime.Serialization.Formatters.Binary.BinaryFormatter).Assembly
+            .GetType("System.Runtime.Serialization.Formatters.Binary.NameCache").GetField("s_ht", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         Driver.RES_URL_List = new List<string> { resUrl ?? Resources.Url };
         DriverObject = Program.CreateScene();
     }
@@ -277,6 +281,8 @@ public sealed class Harness : IDisposable
     public void Login(string account, string password, string handler, object panel = null)
     {
         StepUntil(() => false, 110);
+        // The lobby's own login (its server check) may have gone out within those 1.7 s: wait past it too.
+        StepUntil(() => Time.time - (float)Get(Static("NetworkUpdater", "instance"), "HttpReqLogoTime") >= 1.7f);
         object[] got = Ask("HttpReqLogo", account, password, 0, true);
         Assert.Null(got[1]);
         Call(panel ?? Static("PlayerHandle", "Instance"), handler, got);

@@ -95,7 +95,7 @@ public class NetworkTests
 
             Assert.Equal("RetErrorMsg", routed[0].GetType().Name);
             Assert.Equal((uint)usercmd.NetCmd.MSG_ERROR_ERROR_BAD_PASSWD, (uint)Get(h, "usercmd.RetErrorMsg", "RetCode", routed[0]));
-            Assert.Equal(32, gs.Commands.Last().Args["p"].Length); // sent as MD5
+            Assert.Equal(32, gs.Commands.Last(c => c.Cmd == (int)usercmd.NetCmd.MSG_REQLOGIN).Args["p"].Length); // sent as MD5 (the lobby may ask for more after it)
             // ErrMsgConfig row 3 has no pop text of its own: ErrCodeTips shows language 271 and opens ChangeName.
             // The pop item is shown (Items) or, its tween done, kept for reuse (OldItems).
             IEnumerable<object> pops = ((IEnumerable)Get(h, "PopMessageUIItem", "Items")).Cast<object>().Concat(((IEnumerable)Get(h, "PopMessageUIItem", "OldItems")).Cast<object>());
