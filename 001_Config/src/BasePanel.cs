@@ -20,7 +20,7 @@ public abstract class BasePanel : MonoBehaviour
     {
         PlayTween = GetComponent<UIPlayTween>();
         curUIPanel = GetComponent<UIPanel>();
-        System.Reflection.MethodInfo mi = this.GetType().GetMethod("Init", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+        System.Reflection.MethodInfo mi = this.GetType().GetMethod("Init", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
         if (mi != null)
             mi.Invoke(null, null);
 
