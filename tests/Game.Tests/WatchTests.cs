@@ -186,22 +186,9 @@ public class WatchTests
         {
             g.Play();
             ulong self = g.H.Id();
-            // The in-game panel's barrage part (its prefab's part 10) with its label template, as the prefab has it.
-            GameObject part = new GameObject("DanMu");
-            part.AddComponent<UIPanel>();
-            Component danmu = part.AddComponent(g.H.GameType("PlayerDanMuPanel"));
-            GameObject label = new GameObject("DanMuLable");
-            label.AddComponent<UILabel>();
-            label.transform.parent = part.transform;
-            danmu.GetType().GetField("DanMuLable", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(danmu, label);
-            // Its love list (a prefab of its own) with the template item and the item's parts.
-            GameObject loves = new GameObject("LateDanMuloveList"), template = new GameObject("item");
-            template.transform.parent = loves.transform;
-            template.AddComponent<UIPanel>();
-            Parts(g, template, new GameObject("name").AddComponent<UILabel>().gameObject, new GameObject("bg").AddComponent<UISprite>().gameObject,
-                new GameObject("num").AddComponent<UILabel>().gameObject, new GameObject("icon").AddComponent<UISprite>().gameObject, new GameObject("effect"));
-            Parts(g, loves, template);
-            Component loveList = loves.AddComponent(g.H.GameType("LateDanMuLoveList"));
+            // The in-game panel's barrage part and its love list, as their views give them.
+            object danmu = g.H.Static("PlayerDanMuPanel", "instance");
+            object loveList = g.H.Static("LateDanMuLoveList", "instante");
             Func<List<string>> shown = () => ((IList)Harness.Get(danmu, "BarrageList")).Cast<GameObject>().Select(o => o.GetComponent<UILabel>().text).ToList();
 
             // B watches the program's player and sends a barrage: it scrolls over the player's screen.
@@ -343,18 +330,6 @@ public class WatchTests
         Assert.True(packets > 1);
         int start = Array.FindIndex(heard, x => x != 0);
         Assert.True(said.Select((x, i) => Math.Abs(x - heard[start + i])).Max() < 1e-4); // 16-bit samples
-    }
-
-    // A prefab's part list.
-    private static void Parts(Game g, GameObject go, params GameObject[] parts)
-    {
-        Component reference = go.AddComponent(g.H.GameType("UIReference"));
-        IList list = (IList)Harness.Get(reference, "ObjectList");
-        foreach (GameObject part in parts)
-        {
-            part.transform.parent = go.transform;
-            list.Add(part);
-        }
     }
 
     private static int MicPhoneCenterFreq(Game g)
