@@ -109,6 +109,7 @@ public class InvidingCorpPanel : BasePanel
 
     public override void Open()
     {
+        gameObject.SetActive(true);
         base.Open();
         BasePanel.curTempPanel = this;
         canUpdate = false;

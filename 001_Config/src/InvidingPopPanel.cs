@@ -76,6 +76,7 @@ public class InvidingPopPanel : BasePanel
 
     public override void Open()
     {
+        gameObject.SetActive(true);
         base.Open();
         curPopTempPanel = this;
         Refresh(null,false);
