@@ -142,9 +142,18 @@ public class AccountTests
         using (Harness h = Harness.Lobby(false))
         using (GameServers gs = h.GameServers)
         {
-            // What GameSettingPopPanel.TitleClick2 does on its content object.
-            Type type = h.GameType("GameSettingSystemPanel");
-            Component panel = Engine.CreatePlaceholder("Content_2").AddComponent(type);
+            // GameSettingPopPanel's system tab (TitleClick2) adds the settings page to its content object.
+            Func<Component> systemPage = () =>
+            {
+                Type pop = h.GameType("GameSettingPopPanel");
+                pop.GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                object settings = Harness.Get(null, "Instant", pop);
+                Harness.Call(settings, "TitleClick2", new object[] { null });
+                GameObject content = (GameObject)Harness.Get(settings, "Content_2");
+                Assert.True(h.StepUntil(() => content.GetComponent(h.GameType("GameSettingSystemPanel")) != null, 60));
+                return content.GetComponent(h.GameType("GameSettingSystemPanel"));
+            };
+            Component panel = systemPage();
             Harness.Call(panel, "MusicToggle");
             Harness.Call(panel, "Low");
             UIPopupList mic = (UIPopupList)Harness.Get(panel, "MicPopup");
@@ -157,7 +166,7 @@ public class AccountTests
             Assert.Equal(0, h.Static("LocalDataManager", "BallQuality"));
             Assert.Equal(2, h.GameType("LocalDataManager").GetMethod("GetTalk").Invoke(null, null));
             // The reopened panel shows the kept mic mode.
-            panel = Engine.CreatePlaceholder("Content_2").AddComponent(h.GameType("GameSettingSystemPanel"));
+            panel = systemPage();
             mic = (UIPopupList)Harness.Get(panel, "MicPopup");
             Assert.Equal(mic.items[2], mic.value);
 

@@ -164,11 +164,10 @@ public class EventsTests
             Assert.Equal((uint)Refused, h.Code("AddReport", record, rid, 2));
             Assert.Equal("2", gs.Commands.First(c => c.Cmd == usercmd.NetCmd.MSG_ADD_REPORT).Args["rtype"]);
 
-            // The reported player logs in and is told once (BeJuBaoTips, its label given it: the prefab does not ship).
+            // The reported player logs in and is told once (BeJuBaoTips).
             Type tips = h.GameType("BeJuBaoTips");
             tips.GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            UILabel label = (UILabel)UnityEngine.Engine.CreatePlaceholder("Text").AddComponent(typeof(UILabel));
-            tips.GetField("Text", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Harness.Get(null, "instance", tips), label);
+            UILabel label = (UILabel)Harness.Get(Harness.Get(null, "instance", tips), "Text");
             h.Login(bad.Name, "pw", "OnRecordIDAndAccountLogo");
             string told = (string)h.GameType("LanguageManager").GetMethod("GetLanguage").Invoke(null, new object[] { "1923", new object[] { 1 } });
             Assert.True(h.StepFor(() => label.text == told));
@@ -182,21 +181,13 @@ public class EventsTests
         using (Harness h = Harness.Lobby())
         using (GameServers gs = h.GameServers)
         {
-            // RightButtonPanel's feedback button; the form's prefab parts do not ship, so its inputs are given it.
+            // RightButtonPanel's feedback button.
             Type advice = h.GameType("AdviceUIPanel");
             Click(advice, null, "Show", 1);
             object form = h.Static("AdviceUIPanel", "Instance");
-            Func<string, Type, UnityEngine.Component> part = (name, type) =>
-            {
-                UnityEngine.Component c = UnityEngine.Engine.CreatePlaceholder(name).AddComponent(type);
-                advice.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, c);
-                return c;
-            };
-            ((UIInput)part("AdviceInput", typeof(UIInput))).value = "The map freezes after a split";
-            ((UIInput)part("QQInput", typeof(UIInput))).value = "12345";
-            part("TelInput", typeof(UIInput));
-            part("Title", typeof(UILabel));
-            UITexture photo = (UITexture)part("MyPhoto", typeof(UITexture));
+            ((UIInput)Harness.Get(form, "AdviceInput")).value = "The map freezes after a split";
+            ((UIInput)Harness.Get(form, "QQInput")).value = "12345";
+            UITexture photo = (UITexture)Harness.Get(form, "MyPhoto");
 
             // The photo button, the gallery choice, and the phone's picker handing back the picture it saved.
             Harness.Call(form, "AddPhoto", new object[] { null });
