@@ -21,7 +21,7 @@ public abstract class BasePanel : MonoBehaviour
         PlayTween = GetComponent<UIPlayTween>();
         curUIPanel = GetComponent<UIPanel>();
         System.Reflection.MethodInfo mi = this.GetType().GetMethod("Init", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-        if (mi != null)
+        if (mi != null && mi.GetParameters().Length == 0)
             mi.Invoke(null, null);
 
         isAwake = true;
