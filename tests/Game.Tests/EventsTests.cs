@@ -397,8 +397,7 @@ public class EventsTests
             object center = h.Center;
             Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "WenJuanDownLoadPopPanel"));
             object panel = ((IDictionary)Harness.Get(center, "PopPanelDic"))[h.GameEnum("UIPopPanelType", "WenJuanDownLoadPopPanel")];
-            UILabel label = UnityEngine.Engine.CreatePlaceholder("numberLabel").AddComponent(typeof(UILabel)) as UILabel;
-            pop.GetField("numberLabel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, label);
+            UILabel label = (UILabel)pop.GetField("numberLabel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
             Assert.True(h.StepFor(() => !string.IsNullOrEmpty(label.text)));
             Assert.Equal(gs.SurveyCode(h.Id()), label.text);
         }
