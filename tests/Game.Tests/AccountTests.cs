@@ -142,12 +142,14 @@ public class AccountTests
         using (Harness h = Harness.Lobby(false))
         using (GameServers gs = h.GameServers)
         {
-            // GameSettingPopPanel's system tab (TitleClick2) adds the settings page to its content object.
+            // GameSettingPopPanel as Show opens it (Init, then Open; Show waits for the player's details, which this
+            // unlogged start lacks) and its system tab (TitleClick2), which adds the settings page to its content.
             Func<Component> systemPage = () =>
             {
                 Type pop = h.GameType("GameSettingPopPanel");
                 pop.GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                 object settings = Harness.Get(null, "Instant", pop);
+                Harness.Call(settings, "Open");
                 Harness.Call(settings, "TitleClick2", new object[] { null });
                 GameObject content = (GameObject)Harness.Get(settings, "Content_2");
                 Assert.True(h.StepUntil(() => content.GetComponent(h.GameType("GameSettingSystemPanel")) != null, 60));
