@@ -168,8 +168,8 @@ public sealed class Harness : IDisposable
     }
 
     // Starts the game servers (on a free port; served: a change to the served tables first), the resource server
-    // and the program up to the lobby; then, the servers' clock set to the one given, logs in by device unless told
-    // not to. Dispose its GameServers too.
+    // and the program up to the lobby; then, the servers' clock set to the one given, waits for the lobby's own login by device unless
+    // told not to. Dispose its GameServers too.
     public static Harness Lobby(bool login = true, Action<Harness> served = null, DateTimeOffset? clock = null)
     {
         Harness h = new Harness();
@@ -187,7 +187,7 @@ public sealed class Harness : IDisposable
         }
         if (login)
         {
-            h.LogInByDevice();
+            // The lobby's server check logs in by device by itself.
             Assert.True(h.StepFor(() => h.Id() != 0));
         }
         return h;
