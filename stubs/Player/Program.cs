@@ -328,9 +328,15 @@ public static class Program
 
     private static Camera CenterCamera()
     {
+        object instance = Center();
+        return instance == null ? null : (Camera)instance.GetType().GetField("SelfCamera").GetValue(instance);
+    }
+
+    // UICenter.instance of the loaded game, or null before it is made.
+    private static object Center()
+    {
         Type center = game == null ? null : game.GetType("UICenter");
-        object instance = center == null ? null : center.GetField("instance").GetValue(null);
-        return instance == null ? null : (Camera)center.GetField("SelfCamera").GetValue(instance);
+        return center == null ? null : center.GetField("instance").GetValue(null);
     }
 
     // A tap, as NGUI's UICamera sends it: OnPress(true), a frame, then OnPress(false) and OnClick.
@@ -367,9 +373,8 @@ public static class Program
     // OnClick method; a listener only with its onClick hooked) or input (UIInput), and each active label.
     private static void PrintScreen()
     {
-        Type center = game == null ? null : game.GetType("UICenter");
-        object instance = center == null ? null : center.GetField("instance").GetValue(null);
-        Console.WriteLine("[screen] panel " + (instance == null ? "-" : center.GetField("CurUIPanel").GetValue(instance)) + ", pop-up " + (instance == null ? "-" : center.GetField("CurUIPopPanel").GetValue(instance)));
+        object instance = Center();
+        Console.WriteLine("[screen] panel " + (instance == null ? "-" : instance.GetType().GetField("CurUIPanel").GetValue(instance)) + ", pop-up " + (instance == null ? "-" : instance.GetType().GetField("CurUIPopPanel").GetValue(instance)));
         // The arena as the phone shows it: the main camera, which CameraFollow keeps on the player's own balls.
         Console.WriteLine("[screen] arena camera at " + driverObject.transform.position);
         Console.WriteLine("[screen] UI Root");
