@@ -45,6 +45,7 @@ public abstract class BasePanel : MonoBehaviour
     //开始刷新调用
     public virtual void Open()
     {
+        gameObject.SetActive(true);
         if (!isAwake)
             Awake();
         lastPanel = null;

@@ -5,12 +5,6 @@ public class BaseUIPanel : BasePanel
 {
     public UIPanelType curPanel = UIPanelType.None;
 
-    public override void Open()
-    {
-        base.Open();
-        gameObject.SetActive(true);
-    }
-
     public override void Close()
     {
         base.Close();

@@ -35,12 +35,6 @@ public class BaseUIPopPanel : BasePanel
 
     public UIPopPanelType curPanel = UIPopPanelType.None;
 
-    public override void Open()
-    {
-        base.Open();
-        gameObject.SetActive(true);
-    }
-
     public override void Close()
     {
         base.Close();

@@ -57,7 +57,6 @@ public class ChangeCityPopPanel : BasePanel
     public override void Open()
     {
         BasePanel.curPopTempPanel = this;
-        gameObject.SetActive(true);
         base.Open();
     }
     public override void Close()

@@ -109,7 +109,6 @@ public class InvidingCorpPanel : BasePanel
 
     public override void Open()
     {
-        gameObject.SetActive(true);
         base.Open();
         BasePanel.curTempPanel = this;
         canUpdate = false;

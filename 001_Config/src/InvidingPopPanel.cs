@@ -76,7 +76,6 @@ public class InvidingPopPanel : BasePanel
 
     public override void Open()
     {
-        gameObject.SetActive(true);
         base.Open();
         curPopTempPanel = this;
         Refresh(null,false);

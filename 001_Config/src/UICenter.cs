@@ -245,7 +245,7 @@ public class UICenter : MonoBehaviour
         return go.AddComponent(cls);
     }
 
-    // 换账号: the panels of the old account are dropped and the lobby is built again.
+    // 换账号: the panels of the old account are dropped and the current one opens again for the new account.
     public void ReLogin()
     {
         OpenPopPanel(UIPopPanelType.None);
@@ -271,6 +271,7 @@ public class UICenter : MonoBehaviour
         {
             PanelDic[CurUIPanel] = cur;
         }
+        ForceChangePanel(CurUIPanel);
     }
 
     public bool CheckInGame()

@@ -134,7 +134,10 @@ public class EventsTests
             h.StepUntil(() => false, 10);
             Assert.Equal(friend.Id.ToString(), Assert.Single(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_ADDFOLLOW).Args["u"]);
 
-            // The phone's location ("|"-separated: latitude, longitude, province, country code) goes to the server.
+            // The phone's location ("|"-separated: latitude, longitude, province, country code) goes to the server once
+            // the player shows their position (InvidingPanel's ask) and their own detail info says so.
+            Assert.Equal(0u, h.Code("HttpFillInfo", (object)new object[] { "pos", 1 }));
+            Harness.Call(h.Static("PlayerHandle", "Instance"), "SelfDetailInfo", h.Ask("HttpReqDetailInfoSelf"));
             Harness.Call(updater, "SetGPS", "0|31.23|121.47|x|Shanghai|x|CN");
             Assert.True(h.StepFor(() => gs.Commands.Any(c => c.Cmd == usercmd.NetCmd.MSG_UPDATEGPS)));
             GameServers.Command gps = gs.Commands.Single(c => c.Cmd == usercmd.NetCmd.MSG_UPDATEGPS);
@@ -166,11 +169,9 @@ public class EventsTests
 
             // The reported player logs in and is told once (BeJuBaoTips).
             Type tips = h.GameType("BeJuBaoTips");
-            tips.GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            UILabel label = (UILabel)Harness.Get(Harness.Get(null, "instance", tips), "Text");
             h.Login(bad.Name, "pw", "OnRecordIDAndAccountLogo");
             string told = (string)h.GameType("LanguageManager").GetMethod("GetLanguage").Invoke(null, new object[] { "1923", new object[] { 1 } });
-            Assert.True(h.StepFor(() => label.text == told));
+            Assert.True(h.StepFor(() => Harness.Get(null, "instance", tips) is object shown && ((UILabel)Harness.Get(shown, "Text"))?.text == told));
             Assert.Empty((IList)Harness.Get(h.Ask("RetReportMsgList")[0], "Data"));
         }
     }
