@@ -276,7 +276,7 @@ namespace GameServer
                     if (!corpAsks.Any(a => a.Player == self.Id && a.Corp == corp.Id))
                     {
                         corpAsks.Add(new CorpAsk { Id = nextAsk++, Player = self.Id, Corp = corp.Id });
-                        Tip(corp.Leader, UserCorpTips.TipsType.RequestJoinCorp, self.Name);
+                        Tip(corp.Leader, UserCorpTips.TipsType.RequestJoinCorp, new { self.Id, Icon = 0, PassIcon = string.Empty, Account = self.Name, Level = 1, Scores = 0 });
                     }
                     return Reply(null);
                 case NetCmd.MSG_CORP_ASK_USER_NUM:
@@ -512,7 +512,7 @@ namespace GameServer
             Routine(c, CorpRoutineSubType.ChuangJian, new { Leader = accounts[c.Leader].Name, MemList = c.Members.Where(id => id != c.Leader).Select(id => accounts[id].Name).ToArray() });
             foreach (ulong id in c.Members)
             {
-                Tip(id, UserCorpTips.TipsType.ZhanduiCreated, c.Name);
+                Tip(id, UserCorpTips.TipsType.ZhanduiCreated, new { c.Name });
                 Changed(id, c, RetType.Invided, new { });
             }
         }
@@ -523,7 +523,7 @@ namespace GameServer
             corpAsks.RemoveAll(a => a.Player == who.Id);
             corpInvites.RemoveAll(i => i.Player == who.Id);
             Routine(c, CorpRoutineSubType.JoinCorp, new { SrcAcc = by.Name, DestAcc = who.Name });
-            Tip(who.Id, UserCorpTips.TipsType.ZhanduiPassJoin, c.Name);
+            Tip(who.Id, UserCorpTips.TipsType.ZhanduiPassJoin, new { c.Name });
             Changed(who.Id, c, RetType.Invided, new { });
         }
 
@@ -543,13 +543,13 @@ namespace GameServer
             });
         }
 
-        void Tip(ulong player, UserCorpTips.TipsType type, string param)
+        void Tip(ulong player, UserCorpTips.TipsType type, object param)
         {
             if (!corpTips.ContainsKey(player))
             {
                 corpTips[player] = new List<UserCorpTips.TipItem>();
             }
-            corpTips[player].Add(new UserCorpTips.TipItem { TipType = type, Param = param });
+            corpTips[player].Add(new UserCorpTips.TipItem { TipType = type, Param = JsonSerializer.Serialize(param) });
         }
 
         // The push of a corps made or changed (MSG_GET_CORPS_SUCC) to one account.

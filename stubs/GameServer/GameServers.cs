@@ -176,7 +176,7 @@ namespace GameServer
                     {
                         return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
                     }
-                    var stat = new RetRelationStat { FansNum = other.Fans.Count };
+                    var stat = new RetRelationStat { FansNum = other.Fans.Count, CorpMsg = new RetRelationStat.CorpMsgNode { CorpInvitNum = corpInvites.Count(i => i.Player == other.Id) } };
                     if (other == self)
                     {
                         stat.FansAddNum = self.NewFans;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using GameServer;
 using UnityEngine;
@@ -151,14 +150,7 @@ public class CorpsTests
             Assert.Equal(GameServers.BattleCups, Harness.Get(blevel, "CupNum"));
 
             // Its next button: the cups won.
-            try
-            {
-                Harness.Call(Harness.Get(null, "instance", result), "Next");
-            }
-            catch (TargetInvocationException)
-            {
-                // the reward screen stops at its prefab parts (art is not shipped)
-            }
+            Harness.Call(Harness.Get(null, "instance", result), "Next");
             Assert.NotNull(h.Static("GameResultCorpReward", "instance"));
             Assert.Equal(GameServers.BattleCups, gs.CorpOf(h.Id()).Cups);
         }

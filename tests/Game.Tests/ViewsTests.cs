@@ -9,12 +9,13 @@ public class ViewsTests
     // Not opened here yet: KeyNameSkinPop (nothing opens it), CreateRoomPopUI (its room list comes first, see
     // TeamTests), pops opened by callers that hand them data first (ShellPopUIPanel, SigninPopUIPanel,
     // RedBagMainPopUIPanel, VIPUnlockPopPanel, ChestsUnlockPopPanel, GetBBTPopPanel), and the screens whose views are
-    // still to be completed (ZhanDuiMainPanel, ZhanDuiReadyPanel, ServerListPopPanel); ShareCoinPopTip draws its
+    // still to be completed (ServerListPopPanel), ZhanDuiReadyPanel (its Show hands it the battle's start first: see
+    // CorpsTests); ShareCoinPopTip draws its
     // QR logo art (QR_n, not shipped) into the code's QR picture.
     private static readonly string[] NotYet =
     {
         "KeyNameSkinPop", "CreateRoomPopUI", "ShellPopUIPanel", "SigninPopUIPanel", "RedBagMainPopUIPanel", "VIPUnlockPopPanel",
-        "ChestsUnlockPopPanel", "GetBBTPopPanel", "ZhanDuiMainPanel", "ZhanDuiReadyPanel", "ServerListPopPanel", "ShareCoinPopTip",
+        "ChestsUnlockPopPanel", "GetBBTPopPanel", "ZhanDuiReadyPanel", "ServerListPopPanel", "ShareCoinPopTip",
     };
 
     [Fact]

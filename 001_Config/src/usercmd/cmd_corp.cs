@@ -465,10 +465,10 @@ namespace usercmd
         [ProtoContract(Name = @"TipsType")]
         public enum TipsType
         {
-            [ProtoEnum(Name = @"RequestJoinCorp", Value = 1)]
-            RequestJoinCorp = 1,
-            [ProtoEnum(Name = @"ZhanduiCreated", Value = 2)]
-            ZhanduiCreated = 2,
+            [ProtoEnum(Name = @"RequestJoinCorp", Value = 2)]
+            RequestJoinCorp = 2,
+            [ProtoEnum(Name = @"ZhanduiCreated", Value = 1)]
+            ZhanduiCreated = 1,
             [ProtoEnum(Name = @"ZhanduiPassJoin", Value = 3)]
             ZhanduiPassJoin = 3,
             [ProtoEnum(Name = @"ZhanduiUpgrade", Value = 4)]
