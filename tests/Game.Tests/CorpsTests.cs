@@ -92,6 +92,14 @@ public class CorpsTests
             Assert.Equal(cid, gs.CorpOf(b.Id).Id);
             Assert.Equal(cid, Harness.Get(h.Ask("HttpReqDetailInfo", b.Id)[0], "CorpId")); // B's card
 
+            // The lobby's corps button: the corps' page shows its name, its members tab the founders and B.
+            Harness.Call(h.Static("BaseGameNameUIPanel", "instance"), "ZhanDuiClick", new object[] { null });
+            object info = Harness.Get(h.Static("ZhanDuiMainPanel", "instance"), "InfoPage");
+            Assert.True(h.StepFor(() => (string)Harness.Get(Harness.Get(Harness.Get(info, "InfoPage"), "Name"), "text") == "Alpha", 10));
+            Harness.Call(info, "MemberTapClick", new object[] { null });
+            IList rows = (IList)Harness.Get(Harness.Get(info, "MemberPage"), "ItemList");
+            Assert.True(h.StepFor(() => rows.Cast<Component>().Count(r => r.gameObject.activeSelf) == GameServers.CorpFounders + 1, 10));
+
             // The corps' events tell of the join, newest first.
             object routine = Items(h.Ask("GetCorpRoutine", 0ul, 10, cid)[0], "CorpRoutine")[0];
             Assert.Equal((ulong)CorpRoutineSubType.JoinCorp, Harness.Get(routine, "SubType"));
