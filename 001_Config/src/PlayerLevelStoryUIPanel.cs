@@ -239,7 +239,8 @@ public class PlayerLevelStoryUIPanel : BasePanel
                 {
                     MaskPlayTween.Play(false);
                     MainTexture.mainTexture = tex;
-                    MainTexture.mainTexture.name = Config.ConfigObj.PlayerLevelConfig.Get(index).Texture;
+                    if (tex != null)
+                        MainTexture.mainTexture.name = Config.ConfigObj.PlayerLevelConfig.Get(index).Texture;
 
                     freshLable();
 
