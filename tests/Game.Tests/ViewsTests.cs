@@ -67,8 +67,8 @@ public class ViewsTests
         }
     }
 
-    // The self-showing panels (each loads its own prefab in a static Show, Init or instance) that no job test opens,
-    // each opened as its caller opens it, with the data the caller hands.
+    // The self-showing panels (each loads its own prefab by name and shows itself) that no job test opens, each
+    // opened as its caller opens it, with the data the caller hands.
     [Fact]
     public void SelfShowingPanelsOpenWithNoException()
     {
@@ -76,71 +76,79 @@ public class ViewsTests
         try
         {
             GameServers gs = h.GameServers;
-            GameServers.Account friend = gs.DeviceAccount("friend-device");
-            gs.Follow(h.Id(), friend.Id);
-            gs.Lapsed(friend.Id);
             ulong id = h.Id();
-            string account = (string)h.Static("LocalDataManager", "PlayerAccount");
-            System.Func<string, object> msg = name => System.Activator.CreateInstance(h.GameType("usercmd." + name));
-            // Of the shipped ShopConfig: a ball (1011) and a shell (7011, no source items: its tips are EquipInfoTips).
-            object updater = h.Static("NetworkUpdater", "instance");
-            object gift = msg("GiftInfo");
-            Set(gift, "FromAcc", friend.Name, "ToAcc", account, "Num", 1);
-            object invite = msg("RetTeamInvite");
-            Set(invite, "InvId", friend.Id, "InvName", friend.Name);
-                        object box = msg("NewBoxInfo");
-            object emoney = msg("RetBuyEMoneyInfo");
-            Set(emoney, "Type", 1, "Cd", 60, "EMoney", 10, "Mushroom", 100);
-            object reconnect = msg("RetTReConnect");
-            Set(reconnect, "RoomName", "room", "UserNum", 3, "EndTime", 60);
-            object push = msg("RetPushMsgCmd");
-            object user = msg("RetPushMsgCmd+FollowUser");
-            Set(user, "UID", friend.Id, "Account", friend.Name);
-            Set(push, "MsgType", 6, "FUser", user);
-            object sns = msg("SnsUserInfo");
-            Set(sns, "Uid", friend.Id, "Level", 1);
-            Set(box, "IsAdded", true);
-            List<object> menu = new List<object> { "1930", null };
-            System.Action<string> talk = text => { };
+            GameServers.Account friend = gs.DeviceAccount("friend-device");
+            gs.Follow(id, friend.Id);
+            gs.Lapsed(friend.Id);
+            byte[] corp = gs.CorpsRequest(friend.Id, usercmd.NetCmd.MSG_CREATE_CORP, "n", "Gamma", "logo", 0).Body;
+            ulong corpId = ProtoBuf.Serializer.Deserialize<usercmd.CorpInfo>(new System.IO.MemoryStream(corp, 1, corp.Length - 1)).CorpId;
+            System.Func<string, object[], object> msg = (name, values) => Set(System.Activator.CreateInstance(h.GameType("usercmd." + name)), values);
+            System.Func<string, object[], System.Action> show = (type, args) => () => Run(h.GameType(type), "Show", args);
+            object player = msg("RetRoomMatchList+RoomMatchData", new object[] { "Id", friend.Id, "Account", friend.Name, "Rank", 1 });
+            IList players = (IList)System.Activator.CreateInstance(typeof(List<>).MakeGenericType(player.GetType()));
+            players.Add(player);
+            // Of the shipped ShopConfig: a ball (1011), a shell (7011, with no source items) and a box (8001).
             (string, System.Action)[] panels =
             {
-                ("BeizhuUIPanel", () => Run(h.GameType("BeizhuUIPanel"), "Show", friend.Id, talk)),
-                ("BuyBBtPopUIPanel", () => Harness.Call(h.Static("UINetData", "Instance"), "RetBuyEMoneyInfo", emoney, null)),
-                ("BuyBBtOKPopUIPanel", () => Run(h.GameType("BuyBBtOKPopUIPanel"), "Show")),
+                // Pushes and replies, handed to the handlers that show them.
+                ("BeOnlineTips", () => Run(h.GameType("NetworkUpdater"), "OnOnlineTip", msg("RetPushMsgCmd", new object[] { "MsgType", 6,
+                    "FUser", msg("RetPushMsgCmd+FollowUser", new object[] { "UID", friend.Id, "Account", friend.Name }) }))),
+                ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnRetTeamInvite", msg("RetTeamInvite", new object[] { "InvId", friend.Id, "InvName", friend.Name }))),
+                ("BuyBBtPopUIPanel", () => Run(h.Static("UINetData", "Instance"), "RetBuyEMoneyInfo", msg("RetBuyEMoneyInfo", new object[] { "Type", 1, "Cd", 60, "EMoney", 10 }), null)),
+                ("ForbedonTips", show("ForbedonTips", new object[] { usercmd.NetCmd.MSG_ERROR_ERR_TIME_FORBIDEN1, "{\"TTL\":60,\"Days\":\"1\",\"Reason\":3}" })),
+                ("CreateRoomReconect", show("CreateRoomReconect", new object[] { msg("RetTReConnect", new object[] { "RoomName", "room", "UserNum", 3, "EndTime", 60 }) })),
+                ("GiveGiftPanel", show("GiveGiftPanel", new object[] { msg("GiftInfo", new object[] { "FromAcc", friend.Name, "ToAcc", friend.Name, "Num", 1 }) })),
                 ("CallPlayerPopUI", () => { h.GameType("UINetData").GetField("RecallList").SetValue(null, h.Ask("RetRecallList")[0]); Run(h.GameType("CallPlayerPopUI"), "Show"); }),
-                ("ChongZhiLoadingPanel", () => Run(h.GameType("ChongZhiLoadingPanel"), "Show", 1)),
-                ("CreateRoomReconect", () => Run(h.GameType("CreateRoomReconect"), "Show", reconnect)),
-                ("DuanWeiTips", () => Run(h.GameType("DuanWeiTips"), "Show", 1, 0)),
-                ("DuiHuanMaPopPanel", () => Run(h.GameType("DuiHuanMaPopPanel"), "Show")),
-                ("EquipInfoTips", () => Run(h.Static("EquipInfoTips", "instance"), "Show", 1011)),
-                ("ForbedonTips", () => Run(h.GameType("ForbedonTips"), "Show", 0, "{\"TTL\":60,\"Days\":\"1\",\"Reason\":3}")),
-                ("GiveGiftPanel", () => Run(h.GameType("GiveGiftPanel"), "Show", gift)),
-                ("HowTipsItem", () => Run(h.GameType("HowTipsItem"), "Show", "title", "text", false)),
-                ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnRetTeamInvite", invite)),
-                ("InvidingPanel", () => Run(h.GameType("InvidingPanel"), "Show")),
-                ("LeaveMessagePopPanel", () => Run(h.GameType("LeaveMessagePopPanel"), "Show")),
-                ("MessageBoxPanel", () => Run(h.Static("MessageBoxUIPanel", "instance"), "Open", "text", null, null, false, null, false, false, false, null)),
-                ("NewFriendPopPanel", () => Run(h.GameType("NewFriendPopPanel"), "Show", new object[] { null })),
-                ("PlayerMiniInfoUIPanel", () => Run(h.GameType("PlayerMiniInfoUIPanel"), "Show", friend.Id, null, null, true)),
-                ("RecordPopUIPanel", () => Run(h.GameType("RecordPopUIPanel"), "Show")),
-                ("ReportUIPanel", () => Run(h.GameType("ReportUIPanel"), "Show", h.GameEnum("ReprotType", "Record"), friend.Id.ToString(), friend.Name)),
-                ("RewardShengYiPop", () => Run(h.GameType("RewardShengYiPop"), "Show", 7011)),
-                ("RewardLittlePop", () => Run(h.GameType("RewardLittlePop"), "Show", box, null)),
-                ("RewardPop", () => Run(h.GameType("RewardPop"), "Show", 7011u, 1u)),
-                ("RewardXiaoHongHuaPanel", () => Run(h.GameType("RewardXiaoHongHuaPanel"), "Show", 1)),
-                ("SelectAddPhotoPanel", () => Run(h.GameType("SelectAddPhotoPanel"), "Show", new object[] { null })),
-                ("ShopBoxUnLockPop", () => Run(h.GameType("ShopBoxUnLockPop"), "Show")),
-                ("ShopNormalTips", () => Run(h.GameType("ShopNormalTips"), "Show", 7011)),
-                ("WeixinRewardtankuangPopPanel", () => Run(h.GameType("WeixinRewardtankuangPopPanel"), "Show", "10", 1)),
-                ("BeOnlineTips", () => Run(h.GameType("NetworkUpdater"), "OnOnlineTip", push)),
-                ("ChatRedBagPanel", () => Run(h.GameType("ChatRedBagPanel"), "Show", 1u)),
-                ("ChestsTeamBox", () => Run(h.Static("ChestsTeamBox", "instance"), "Show", friend.Name, 8001, null)),
-                ("OtherUIPanel", () => Run(h.GameType("OtherUIPanel"), "Show", Vector3.zero, menu)),
-                ("PlayerLevelStoryUIPanel", () => Run(h.GameType("PlayerLevelStoryUIPanel"), "Show", 1, 0, sns)),
-                ("InvidingCorpPanel", () => Run(h.GameType("InvidingCorpPanel"), "Show", h.GameEnum("InvidingCorpPanel+ListType", "FollowAndNoCorpToCreate"))),
-                ("AdviceUIBtn", () => Run(h.GameType("AdviceUIPanel"), "ShowBtn")),
-                ("PopItem", () => Run(h.GameType("PopMessageUIItem"), "Show", "text", h.GameEnum("PopMessageUIItem+PopType", "Success"), false)),
+                ("AddCorpFollowPopPanel", show("AddCorpFollowPopPanel", new object[] { corpId })),
+                ("GamePlayerInfoPanel", show("GamePlayerInfoPanel", new object[] { players })),
+                ("RewardLittlePop", show("RewardLittlePop", new object[] { msg("NewBoxInfo", new object[] { "IsAdded", true, "ObjId", 8001 }), null })),
+                ("ChongZhiLoadingPanel", show("ChongZhiLoadingPanel", new object[] { 1 })),
                 ("WaitNetPanel", () => Harness.Call(h.Center, "ShowHideWaiting", true)),
+                // A friend's pages, the shop's and the chests' tips and rewards.
+                ("PlayerMiniInfoUIPanel", show("PlayerMiniInfoUIPanel", new object[] { friend.Id, null, null, true })),
+                ("BeizhuUIPanel", show("BeizhuUIPanel", new object[] { friend.Id, (System.Action<string>)(text => { }) })),
+                ("ReportUIPanel", show("ReportUIPanel", new object[] { h.GameEnum("ReprotType", "Record"), friend.Id.ToString(), friend.Name })),
+                ("OtherUIPanel", show("OtherUIPanel", new object[] { Vector3.zero, new List<object> { "1930", null } })),
+                ("PlayerLevelStoryUIPanel", show("PlayerLevelStoryUIPanel", new object[] { 1, 0, msg("SnsUserInfo", new object[] { "Uid", friend.Id, "Level", 1 }) })),
+                ("DuanWeiTips", show("DuanWeiTips", new object[] { 1, 0 })),
+                ("RecordPopUIPanel", show("RecordPopUIPanel", new object[0])),
+                ("LeaveMessagePopPanel", show("LeaveMessagePopPanel", new object[0])),
+                ("SelectAddPhotoPanel", show("SelectAddPhotoPanel", new object[] { null })),
+                ("InvidingPanel", show("InvidingPanel", new object[0])),
+                ("InvidingCorpPanel", show("InvidingCorpPanel", new object[] { h.GameEnum("InvidingCorpPanel+ListType", "FollowAndNoCorpToCreate") })),
+                ("EquipInfoTips", () => Run(h.Static("EquipInfoTips", "instance"), "Show", 1011)),
+                ("ShopNormalTips", show("ShopNormalTips", new object[] { 7011 })),
+                ("ShopBoxUnLockPop", show("ShopBoxUnLockPop", new object[0])),
+                ("ChestsTeamBox", () => Run(h.Static("ChestsTeamBox", "instance"), "Show", friend.Name, 8001, null)),
+                ("RewardShengYiPop", show("RewardShengYiPop", new object[] { 7011 })),
+                ("RewardPop", show("RewardPop", new object[] { 7011u, 1u })),
+                ("RewardXiaoHongHuaPanel", show("RewardXiaoHongHuaPanel", new object[] { 1 })),
+                ("NewFriendPopPanel", show("NewFriendPopPanel", new object[] { null })),
+                ("WeixinRewardtankuangPopPanel", show("WeixinRewardtankuangPopPanel", new object[] { "10", 1 })),
+                ("BuyBBtOKPopUIPanel", show("BuyBBtOKPopUIPanel", new object[0])),
+                ("DuiHuanMaPopPanel", show("DuiHuanMaPopPanel", new object[0])),
+                ("HowTipsItem", show("HowTipsItem", new object[] { "title", "text", false })),
+                ("AdviceUIBtn", () => Run(h.GameType("AdviceUIPanel"), "ShowBtn")),
+                ("PopItem", show("PopMessageUIItem", new object[] { "text", h.GameEnum("PopMessageUIItem+PopType", "Success"), false })),
+                ("MessageBoxPanel", () => Run(h.Static("MessageBoxUIPanel", "instance"), "Open", "text", null, null, false, null, false, false, false, null)),
+                // The chat window's settings button, on the contact of a private message; its red bag button in a group.
+                ("ChatInfoUIPanel", () =>
+                {
+                    gs.ChatPrivate(friend.Id, id, "hello");
+                    Run(h.GameType("GameCenterPanel"), "Show");
+                    Harness.Call(h.Static("GameCenterPanel", "Instance"), "SetCurTable", 1);
+                    object window = null;
+                    Assert.True(h.StepFor(() => (window = h.Static("ChatWindowPanel", "instance")) != null && Harness.Get(window, "CurContact") != null));
+                    Harness.Call(window, "SettingClick", new object[] { null });
+                }),
+                ("ChatRedBagPanel", () =>
+                {
+                    System.Type module = h.GameType("chatspace.ChatModule");
+                    Run(Harness.Get(null, "Instance", module.BaseType), "ToReqChatCreate", 3, "", 0u, new List<ulong> { friend.Id, id }, null);
+                    object chat = Harness.Get(null, "Instance", h.GameType("chatspace.ChatData").BaseType);
+                    Assert.True(h.StepFor(() => Harness.Get(chat, "CurChatContact") is object group && Harness.Get(group, "mType").ToString() == "Group"));
+                    Harness.Call(h.Static("ChatWindowPanel", "instance"), "RedBagClick", 1u);
+                }),
             };
             List<string> errors = new List<string>();
             string opening = "GameName";
@@ -174,14 +182,15 @@ public class ViewsTests
         }
     }
 
-    // A message's properties, by name and value.
-    private static void Set(object target, params object[] pairs)
+    // A message with the properties given (names and values in turn).
+    private static object Set(object target, object[] pairs)
     {
         for (int i = 0; i < pairs.Length; i += 2)
         {
             System.Reflection.PropertyInfo p = target.GetType().GetProperty((string)pairs[i]);
             p.SetValue(target, System.Convert.ChangeType(pairs[i + 1], p.PropertyType));
         }
+        return target;
     }
 
     // The method of the game's type (static) or object that takes the arguments given.
