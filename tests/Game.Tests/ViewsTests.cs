@@ -94,6 +94,8 @@ public class ViewsTests
                 ("BeOnlineTips", () => Run(h.GameType("NetworkUpdater"), "OnOnlineTip", msg("RetPushMsgCmd", new object[] { "MsgType", 6,
                     "FUser", msg("RetPushMsgCmd+FollowUser", new object[] { "UID", friend.Id, "Account", friend.Name }) }))),
                 ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnRetTeamInvite", msg("RetTeamInvite", new object[] { "InvId", friend.Id, "InvName", friend.Name }))),
+                ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnRetRoomInvite", msg("RetRoomInvite", new object[] { "InvId", friend.Id, "InvName", friend.Name }))),
+                ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnReqBattleInvite", msg("RetBattleInvite", new object[] { "InvId", friend.Id, "InvName", friend.Name }))),
                 ("BuyBBtPopUIPanel", () => Run(h.Static("UINetData", "Instance"), "RetBuyEMoneyInfo", msg("RetBuyEMoneyInfo", new object[] { "Type", 1, "Cd", 60, "EMoney", 10 }), null)),
                 ("ForbedonTips", show("ForbedonTips", new object[] { usercmd.NetCmd.MSG_ERROR_ERR_TIME_FORBIDEN1, "{\"TTL\":60,\"Days\":\"1\",\"Reason\":3}" })),
                 ("CreateRoomReconect", show("CreateRoomReconect", new object[] { msg("RetTReConnect", new object[] { "RoomName", "room", "UserNum", 3, "EndTime", 60 }) })),
