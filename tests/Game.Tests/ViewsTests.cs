@@ -114,7 +114,15 @@ public class ViewsTests
                 ("PlayerLevelStoryUIPanel", show("PlayerLevelStoryUIPanel", new object[] { 1, 0, msg("SnsUserInfo", new object[] { "Uid", friend.Id, "Level", 1 }) })),
                 ("DuanWeiTips", show("DuanWeiTips", new object[] { 1, 0 })),
                 ("RecordPopUIPanel", show("RecordPopUIPanel", new object[0])),
-                ("LeaveMessagePopPanel", show("LeaveMessagePopPanel", new object[0])),
+                ("LeaveMessagePopPanel", () =>
+                {
+                    // One's message on the friend's page, and the friend's reply to it: the pop lists the reply.
+                    Assert.Equal(0u, h.Code("RetLeaveMessage", friend.Id, "hello"));
+                    object left = ((IList)Harness.Get(h.Ask("RetNextMessage", friend.Id, "")[0], "Datas"))[0];
+                    gs.CorpsRequest(friend.Id, usercmd.NetCmd.MSG_REPLAY_MSG, "mid", Harness.Get(left, "MId"), "t", "hi");
+                    Run(h.GameType("LeaveMessagePopPanel"), "Show");
+                    Assert.True(h.StepFor(() => ((IList)Harness.Get(h.Static("LeaveMessagePopPanel", "instance"), "ItemList")).Count == 1));
+                }),
                 ("SelectAddPhotoPanel", show("SelectAddPhotoPanel", new object[] { null })),
                 ("InvidingPanel", show("InvidingPanel", new object[0])),
                 ("InvidingCorpPanel", show("InvidingCorpPanel", new object[] { h.GameEnum("InvidingCorpPanel+ListType", "FollowAndNoCorpToCreate") })),
