@@ -97,14 +97,15 @@ public class ViewsTests
                 ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnRetRoomInvite", msg("RetRoomInvite", new object[] { "InvId", friend.Id, "InvName", friend.Name }))),
                 ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnReqBattleInvite", msg("RetBattleInvite", new object[] { "InvId", friend.Id, "InvName", friend.Name }))),
                 ("BuyBBtPopUIPanel", () => Run(h.Static("UINetData", "Instance"), "RetBuyEMoneyInfo", msg("RetBuyEMoneyInfo", new object[] { "Type", 1, "Cd", 60, "EMoney", 10 }), null)),
-                ("ForbedonTips", show("ForbedonTips", new object[] { usercmd.NetCmd.MSG_ERROR_ERR_TIME_FORBIDEN1, "{\"TTL\":60,\"Days\":\"1\",\"Reason\":3}" })),
-                ("CreateRoomReconect", show("CreateRoomReconect", new object[] { msg("RetTReConnect", new object[] { "RoomName", "room", "UserNum", 3, "EndTime", 60 }) })),
-                ("GiveGiftPanel", show("GiveGiftPanel", new object[] { msg("GiftInfo", new object[] { "FromAcc", friend.Name, "ToAcc", friend.Name, "Num", 1 }) })),
+                ("ForbedonTips", () => Run(h.GameType("NetworkUpdater"), "ErrCodeTips", (uint)usercmd.NetCmd.MSG_ERROR_ERR_TIME_FORBIDEN1,
+                    msg("RetErrorMsg", new object[] { "RetCode", usercmd.NetCmd.MSG_ERROR_ERR_TIME_FORBIDEN1, "JsonParam", "{\"TTL\":60,\"Days\":\"1\",\"Reason\":3}" }))),
+                ("CreateRoomReconect", () => Run(h.GameType("NetworkUpdater"), "OnRetTReConnect", msg("RetTReConnect", new object[] { "RoomName", "room", "UserNum", 3, "EndTime", 60 }))),
+                ("GiveGiftPanel", () => Run(h.GameType("NetworkUpdater"), "OnGiveGift", msg("GiftInfo", new object[] { "FromAcc", friend.Name, "ToAcc", friend.Name, "Num", 1 }))),
                 ("CallPlayerPopUI", () => { h.GameType("UINetData").GetField("RecallList").SetValue(null, h.Ask("RetRecallList")[0]); Run(h.GameType("CallPlayerPopUI"), "Show"); }),
                 ("AddCorpFollowPopPanel", show("AddCorpFollowPopPanel", new object[] { corpId })),
                 ("GamePlayerInfoPanel", show("GamePlayerInfoPanel", new object[] { players })),
                 ("RewardLittlePop", show("RewardLittlePop", new object[] { msg("NewBoxInfo", new object[] { "IsAdded", true, "ObjId", 8001 }), null })),
-                ("ChongZhiLoadingPanel", show("ChongZhiLoadingPanel", new object[] { 1 })),
+                ("ChongZhiLoadingPanel", () => Run(h.Static("NetworkUpdater", "instance"), "PayGetResult", "0")),
                 ("WaitNetPanel", () => Harness.Call(h.Center, "ShowHideWaiting", true)),
                 // A friend's pages, the shop's and the chests' tips and rewards.
                 ("PlayerMiniInfoUIPanel", show("PlayerMiniInfoUIPanel", new object[] { friend.Id, null, null, true })),
@@ -207,7 +208,7 @@ public class ViewsTests
     private static void Run(object target, string method, params object[] args)
     {
         System.Type t = target as System.Type ?? target.GetType();
-        t.GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length
+        t.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance).First(m => m.Name == method && m.GetParameters().Length == args.Length
             && m.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(x => x)).Invoke(target is System.Type ? null : target, args);
     }
 
