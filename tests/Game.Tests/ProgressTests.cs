@@ -129,22 +129,9 @@ public class ProgressTests
             Type up = h.GameType("LevelUpPanel");
             Assert.Equal(new object[] { 1, 0, 2, 3 }, new[] { "OldLevel", "OldStar", "NewLevel", "NewStar" }.Select(f => up.GetField(f).GetValue(null)).ToArray());
 
-            // What it draws of each (delayInitInfo's InitInfo) into the parts its prefab has: LevelConfig's name and
-            // star count.
+            // What it draws of each (delayInitInfo's InitInfo) into its prefab's parts: LevelConfig's name and star count.
             object panel = ((IDictionary)Harness.Get(h.Center, "PopPanelDic"))[h.GameEnum("UIPopPanelType", "LevelUpPanel")];
-            foreach (string part in new[] { "Level", "LevelName", "MaxStarsCount" })
-            {
-                up.GetField(part).SetValue(panel, new GameObject(part).AddComponent(up.GetField(part).FieldType));
-            }
-            up.GetField("MaxLevel").SetValue(panel, new GameObject("MaxLevel"));
-            up.GetField("StarRoot").SetValue(panel, new GameObject("StarRoot").transform);
             var stars = (System.Collections.Generic.List<UISprite>)up.GetField("Stars").GetValue(panel);
-            var backs = (System.Collections.Generic.List<UISprite>)up.GetField("StarsBack").GetValue(panel);
-            for (int i = 0; i < 9; i++)
-            {
-                stars.Add(new GameObject("star").AddComponent<UISprite>());
-                backs.Add(new GameObject("back").AddComponent<UISprite>());
-            }
             Type levels = h.GameType("Config.ConfigObj.LevelConfig");
             MethodInfo language = h.GameType("LanguageManager").GetMethod("GetLanguage");
             foreach (int level in new[] { 1, 2 })
