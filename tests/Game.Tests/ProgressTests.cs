@@ -196,9 +196,7 @@ public class ProgressTests
             Assert.Equal(0, gs.StandingOf(self).GuardBar);
 
             // The ladder's friends ranking (the lobby's floor rank button): the friends' floors go onto the lobby's
-            // tower (its floor rank button, part 31 of the prefab, given as the prefab would), then the ranking opens.
-            object lobby = h.Static("GameNameUIPanel", "instance");
-            lobby.GetType().GetField("FloorRankGO", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("FloorRank"));
+            // tower, then the ranking opens.
             Click(() => h.GameType("LadderRankPop").GetMethod("Show").Invoke(null, null));
             IDictionary friends = (IDictionary)data.GetField("FriendLadderInfoDic").GetValue(null);
             Assert.True(Wait(() => Harness.Get(h.Center, "CurUIPopPanel").ToString() == "LadderRankPop"));
