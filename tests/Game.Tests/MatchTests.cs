@@ -353,19 +353,17 @@ public class MatchTests
             Assert.Equal(0, (int)Harness.Get(quick, "TicketNum"));
             Assert.False((bool)Harness.Get(quick, "Playing"));
 
-            // The flash start pop and the ticket panel as their buttons open them (they stop at their prefab parts),
-            // and a ticket node of the served offer, which the panel builds from its ShopConfig entry.
+            // The flash start pop and the ticket panel as their buttons open them; the panel lists the served offer
+            // (its ShopConfig entry) on a copy of its item template.
             Match.Click(() => Harness.Call(m.H.Center, "OpenPopPanel", m.H.GameEnum("UIPopPanelType", "FlashStart")));
             Match.Click(() => Harness.Call(m.H.Center, "ChangePanel", m.H.GameEnum("UIPanelType", "TicketPanel")));
             object panel = m.Static("TicketUIPanel", "instance"), start = m.Static("FlashStartUIPopPanel", "instance");
-            Component node = new GameObject("node").AddComponent(m.H.GameType("UITicketNode"));
-            object conf = Activator.CreateInstance(m.H.GameType("Config.ConfigObj.ShopConfig"));
-            conf.GetType().GetField("Id").SetValue(conf, m.H.GameServers.TicketOffers[0].Id);
-            node.GetType().GetField("m_conf", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(node, conf);
-            panel.GetType().GetField("m_currentNode").SetValue(panel, node);
+            Func<object> node = () => ((Transform)Harness.Get(panel, "m_transRoot")).GetChild(0).GetComponent(m.H.GameType("UITicketNode"));
+            Assert.Equal(m.H.GameServers.TicketOffers[0].Id, (int)Harness.Get(Harness.Get(node(), "Conf"), "Id"));
 
-            // The confirm button: bought, and the list the panel asks for again shows it.
-            Harness.Call(panel, "Request", false, 0);
+            // The node's buy button, then the confirm button: bought, and the list the panel asks for again shows it.
+            Harness.Call(node(), "OnBtnClick", new object[] { null });
+            Harness.Call(panel, "OnConfirmClick", new object[] { null });
             Assert.True(m.Wait(() => (int)Harness.Get(data, "TicketCount") == 1));
             int price = m.H.GameServers.TicketOffers[0].Price;
             Assert.Equal(GameServers.StartEMoney - price, (int)Harness.Get(data, "BBtCount"));
@@ -374,7 +372,8 @@ public class MatchTests
             Assert.True((bool)Harness.Get(m.H.Ask("RetQuickTicket")[0], "Playing"));
 
             // Again with the money short: refused, nothing taken, the button free again.
-            Harness.Call(panel, "Request", false, 0);
+            Harness.Call(node(), "OnBtnClick", new object[] { null });
+            Harness.Call(panel, "OnConfirmClick", new object[] { null });
             Assert.True(m.Wait(() => (bool)Harness.Get(panel, "isRequestOk")));
             Assert.Equal(2, m.H.GameServers.Commands.Count(c => c.Cmd == usercmd.NetCmd.MSG_BUY_TICKET));
             Assert.Equal(GameServers.StartEMoney - price, m.H.GameServers.EMoney(self));
