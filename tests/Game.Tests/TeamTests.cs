@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using usercmd;
@@ -198,8 +197,7 @@ public class TeamTests
             Func<object> box = () => h.Static("InputBoxPopPanel", "instance");
             Assert.True(h.StepFor(() => box() != null));
             // The box's input field, a part of its prefab, with what the player types; then its confirm button.
-            UIInput input = new GameObject("Input").AddComponent<UIInput>();
-            box().GetType().GetField("Input", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(box(), input);
+            UIInput input = (UIInput)Harness.Get(box(), "Input");
             input.value = "guess";
             Harness.Call(box(), "CheckClick");
             Func<IEnumerable<string>> pops = () => ((IEnumerable)h.Static("PopMessageUIItem", "Items")).Cast<object>().Select(p => ((UILabel)Harness.Get(p, "Text")).text);
