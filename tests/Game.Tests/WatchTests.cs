@@ -136,15 +136,18 @@ public class WatchTests
             g.Room.Start();
             g.Room.Join(a.Id, a.Name);
 
-            // GuanZhanPanel's followed-players tab asks; its item's watch button logs in as a spectator (its
-            // SetInfo stops at the item's prefab parts after keeping the player).
+            // GuanZhanPanel's followed-players tab lists A (its pair of items shows two); the panel as the lobby's
+            // watch button opens it, its hot tab's first item shows A, and that item's watch button logs in as a
+            // spectator.
             object list = g.H.Ask("RetWatchGetPlayerList", 0ul, string.Empty)[0];
             object watched = ((IList)Harness.Get(list, "PlayerList")).Cast<object>().Single();
             Assert.Equal(a.Id, (ulong)Harness.Get(watched, "UID"));
-            Component item = new GameObject("item").AddComponent(g.H.GameType("GuanZhanContentItem"));
-            MethodInfo setInfo = item.GetType().GetMethod("SetInfo", new[] { watched.GetType(), g.H.GameType("GuanZhanPanel+GuanZhanType") });
-            MatchClick(() => setInfo.Invoke(item, new[] { watched, g.H.GameEnum("GuanZhanPanel+GuanZhanType", "WatchPlayer") }));
-            Harness.Call(item, "GuanZhanHandler", new object[] { null });
+            Harness.Call(g.H.Center, "ChangePanel", g.H.GameEnum("UIPanelType", "GuanZhanPanel"));
+            object panel = ((IDictionary)Harness.Get(g.H.Center, "PanelDic"))[g.H.GameEnum("UIPanelType", "GuanZhanPanel")];
+            Harness.Call(panel, "TopClick3", new object[] { null });
+            GameObject first = (GameObject)Harness.Get(panel, "item_1");
+            Assert.True(g.Wait(() => first.activeSelf));
+            Harness.Call(first.GetComponent(g.H.GameType("GuanZhanContentItem")), "GuanZhanHandler", new object[] { null });
 
             // The viewer's screen with A's ball as its own, where the room has it.
             Assert.True(g.Wait(() => g.H.CurrentPanel() == "ViewerInGame" && g.SelfBalls.Count == 1));
@@ -333,17 +336,5 @@ public class WatchTests
     private static int MicPhoneCenterFreq(Game g)
     {
         return (int)g.H.Static("MicPhoneCenter", "Freq");
-    }
-
-    // A button's action that stops at the prefab parts (art is not shipped) after doing its work.
-    private static void MatchClick(Action action)
-    {
-        try
-        {
-            action();
-        }
-        catch (TargetInvocationException e) when (e.InnerException is NullReferenceException)
-        {
-        }
     }
 }
