@@ -190,10 +190,12 @@ public class ShopTests
             object slot = Slot(h, 0);
             Assert.Equal(new object[] { 9001u, 0, 0 }, new[] { Harness.Get(slot, "Id"), Harness.Get(slot, "State"), Harness.Get(slot, "Cd") });
 
-            // ChestsOpenPanel's open button starts the hour; collecting is refused until the server's clock passed it.
+            // The slot's chest (ChestsUIItem's click) shows ChestsOpenPanel on ChestsResultPanel; its open button starts
+            // the hour; collecting is refused until the server's clock passed it.
             Assert.Equal(Refused, h.Code("HttpReqRecvNewBox", 1u));
-            object panel = new UnityEngine.GameObject("ChestsOpenPanel").AddComponent(h.GameType("ChestsOpenPanel"));
-            panel.GetType().GetField("Info").SetValue(panel, slot);
+            h.GameType("ChestsResultPanel").GetMethod("Show", new[] { slot.GetType() }).Invoke(null, new[] { slot });
+            object panel = null;
+            Assert.True(h.StepFor(() => (panel = h.Static("ChestsOpenPanel", "Instance")) != null && Harness.Get(panel, "Info") == slot));
             Harness.Call(panel, "OpenBtnClick", new object[] { null });
             Assert.True(h.StepFor(() => (int)Harness.Get(Harness.Get(panel, "Info"), "State") == 1));
             slot = Slot(h, 0);
