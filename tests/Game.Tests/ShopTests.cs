@@ -115,12 +115,13 @@ public class ShopTests
         Assert.Null(Config.ConfigObj.VIPConfig.GetVIPLevel(6));
     }
 
-    // A free match entered as MatchTests enters it: StartGame's Login.
+    // A free match entered as MatchTests enters it: StartGame's Login, at the player's pace (the ready screen gives the
+    // room 8.5 s of game time).
     private static void EnterTheRoom(Harness h)
     {
         Assert.True(h.StepFor(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
         Harness.Call(h.Static("NetworkUpdater", "instance"), "Login", "Tester");
-        Assert.True(h.StepFor(() => h.CurrentPanel() == "PlayerInGame"));
+        Assert.True(Harness.Paced(() => h.CurrentPanel() == "PlayerInGame"));
     }
 
     // A free match played to its end of room, the room stepped by the test.
