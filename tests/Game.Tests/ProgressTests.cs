@@ -188,8 +188,7 @@ public class ProgressTests
             Assert.True(Wait(() => (pop = h.Static("ProtectUsePopUI", "instance")) != null));
             object mine = data.GetField("SelfLadderInfo").GetValue(null);
             Assert.Equal(new uint[] { 2, 2 }, new[] { "Floor", "MaxFloor" }.Select(f => (uint)Harness.Get(mine, f)).ToArray());
-            // The lobby's tower stands on that floor, kept as a copy (AccUtils.ValueClone).
-            Click(() => h.GameType("AccumulationManager").GetMethod("Show", new[] { typeof(GameObject), mine.GetType(), typeof(bool) }).Invoke(null, new[] { new GameObject("drag"), mine, false }));
+            // The lobby's tower (FloorRankInfo as it opened) stands on that floor, kept as a copy (AccUtils.ValueClone).
             Assert.Equal(2u, (uint)Harness.Get(Harness.Get(h.Static("AccumulationManager", "Instance"), "selfStepInfo"), "Floor"));
             Click(() => Harness.Call(pop, "UseClick"));
             Assert.True(Wait(() => gs.StandingOf(self).FState == 2 && (uint)Harness.Get(mine, "FState") == 2));
