@@ -129,22 +129,9 @@ public class ProgressTests
             Type up = h.GameType("LevelUpPanel");
             Assert.Equal(new object[] { 1, 0, 2, 3 }, new[] { "OldLevel", "OldStar", "NewLevel", "NewStar" }.Select(f => up.GetField(f).GetValue(null)).ToArray());
 
-            // What it draws of each (delayInitInfo's InitInfo) into the parts its prefab has: LevelConfig's name and
-            // star count.
+            // What it draws of each (delayInitInfo's InitInfo) into its prefab's parts: LevelConfig's name and star count.
             object panel = ((IDictionary)Harness.Get(h.Center, "PopPanelDic"))[h.GameEnum("UIPopPanelType", "LevelUpPanel")];
-            foreach (string part in new[] { "Level", "LevelName", "MaxStarsCount" })
-            {
-                up.GetField(part).SetValue(panel, new GameObject(part).AddComponent(up.GetField(part).FieldType));
-            }
-            up.GetField("MaxLevel").SetValue(panel, new GameObject("MaxLevel"));
-            up.GetField("StarRoot").SetValue(panel, new GameObject("StarRoot").transform);
             var stars = (System.Collections.Generic.List<UISprite>)up.GetField("Stars").GetValue(panel);
-            var backs = (System.Collections.Generic.List<UISprite>)up.GetField("StarsBack").GetValue(panel);
-            for (int i = 0; i < 9; i++)
-            {
-                stars.Add(new GameObject("star").AddComponent<UISprite>());
-                backs.Add(new GameObject("back").AddComponent<UISprite>());
-            }
             Type levels = h.GameType("Config.ConfigObj.LevelConfig");
             MethodInfo language = h.GameType("LanguageManager").GetMethod("GetLanguage");
             foreach (int level in new[] { 1, 2 })
@@ -201,17 +188,14 @@ public class ProgressTests
             Assert.True(Wait(() => (pop = h.Static("ProtectUsePopUI", "instance")) != null));
             object mine = data.GetField("SelfLadderInfo").GetValue(null);
             Assert.Equal(new uint[] { 2, 2 }, new[] { "Floor", "MaxFloor" }.Select(f => (uint)Harness.Get(mine, f)).ToArray());
-            // The lobby's tower stands on that floor, kept as a copy (AccUtils.ValueClone).
-            Click(() => h.GameType("AccumulationManager").GetMethod("Show", new[] { typeof(GameObject), mine.GetType(), typeof(bool) }).Invoke(null, new[] { new GameObject("drag"), mine, false }));
+            // The lobby's tower (FloorRankInfo as it opened) stands on that floor, kept as a copy (AccUtils.ValueClone).
             Assert.Equal(2u, (uint)Harness.Get(Harness.Get(h.Static("AccumulationManager", "Instance"), "selfStepInfo"), "Floor"));
             Click(() => Harness.Call(pop, "UseClick"));
             Assert.True(Wait(() => gs.StandingOf(self).FState == 2 && (uint)Harness.Get(mine, "FState") == 2));
             Assert.Equal(0, gs.StandingOf(self).GuardBar);
 
             // The ladder's friends ranking (the lobby's floor rank button): the friends' floors go onto the lobby's
-            // tower (its floor rank button, part 31 of the prefab, given as the prefab would), then the ranking opens.
-            object lobby = h.Static("GameNameUIPanel", "instance");
-            lobby.GetType().GetField("FloorRankGO", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lobby, new GameObject("FloorRank"));
+            // tower, then the ranking opens.
             Click(() => h.GameType("LadderRankPop").GetMethod("Show").Invoke(null, null));
             IDictionary friends = (IDictionary)data.GetField("FriendLadderInfoDic").GetValue(null);
             Assert.True(Wait(() => Harness.Get(h.Center, "CurUIPopPanel").ToString() == "LadderRankPop"));

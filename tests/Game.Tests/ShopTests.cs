@@ -115,12 +115,13 @@ public class ShopTests
         Assert.Null(Config.ConfigObj.VIPConfig.GetVIPLevel(6));
     }
 
-    // A free match entered as MatchTests enters it: StartGame's Login.
+    // A free match entered as MatchTests enters it: StartGame's Login, at the player's pace (the ready screen gives the
+    // room 8.5 s of game time).
     private static void EnterTheRoom(Harness h)
     {
         Assert.True(h.StepFor(() => (bool)Harness.Get(h.Static("NetManager", "instanceTeam"), "isConnectedLoginOK")));
         Harness.Call(h.Static("NetworkUpdater", "instance"), "Login", "Tester");
-        Assert.True(h.StepFor(() => h.CurrentPanel() == "PlayerInGame"));
+        Assert.True(Harness.Paced(() => h.CurrentPanel() == "PlayerInGame"));
     }
 
     // A free match played to its end of room, the room stepped by the test.
@@ -190,10 +191,12 @@ public class ShopTests
             object slot = Slot(h, 0);
             Assert.Equal(new object[] { 9001u, 0, 0 }, new[] { Harness.Get(slot, "Id"), Harness.Get(slot, "State"), Harness.Get(slot, "Cd") });
 
-            // ChestsOpenPanel's open button starts the hour; collecting is refused until the server's clock passed it.
+            // The slot's chest (ChestsUIItem's click) shows ChestsOpenPanel on ChestsResultPanel; its open button starts
+            // the hour; collecting is refused until the server's clock passed it.
             Assert.Equal(Refused, h.Code("HttpReqRecvNewBox", 1u));
-            object panel = new UnityEngine.GameObject("ChestsOpenPanel").AddComponent(h.GameType("ChestsOpenPanel"));
-            panel.GetType().GetField("Info").SetValue(panel, slot);
+            h.GameType("ChestsResultPanel").GetMethod("Show", new[] { slot.GetType() }).Invoke(null, new[] { slot });
+            object panel = null;
+            Assert.True(h.StepFor(() => (panel = h.Static("ChestsOpenPanel", "Instance")) != null && Harness.Get(panel, "Info") == slot));
             Harness.Call(panel, "OpenBtnClick", new object[] { null });
             Assert.True(h.StepFor(() => (int)Harness.Get(Harness.Get(panel, "Info"), "State") == 1));
             slot = Slot(h, 0);
