@@ -239,8 +239,7 @@ public class PlayerLevelStoryUIPanel : BasePanel
                 {
                     MaskPlayTween.Play(false);
                     MainTexture.mainTexture = tex;
-                    if (tex != null)
-                        MainTexture.mainTexture.name = Config.ConfigObj.PlayerLevelConfig.Get(index).Texture;
+                    MainTexture.mainTexture.name = Config.ConfigObj.PlayerLevelConfig.Get(index).Texture;
 
                     freshLable();
 

@@ -85,6 +85,9 @@ namespace GameServer
             }
             http.Route("/game/echo", req => HttpResponse.Text("1"));
             http.Route("/notice/", Notices);
+            // GameConfig's DownloadPicUrl, the art pictures (level stories, notices): art does not ship, so each one is a
+            // blank placeholder (a 1x1 PNG).
+            http.Route("/pic/", req => new HttpResponse { Body = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mNkYAAAAAYAAjCB0C8AAAAASUVORK5CYII=") });
             RoutesSocial();
             RoutesWatch();
             http.Start(port);

@@ -144,7 +144,7 @@ public class EventsTests
             Assert.Equal(new[] { "31.23", "121.47", "Shanghai", "CN" }, new[] { gps.Args["latitude"], gps.Args["longitude"], gps.Args["city"], gps.Args["citycode"] });
 
             // The barcode scanner's result: a player's share card opens the follow pop for that player.
-            Harness.Call(updater, "BarcodeResult", "http://127.0.0.1:18080/share?id=" + friend.Id + "&Account=" + friend.Name);
+            Harness.Call(updater, "BarcodeResult", "http://127.0.0.1:" + gs.HttpPort + "/share?id=" + friend.Id + "&Account=" + friend.Name);
             Type follow = h.GameType("AddFollowPopPanel");
             Assert.True(h.StepFor(() => Harness.Get(null, "instance", follow) != null));
             Assert.Equal(friend.Id, Harness.Get(Harness.Get(null, "instance", follow), "ID"));
@@ -232,7 +232,7 @@ public class EventsTests
             // QRScanerPopUIPanel's reading of the picture, and what it does with the text.
             string text = null;
             Harness.Call(h.Static("ShareTool", "Instance"), "ReadQRCode", picture.GetPixels(), picture.width, picture.height, (Action<string>)(t => text = t));
-            Assert.Equal("http://127.0.0.1:18080/share?id=" + id + "&Account=" + Uri.EscapeDataString(account) + "&1=&QRCode=T42", text);
+            Assert.Equal("http://127.0.0.1:" + h.GameServers.HttpPort + "/share?id=" + id + "&Account=" + Uri.EscapeDataString(account) + "&1=&QRCode=T42", text);
             Assert.True((bool)h.GameType("QRScanerPopUIPanel").GetMethod("HandleQRText").Invoke(null, new object[] { text }));
             Assert.NotNull(Harness.Get(h.Static("NetworkUpdater", "instance"), "DoInviteOK"));
         }
@@ -241,14 +241,11 @@ public class EventsTests
     [Fact]
     public void Notices_ServedByTheServer_PopInOrder()
     {
-        // GameConfig's NoticeUrl names the Player's port: the served table points it at this run's server.
         using (Harness h = Harness.Lobby(login: false, served: x =>
         {
             x.GameServers.AddNotice("Update", "New maps\\nthis week");
             x.GameServers.AddNotice("Event", string.Empty, "a.png#b.png");
             x.GameServers.AddNotice("Rules", "Play fair", showTime: true);
-            string config = System.IO.Path.Combine(x.Served, "common/config/GameConfig.xml");
-            System.IO.File.WriteAllText(config, System.IO.File.ReadAllText(config).Replace("127.0.0.1:18080/notice", "127.0.0.1:" + x.GameServers.HttpPort + "/notice"));
         }))
         using (GameServers gs = h.GameServers)
         {
@@ -281,8 +278,6 @@ public class EventsTests
             x.GameServers.AddNotice("Event", "Double stars");
             x.GameServers.AddNotice("Maintenance ", "Servers restart at 22:00", showTime: true);
             x.GameServers.AddSystemNotice(5, "Welcome back");
-            string config = System.IO.Path.Combine(x.Served, "common/config/GameConfig.xml");
-            System.IO.File.WriteAllText(config, System.IO.File.ReadAllText(config).Replace("127.0.0.1:18080/notice", "127.0.0.1:" + x.GameServers.HttpPort + "/notice"));
         }))
         using (GameServers gs = h.GameServers)
         {

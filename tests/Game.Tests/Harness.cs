@@ -157,13 +157,16 @@ public sealed class Harness : IDisposable
     // The account/sns/game/pay HTTP servers on the port ServerConfig names, and the team server; dispose it.
     public GameServers GameServers;
 
-    // On a free port, which the served ServerConfig then names (so test runs never share the Player's port).
+    // On a free port, which the served ServerConfig (and GameConfig's picture address) then names (so test runs never share the Player's port).
     public GameServers StartGameServers()
     {
         GameServers = new GameServers();
         GameServers.Start(0);
-        string config = Path.Combine(Served, "common/config/ServerConfig.xml");
-        File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:" + GameServers.Port, "127.0.0.1:" + GameServers.HttpPort));
+        foreach (string table in new[] { "ServerConfig", "GameConfig" })
+        {
+            string config = Path.Combine(Served, "common/config/" + table + ".xml");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:" + GameServers.Port, "127.0.0.1:" + GameServers.HttpPort));
+        }
         return GameServers;
     }
 
