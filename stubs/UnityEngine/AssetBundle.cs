@@ -260,7 +260,8 @@ namespace UnityEngine
         {
             if (typeof(Texture).IsAssignableFrom(type))
             {
-                return new Texture2D(2, 2);
+                // As large as the art whose pixels the code draws at a fixed size (the 64x64 QR logos).
+                return new Texture2D(64, 64);
             }
             if (type == typeof(Material))
             {
