@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,15 +8,15 @@ using Xunit;
 public class ViewsTests
 {
     // Not opened here yet: KeyNameSkinPop (nothing opens it), CreateRoomPopUI (its room list comes first, see
-    // TeamTests), pops opened by callers that hand them data first (ShellPopUIPanel, SigninPopUIPanel,
-    // RedBagMainPopUIPanel, VIPUnlockPopPanel, ChestsUnlockPopPanel, GetBBTPopPanel), and the screens whose views are
-    // still to be completed (ZhanDuiMainPanel, ZhanDuiReadyPanel, ServerListPopPanel); ShareCoinPopTip draws its
-    // QR logo art (QR_n, not shipped) into the code's QR picture.
+    // TeamTests), and the screens whose views are still to be completed (ZhanDuiMainPanel, ZhanDuiReadyPanel).
     private static readonly string[] NotYet =
     {
-        "KeyNameSkinPop", "CreateRoomPopUI", "ShellPopUIPanel", "SigninPopUIPanel", "RedBagMainPopUIPanel", "VIPUnlockPopPanel",
-        "ChestsUnlockPopPanel", "GetBBTPopPanel", "ZhanDuiMainPanel", "ZhanDuiReadyPanel", "ServerListPopPanel", "ShareCoinPopTip",
+        "KeyNameSkinPop", "CreateRoomPopUI",
+        "ZhanDuiMainPanel", "ZhanDuiReadyPanel",
     };
+
+    // Opened as their callers open them, with what those hand them first (PopsOpenAsTheirCallersOpenThem).
+    private static readonly string[] ByCallers = { "ShellPopUIPanel", "SigninPopUIPanel", "RedBagMainPopUIPanel", "VIPUnlockPopPanel", "GetBBTPopPanel" };
 
     [Fact]
     public void EveryScreenOfUICenterOpensWithNoException()
@@ -46,7 +47,7 @@ public class ViewsTests
             foreach (DictionaryEntry e in (IDictionary)Harness.Get(null, "PopPanelTypes", h.GameType("UICenter")))
             {
                 opening = e.Key.ToString();
-                if (System.Array.IndexOf(NotYet, opening) >= 0)
+                if (System.Array.IndexOf(NotYet, opening) >= 0 || System.Array.IndexOf(ByCallers, opening) >= 0)
                 {
                     continue;
                 }
@@ -75,6 +76,79 @@ public class ViewsTests
         catch (System.Reflection.TargetInvocationException e)
         {
             errors.Add(opening + ": " + e.InnerException);
+        }
+    }
+
+    // The pops whose callers hand them data first, opened in turn as those callers open them (what they ask of the
+    // server asked the same way), then the lollipop offer and the city list opened from the lobby as a user meets them.
+    [Fact]
+    public void PopsOpenAsTheirCallersOpenThem()
+    {
+        Harness h = Harness.Lobby();
+        try
+        {
+            List<string> errors = new List<string>();
+            string opening = "GameName";
+            Application.RegisterLogCallback((text, stack, type) =>
+            {
+                if (type == LogType.Exception)
+                {
+                    lock (errors) { errors.Add(opening + ": " + text + "\n" + stack); }
+                }
+            });
+            object center = h.Center;
+            System.Func<string, bool> popped = name => Harness.Get(center, "CurUIPopPanel").ToString() == name;
+            System.Action closePop = () => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "None"));
+            void Run(string name, System.Action open, System.Func<bool> shown, System.Action close)
+            {
+                opening = name;
+                try
+                {
+                    open();
+                    Assert.True(h.StepFor(shown), name + " did not open");
+                    h.StepUntil(() => false, 30);
+                    close();
+                }
+                catch (System.Reflection.TargetInvocationException e)
+                {
+                    errors.Add(name + ": " + e.InnerException);
+                }
+                h.StepUntil(() => false, 5);
+            }
+
+            // ShopShellItem.ViewClick: the kind of the shop table's first shell, at level 1 (the player owns none).
+            System.Type shell = h.GameType("ShellPopUIPanel");
+            int shellId = ((IDictionary)h.GameType("Config.ConfigObj.ShopConfig").GetMethod("getDicByType").Invoke(null, new object[] { 6 })).Keys.Cast<int>().First();
+            shell.GetField("curHID").SetValue(null, shellId / 10);
+            shell.GetField("curLevel").SetValue(null, 1);
+            Run("ShellPopUIPanel", () => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "ShellPopUIPanel")), () => popped("ShellPopUIPanel"), closePop);
+            // RightButtonPanel's buttons: the sign-in month asked for, then the calendar; the red bag list handed to Show;
+            // the lollipop pop, whose first tab (ShareCoinPopTip) opens with the lollipop state asked for.
+            Run("SigninPopUIPanel", () => h.GameType("SigninPopUIPanel").GetMethod("Show").Invoke(null, null), () => popped("SigninPopUIPanel"), closePop);
+            object bags = h.Ask("RedRetRedEnvelopeList")[0];
+            Run("RedBagMainPopUIPanel", () => h.GameType("RedBagMainPopUIPanel").GetMethod("Show").Invoke(null, new[] { bags }), () => popped("RedBagMainPopUIPanel"), closePop);
+            Run("GetBBTPopPanel", () => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "GetBBTPopPanel")), () => h.Static("ShareCoinPopTip", "curEMoneyState") != null, closePop);
+            // NetworkUpdater.PayGetResult for a paid card: the card's type (the month card), then Show asks for the card info.
+            System.Type vip = h.GameType("VIPUnlockPopPanel");
+            vip.GetField("VIPType").SetValue(null, 2);
+            Run("VIPUnlockPopPanel", () => vip.GetMethod("Show").Invoke(null, null), () => Harness.Get(null, "Instant", vip) != null, () => vip.GetMethod("Hide").Invoke(null, null));
+            // BaseGameNameUIPanel.CheckChestsState after a match: the offer asked for (type 1), its reply handed to
+            // UINetData.RetBuyEMoneyInfo, which shows it.
+            System.Type offer = h.GameType("BuyBBtPopUIPanel");
+            object[] offered = h.Ask("BuyEMoneyInfo", 1);
+            Run("BuyBBtPopUIPanel", () => Harness.Call(h.Static("UINetData", "Instance"), "RetBuyEMoneyInfo", offered), () => Harness.Get(null, "instance", offer) != null,
+                () => Harness.Call(Harness.Get(null, "instance", offer), "Close"));
+            // The rankings' city button, for a player the server gives no location.
+            System.Type city = h.GameType("ChangeCityPopPanel");
+            Harness.Call(center, "ChangePanel", h.GameEnum("UIPanelType", "Rank"));
+            Run("ChangeCityPopPanel", () => city.GetMethod("Show").Invoke(null, null), () => Harness.Get(null, "instance", city) != null, () => Harness.Call(Harness.Get(null, "instance", city), "Close"));
+            Application.RegisterLogCallback(null);
+            Assert.True(errors.Count == 0, errors.Count + " exceptions:\n" + string.Join("\n", errors));
+        }
+        finally
+        {
+            h.GameServers.Dispose();
+            h.Dispose();
         }
     }
 }
