@@ -16,7 +16,10 @@ public class ViewsTests
     };
 
     // Opened as their callers open them, with what those hand them first (PopsOpenAsTheirCallersOpenThem).
-    private static readonly string[] ByCallers = { "ShellPopUIPanel", "SigninPopUIPanel", "RedBagMainPopUIPanel", "VIPUnlockPopPanel", "GetBBTPopPanel" };
+    private static readonly string[] ByCallers =
+    {
+        "ShellPopUIPanel", "SigninPopUIPanel", "RedBagMainPopUIPanel", "VIPUnlockPopPanel", "GetBBTPopPanel",
+    };
 
     [Fact]
     public void EveryScreenOfUICenterOpensWithNoException()
@@ -97,8 +100,9 @@ public class ViewsTests
                 }
             });
             object center = h.Center;
+            System.Action<string> pop = name => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", name));
             System.Func<string, bool> popped = name => Harness.Get(center, "CurUIPopPanel").ToString() == name;
-            System.Action closePop = () => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "None"));
+            System.Action<string, object[]> show = (type, args) => h.GameType(type).GetMethod("Show").Invoke(null, args);
             void Run(string name, System.Action open, System.Func<bool> shown, System.Action close)
             {
                 opening = name;
@@ -118,30 +122,29 @@ public class ViewsTests
 
             // ShopShellItem.ViewClick: the kind of the shop table's first shell, at level 1 (the player owns none).
             System.Type shell = h.GameType("ShellPopUIPanel");
-            int shellId = ((IDictionary)h.GameType("Config.ConfigObj.ShopConfig").GetMethod("getDicByType").Invoke(null, new object[] { 6 })).Keys.Cast<int>().First();
-            shell.GetField("curHID").SetValue(null, shellId / 10);
+            IDictionary shells = (IDictionary)h.GameType("Config.ConfigObj.ShopConfig").GetMethod("getDicByType").Invoke(null, new object[] { 6 });
+            shell.GetField("curHID").SetValue(null, shells.Keys.Cast<int>().First() / 10);
             shell.GetField("curLevel").SetValue(null, 1);
-            Run("ShellPopUIPanel", () => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "ShellPopUIPanel")), () => popped("ShellPopUIPanel"), closePop);
+            Run("ShellPopUIPanel", () => pop("ShellPopUIPanel"), () => popped("ShellPopUIPanel"), () => pop("None"));
             // RightButtonPanel's buttons: the sign-in month asked for, then the calendar; the red bag list handed to Show;
             // the lollipop pop, whose first tab (ShareCoinPopTip) opens with the lollipop state asked for.
-            Run("SigninPopUIPanel", () => h.GameType("SigninPopUIPanel").GetMethod("Show").Invoke(null, null), () => popped("SigninPopUIPanel"), closePop);
+            Run("SigninPopUIPanel", () => show("SigninPopUIPanel", null), () => popped("SigninPopUIPanel"), () => pop("None"));
             object bags = h.Ask("RedRetRedEnvelopeList")[0];
-            Run("RedBagMainPopUIPanel", () => h.GameType("RedBagMainPopUIPanel").GetMethod("Show").Invoke(null, new[] { bags }), () => popped("RedBagMainPopUIPanel"), closePop);
-            Run("GetBBTPopPanel", () => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "GetBBTPopPanel")), () => h.Static("ShareCoinPopTip", "curEMoneyState") != null, closePop);
+            Run("RedBagMainPopUIPanel", () => show("RedBagMainPopUIPanel", new[] { bags }), () => popped("RedBagMainPopUIPanel"), () => pop("None"));
+            Run("GetBBTPopPanel", () => pop("GetBBTPopPanel"), () => h.Static("ShareCoinPopTip", "curEMoneyState") != null, () => pop("None"));
             // NetworkUpdater.PayGetResult for a paid card: the card's type (the month card), then Show asks for the card info.
-            System.Type vip = h.GameType("VIPUnlockPopPanel");
-            vip.GetField("VIPType").SetValue(null, 2);
-            Run("VIPUnlockPopPanel", () => vip.GetMethod("Show").Invoke(null, null), () => Harness.Get(null, "Instant", vip) != null, () => vip.GetMethod("Hide").Invoke(null, null));
+            h.GameType("VIPUnlockPopPanel").GetField("VIPType").SetValue(null, 2);
+            Run("VIPUnlockPopPanel", () => show("VIPUnlockPopPanel", null), () => h.Static("VIPUnlockPopPanel", "Instant") != null,
+                () => h.GameType("VIPUnlockPopPanel").GetMethod("Hide").Invoke(null, null));
             // BaseGameNameUIPanel.CheckChestsState after a match: the offer asked for (type 1), its reply handed to
             // UINetData.RetBuyEMoneyInfo, which shows it.
-            System.Type offer = h.GameType("BuyBBtPopUIPanel");
-            object[] offered = h.Ask("BuyEMoneyInfo", 1);
-            Run("BuyBBtPopUIPanel", () => Harness.Call(h.Static("UINetData", "Instance"), "RetBuyEMoneyInfo", offered), () => Harness.Get(null, "instance", offer) != null,
-                () => Harness.Call(Harness.Get(null, "instance", offer), "Close"));
-            // The rankings' city button, for a player the server gives no location.
-            System.Type city = h.GameType("ChangeCityPopPanel");
+            object[] offer = h.Ask("BuyEMoneyInfo", 1);
+            Run("BuyBBtPopUIPanel", () => Harness.Call(h.Static("UINetData", "Instance"), "RetBuyEMoneyInfo", offer),
+                () => h.Static("BuyBBtPopUIPanel", "instance") != null, () => Harness.Call(h.Static("BuyBBtPopUIPanel", "instance"), "Close"));
+            // The rankings' city button, for a player whom the server gives no location.
             Harness.Call(center, "ChangePanel", h.GameEnum("UIPanelType", "Rank"));
-            Run("ChangeCityPopPanel", () => city.GetMethod("Show").Invoke(null, null), () => Harness.Get(null, "instance", city) != null, () => Harness.Call(Harness.Get(null, "instance", city), "Close"));
+            Run("ChangeCityPopPanel", () => show("ChangeCityPopPanel", null), () => h.Static("ChangeCityPopPanel", "instance") != null,
+                () => Harness.Call(h.Static("ChangeCityPopPanel", "instance"), "Close"));
             Application.RegisterLogCallback(null);
             Assert.True(errors.Count == 0, errors.Count + " exceptions:\n" + string.Join("\n", errors));
         }
