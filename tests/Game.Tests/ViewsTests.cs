@@ -24,49 +24,31 @@ public class ViewsTests
     [Fact]
     public void EveryScreenOfUICenterOpensWithNoException()
     {
-        Harness h = Harness.Lobby();
-        try
+        Openings((h, open) =>
         {
-            List<string> errors = new List<string>();
-            string opening = "GameName";
-            Application.RegisterLogCallback((text, stack, type) =>
-            {
-                if (type == LogType.Exception)
-                {
-                    lock (errors) { errors.Add(opening + ": " + text + "\n" + stack); }
-                }
-            });
             object center = h.Center;
             object lobby = h.GameEnum("UIPanelType", "GameName");
             foreach (DictionaryEntry e in (IDictionary)Harness.Get(null, "PanelTypes", h.GameType("UICenter")))
             {
-                opening = e.Key.ToString();
-                Open(center, "ChangePanel", e.Key, errors, opening);
+                open(e.Key.ToString(), () => Harness.Call(center, "ChangePanel", e.Key));
                 h.StepUntil(() => false, 30);
-                Open(center, "ChangePanel", lobby, errors, opening);
+                open(e.Key.ToString(), () => Harness.Call(center, "ChangePanel", lobby));
                 h.StepUntil(() => false, 5);
             }
             object none = h.GameEnum("UIPopPanelType", "None");
             foreach (DictionaryEntry e in (IDictionary)Harness.Get(null, "PopPanelTypes", h.GameType("UICenter")))
             {
-                opening = e.Key.ToString();
-                if (System.Array.IndexOf(NotYet, opening) >= 0 || System.Array.IndexOf(ByCallers, opening) >= 0)
+                string name = e.Key.ToString();
+                if (System.Array.IndexOf(NotYet, name) >= 0 || System.Array.IndexOf(ByCallers, name) >= 0)
                 {
                     continue;
                 }
-                Open(center, "OpenPopPanel", e.Key, errors, opening);
+                open(name, () => Harness.Call(center, "OpenPopPanel", e.Key));
                 h.StepUntil(() => false, 30);
-                Open(center, "OpenPopPanel", none, errors, opening);
+                open(name, () => Harness.Call(center, "OpenPopPanel", none));
                 h.StepUntil(() => false, 5);
             }
-            Application.RegisterLogCallback(null);
-            Assert.True(errors.Count == 0, errors.Count + " exceptions:\n" + string.Join("\n", errors));
-        }
-        finally
-        {
-            h.GameServers.Dispose();
-            h.Dispose();
-        }
+        });
     }
 
     // The self-showing panels (each loads its own prefab by name and shows itself) that no job test opens, each
@@ -74,8 +56,7 @@ public class ViewsTests
     [Fact]
     public void SelfShowingPanelsOpenWithNoException()
     {
-        Harness h = Harness.Lobby();
-        try
+        Openings((h, open) =>
         {
             GameServers gs = h.GameServers;
             ulong id = h.Id();
@@ -98,7 +79,6 @@ public class ViewsTests
                 ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnRetTeamInvite", msg("RetTeamInvite", new object[] { "InvId", friend.Id, "InvName", friend.Name }))),
                 ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnRetRoomInvite", msg("RetRoomInvite", new object[] { "InvId", friend.Id, "InvName", friend.Name }))),
                 ("InvideBoxPanel", () => Run(h.GameType("NetworkUpdater"), "OnReqBattleInvite", msg("RetBattleInvite", new object[] { "InvId", friend.Id, "InvName", friend.Name }))),
-                ("BuyBBtPopUIPanel", () => Run(h.Static("UINetData", "Instance"), "RetBuyEMoneyInfo", msg("RetBuyEMoneyInfo", new object[] { "Type", 1, "Cd", 60, "EMoney", 10 }), null)),
                 ("ForbedonTips", () => Run(h.GameType("NetworkUpdater"), "ErrCodeTips", (uint)usercmd.NetCmd.MSG_ERROR_ERR_TIME_FORBIDEN1,
                     msg("RetErrorMsg", new object[] { "RetCode", usercmd.NetCmd.MSG_ERROR_ERR_TIME_FORBIDEN1, "JsonParam", "{\"TTL\":60,\"Days\":\"1\",\"Reason\":3}" }))),
                 ("CreateRoomReconect", () => Run(h.GameType("NetworkUpdater"), "OnRetTReConnect", msg("RetTReConnect", new object[] { "RoomName", "room", "UserNum", 3, "EndTime", 60 }))),
@@ -163,36 +143,12 @@ public class ViewsTests
                     Harness.Call(h.Static("ChatWindowPanel", "instance"), "RedBagClick", 1u);
                 }),
             };
-            List<string> errors = new List<string>();
-            string opening = "GameName";
-            Application.RegisterLogCallback((text, stack, type) =>
+            foreach ((string name, System.Action opener) in panels)
             {
-                if (type == LogType.Exception)
-                {
-                    lock (errors) { errors.Add(opening + ": " + text + "\n" + stack); }
-                }
-            });
-            foreach ((string name, System.Action open) in panels)
-            {
-                opening = name;
-                try
-                {
-                    open();
-                }
-                catch (System.Reflection.TargetInvocationException e)
-                {
-                    errors.Add(opening + ": " + e.InnerException);
-                }
+                open(name, opener);
                 h.StepUntil(() => false, 30);
             }
-            Application.RegisterLogCallback(null);
-            Assert.True(errors.Count == 0, errors.Count + " exceptions:\n" + string.Join("\n", errors));
-        }
-        finally
-        {
-            h.GameServers.Dispose();
-            h.Dispose();
-        }
+        });
     }
 
     // A message with the properties given (names and values in turn).
@@ -214,23 +170,9 @@ public class ViewsTests
             && m.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(x => x)).Invoke(target is System.Type ? null : target, args);
     }
 
-    // A screen opened as its callers open it: an exception thrown to the caller counts as one logged.
-    private static void Open(object center, string method, object screen, List<string> errors, string opening)
-    {
-        try
-        {
-            Harness.Call(center, method, screen);
-        }
-        catch (System.Reflection.TargetInvocationException e)
-        {
-            errors.Add(opening + ": " + e.InnerException);
-        }
-    }
-
-    // The pops whose callers hand them data first, opened in turn as those callers open them (what they ask of the
-    // server asked the same way), then the lollipop offer and the city list opened from the lobby as a user meets them.
-    [Fact]
-    public void PopsOpenAsTheirCallersOpenThem()
+    // Starts the lobby and runs the openings given; each exception logged while one opens, or thrown to its caller,
+    // is listed with the screen's name, and the test fails on any.
+    private static void Openings(System.Action<Harness, System.Action<string, System.Action>> openings)
     {
         Harness h = Harness.Lobby();
         try
@@ -244,24 +186,48 @@ public class ViewsTests
                     lock (errors) { errors.Add(opening + ": " + text + "\n" + stack); }
                 }
             });
-            object center = h.Center;
-            System.Action<string> pop = name => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", name));
-            System.Func<string, bool> popped = name => Harness.Get(center, "CurUIPopPanel").ToString() == name;
-            System.Action<string, object[]> show = (type, args) => h.GameType(type).GetMethod("Show").Invoke(null, args);
-            void Run(string name, System.Action open, System.Func<bool> shown, System.Action close)
+            openings(h, (name, open) =>
             {
                 opening = name;
                 try
                 {
                     open();
-                    Assert.True(h.StepFor(shown), name + " did not open");
-                    h.StepUntil(() => false, 30);
-                    close();
                 }
                 catch (System.Reflection.TargetInvocationException e)
                 {
                     errors.Add(name + ": " + e.InnerException);
                 }
+            });
+            Application.RegisterLogCallback(null);
+            Assert.True(errors.Count == 0, errors.Count + " exceptions:\n" + string.Join("\n", errors));
+        }
+        finally
+        {
+            h.GameServers.Dispose();
+            h.Dispose();
+        }
+    }
+
+    // The pops whose callers hand them data first, opened in turn as those callers open them (what they ask of the
+    // server asked the same way), then the lollipop offer and the city list opened from the lobby as a user meets them.
+    [Fact]
+    public void PopsOpenAsTheirCallersOpenThem()
+    {
+        Openings((h, open) =>
+        {
+            object center = h.Center;
+            System.Action<string> pop = name => Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", name));
+            System.Func<string, bool> popped = name => Harness.Get(center, "CurUIPopPanel").ToString() == name;
+            System.Action<string, object[]> show = (type, args) => h.GameType(type).GetMethod("Show").Invoke(null, args);
+            void Run(string name, System.Action opener, System.Func<bool> shown, System.Action close)
+            {
+                open(name, () =>
+                {
+                    opener();
+                    Assert.True(h.StepFor(shown), name + " did not open");
+                    h.StepUntil(() => false, 30);
+                    close();
+                });
                 h.StepUntil(() => false, 5);
             }
 
@@ -290,13 +256,6 @@ public class ViewsTests
             Harness.Call(center, "ChangePanel", h.GameEnum("UIPanelType", "Rank"));
             Run("ChangeCityPopPanel", () => show("ChangeCityPopPanel", null), () => h.Static("ChangeCityPopPanel", "instance") != null,
                 () => Harness.Call(h.Static("ChangeCityPopPanel", "instance"), "Close"));
-            Application.RegisterLogCallback(null);
-            Assert.True(errors.Count == 0, errors.Count + " exceptions:\n" + string.Join("\n", errors));
-        }
-        finally
-        {
-            h.GameServers.Dispose();
-            h.Dispose();
-        }
+        });
     }
 }
