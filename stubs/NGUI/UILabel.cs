@@ -22,7 +22,7 @@ public class UILabel : UIWidget
     public string text = "";
     public int fontSize = 16;
     public FontStyle fontStyle = FontStyle.Normal;
-    public Font trueTypeFont;
+    public Font trueTypeFont = new Font(); // a label carries its font (art: not shipped, a blank font)
     public Effect effectStyle = Effect.None;
     public Color effectColor = Color.black;
     public Vector2 effectDistance = Vector2.one;
