@@ -200,6 +200,10 @@ public class AccumulationCreator : UnityEngine.MonoBehaviour {
         }
         step = UnityEngine.Mathf.Clamp(step, 1, this.maxStep);
         Loom.QueueOnOneAction(delegate() {
+                                   if (((this.StepRoot == null) 
+                                               || (this.StepRoot.gameObject.activeInHierarchy == false))) {
+                                       return;
+                                   }
                                    if (this.AccumulationItemDic.ContainsKey(step)) {
                                        return;
                                    }
