@@ -70,7 +70,6 @@ namespace GameServer
             http.Route("/tempupload/", Upload);
             http.Route("/download/", Download);
             http.Route("/tempdownload/", Download);
-            http.Route("/pic/", req => new HttpResponse()); // GameConfig's DownloadPicUrl: the art does not ship, a blank picture
             Room.Ending += EndMatches;
             Team.Handlers.Add(Subscriptions);
         }
