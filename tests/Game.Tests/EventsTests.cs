@@ -365,19 +365,15 @@ public class EventsTests
         using (GameServers gs = h.GameServers)
         {
             // The lobby's opening: once the player's details arrive, PlayerInfo puts up RightButtonPanel and calls its
-            // InitPanel (called here as PlayerInfo calls it: PlayerInfo's earlier lines stop on lobby parts whose view
-            // is not complete yet). A survey is open: the shipped WenJuanConfig lists questions.
-            object lobby = h.Static("GameNameUIPanel", "instance");
-            Action open = () => h.GameType("BaseGameNameUIPanel").GetMethod("InitRightButtonPanel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lobby, null);
-            Func<UnityEngine.GameObject> button = () => (UnityEngine.GameObject)Harness.Get(h.Static("RightButtonPanel", "instance"), "wenjuanBtn");
-            open();
-            Assert.True(h.StepFor(() => button().activeSelf));
+            // InitPanel. A survey is open: the shipped WenJuanConfig lists questions.
+            Func<object> right = () => h.Static("RightButtonPanel", "instance");
+            Func<UnityEngine.GameObject> button = () => (UnityEngine.GameObject)Harness.Get(right(), "wenjuanBtn");
+            Assert.True(h.StepFor(() => right() != null && button().activeSelf));
 
             // Declined (WenJuan1PopPanel's request), none is open for the account: the lobby opened again hides it.
             Assert.Equal(0u, h.Code("PbesurveyPbeRightAnswer", "1"));
-            Assert.True(button().activeSelf);
-            open();
-            Assert.True(h.StepFor(() => (uint)Harness.Get(h.Static("RightButtonPanel", "instance"), "WenJuanRight") == 0)); // the answer
+            Harness.Call(h.Center, "ForceChangePanel", h.GameEnum("UIPanelType", "GameName"));
+            Assert.True(h.StepFor(() => (uint)Harness.Get(right(), "WenJuanRight") == 0)); // the answer
             Assert.False(button().activeSelf);
         }
     }

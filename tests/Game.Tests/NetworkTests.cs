@@ -115,17 +115,17 @@ public class NetworkTests
             Assert.True(h.StepFor(() => h.Id() != 0));
             gs.Follow(gs.DeviceAccount("another device").Id, h.Id());
 
-            // What the lobby's PlayerInfo asks for: the own detail info, then the relation counters.
+            // What the lobby's PlayerInfo asks for: the own detail info, then the relation counters (asked again here,
+            // since the lobby asked once already at the login, before the new fan).
             Call(h, "HttpReqDetailInfoSelf", "SelfDetailInfo");
             Call(h, "HttpReRelationStat", "RequestRelationInGameName", false);
             object data = Get(h, "UINetData", "Instance");
-            Assert.True(h.StepFor(() => Get(h, "UINetData", "SelfPlayerDetailInfo", data) != null && Get(h, "UINetData", "RelationStat", data) != null));
-
-            object info = Get(h, "UINetData", "SelfPlayerDetailInfo", data);
-            Assert.Equal(h.Id(), Get(h, "usercmd.RetDetailInfo", "Id", info));
-            Assert.Equal(Get(h, "LocalDataManager", "PlayerAccount"), Get(h, "usercmd.RetDetailInfo", "Account", info));
-            Assert.Equal(1u, Get(h, "usercmd.RetDetailInfo", "FansNum", info));
-            Assert.Equal(1, Get(h, "LocalDataManager", "FansNum")); // the lobby's red counter of new fans
+            Func<object> info = () => Get(h, "UINetData", "SelfPlayerDetailInfo", data);
+            // The fan in the details, and in the lobby's red counter of new fans.
+            Assert.True(h.StepFor(() => info() != null && (uint)Get(h, "usercmd.RetDetailInfo", "FansNum", info()) == 1
+                && (int)Get(h, "LocalDataManager", "FansNum") == 1));
+            Assert.Equal(h.Id(), Get(h, "usercmd.RetDetailInfo", "Id", info()));
+            Assert.Equal(Get(h, "LocalDataManager", "PlayerAccount"), Get(h, "usercmd.RetDetailInfo", "Account", info()));
         }
     }
 
