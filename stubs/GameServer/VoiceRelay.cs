@@ -57,8 +57,9 @@ namespace GameServer
                     // A member gone away (ICMP) ends one receive only.
                     continue;
                 }
-                catch (ObjectDisposedException)
+                catch (Exception) when (r.Client == null)
                 {
+                    // Closed (RoomServer.Dispose), also while a receive or a send was under way.
                     return;
                 }
                 try
@@ -70,6 +71,10 @@ namespace GameServer
                 }
                 catch (EndOfStreamException)
                 {
+                }
+                catch (Exception) when (r.Client == null)
+                {
+                    return;
                 }
             }
         }
