@@ -57,7 +57,7 @@ namespace GameServer
                     // A member gone away (ICMP) ends one receive only.
                     continue;
                 }
-                catch (Exception) when (r.Client == null)
+                catch (Exception e) when (e is ObjectDisposedException || r.Client == null)
                 {
                     // Closed (RoomServer.Dispose), also while a receive or a send was under way.
                     return;
@@ -72,7 +72,7 @@ namespace GameServer
                 catch (EndOfStreamException)
                 {
                 }
-                catch (Exception) when (r.Client == null)
+                catch (Exception e) when (e is ObjectDisposedException || r.Client == null)
                 {
                     return;
                 }
