@@ -261,14 +261,15 @@ public sealed class Harness : IDisposable
         Action<object[]> record = a => got = a;
         Delegate callback = Expression.Lambda(type, Expression.Invoke(Expression.Constant(record),
             Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object))))), ps).Compile();
-        // An error reply goes to ErrCodeTips first, whose message box may stop on the missing prefab parts.
+        // An error reply goes to ErrCodeTips first, whose message box may stop on the missing prefab parts; a callback of
+        // one type hears of it there only (one of two types gets it as well: then another request's error is not this one's).
         object net = Static("NetManager", "instance");
         FieldInfo errors = net.GetType().GetField("OnHttpMsgErrCallBack");
         Action<object> game = (Action<object>)errors.GetValue(net);
         object routed = null;
         errors.SetValue(net, (Action<object>)(err => { routed = err; game(err); }));
         m.Invoke(Static("NetworkUpdater", "instance"), new object[] { callback }.Concat(args).ToArray());
-        Assert.True(StepFor(() => got != null || routed != null), method + " got no answer");
+        Assert.True(StepFor(() => got != null || (ps.Length == 1 && routed != null)), method + " got no answer");
         errors.SetValue(net, game);
         return got ?? new[] { routed };
     }

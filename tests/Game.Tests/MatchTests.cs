@@ -364,9 +364,8 @@ public class MatchTests
             // The node's buy button, then the confirm button: bought, and the list the panel asks for again shows it.
             Harness.Call(node(), "OnBtnClick", new object[] { null });
             Harness.Call(panel, "OnConfirmClick", new object[] { null });
-            Assert.True(m.Wait(() => (int)Harness.Get(data, "TicketCount") == 1));
             int price = m.H.GameServers.TicketOffers[0].Price;
-            Assert.Equal(GameServers.StartEMoney - price, (int)Harness.Get(data, "BBtCount"));
+            Assert.True(m.Wait(() => (int)Harness.Get(data, "TicketCount") == 1 && (int)Harness.Get(data, "BBtCount") == GameServers.StartEMoney - price));
             object bought = ((IList)Harness.Get(Harness.Get(start, "ListItems"), "Tickets"))[0];
             Assert.Equal(1, (int)Harness.Get(bought, "Num"));
             Assert.True((bool)Harness.Get(m.H.Ask("RetQuickTicket")[0], "Playing"));

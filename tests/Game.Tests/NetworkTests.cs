@@ -115,15 +115,21 @@ public class NetworkTests
             Assert.True(h.StepFor(() => h.Id() != 0));
             gs.Follow(gs.DeviceAccount("another device").Id, h.Id());
 
-            // What the lobby's PlayerInfo asks for: the own detail info, then the relation counters (asked again here,
-            // since the lobby asked once already at the login, before the new fan).
-            Call(h, "HttpReqDetailInfoSelf", "SelfDetailInfo");
-            Call(h, "HttpReRelationStat", "RequestRelationInGameName", false);
+            // What the lobby's PlayerInfo asks for: the own detail info, then the relation counters. The lobby asked once
+            // already at the login, before the new fan, and that reply may land late: asked again until the fan shows in
+            // the details and in the lobby's red counter of new fans.
             object data = Get(h, "UINetData", "Instance");
             Func<object> info = () => Get(h, "UINetData", "SelfPlayerDetailInfo", data);
-            // The fan in the details, and in the lobby's red counter of new fans.
-            Assert.True(h.StepFor(() => info() != null && (uint)Get(h, "usercmd.RetDetailInfo", "FansNum", info()) == 1
-                && (int)Get(h, "LocalDataManager", "FansNum") == 1));
+            int frames = 0;
+            Assert.True(h.StepFor(() =>
+            {
+                if (frames++ % 60 == 0)
+                {
+                    Call(h, "HttpReqDetailInfoSelf", "SelfDetailInfo");
+                    Call(h, "HttpReRelationStat", "RequestRelationInGameName", false);
+                }
+                return info() != null && (uint)Get(h, "usercmd.RetDetailInfo", "FansNum", info()) == 1 && (int)Get(h, "LocalDataManager", "FansNum") == 1;
+            }));
             Assert.Equal(h.Id(), Get(h, "usercmd.RetDetailInfo", "Id", info()));
             Assert.Equal(Get(h, "LocalDataManager", "PlayerAccount"), Get(h, "usercmd.RetDetailInfo", "Account", info()));
         }
