@@ -61,10 +61,6 @@ public class NewFriendItem : BaseUIItem
 
     public void SetInfo(RetGetForceFollow.ForceFollowUser data)
     {
-        if (nameLabel == null)
-        {
-            Awake();
-        }
         currData = data;
         DXLoad.instance.DownLoadTexture(!string.IsNullOrEmpty(data.PassIcon)?data.PassIcon:data.Icon.ToString(), (Texture2D tex) =>
         {

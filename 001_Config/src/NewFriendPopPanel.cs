@@ -106,8 +106,8 @@ public class NewFriendPopPanel : BasePanel
                 go.transform.localScale = Vector3.one;
                 go.transform.localPosition = vec;
                 go.SetActive(true);
-                // The panel's root is saved inactive, so the component's Awake waits until SetInfo;
-                // the item is hidden until SetInfo reveals it.
+                // The item is active while the component is added, so Unity runs the component's
+                // Awake now; it is then hidden until SetInfo reveals it.
                 NewFriendItem ni = go.AddComponent<NewFriendItem>();
                 itemList.Add(ni);
                 go.SetActive(false);

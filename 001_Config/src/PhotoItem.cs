@@ -27,10 +27,6 @@ public class PhotoItem : MonoBehaviour
 
     public void SetInfo(RetPhotoList.PhotoInfo info)
     {
-        if (Icon == null)
-        {
-            Awake();
-        }
         DXLoad.instance.DownLoadTexture(info.Thumb198, delegate(Texture2D tex)
         {
             Icon.mainTexture = tex;

@@ -18,10 +18,6 @@ public class PlayerLevelItem : MonoBehaviour
 
     public void SetInfo(int Level)
     {
-        if (!gameObject.activeInHierarchy)
-        {
-            Awake();
-        }
         LevelLable.text = Level.ToString();
         LevelIcon.mainTexture = ResManager.GetResouse<Texture2D>("Level" + Level);
         LevelBox.mainTexture = ResManager.GetResouse<Texture2D>("LevelBox" + ((Level - 1) / 10 + 1));

@@ -37,10 +37,6 @@ public class ZhanDuiFansItem : MonoBehaviour
 
     public void SetInfo(usercmd.RetFansList.FanUser user)
     {
-        if (NameItem == null)
-        {
-            Awake();
-        }
         curUser = user;
         NameItem.SetInfo(user.VipCard, user.VipLevel, user.Account, user.Icon, user.PassIcon);
         SignLable.text = string.IsNullOrEmpty(user.Sign) ? LanguageManager.GetLanguage(189) : user.Sign;

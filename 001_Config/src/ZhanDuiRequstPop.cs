@@ -48,10 +48,6 @@ public class ZhanDuiRequstItem : MonoBehaviour
 
     public void SetInfo(AskJoinCorpList.User user)
     {
-        if (NameItem == null)
-        {
-            Awake();
-        }
         CurUser = user;
         NameItem.SetInfo(user.VipCard, user.VipLevel, user.Account, user.Icon, user.PassIcon);
         Sex.spriteName = ResNameTool.GetSex((int)user.Sex);
