@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIRoot: the scaled root of the interface; enabled roots are listed.
+// Stand-in for NGUI's UIRoot: the scaled root of the interface (activeHeight pixels are two units high, the height the
+// orthographic UI camera of size 1 sees); enabled roots are listed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,6 +17,12 @@ public class UIRoot : MonoBehaviour
     public float pixelSizeAdjustment
     {
         get { return Screen.height > 0 ? (float)activeHeight / Screen.height : 1f; }
+    }
+
+    void Update()
+    {
+        float size = 2f / activeHeight;
+        transform.localScale = new Vector3(size, size, size);
     }
 
     void OnEnable()

@@ -62,15 +62,20 @@ public static class Program
         }
     }
 
-    // The scene: the named roots the code finds (blank placeholders; "UI Root" holds NGUI's UIRoot), and the
-    // camera object that holds Driver (the game adds CameraFollow to it, which drives its Camera).
+    // The scene: the named roots the code finds (blank placeholders; "UI Root" holds NGUI's UIRoot and its UI camera,
+    // orthographic of size 1 as NGUI makes it), and the camera object that holds Driver (the game adds CameraFollow to
+    // it, which drives its orthographic Camera).
     public static GameObject CreateScene()
     {
-        Engine.CreatePlaceholder("UI Root").AddComponent<UIRoot>();
+        GameObject root = Engine.CreatePlaceholder("UI Root");
+        root.AddComponent<UIRoot>();
+        Camera ui = root.transform.Find("Camera").gameObject.AddComponent<Camera>();
+        ui.orthographic = true;
+        ui.orthographicSize = 1f;
         Engine.CreatePlaceholder("BallRoot");
         Engine.CreatePlaceholder("Back");
         GameObject driverObject = new GameObject("Driver");
-        driverObject.AddComponent<Camera>();
+        driverObject.AddComponent<Camera>().orthographic = true;
         driverObject.AddComponent<Driver>();
         return driverObject;
     }
@@ -283,6 +288,7 @@ public static class Program
     }
 
     // Looks the path up among the objects that exist (Transform.Find would make a blank child on a placeholder).
+    // "Name#N" is the N-th child of that name (from 2; PathOf writes it so).
     private static GameObject Find(string path)
     {
         string[] names = path.Split('/');
@@ -290,12 +296,23 @@ public static class Program
         Transform found = root == null ? null : root.transform;
         for (int i = 1; i < names.Length && found != null; i++)
         {
+            string name = names[i];
+            int mark = name.LastIndexOf('#');
+            int nth;
+            if (mark > 0 && int.TryParse(name.Substring(mark + 1), out nth) && nth > 1)
+            {
+                name = name.Substring(0, mark);
+            }
+            else
+            {
+                nth = 1;
+            }
             Transform parent = found;
             found = null;
-            for (int c = 0; c < parent.childCount && found == null; c++)
+            for (int c = 0; c < parent.childCount && nth > 0; c++)
             {
                 Transform child = parent.GetChild(c);
-                if (child.name == names[i] && child.gameObject.activeInHierarchy)
+                if (child.name == name && --nth == 0 && child.gameObject.activeInHierarchy)
                 {
                     found = child;
                 }
@@ -304,9 +321,23 @@ public static class Program
         return found == null ? null : found.gameObject;
     }
 
+    // The path from a scene root; a child after the first of its name among its siblings is written "Name#N".
     private static string PathOf(GameObject go)
     {
-        return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+        Transform parent = go.transform.parent;
+        if (parent == null)
+        {
+            return go.name;
+        }
+        int nth = 1;
+        for (int c = 0; parent.GetChild(c) != go.transform; c++)
+        {
+            if (parent.GetChild(c).name == go.name)
+            {
+                nth++;
+            }
+        }
+        return PathOf(parent.gameObject) + "/" + go.name + (nth > 1 ? "#" + nth : string.Empty);
     }
 
     // Puts the finger at a screen point: UICamera's current and last touch, and the world point under it as seen by
@@ -377,6 +408,7 @@ public static class Program
         Console.WriteLine("[screen] panel " + (instance == null ? "-" : instance.GetType().GetField("CurUIPanel").GetValue(instance)) + ", pop-up " + (instance == null ? "-" : instance.GetType().GetField("CurUIPopPanel").GetValue(instance)));
         // The arena as the phone shows it: the main camera, which CameraFollow keeps on the player's own balls.
         Console.WriteLine("[screen] arena camera at " + driverObject.transform.position);
+        PrintBalls();
         Console.WriteLine("[screen] UI Root");
         GameObject root = GameObject.Find("/UI Root");
         if (root != null)
@@ -394,7 +426,8 @@ public static class Program
             if (hook != null && typeof(Delegate).IsAssignableFrom(hook.FieldType) ? hook.GetValue(c) != null
                 : c is MonoBehaviour && c.GetType().GetMethod("OnClick", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) != null)
             {
-                Console.WriteLine("[screen]   tap   " + path + " (" + c.GetType().Name + ")");
+                Console.WriteLine("[screen]   tap   " + path + " (" + c.GetType().Name + ")" + (c is UIToggle ? (((UIToggle)c).value ? ": on" : ": off")
+                    : c is UIPopupList ? ": " + Quote(((UIPopupList)c).value) : string.Empty));
             }
             else if (c is UIInput)
             {
@@ -412,6 +445,41 @@ public static class Program
                 PrintScreen(t.GetChild(i));
             }
         }
+    }
+
+    // The balls of the match (PlayerManager.BallDic) that the arena camera shows, nearest first: whose each is, where,
+    // and its radius (DrawCircle.Radius).
+    private static void PrintBalls()
+    {
+        Type manager = game == null ? null : game.GetType("PlayerManager");
+        object players = manager == null ? null : manager.GetProperty("instance").GetValue(null);
+        IDictionary balls = players == null ? null : (IDictionary)manager.GetField("BallDic").GetValue(players);
+        if (balls == null)
+        {
+            return;
+        }
+        Camera camera = driverObject.GetComponent<Camera>();
+        ulong self = (ulong)manager.GetField("SelfPlayerID").GetValue(players);
+        List<string> shown = new List<string>();
+        foreach (object ball in balls.Values.Cast<object>().OrderBy(b => ((Vector2)((Component)b).transform.position - (Vector2)camera.transform.position).sqrMagnitude))
+        {
+            Vector3 at = ((Component)ball).transform.position;
+            Vector3 view = camera.WorldToViewportPoint(at);
+            if (!((Component)ball).gameObject.activeInHierarchy || view.x < 0 || view.x > 1 || view.y < 0 || view.y > 1)
+            {
+                continue;
+            }
+            Type type = ball.GetType();
+            ulong owner = (ulong)type.GetField("PlayerID").GetValue(ball);
+            string kind = type.GetField("curControlType").GetValue(ball).ToString();
+            string whose = kind == "controlFood" ? "food" : kind == "controlStaticMove" ? "moving food" : kind == "controlProtect" ? "shield"
+                : owner == self ? "own" : "player " + Quote((string)type.GetField("PlayerName").GetValue(ball)) + " (" + owner + ")";
+            object circle = type.GetField("SelfDC").GetValue(ball);
+            shown.Add("[screen]   ball  " + whose + " at (" + at.x.ToString("F1") + ", " + at.y.ToString("F1") + "), radius "
+                + ((float)circle.GetType().GetField("Radius").GetValue(circle)).ToString("F2"));
+        }
+        Console.WriteLine("[screen] balls in view: " + shown.Count);
+        shown.ForEach(Console.WriteLine);
     }
 
     private static string Quote(string text)
