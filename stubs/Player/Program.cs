@@ -408,7 +408,10 @@ public static class Program
         Console.WriteLine("[screen] panel " + (instance == null ? "-" : instance.GetType().GetField("CurUIPanel").GetValue(instance)) + ", pop-up " + (instance == null ? "-" : instance.GetType().GetField("CurUIPopPanel").GetValue(instance)));
         // The arena as the phone shows it: the main camera, which CameraFollow keeps on the player's own balls.
         Console.WriteLine("[screen] arena camera at " + driverObject.transform.position);
-        PrintBalls();
+        if (instance != null)
+        {
+            PrintBalls();
+        }
         Console.WriteLine("[screen] UI Root");
         GameObject root = GameObject.Find("/UI Root");
         if (root != null)
@@ -447,14 +450,15 @@ public static class Program
         }
     }
 
-    // The balls of the match (PlayerManager.BallDic) that the arena camera shows, nearest first: whose each is, where,
-    // and its radius (DrawCircle.Radius).
+    // During a match (UICenter.CheckInGame), the balls (PlayerManager.BallDic) that the arena camera shows, nearest
+    // first: whose each is, where, and its radius (DrawCircle.Radius).
     private static void PrintBalls()
     {
-        Type manager = game == null ? null : game.GetType("PlayerManager");
-        object players = manager == null ? null : manager.GetProperty("instance").GetValue(null);
+        object center = Center();
+        Type manager = game.GetType("PlayerManager");
+        object players = manager.GetProperty("instance").GetValue(null);
         IDictionary balls = players == null ? null : (IDictionary)manager.GetField("BallDic").GetValue(players);
-        if (balls == null)
+        if (balls == null || !(bool)center.GetType().GetMethod("CheckInGame").Invoke(center, null))
         {
             return;
         }
