@@ -400,8 +400,9 @@ public static class Program
         UICamera.Notify(go, "OnPress", false);
     }
 
-    // The current panel and pop-up, the arena camera's position, then each active object under "UI Root" that takes a tap (a component with an
-    // OnClick method; a listener only with its onClick hooked) or input (UIInput), and each active label.
+    // The current panel and pop-up, the arena camera's position and the balls in its view, then each active object under "UI Root" that takes
+    // a tap (a component with an OnClick method; a listener only with its onClick hooked; a toggle with its state, a drop-down with its value)
+    // or input (UIInput), and each active label.
     private static void PrintScreen()
     {
         object instance = Center();
