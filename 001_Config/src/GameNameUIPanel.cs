@@ -45,36 +45,36 @@ public class GameNameUIPanel : BaseGameNameUIPanel
                     }
 				};
 
-                DragCameraObj = r.ObjectList[30];
+                DragCameraObj = r.ObjectList[41];
 
-                FloorRankGO = r.ObjectList[31];
+                FloorRankGO = r.ObjectList[42];
 
-                r.ObjectList[31].AddComponent<MyUIButtonListener>().onClick = (go) =>
+                r.ObjectList[42].AddComponent<MyUIButtonListener>().onClick = (go) =>
                 { FloorRankClick(); };
 
                 AccmulationPanel = r.Get<UIPanel>(32);
 
-                GameModelGO = r.ObjectList[33];
+                GameModelGO = r.ObjectList[43];
 
                 //模式选择列表 开始按钮
-                r.ObjectList[34].AddComponent<MyUIButtonListener>().onClick = (go) =>
+                r.ObjectList[44].AddComponent<MyUIButtonListener>().onClick = (go) =>
                 { StartGame();  GameModelGO.SetActive(false); };
                 //模式选择列表 邀请按钮
-                r.ObjectList[35].AddComponent<MyUIButtonListener>().onClick = (go) =>
+                r.ObjectList[45].AddComponent<MyUIButtonListener>().onClick = (go) =>
                 { Invide();  GameModelGO.SetActive(false); };
                 //模式选择列表 排位按钮
-                r.ObjectList[36].AddComponent<MyUIButtonListener>().onClick = (go) =>
+                r.ObjectList[46].AddComponent<MyUIButtonListener>().onClick = (go) =>
                 { FlashPanel(); GameModelGO.SetActive(false); };
                 //模式选择列表 创建房间按钮
-                r.ObjectList[37].AddComponent<MyUIButtonListener>().onClick = (go) =>
+                r.ObjectList[47].AddComponent<MyUIButtonListener>().onClick = (go) =>
                 { CreateRoomClick(); GameModelGO.SetActive(false); };
                 //模式选择列表 选取服务器按钮
-                r.ObjectList[38].AddComponent<MyUIButtonListener>().onClick = (go) =>
+                r.ObjectList[48].AddComponent<MyUIButtonListener>().onClick = (go) =>
                 {
                     UICenter.instance.OpenPopPanel(UIPopPanelType.ServerListPopPanel);
                 };
                 //模式选择列表 关闭按钮
-                r.ObjectList[39].AddComponent<MyUIButtonListener>().onClick = (go) =>
+                r.ObjectList[49].AddComponent<MyUIButtonListener>().onClick = (go) =>
                 {
                     GameModelGO.SetActive(false);
                 };

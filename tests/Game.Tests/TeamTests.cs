@@ -111,8 +111,12 @@ public class TeamTests
             ulong a = h.Id();
             gs.Room.AutoTick = false;
 
-            // A makes a team (the lobby's Invite) and invites B from InvidingPanel.
-            Harness.Call(Updater(h), "ReqCreateTeam", new object[] { null });
+            // A makes a team by the lobby's taps (Start opens the mode list, then its Invite) and invites B from
+            // InvidingPanel.
+            IList parts = (IList)Harness.Get(((Component)h.Static("GameNameUIPanel", "instance")).GetComponent(h.GameType("UIReference")), "ObjectList");
+            ((GameObject)parts[3]).SendMessage("OnClick");
+            Assert.True(((GameObject)parts[45]).activeInHierarchy);
+            ((GameObject)parts[45]).SendMessage("OnClick");
             Assert.True(h.StepFor(() => Harness.Get(h.Center, "CurUIPopPanel").ToString() == "InvidedPanel"));
             Harness.Call(Updater(h), "ReqTeamInvite", new List<ulong> { b.Id }, 0u);
             RetTeamInvite invite = b.Read<RetTeamInvite>(NetCmd.MSG_TEAM_INVITE);
