@@ -1,9 +1,11 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 // Shop (J27), chests (J28), VIP (J29) and recharge (J30) on the running program against the server stand-in, driven
@@ -51,6 +53,90 @@ public class ShopTests
             Assert.Equal(0u, h.Code("RetUnloadWidget", 1011));
             Refresh(h);
             Assert.Equal(1, Harness.Get(((IDictionary)Harness.Get(data, "MyWidgetDic"))[1011], "State"));
+        }
+    }
+
+    // A part of a shipped view (its UIReference list), and a tap on it.
+    private static GameObject Part(Harness h, object owner, int index)
+    {
+        GameObject go = owner as GameObject ?? ((Component)owner).gameObject;
+        return (GameObject)((IList)Harness.Get(go.GetComponent(h.GameType("UIReference")), "ObjectList"))[index];
+    }
+
+    private static void Tap(GameObject go)
+    {
+        go.SendMessage("OnClick");
+    }
+
+    // The shop panel's rows now shown (ShopItem), by their ShopConfig id.
+    private static IDictionary<int, Component> Rows(object shop)
+    {
+        return ((IList)Harness.Get(shop, "ItemList")).Cast<Component>().Where(i => i.gameObject.activeSelf)
+            .ToDictionary(i => (int)Harness.Get(Harness.Get(i, "curconfig"), "Id"));
+    }
+
+    // The exceptions the engine logs from now on (a message that threw), as Unity's log callback hears them.
+    private static List<string> Exceptions()
+    {
+        var errors = new List<string>();
+        Application.RegisterLogCallback((text, stack, type) =>
+        {
+            if (type == LogType.Exception)
+            {
+                lock (errors) { errors.Add(text + "\n" + stack); }
+            }
+        });
+        return errors;
+    }
+
+    [Fact]
+    public void ShopScreen_TabsListTheirItems_OneBoughtAndUsedByItsButtons_OneTooDearRefusedWithItsMessage()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // The lobby's Shop button; each skin tab (named after the EquipType it lists) lists ShopConfig's two rows.
+            Tap(Part(h, h.Static("GameNameUIPanel", "instance"), 7));
+            object shop = null;
+            Assert.True(h.StepFor(() => (shop = h.Static("ShopUIPanel", "instance")) != null && Harness.Get(shop, "curShopList") != null
+                && Harness.Get(h.Static("UINetData", "Instance"), "ChestsInfo") != null));
+            List<string> errors = Exceptions();
+            foreach ((int tab, int[] ids) in new[] { (13, new[] { 2011, 2021 }), (14, new[] { 3011, 3021 }), (15, new[] { 4011, 4021 }), (13, new[] { 2011, 2021 }) })
+            {
+                Tap(Part(h, shop, tab));
+                Assert.True(h.StepFor(() => Rows(shop).Keys.OrderBy(k => k).SequenceEqual(ids)), "tab " + Part(h, shop, tab).name);
+            }
+
+            // The green skin (300 gold): its row opens the tips, whose button buys it, then uses it.
+            UILabel gold = Part(h, shop, 2).GetComponent<UILabel>();
+            Assert.Equal("1000", gold.text);
+            Tap(Rows(shop)[2011].gameObject);
+            GameObject button = Part(h, Harness.Get(shop, "BuyTips"), 0);
+            Tap(button);
+            Assert.True(h.StepFor(() => gold.text == "700" && Rows(shop).Count == 2)); // the list is shown again
+            Tap(Rows(shop)[2011].gameObject);
+            Tap(button);
+            Assert.True(h.StepFor(() => gs.PurseOf(h.Id()).Items.TryGetValue(2011, out var worn) && worn.State == 2));
+            Assert.Equal(new[] { usercmd.NetCmd.MSG_BUY_WIDGET, usercmd.NetCmd.MSG_USE_WIDGET },
+                gs.Commands.Where(c => c.Cmd == usercmd.NetCmd.MSG_BUY_WIDGET || c.Cmd == usercmd.NetCmd.MSG_USE_WIDGET).Select(c => c.Cmd));
+
+            // The gold skin (5000): refused before any request, with ErrMsgConfig's message for money short.
+            Tap(Rows(shop)[2021].gameObject);
+            Tap(button);
+            h.StepUntil(() => false, 30);
+            Assert.Single(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_BUY_WIDGET);
+            string shortMoney = (string)h.GameType("LanguageManager").GetMethod("GetLanguage").Invoke(null, new object[] { "Err22", new object[0] });
+            System.Type pop = h.GameType("PopMessageUIItem");
+            Assert.Contains(((IEnumerable)Harness.Get(null, "Items", pop)).Cast<object>().Concat(((IEnumerable)Harness.Get(null, "OldItems", pop)).Cast<object>()),
+                m => ((UILabel)Harness.Get(m, "Text")).text == shortMoney);
+
+            // The shells tab: one ShopShellItem for each shell kind of its first tab (ids 60xx).
+            Tap(Part(h, shop, 1));
+            IList shells = (IList)Harness.Get(Harness.Get(shop, "ShellPageUI"), "ShellList");
+            Assert.True(h.StepFor(() => shells.Count == 2));
+            Assert.Equal(new[] { 601, 602 }, shells.Cast<object>().Select(s => (int)Harness.Get(s, "curHID")));
+            h.StepUntil(() => false, 30);
+            Assert.Empty(errors);
         }
     }
 

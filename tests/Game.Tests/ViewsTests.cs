@@ -70,7 +70,8 @@ public class ViewsTests
             object player = msg("RetRoomMatchList+RoomMatchData", new object[] { "Id", friend.Id, "Account", friend.Name, "Rank", 1 });
             IList players = (IList)System.Activator.CreateInstance(typeof(List<>).MakeGenericType(player.GetType()));
             players.Add(player);
-            // Of the shipped ShopConfig: a ball (1011), a shell (7011, with no source items) and a box (8001).
+            // Of the shipped ShopConfig: a ball (1011), a shell (7011, with no source items), a box (8001), a skin (2011)
+            // and a pearl (7021, the source of shell 6111).
             (string, System.Action)[] panels =
             {
                 // Pushes and replies, handed to the handlers that show them.
@@ -111,6 +112,9 @@ public class ViewsTests
                 ("InvidingCorpPanel", show("InvidingCorpPanel", new object[] { h.GameEnum("InvidingCorpPanel+ListType", "FollowAndNoCorpToCreate") })),
                 ("EquipInfoTips", () => Run(h.Static("EquipInfoTips", "instance"), "Show", 1011)),
                 ("ShopNormalTips", show("ShopNormalTips", new object[] { 7011 })),
+                ("ShopNormalTips", show("ShopNormalTips", new object[] { 2011 })),
+                ("ShopShellTips", show("ShopNormalTips", new object[] { 7021 })),
+                ("RewardGuangHuanPop", show("RewardGuangHuanPop", new object[] { 2011 })),
                 ("ShopBoxUnLockPop", show("ShopBoxUnLockPop", new object[0])),
                 ("ChestsTeamBox", () => Run(h.Static("ChestsTeamBox", "instance"), "Show", friend.Name, 8001, null)),
                 ("RewardShengYiPop", show("RewardShengYiPop", new object[] { 7011 })),
