@@ -141,6 +141,46 @@ public class ShopTests
     }
 
     [Fact]
+    public void ChestsOpen_PetsListed_TheBoxesTabListsTheMerchantsChests_OneBoughtByItsButton()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // The slots opened (10 lollipops earned by sharing), then the lobby's Shop button.
+            gs.PurseOf(h.Id()).HEMoney = 10;
+            Assert.Equal(0u, h.Code("HttpReqUnLockNewBox"));
+            Harness.Call(h.Static("UINetData", "Instance"), "OnChsetsInfo", h.Ask("HttpReqNewBoxList")[0]);
+            Tap(Part(h, h.Static("GameNameUIPanel", "instance"), 7));
+            object shop = null;
+            Assert.True(h.StepFor(() => (shop = h.Static("ShopUIPanel", "instance")) != null && Harness.Get(shop, "curShopList") != null));
+
+            // The skins tab (the shop opened on its boxes tab), whose pets tab lists its two rows now that the chests are open.
+            Tap(Part(h, shop, 0));
+            Tap(Part(h, shop, 16));
+            Assert.True(h.StepFor(() => Rows(shop).Keys.OrderBy(k => k).SequenceEqual(new[] { 11011, 11021 })));
+
+            // The boxes tab: the merchant's chest and treasure chest of VIPConfig's row for shop level 1.
+            List<string> errors = Exceptions();
+            Tap(Part(h, shop, 17));
+            object page = null;
+            Assert.True(h.StepFor(() => (page = h.Static("ShopBoxUIPage", "Instance")) != null && Harness.Get(page, "ZhenMerchant") != null && Harness.Get(Harness.Get(page, "NormalMerchant"), "progress") != null));
+            object merchant = Harness.Get(page, "NormalMerchant");
+            Assert.Equal(new[] { 8001, 8002 }, new[] { merchant, Harness.Get(page, "ZhenMerchant") }.Select(m => (int)Harness.Get(m, "id")));
+
+            // The merchant's chest, then the buy button of the pop it opens: bought for 50 lollipops.
+            Tap(((Component)merchant).gameObject);
+            object open = null;
+            Assert.True(h.StepFor(() => h.Static("ChestsResultPanel", "Instance") is object panel && (open = Harness.Get(panel, "mChestsOpenPanel")) != null && Harness.Get(open, "BInfo") != null));
+            h.StepUntil(() => false, 10);
+            Tap((GameObject)Harness.Get(open, "BuyBtnObj"));
+            Assert.True(h.StepFor(() => gs.PurseOf(h.Id()).EMoney == GameServers.StartEMoney - 50));
+            Assert.Single(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_BUY_SBOX);
+            h.StepUntil(() => false, 60);
+            Assert.Empty(errors);
+        }
+    }
+
+    [Fact]
     public void Recharge_OrderMadeAndEndsUnpaidWithTheTip_PaidWhenTheTestSetsTheOrderPaid()
     {
         using (Harness h = Harness.Lobby())
