@@ -83,7 +83,7 @@ public class StartTests
     }
 
     [Fact]
-    public void TextChecks_AcceptGoodInputAndRejectBadWithItsMessage()
+    public void TextChecks_AcceptGoodInputAndRejectBadWithItsMessage_WhichHidesWhenItsTweenEnds()
     {
         using (Harness h = new Harness())
         {
@@ -110,6 +110,12 @@ public class StartTests
             Assert.Equal("Wrong password.", password("player1", "player1"));
             Assert.Equal("Wrong password.", password("player", "abc 123"));
             Assert.Equal(6, ui.GetMethod("GetStringCharLength").Invoke(null, new object[] { "ab一二" }));
+
+            // The message stays on screen while its tween plays (PopItem's view), then hides.
+            GameObject pop = ((Component)shown[shown.Count - 1]).gameObject;
+            h.StepUntil(() => false, 120);
+            Assert.True(pop.activeInHierarchy);
+            Assert.True(h.StepUntil(() => !pop.activeSelf, 120));
         }
     }
 }
