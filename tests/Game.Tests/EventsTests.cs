@@ -5,7 +5,7 @@ using System.Reflection;
 using GameServer;
 using Xunit;
 
-// Daily sign-in (J32), red bags (J33), notices and marquee (J34), recall (J35), surveys (J36), reports and feedback (J38) and deep links (J40) on the running program against the server
+// WeChat rewards (J31), daily sign-in (J32), red bags (J33), notices and marquee (J34), recall (J35), surveys (J36), reports and feedback (J38) and deep links (J40) on the running program against the server
 // stand-in, driven through the panels' static entry points and the NetworkUpdater requests their buttons make.
 public class EventsTests
 {
@@ -46,7 +46,9 @@ public class EventsTests
             Func<object> info = () => h.Static("SigninPopUIPanel", "curInfo");
 
             // RightButtonPanel's sign-in button: the month asked for, the calendar opened.
-            panel.GetMethod("Show").Invoke(null, null);
+            Assert.True(h.StepFor(() => h.Static("RightButtonPanel", "instance") != null));
+            object buttons = h.Static("RightButtonPanel", "instance");
+            Harness.Call(buttons, "OnClickHandler", Harness.Get(buttons, "SiginBtn"));
             Assert.True(h.StepFor(() => info() != null && h.Static("SigninPopUIPanel", "instance") != null));
             Assert.Equal(6, h.Static("SigninPopUIPanel", "LeakNum"));
             Assert.Equal(0, h.Static("SigninPopUIPanel", "SigninNum"));
@@ -81,6 +83,41 @@ public class EventsTests
             Assert.True(h.StepFor(() => (bool)Harness.Get(info(), "Day7Award")));
             Assert.Equal((uint)Refused, h.Code("RecvSReward", today.Month, 7));
             Assert.Equal((uint)Refused, h.Code("RecvSReward", today.Month, 14));
+        }
+    }
+
+    [Fact]
+    public void WeixinReward_BothTabsShow_WrongCodeRefused_ThePlayersCodeRewarded()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong id = h.Id();
+            object data = h.Static("UINetData", "Instance");
+            Assert.True(h.StepFor(() => Harness.Get(data, "WeixinRewardOpen") != null && Harness.Get(data, "WeixinRewardCheck") != null));
+
+            // RightButtonPanel's lollipop button: GetBBTPopPanel shows both WeChat tabs (GameConfig's switches).
+            object buttons = h.Static("RightButtonPanel", "instance");
+            Harness.Call(buttons, "OnClickHandler", Harness.Get(buttons, "bbtBtn"));
+            object bbt = h.Static("GetBBTPopPanel", "Instant");
+            Assert.True(((UnityEngine.Component)Harness.Get(bbt, "Tab_2")).gameObject.activeInHierarchy);
+            Assert.True(((UnityEngine.Component)Harness.Get(bbt, "Tab_3")).gameObject.activeInHierarchy);
+
+            // The first tab's get button opens the code box: a wrong code is refused, the player's code rewarded.
+            object tab = ((UnityEngine.GameObject)Harness.Get(bbt, "Content_2")).GetComponent(h.GameType("WeixinRewardPopPanel"));
+            Harness.Call(tab, "OpenGetAwardHandler", new object[] { null });
+            object box = h.Static("WeixinRewardtankuangPopPanel", "instance");
+            UIInput code = (UIInput)Harness.Get(box, "codeInput");
+            IList shown = (IList)h.Static("PopMessageUIItem", "Items");
+            int before = gs.EMoney(id);
+            code.value = "12345";
+            Harness.Call(box, "GetAwardHandler", new object[] { null });
+            Assert.True(h.StepFor(() => shown.Count > 0));
+            Assert.Equal("Wrong verification code.", ((UILabel)Harness.Get(shown[shown.Count - 1], "Text")).text);
+            code.value = gs.WeixinCode(id);
+            Harness.Call(box, "GetAwardHandler", new object[] { null });
+            Assert.True(h.StepFor(() => (bool)Harness.Call(data, "CheckWeixinReward", 1)));
+            Assert.Equal(before + 10, gs.EMoney(id));
         }
     }
 
