@@ -30,7 +30,9 @@ public class RelationPanel : BaseUIPanel
             r.ObjectList[1].AddComponent<MyUIButtonListener>().onClick = (go) => { ShowTab(RelationButton.ButtonType.Attention); };
             r.ObjectList[2].AddComponent<MyUIButtonListener>().onClick = (go) => { ShowTab(RelationButton.ButtonType.Fans); };
             r.ObjectList[3].AddComponent<MyUIButtonListener>().onClick = (go) => { ShowTab(RelationButton.ButtonType.Enemy); };
-            r.ObjectList[4].AddComponent<RelationHeiMingDanBtn>();
+            GameObject heiMingDanBtn = r.ObjectList[4];
+            heiMingDanBtn.AddComponent<RelationHeiMingDanBtn>();
+            heiMingDanBtn.SetActive(false);
             SearchInput = r.ObjectList[5].GetComponent<UIInput>();
             r.ObjectList[6].AddComponent<MyUIButtonListener>().onClick = (go) => { Redraw(); };
             grid = r.ObjectList[7].transform;
@@ -45,6 +47,7 @@ public class RelationPanel : BaseUIPanel
                 paixuBtn.SetPaiXuType(curType);
                 paixuBtn.gameObject.SetActive(true);
             };
+            r.ObjectList[12].AddComponent<MyUIButtonListener>().onClick = (go) => { heiMingDanBtn.SetActive(true); };
         }
     }
 

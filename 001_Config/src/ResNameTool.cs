@@ -1,6 +1,5 @@
 // Maps player values to the sprite names and texts the lists show. Sprite names follow the
-// "Sex_<n>" pattern the danmu list uses; values whose names the tree does not show are passed on
-// as plain text.
+// "Sex_<n>" pattern the danmu list uses; texts are language rows.
 public static class ResNameTool
 {
     public static string GetSex(long sex)
@@ -14,9 +13,10 @@ public static class ResNameTool
         return "State_" + state;
     }
 
+    // The word of an online state (0 offline, OnlineState.Online, OnlineState.Invite): row "GameState<n>".
     public static string GetGameStateStr(long state)
     {
-        return state.ToString();
+        return LanguageManager.GetLanguage("GameState" + state);
     }
 
     // The follow-state sprite of a relation type (FollowType values).
@@ -42,19 +42,22 @@ public static class ResNameTool
         return ((usercmd.MFollowType)type).ToString();
     }
 
+    // Why a player is suggested (InterestType): row "Interest<n>"; the city's is a format for its TypeValue.
     public static string GetInsterestSign(long type)
     {
-        return type.ToString();
+        return LanguageManager.GetLanguage("Interest" + type);
     }
 
+    // A custom room's type (its Model, a RoomType) and privacy (0 open, 1 by invitation, 2 with a password), in the
+    // texts CreateRoomPopUI lists them with.
     public static string GetCreateRoomType(long type)
     {
-        return type.ToString();
+        return LanguageManager.GetLanguage(new int[] { 4001, 4002, 4042 }[type]);
     }
 
     public static string GetCreateRoomPri(long priv)
     {
-        return priv.ToString();
+        return LanguageManager.GetLanguage(new int[] { 4279, 4280, 4281 }[priv]);
     }
 
     // The player's own position text, or else the city or country of the packed location.

@@ -528,12 +528,16 @@ namespace GameServer
                         Location = StandingOf(other.Id).Location, RelType = (int)FollowType(self, other)
                     });
                 case NetCmd.MSG_INTEREST:
-                    // Players this one may like to follow: those who follow it or its follows, most fans first.
+                    // Players this one may like to follow: those who follow it or its follows, most fans first; one
+                    // whose reported position is near this one's is of the city type (MINE_CITY), its value the km.
                     var interest = new RetInterestList();
+                    Profile here = ProfileOf(self.Id);
+                    Func<Account, bool> sameCity = a => here.Located && ProfileOf(a.Id).Located && Km(here, ProfileOf(a.Id)) <= NearKm;
                     interest.Players.AddRange(accounts.Values.Where(a => a != self && !self.Follows.Contains(a.Id) && (self.Fans.Contains(a.Id) || a.Fans.Overlaps(self.Follows) || a.Follows.Overlaps(self.Follows)))
                         .OrderByDescending(a => a.Fans.Count).Take(NearPage).Select(a => new RetInterestList.InterestUser
                         {
-                            Id = a.Id, Account = a.Name, Fans = a.Fans.Count, Follows = a.Follows.Count, Level = (int)StandingOf(a.Id).Level, Icon = ProfileOf(a.Id).Icon, PassIcon = ProfileOf(a.Id).PassIcon
+                            Id = a.Id, Account = a.Name, Fans = a.Fans.Count, Follows = a.Follows.Count, Level = (int)StandingOf(a.Id).Level, Icon = ProfileOf(a.Id).Icon, PassIcon = ProfileOf(a.Id).PassIcon,
+                            Type = sameCity(a) ? (uint)InterestType.MINE_CITY : 0, TypeValue = sameCity(a) ? (int)Math.Round(Km(here, ProfileOf(a.Id))) : 0
                         }));
                     return Reply(interest);
             }
@@ -739,9 +743,10 @@ namespace GameServer
             return mine && yours ? 4u : mine ? 2u : yours ? 3u : 1u;
         }
 
-        static RelationUser Relation(Account me, Account you)
+        // With the other's online state: 1 (OnlineState.Online) while on the team server, else 0.
+        RelationUser Relation(Account me, Account you)
         {
-            return new RelationUser { Id = you.Id, Account = you.Name, Level = 1, RelType = FollowType(me, you) };
+            return new RelationUser { Id = you.Id, Account = you.Name, Level = 1, RelType = FollowType(me, you), State = Team.Online(you.Id) ? 1u : 0u };
         }
 
         // A leave message by its "mid" (a corps message, kept elsewhere, is not found here).

@@ -100,6 +100,14 @@ public class ShopTests
             gs.PurseOf(h.Id()).VipExp = 300;
             info = Harness.Get(h.Ask("HttpReqVipInfo")[0], "Info");
             Assert.Equal(new object[] { 3u, 0u }, new[] { Harness.Get(info, "VipLevel"), Harness.Get(info, "VipExp") });
+
+            // The shop's VIP tab with no card: the no-card display, and none of the card holder's buttons.
+            Harness.Call(h.Center, "ChangePanel", h.GameEnum("UIPanelType", "ShopUIPanel"));
+            Harness.Call(h.Static("ShopUIPanel", "instance"), "VipTapClick", new object[] { null });
+            object vip = null;
+            Assert.True(h.StepFor(() => (vip = h.Static("VIPInfoUIPanel", "Instance")) != null && ((UnityEngine.GameObject)Harness.Get(vip, "DisPlayObj")).activeSelf));
+            IList parts = (IList)Harness.Get(((UnityEngine.Component)vip).GetComponent(h.GameType("UIReference")), "ObjectList");
+            Assert.DoesNotContain(new[] { 6, 8, 15, 16 }, i => ((UnityEngine.GameObject)parts[i]).activeInHierarchy);
         }
 
         // The client's lookup over the shipped table (levels 1-5, maxexp 100 per level number).

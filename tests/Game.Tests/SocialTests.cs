@@ -62,6 +62,87 @@ public class SocialTests
         }
     }
 
+    // A panel's UIReference parts.
+    private static IList Parts(Harness h, object panel)
+    {
+        return (IList)Harness.Get(((UnityEngine.Component)panel).GetComponent(h.GameType("UIReference")), "ObjectList");
+    }
+
+    private static void Tap(IList parts, int index)
+    {
+        ((UnityEngine.GameObject)parts[index]).SendMessage("OnClick");
+    }
+
+    [Fact]
+    public void Relation_RowsShowTheStateWord_BlackListMenuOpensEachTime_ItsTabListsTheBlocked()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            GameServers.Account b = gs.DeviceAccount("b's phone"), c = gs.DeviceAccount("c's phone");
+            Assert.Equal(0u, h.Code("HttpAddFollow", b.Id, 0));
+            Assert.Equal(0u, h.Code("AddBanList", c.Id));
+
+            // The lobby's Relation button: B's row tells B's state in a word.
+            Harness.Call(h.Static("BaseGameNameUIPanel", "instance"), "Relation", new object[] { null });
+            object panel = null;
+            Func<IEnumerable<object>> rows = () => ((IEnumerable)Harness.Get(panel, "items")).Cast<UnityEngine.Component>().Where(r => r.gameObject.activeSelf);
+            Assert.True(h.StepFor(() => (panel = h.Static("RelationPanel", "Instance")) != null && rows().Count() == 1));
+            Assert.Equal("Offline", ((UILabel)Harness.Get(rows().Single(), "gameStateLabel")).text);
+
+            // The panel's menu button opens the black-list menu each time; the black list's tab lists C.
+            IList parts = Parts(h, panel);
+            UnityEngine.GameObject menu = (UnityEngine.GameObject)parts[4];
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.False(menu.activeSelf);
+                Tap(parts, 12);
+                Assert.True(menu.activeSelf);
+                Tap(Parts(h, menu.GetComponent(h.GameType("RelationHeiMingDanBtn"))), 0);
+            }
+            Assert.True(h.StepFor(() => rows().Select(r => (ulong)Harness.Get(r, "ID")).SequenceEqual(new[] { c.Id })));
+        }
+    }
+
+    [Fact]
+    public void FindFriends_FoundCardShownOnlyForASearch_InterestRowsTellTheirReasonWithItsValue()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // B and C follow A; B is about 1 km from A, C far away.
+            ulong a = h.Id();
+            GameServers.Account b = gs.DeviceAccount("b's phone"), c = gs.DeviceAccount("c's phone");
+            gs.Follow(b.Id, a);
+            gs.Follow(c.Id, a);
+            foreach ((ulong id, double lat) in new[] { (a, 30.2741), (b.Id, 30.2841), (c.Id, 39.9) })
+            {
+                gs.ProfileOf(id).Lat = lat;
+                gs.ProfileOf(id).Lon = 120.1551;
+                gs.ProfileOf(id).Located = true;
+            }
+
+            // The search page: the tools, and no found card until a search finds B.
+            object type = h.GameEnum("UIPopPanelType", "FindFriendsPopPanel");
+            Harness.Call(h.Center, "OpenPopPanel", type);
+            object pop = ((IDictionary)Harness.Get(h.Center, "PopPanelDic"))[type];
+            IList parts = Parts(h, pop);
+            Func<int, bool> shown = i => ((UnityEngine.GameObject)parts[i]).activeInHierarchy;
+            Assert.Equal(new[] { true, false, false }, new[] { shown(8), shown(12), shown(17) });
+            ((UIInput)Harness.Get(pop, "AccountInput")).value = b.Name;
+            Harness.Call(pop, "OnInputOver");
+            Assert.True(h.StepFor(() => shown(12)));
+            Assert.Equal(new[] { false, true }, new[] { shown(8), shown(17) });
+
+            // The interest page: B's reason is the city's with its distance, C's the plain one.
+            Harness.Call(pop, "Page3Click", new object[] { null });
+            IList items = (IList)Harness.Get(((UnityEngine.GameObject)parts[28]).GetComponent(h.GameType("FindFriendInterestPanel")), "interestItemList");
+            Func<string[]> reasons = () => items.Cast<UnityEngine.Component>().Where(r => r.gameObject.activeSelf).Select(r => ((UILabel)Harness.Get(r, "SignLabel")).text).OrderBy(t => t).ToArray();
+            Assert.True(h.StepFor(() => reasons().Length == 2));
+            Assert.Equal(new[] { "In your city, 1 km away", "You may know this player" }, reasons());
+        }
+    }
+
     [Fact]
     public void LeaveMessage_PostedOnAPage_IsListedForThatPage()
     {
