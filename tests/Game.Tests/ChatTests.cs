@@ -74,6 +74,32 @@ public class ChatTests
         }
     }
 
+    [Fact]
+    public void SystemHelper_AdviceEntryOpensAdviceUIPanel()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            Assert.True(h.StepFor(() => Synced(h)));
+            h.GameType("GameCenterPanel").GetMethod("Show").Invoke(null, null);
+            Harness.Call(h.Static("GameCenterPanel", "Instance"), "SetCurTable", 1);
+            Assert.True(h.StepFor(() => h.Static("ChatWindowPanel", "instance") != null));
+
+            // The system helper's contact (what its contact item's tap does), then the advice tab (ChatSystemHelper's
+            // part 2): its entry opens the advice form.
+            Harness.Call(ChatData(h), "SetCurContact", h.GameEnum("chatspace.ChatType", "System"), string.Empty, 0ul, null);
+            h.GameType("ChatWindowPanel").GetMethod("Refresh").Invoke(null, null);
+            object helper = h.Static("ChatSystemHelper", "Instance");
+            IList parts = (IList)Harness.Get(((UnityEngine.Component)helper).GetComponent(h.GameType("UIReference")), "ObjectList");
+            ((UnityEngine.GameObject)parts[2]).SendMessage("OnClick");
+            IList items = (IList)Harness.Get(helper, "SystemHelperItems");
+            ((UnityEngine.Component)items.Cast<object>().Single()).SendMessage("OnClick");
+            object advice = h.Static("AdviceUIPanel", "Instance");
+            Assert.True(advice != null && ((UnityEngine.Component)advice).gameObject.activeSelf);
+            Assert.Equal(2, Harness.Get(advice, "mType"));
+        }
+    }
+
     // A (the client) makes a group with B, who is away, and writes in it as ChatWindowPanel.RealSend does: the message
     // waits under its key until the server's copy marks it sent; B, logging in on the phone, gets the group and the
     // message from the sync.

@@ -221,7 +221,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void EndOfRoom_GameResultRankWithTheServedScores()
+    public void EndOfRoom_GameResultRankWithTheServedScores_ItsShareTextFromShareConfig()
     {
         using (Match m = new Match())
         {
@@ -236,6 +236,11 @@ public class MatchTests
             Assert.Equal(2u, (uint)m.Result(1, "Rank"));
             Assert.Equal(RoomServer.StartScore / 100, (ulong)m.Result(1, "Wight"));
             Assert.True((bool)m.Result(1, "isPlayer"));
+
+            // Its share button: ShareConfig's ranking text handed to the share pop.
+            Harness.Call(((IDictionary)Harness.Get(m.H.Center, "PanelDic"))[m.H.GameEnum("UIPanelType", "GameResultRank")], "ShareGame");
+            Assert.Equal("ShareUIPanel", m.Pop);
+            Assert.Equal("I just made the ranking in a match. Come and beat me!", Harness.Get(m.Static("ShareTool", "Instance"), "shareContent"));
         }
     }
 
