@@ -132,6 +132,7 @@ public class ReconnectBoxPanel : BasePanel
             {
                 //重连失败 退出房间
                 NetworkUpdater.OnLostConnect();
+                Hide();
             }
         }
 
