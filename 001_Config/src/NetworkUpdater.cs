@@ -651,6 +651,7 @@ public class NetworkUpdater : MonoBehaviour
         };
 
         //tcp
+        NetManager.instance.listenClose(ReconnectBoxPanel.Show);
         var tcpMessageData = NetManager.instance.getTcpMessageData;
         tcpMessageData.RegHandle<usercmd.MsgLoginResult>(usercmd.NetCmd.MSG_LOGIN_RESULT, OnMsgLoginResult);
         tcpMessageData.RegHandle<usercmd.MsgTop>(usercmd.NetCmd.MSG_TOP, OnMsgTop);                             //top10
@@ -829,6 +830,7 @@ public class NetworkUpdater : MonoBehaviour
             }
 
             PlayerManager.instance.ReadyGameOK();
+            ReconnectBoxPanel.Hide();
 
             NetManager.instance.LoginOk = true;
             instance.StopAllCoroutines();

@@ -163,6 +163,15 @@ namespace GameServer
             }
         }
 
+        // A dropped line: the room closes the player's connection; its place and key stay for a login again.
+        public void Drop(ulong id)
+        {
+            lock (sync)
+            {
+                players[id].Socket.Shutdown(SocketShutdown.Both);
+            }
+        }
+
         private void Reset()
         {
             players.Clear();

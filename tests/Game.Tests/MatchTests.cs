@@ -317,6 +317,31 @@ public class MatchTests
     }
 
     [Fact]
+    public void RoomConnectionDropped_ReconnectBoxLogsInAgain_OrLeavesWhenTheRoomIsGone()
+    {
+        using (Match m = new Match())
+        {
+            Func<bool> shown = () => (bool)m.Static("ReconnectBoxPanel", "isShowed");
+            object ball = ((IList)m.Of("SelfPlayerBalls"))[0];
+            m.Room.Drop((ulong)m.Of("SelfPlayerID"));
+            Assert.True(m.Wait(shown));
+
+            // After its 3 s the box connects again and logs in with the key it had; the login result hides it.
+            Assert.True(m.Wait(() => !shown(), 10));
+            Assert.Equal(2, m.Room.Received.Count(c => c == usercmd.NetCmd.MSG_LOGIN));
+            Assert.Single(m.H.GameServers.Commands, c => c.Cmd == usercmd.NetCmd.MSG_INTO_F_ROOM);
+            Assert.True(m.Wait(() => m.Panel == "PlayerInGame" && m.SelfBalls == 1 && m.Balls == 2 + RoomServer.FoodCount));
+            Assert.Equal(ball, ((IList)m.Of("SelfPlayerBalls"))[0]);
+
+            // With the room server gone, the box gives up after its 15 s of trying: back to the lobby.
+            m.Room.Dispose();
+            Assert.True(m.Wait(shown));
+            Assert.True(m.Wait(() => m.Panel == "GameName", 25));
+            Assert.False(shown());
+        }
+    }
+
+    [Fact]
     public void HeartbeatAndFeed_AnsweredByTheRoom()
     {
         using (Match m = new Match(0, 3000))
