@@ -705,6 +705,7 @@ namespace GameServer
                     foreach (ulong id in b.Members)
                     {
                         RetIntoFRoom seat = Room.Admit(id, accounts[id].Name, 0);
+                        accounts[id].Newbie = false;
                         lock (inBattleRoom) { inBattleRoom[id] = b; }
                         Team.Push(id, NetCmd.MSG_TEAM_START_GAME, new RetStartGame { Address = seat.Addr, Key = seat.Key });
                     }

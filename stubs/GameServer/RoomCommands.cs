@@ -125,6 +125,10 @@ namespace GameServer
                 // The room's other player is a player of the game too: it can be followed and loved.
                 accounts[RoomServer.BotId] = new Account { Id = RoomServer.BotId, Name = "Bot", Newbie = false };
             }
+            if (model != 2)
+            {
+                self.Newbie = false; // a player in its first room (not watching) is no newbie at its next login
+            }
             return Reply(Room.Admit(self.Id, self.Name, model, model == 2 ? watched : 0));
         }
 

@@ -526,6 +526,7 @@ namespace GameServer
             foreach (ulong m in all)
             {
                 RetIntoFRoom seat = Room.Admit(m, accounts[m].Name, 0);
+                accounts[m].Newbie = false;
                 Team.Push(m, NetCmd.MSG_TEAM_START_GAME, new RetStartGame { Address = seat.Addr, Key = seat.Key });
                 if (!mates.ContainsKey(m))
                 {

@@ -12,7 +12,8 @@ using UnityEngine;
 public static class Program
 {
     // Options: --root DIR (engine root folder, kept between runs; default under the local app data folder),
-    //          --seconds N (end after N seconds of game time).
+    //          --seconds N (end after N seconds of game time),
+    //          --servers (use the servers already running on this machine, the server program, instead of starting them).
     public static int Main(string[] args)
     {
         AppDomain.CurrentDomain.AssemblyLoad += (sender, e) =>
@@ -80,15 +81,20 @@ public static class Program
     {
         string root = null;
         double seconds = -1;
-        for (int i = 0; i + 1 < args.Length; i++)
+        bool running = false;
+        for (int i = 0; i < args.Length; i++)
         {
-            if (args[i] == "--root")
+            if (args[i] == "--root" && i + 1 < args.Length)
             {
                 root = args[++i];
             }
-            else if (args[i] == "--seconds")
+            else if (args[i] == "--seconds" && i + 1 < args.Length)
             {
                 seconds = double.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture);
+            }
+            else if (args[i] == "--servers")
+            {
+                running = true;
             }
         }
         if (root == null)
@@ -99,13 +105,21 @@ public static class Program
         root = Path.GetFullPath(root);
 
         GameServer.Server server = new GameServer.Server();
-        GameServer.ResourceRoutes res = new GameServer.ResourceRoutes(server, Path.Combine(AppContext.BaseDirectory, "res"));
-        server.Start();
-        Driver.RES_URL_List = new List<string> { res.Url };
-        Console.WriteLine("[player] root " + root + ", resource server " + res.Url);
         GameServer.GameServers gameServers = new GameServer.GameServers();
-        gameServers.Start();
-        Console.WriteLine("[player] game servers on port " + GameServer.GameServers.Port + ", team server " + gameServers.Team.Address);
+        if (running)
+        {
+            Driver.RES_URL_List = new List<string> { "http://127.0.0.1:" + GameServer.Program.ResourcePort + GameServer.ResourceRoutes.Prefix };
+            Console.WriteLine("[player] root " + root + ", the running servers' resource server " + Driver.RES_URL_List[0]);
+        }
+        else
+        {
+            GameServer.ResourceRoutes res = new GameServer.ResourceRoutes(server, Path.Combine(AppContext.BaseDirectory, "res"));
+            server.Start();
+            Driver.RES_URL_List = new List<string> { res.Url };
+            Console.WriteLine("[player] root " + root + ", resource server " + res.Url);
+            gameServers.Start();
+            Console.WriteLine("[player] game servers on port " + GameServer.GameServers.Port + ", team server " + gameServers.Team.Address);
+        }
 
         Engine.Reset(root);
         GameObject driverObject = CreateScene();

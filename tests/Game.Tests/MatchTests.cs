@@ -178,6 +178,11 @@ public class MatchTests
             Assert.True(((IDictionary)m.Of("PlayerDic")).Contains(RoomServer.BotId));
             m.Steps(1);
             Assert.True(m.Wait(() => m.Balls == 2 + RoomServer.FoodCount)); // and the bot and the foods
+
+            // The account's first room ends its newbie days: the next login says so (PlayerHandle keeps it).
+            Assert.True((bool)m.Static("LocalDataManager", "NetFirstGame"));
+            m.H.Login(string.Empty, string.Empty, "OnRecordIDAndAccount");
+            Assert.False((bool)m.Static("LocalDataManager", "NetFirstGame"));
         }
     }
 
