@@ -451,6 +451,11 @@ namespace GameServer
             }
             p.Name = string.IsNullOrEmpty(msg.name) ? seat.Name : msg.name;
             p.Socket = socket;
+            // The others in the room and its spectators are told of the player before its balls reach them.
+            foreach (Player other in players.Values.Concat(watchers).Where(x => x != p))
+            {
+                Send(other, NetCmd.MSG_ADD_PLAYER, new MsgAddPlayer { player = Seen(p) });
+            }
             MsgLoginResult result = ViewOf(p);
             result.LifeNum = p.Lives;
             p.Known = new HashSet<uint>(balls.Keys);

@@ -139,6 +139,8 @@ public class TeamTests
                 MsgLoginResult result = Phone.Read<MsgLoginResult>(room.GetStream(), NetCmd.MSG_LOGIN_RESULT);
                 Assert.True(result.ok);
                 Assert.Contains(a, result.others.Select(o => o.id));
+                // A's room is told of B (its balls would find no player otherwise).
+                Assert.True(h.StepFor(() => ((IDictionary)Harness.Get(h.Static("PlayerManager", "instance"), "PlayerDic")).Contains(b.Id)));
             }
             Assert.True(gs.Room.CheckConnect(a).NeedConn && gs.Room.CheckConnect(b.Id).NeedConn);
         }
