@@ -46,7 +46,9 @@ public class EventsTests
             Func<object> info = () => h.Static("SigninPopUIPanel", "curInfo");
 
             // RightButtonPanel's sign-in button: the month asked for, the calendar opened.
-            panel.GetMethod("Show").Invoke(null, null);
+            Assert.True(h.StepFor(() => h.Static("RightButtonPanel", "instance") != null));
+            object right = h.Static("RightButtonPanel", "instance");
+            Harness.Call(right, "OnClickHandler", Harness.Get(right, "SiginBtn"));
             Assert.True(h.StepFor(() => info() != null && h.Static("SigninPopUIPanel", "instance") != null));
             Assert.Equal(6, h.Static("SigninPopUIPanel", "LeakNum"));
             Assert.Equal(0, h.Static("SigninPopUIPanel", "SigninNum"));
