@@ -217,7 +217,8 @@ public static class Program
   drag PATH DX DY       a press, a drag by DX, DY pixels (over 10 frames) and a release on the object at PATH
   key NAME SECONDS      holds the key KeyCode.NAME (UpArrow, DownArrow, LeftArrow, RightArrow, W, Space, ...)
   wait SECONDS          runs that much game time
-  screen                prints the current panel and pop-up, the arena camera, what takes a tap or input, and the labels";
+  screen                prints the current panel and pop-up, the arena camera, what takes a tap or input, and the labels
+  native METHOD TEXT    the phone's answer: METHOD(TEXT) to the scene object whose component has METHOD (UnitySendMessage)";
 
     // Carries out one line of standard input; a line it cannot read prints the commands.
     private static void Command(string line)
@@ -273,6 +274,13 @@ public static class Program
         else if (words[0] == "screen" && words.Length == 1)
         {
             PrintScreen();
+        }
+        else if (words[0] == "native" && words.Length > 1)
+        {
+            if (!Engine.UnitySendMessage(words[1], string.Join(" ", words, 2, words.Length - 2)))
+            {
+                Console.WriteLine("[player] no active object has a component with the method " + words[1]);
+            }
         }
         else
         {

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's player loop: the scene, the frame order, coroutines, Invoke and deferred Destroy.
+// Stand-in for the Unity engine's player loop: the scene, the frame order, coroutines, Invoke and deferred Destroy;
+// and the phone's messages to the scene (UnitySendMessage).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -128,6 +129,24 @@ namespace UnityEngine
         public static void Key(KeyCode key, bool held)
         {
             Input.Hold(key, held);
+        }
+
+        // The phone's answer, as the Java side's UnityPlayer.UnitySendMessage gives it: SendMessage(method, message)
+        // to the first active scene object whose component has that method; false when none has.
+        public static bool UnitySendMessage(string methodName, string message)
+        {
+            foreach (GameObject root in Roots())
+            {
+                foreach (Transform t in root.transform.Walk())
+                {
+                    if (t.gameObject.activeInHierarchy && t.gameObject.components.Exists(c => c is MonoBehaviour mb && !mb.destroyed && mb.HasMethod(methodName)))
+                    {
+                        t.gameObject.SendMessage(methodName, message);
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         public static GameObject CreatePlaceholder(string name)
