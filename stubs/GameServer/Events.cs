@@ -328,8 +328,9 @@ namespace GameServer
             switch (cmd)
             {
                 case NetCmd.MSG_RET_CHECK_REDENVELOPE:
+                    // RightButtonPanel's red-bag button: bags not taken yet, or one to send today (to the player's fans).
                     var mine = redBags.Where(b => b.To == self.Id && b.State < 2).ToList();
-                    return Reply(new RetCheckRedEnvelope { HaveEnv = mine.Count > 0, UNum = mine.Count(b => b.State == 0) });
+                    return Reply(new RetCheckRedEnvelope { HaveEnv = mine.Count > 0 || canSend && self.Fans.Count > 0, UNum = mine.Count(b => b.State == 0) });
                 case NetCmd.MSG_RET_REDENVELOPE_LIST:
                     var list = new RetRedEnvelopeList { CanSendEnv = canSend, OpenNum = (uint)taken };
                     foreach (RedBag b in redBags.Where(b => b.To == self.Id))

@@ -95,6 +95,8 @@ public class EventsTests
             ulong sender = h.Id();
             GameServers.Account fan = Other(h, "fan-device");
             gs.Follow(fan.Id, sender);
+            // RightButtonPanel's red-bag button, the way to the send page: a bag to send today.
+            Assert.True((bool)Harness.Get(h.Ask("RedRetCheckRedEnvelope")[0], "HaveEnv"));
 
             // RedBagSendPage.RealSend with a text message; one a day.
             string text = (string)h.GameType("chatspace.ChatUtils").GetMethod("WriteAudioString").Invoke(null, new object[] { "Happy new year", 0, 0f });
