@@ -98,9 +98,21 @@ public class EventsTests
             // RightButtonPanel's red-bag button, the way to the send page: a bag to send today.
             Assert.True((bool)Harness.Get(h.Ask("RedRetCheckRedEnvelope")[0], "HaveEnv"));
 
-            // RedBagSendPage.RealSend with a text message; one a day.
-            string text = (string)h.GameType("chatspace.ChatUtils").GetMethod("WriteAudioString").Invoke(null, new object[] { "Happy new year", 0, 0f });
-            Assert.Equal(0u, h.Code("RedSendRedEnvelope", text));
+            // The button's RedBagMainPopUIPanel, its send page's voice tab: a recording started and stopped, the phone's
+            // RecordOver with the file it wrote, then Send: the voice uploaded, its address sent to the fans; one a day.
+            Click(h.GameType("RedBagMainPopUIPanel"), null, "Show", h.Ask("RedRetRedEnvelopeList")[0]);
+            object page = h.Static("RedBagSendPage", "instance");
+            Harness.Call(page, "RecordClick");
+            Harness.Call(page, "StartRecordHandler", new object[] { null });
+            Harness.Call(page, "StartRecordHandler", new object[] { null });
+            string recording = (string)h.Static("DXLoad", "AudioPath") + "/audio_" + sender + ".amr";
+            System.IO.File.WriteAllBytes(recording, new byte[] { 35, 33, 65, 77, 82, 10, 1, 2, 3 });
+            Harness.Call(h.Static("NetworkUpdater", "instance"), "RecordOver", recording + "|3");
+            page.GetType().GetMethod("Send", Type.EmptyTypes).Invoke(page, null);
+            Assert.True(h.StepFor(() => gs.Commands.Any(c => c.Cmd == usercmd.NetCmd.MSG_SEND_REDENVELOPE)));
+            string text = gs.Commands.Single(c => c.Cmd == usercmd.NetCmd.MSG_SEND_REDENVELOPE).Args["text"];
+            Assert.StartsWith("audience/" + sender + "/", text);
+            Assert.Contains("[audio]=", text);
             Assert.Equal((uint)Refused, h.Code("RedSendRedEnvelope", text));
 
             // The fan logs in: RightButtonPanel's check, the list it shows, scratch open, take.
