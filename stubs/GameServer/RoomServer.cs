@@ -399,14 +399,25 @@ namespace GameServer
             return new MsgBall { id = b.Id, own = b.Own, type = b.Type, x = b.X, y = b.Y, score = b.Score, color = b.Id % 255 };
         }
 
+        // A player's ball, new or back from a death, starts still: it moves once the player steers it.
         private void Spawn(Player p)
         {
             p.Alive = true;
+            p.Power = 0;
             p.BornTick = ticks;
             p.MaxScore = SpawnScore / 100;
             if (!BallsOf(p.Id).Any())
             {
                 NewBall(p.Id, 1, SpawnX, SpawnY, SpawnScore);
+            }
+        }
+
+        // A newcomer is told to those already in the room (players and spectators), before its balls reach them.
+        private void Announce(Player newcomer)
+        {
+            foreach (Player m in players.Values.Concat(watchers).Where(x => x != newcomer).ToList())
+            {
+                Send(m, NetCmd.MSG_ADD_PLAYER, new MsgAddPlayer { player = Seen(newcomer) });
             }
         }
 
@@ -442,7 +453,8 @@ namespace GameServer
                 return;
             }
             Player p;
-            if (!players.TryGetValue(seat.Id, out p))
+            bool newcomer = !players.TryGetValue(seat.Id, out p);
+            if (newcomer)
             {
                 p = seat;
                 p.JoinTick = ticks;
@@ -451,6 +463,10 @@ namespace GameServer
             }
             p.Name = string.IsNullOrEmpty(msg.name) ? seat.Name : msg.name;
             p.Socket = socket;
+            if (newcomer)
+            {
+                Announce(p);
+            }
             MsgLoginResult result = ViewOf(p);
             result.LifeNum = p.Lives;
             p.Known = new HashSet<uint>(balls.Keys);

@@ -43,6 +43,7 @@ namespace GameServer
                 Player p = new Player { Id = id, Name = name, JoinTick = ticks };
                 players[id] = p;
                 Spawn(p);
+                Announce(p);
             }
         }
 

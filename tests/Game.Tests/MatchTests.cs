@@ -217,6 +217,50 @@ public class MatchTests
             m.Steps(1, usercmd.NetCmd.MSG_RELIFE);
             Assert.True(m.Wait(() => m.SelfBalls == 1));
             Assert.Equal("PlayerInGame", m.Panel);
+
+            // The ball back starts still, though the last move was to the right: it stays at the spawn.
+            m.Steps(5);
+            Engine.Frames(10);
+            Assert.Equal(RoomServer.SpawnX / 100f, m.Position(0).x, 2);
+        }
+    }
+
+    [Fact]
+    public void SecondPlayerJoins_AnnouncedToTheFirst_ItsBallDrawn()
+    {
+        using (Match m = new Match())
+        {
+            var errors = new List<string>();
+            Application.RegisterLogCallback((text, stack, type) =>
+            {
+                if (type == LogType.Exception)
+                {
+                    lock (errors) { errors.Add(text + "\n" + stack); }
+                }
+            });
+            try
+            {
+                // B's phone joins the room (its own seat and key): it sees the program's player, and the program is
+                // told of B before B's ball reaches it, which it then draws.
+                GameServers.Account b = m.H.GameServers.DeviceAccount("b's phone");
+                usercmd.RetIntoFRoom seat = m.Room.Admit(b.Id, b.Name, 0);
+                using (System.Net.Sockets.TcpClient room = new System.Net.Sockets.TcpClient("127.0.0.1", m.Room.Port))
+                {
+                    room.ReceiveTimeout = 10000;
+                    TeamTests.Phone.Write(room.GetStream(), usercmd.NetCmd.MSG_LOGIN, new usercmd.MsgLogin { key = seat.Key, name = "B" });
+                    usercmd.MsgLoginResult result = TeamTests.Phone.Read<usercmd.MsgLoginResult>(room.GetStream(), usercmd.NetCmd.MSG_LOGIN_RESULT);
+                    Assert.Contains(m.H.Id(), result.others.Select(o => o.id));
+                    m.Steps(1);
+                    uint ball = m.Room.BallIds(b.Id).Single();
+                    Assert.True(m.Wait(() => ((IDictionary)m.Of("BallDic")).Contains(ball)));
+                    Assert.Equal("B", Harness.Get(((IDictionary)m.Of("PlayerDic"))[b.Id], "Name"));
+                }
+            }
+            finally
+            {
+                Application.RegisterLogCallback(null);
+            }
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
     }
 

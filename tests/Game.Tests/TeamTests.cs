@@ -14,8 +14,9 @@ using Xunit;
 // B is a phone of raw wire clients of the stand-in's HTTP, team and room servers.
 public class TeamTests
 {
-    // B's phone: logged in by device over HTTP, then on the team server with its session key.
-    private sealed class Phone : IDisposable
+    // B's phone: logged in by device over HTTP, then on the team server with its session key (other tests' second
+    // player too).
+    internal sealed class Phone : IDisposable
     {
         private readonly TcpClient team = new TcpClient();
         public readonly ulong Id;
