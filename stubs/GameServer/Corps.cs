@@ -704,7 +704,7 @@ namespace GameServer
                     battles.Remove(b);
                     foreach (ulong id in b.Members)
                     {
-                        RetIntoFRoom seat = Room.Admit(id, accounts[id].Name, 0);
+                        RetIntoFRoom seat = Room.Admit(id, accounts[id].Name, 0, 0, b.Members);
                         lock (inBattleRoom) { inBattleRoom[id] = b; }
                         Team.Push(id, NetCmd.MSG_TEAM_START_GAME, new RetStartGame { Address = seat.Addr, Key = seat.Key });
                     }

@@ -47,6 +47,7 @@ namespace GameServer
             public bool Alive;
             public bool Flash;
             public ulong Watching;              // a spectator (model 2): the player it watches
+            public List<ulong> Team = new List<ulong>(); // the players it came with as a team (a team or corps battle start)
             public int Power, Way, Kills, BornTick, JoinTick, Lives;
             public ulong MaxScore;
             public HashSet<uint> Known = new HashSet<uint>();
@@ -137,13 +138,13 @@ namespace GameServer
         }
 
         // MSG_INTO_F_ROOM: the room address and a key that MSG_LOGIN must bring; watched: the player a spectator
-        // (model 2) watches.
-        public RetIntoFRoom Admit(ulong id, string name, int model, ulong watched = 0)
+        // (model 2) watches; team: the players that come with it as a team (its end of room carries their ids).
+        public RetIntoFRoom Admit(ulong id, string name, int model, ulong watched = 0, IEnumerable<ulong> team = null)
         {
             string key = Guid.NewGuid().ToString("N");
             lock (sync)
             {
-                keys[key] = new Player { Id = id, Name = name, Flash = model == 5, Lives = model == 5 ? FlashLives : 0, Watching = watched };
+                keys[key] = new Player { Id = id, Name = name, Flash = model == 5, Lives = model == 5 ? FlashLives : 0, Watching = watched, Team = (team ?? new ulong[0]).ToList() };
             }
             return new RetIntoFRoom { Err = 0, Addr = Address, Key = key };
         }
@@ -353,6 +354,7 @@ namespace GameServer
             {
                 var end = new MsgEndRoom { UserSelf = ends.First(e => e.Id == p.Id) };
                 end.players.AddRange(ends);
+                end.TeamIdList.AddRange(p.Team);
                 Ending?.Invoke(p.Id, end);
                 int n;
                 finished.TryGetValue(p.Id, out n);

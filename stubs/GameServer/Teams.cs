@@ -508,13 +508,26 @@ namespace GameServer
             roomOf[player.Id] = r;
         }
 
+        // The players a player plays with as a team: its started team, or its team of a custom room in the team model.
+        IEnumerable<ulong> TeamIds(ulong id)
+        {
+            TeamUp t = TeamOf(id);
+            CustomRoom r = CustomRoomOf(id);
+            if (t != null && t.Started)
+            {
+                return t.Members;
+            }
+            return r == null || r.Data.Model != TeamModel ? new ulong[0] : r.Data.Teams.First(x => x.Mems.Any(m => m.UId == id)).Mems.Select(m => m.UId);
+        }
+
         // Whether a team or custom room started has a player with a place in the running room still.
         bool Running(bool started, IEnumerable<ulong> players)
         {
             return started && Room.Port != 0 && players.Any(m => Room.CheckConnect(m).NeedConn);
         }
 
-        // Each player gets a seat in the room (started with the first) and the address with its key; they become mates.
+        // Each player gets a seat in the room (started with the first), with its team (TeamIds), and the address with
+        // its key; they become mates.
         void StartTogether(IEnumerable<ulong> players)
         {
             if (Room.Port == 0)
@@ -525,7 +538,7 @@ namespace GameServer
             List<ulong> all = players.ToList();
             foreach (ulong m in all)
             {
-                RetIntoFRoom seat = Room.Admit(m, accounts[m].Name, 0);
+                RetIntoFRoom seat = Room.Admit(m, accounts[m].Name, 0, 0, TeamIds(m));
                 Team.Push(m, NetCmd.MSG_TEAM_START_GAME, new RetStartGame { Address = seat.Addr, Key = seat.Key });
                 if (!mates.ContainsKey(m))
                 {

@@ -146,6 +146,60 @@ public class TeamTests
     }
 
     [Fact]
+    public void TeamMatch_EachGetsATeamBox_TheTeamSpeedUpOpensBoth()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        using (Phone b = new Phone(gs, "b's phone"))
+        {
+            ulong a = h.Id();
+            gs.Room.AutoTick = false;
+            gs.ChestsOf(a).IsOpen = gs.ChestsOf(b.Id).IsOpen = true; // both have their box slots open
+
+            // A's team with B, started; B in the room by its phone.
+            Harness.Call(Updater(h), "ReqCreateTeam", new object[] { null });
+            Harness.Call(Updater(h), "ReqTeamInvite", new List<ulong> { b.Id }, 0u);
+            b.Read<RetTeamInvite>(NetCmd.MSG_TEAM_INVITE);
+            b.Send(NetCmd.MSG_TEAM_DO_INVITE, new ReqDoInvite { LeaderId = a, Options = 1 });
+            Assert.True(h.StepFor(() => gs.TeamOf(a).Members.Count == 2));
+            Harness.Call(Updater(h), "ReqStartTeamGame");
+            RetStartGame start = b.Read<RetStartGame>(NetCmd.MSG_TEAM_START_GAME);
+            Assert.True(h.StepFor(() => { System.Threading.Thread.Sleep(16); return h.CurrentPanel() == "PlayerInGame"; }, 10));
+            using (TcpClient room = new TcpClient("127.0.0.1", gs.Room.Port))
+            {
+                Phone.Write(room.GetStream(), NetCmd.MSG_LOGIN, new MsgLogin { key = start.Key, name = "B" });
+                Phone.Read<MsgLoginResult>(room.GetStream(), NetCmd.MSG_LOGIN_RESULT);
+
+                // The end of the room carries the team's ids: each gets a team box.
+                gs.Room.RoomSeconds = 1;
+                object pm = h.Static("PlayerManager", "instance");
+                Assert.True(h.StepFor(() => { gs.Room.Tick(); return Harness.Get(pm, "NBInfo") != null; }, 10));
+                Assert.Equal(new[] { a, b.Id }, (IEnumerable<ulong>)Harness.Get(Harness.Get(pm, "CurEndRoom"), "TeamIdList"));
+            }
+            Assert.Equal(2, gs.ChestsOf(b.Id).Slots[0].Type);
+            object list = h.Ask("HttpReqNewBoxList")[0];
+            Harness.Call(h.Static("UINetData", "Instance"), "OnChsetsInfo", list);
+            object slot = ((IList)Harness.Get(list, "Slots"))[0];
+            Assert.Equal(2, Harness.Get(slot, "Type"));
+
+            // A's box (ChestsUIItem's click): the panel lists both waiting, so it offers the team speed-up; its button
+            // pays for both (30 lollipops each, less ShopConfig's 80% team discount) and B's box opens too, B told.
+            Harness.Call(h.Static("UINetData", "Instance"), "OnRetShopList", h.Ask("RequestShopItemsInfo"));
+            h.GameType("ChestsResultPanel").GetMethod("Show", new[] { slot.GetType() }).Invoke(null, new[] { slot });
+            object panel = null;
+            Assert.True(h.StepFor(() => (panel = h.Static("ChestsOpenPanel", "Instance")) != null && Harness.Get(panel, "TeamBoxInfo") != null));
+            Assert.Equal(2, (int)Harness.Get(panel, "teamcount"));
+            Assert.True(((GameObject)Harness.Get(panel, "AccelerateTeamBtnObj")).activeSelf);
+            ((GameObject)Harness.Get(panel, "AccelerateTeamBtnObj")).SendMessage("OnClick");
+            Assert.True(h.StepFor(() => gs.ChestsOf(b.Id).Slots[0].Team.OpenedBy == a));
+            RetPushMsgCmd opened = b.Read<RetPushMsgCmd>(NetCmd.MSG_TEAM_PUSH_MSG);
+            Assert.Equal((uint)NetCmd.Pushmsg_OBoxMsg, opened.MsgType);
+            Assert.True(gs.ChestsOf(b.Id).Slots[0].Ready <= gs.Now);
+            Assert.Equal(GameServers.StartEMoney - 48, gs.EMoney(a));
+        }
+    }
+
+    [Fact]
     public void CustomRoomWithPassword_WrongRefusedRightAdmitted()
     {
         using (Harness h = Lobby())
