@@ -22,6 +22,7 @@ namespace GameServer
             public ulong Id, Leader;
             public string Name, Logo = string.Empty, Desc = string.Empty;
             public int ClassicLogo, Status, Cups;
+            public int Level;                    // a new corps' 0, one up for each corps battle it wins
             public readonly List<ulong> Members = new List<ulong>(); // in the order they joined
             public readonly HashSet<ulong> Fans = new HashSet<ulong>();
             public readonly List<CorpRoutine> Routines = new List<CorpRoutine>();
@@ -56,6 +57,7 @@ namespace GameServer
         readonly List<CorpAsk> corpAsks = new List<CorpAsk>();
         readonly List<CorpInvite> corpInvites = new List<CorpInvite>();
         readonly Dictionary<ulong, List<UserCorpTips.TipItem>> corpTips = new Dictionary<ulong, List<UserCorpTips.TipItem>>();
+        readonly Dictionary<ulong, int> corpTipsRead = new Dictionary<ulong, int>(); // a player's first tips it has read
         readonly Dictionary<ulong, ulong> routinesSeen = new Dictionary<ulong, ulong>();
         readonly List<Battle> battles = new List<Battle>();
         readonly List<Battle> waiting = new List<Battle>();
@@ -101,7 +103,7 @@ namespace GameServer
                 info.CorpName = c.Name;
                 info.CorpLogo = c.Logo;
                 info.CorpCLogo = (uint)c.ClassicLogo;
-                info.CorpLevel = 1;
+                info.CorpLevel = (uint)c.Level;
                 info.CorpMemType = c.Leader == info.Id ? (uint)MemType.eMemType_CREATOR : (uint)MemType.eMemType_NORMAL;
                 info.CorpStatus = (uint)c.Status;
             }
@@ -170,7 +172,7 @@ namespace GameServer
                         inviting.Inviting.Add(new InvitingItem
                         {
                             Account = accounts[i.From].Name, CorpId = c.Id, CorpName = c.Name, ClassicLogo = c.ClassicLogo, Logo = c.Logo, Desc = c.Desc,
-                            CupNum = c.Cups, FansNum = c.Fans.Count, InviteType = i.Type, Level = 1, Rank = RankOf(c)
+                            CupNum = c.Cups, FansNum = c.Fans.Count, InviteType = i.Type, Level = c.Level, Rank = RankOf(c)
                         });
                     }
                     return Reply(inviting);
@@ -383,7 +385,7 @@ namespace GameServer
                     if (corpTips.TryGetValue(self.Id, out kept))
                     {
                         tips.Tips.AddRange(kept);
-                        corpTips.Remove(self.Id);
+                        corpTipsRead[self.Id] = kept.Count;
                     }
                     return Reply(tips);
             }
@@ -481,7 +483,7 @@ namespace GameServer
             {
                 CorpId = c.Id, Name = c.Name, Logo = c.Logo, ClassicLogo = c.ClassicLogo, Desc = c.Desc, Leader = c.Leader, LeaderAcc = accounts[c.Leader].Name,
                 Status = c.Status, CupNum = (uint)c.Cups, MaxCups = c.Cups, TotalCups = c.Cups, FansNum = (uint)c.Fans.Count, MaxFans = (uint)c.Fans.Count,
-                IsFans = viewer != null && c.Fans.Contains(viewer.Id) ? 1u : 0u, MemCnt = c.Members.Count, MaxMemCnt = CorpMaxMembers, Level = 1, Grade = 1, MaxLevel = 1,
+                IsFans = viewer != null && c.Fans.Contains(viewer.Id) ? 1u : 0u, MemCnt = c.Members.Count, MaxMemCnt = CorpMaxMembers, Level = (uint)c.Level, Grade = 1, MaxLevel = c.Level,
                 MemType = viewer != null && c.Leader == viewer.Id ? (uint)MemType.eMemType_CREATOR : (uint)MemType.eMemType_NORMAL, Rank = RankOf(c)
             };
             info.CorpUser.AddRange(c.Members.Take(CorpFounders).Select(id => new CorpInfo.CorpUserNode { Id = id }));
@@ -541,6 +543,16 @@ namespace GameServer
             {
                 RoutineId = nextRoutine++, RoutineType = (uint)CorpRoutineType.WarInfo, SubType = (ulong)sub, Param = JsonSerializer.Serialize(param), StartTime = now, EndTime = now
             });
+        }
+
+        // A login: the tips the player has read are gone (each read shows them again until then).
+        void DropReadTips(ulong player)
+        {
+            int read;
+            if (corpTipsRead.Remove(player, out read))
+            {
+                corpTips[player].RemoveRange(0, read);
+            }
         }
 
         void Tip(ulong player, UserCorpTips.TipsType type, object param)
@@ -638,7 +650,7 @@ namespace GameServer
                         battle.Started = true;
                         waiting.Add(battle);
                         var ready = new RetStartBGame { LTime = BattleWait };
-                        ready.Corps.AddRange(waiting.Select(b => new RetStartBGame.CorpInfo { Id = b.Corp.Id, Name = b.Corp.Name, Logo = b.Corp.Logo, ClassicLogo = b.Corp.ClassicLogo, CupNum = b.Corp.Cups, Level = 1 }));
+                        ready.Corps.AddRange(waiting.Select(b => new RetStartBGame.CorpInfo { Id = b.Corp.Id, Name = b.Corp.Name, Logo = b.Corp.Logo, ClassicLogo = b.Corp.ClassicLogo, CupNum = b.Corp.Cups, Level = b.Corp.Level }));
                         foreach (ulong id in waiting.SelectMany(b => b.Members))
                         {
                             Team.Push(id, cmd, ready);
@@ -714,7 +726,7 @@ namespace GameServer
         }
 
         // End of room: the corps battle's result fields. The first end of a battle player scores all the battles of
-        // the room: their players' scores summed, the first corps wins cups, the others lose some.
+        // the room: their players' scores summed, the first corps wins cups and a level, the others lose some cups.
         void EndCorpsBattle(ulong id, MsgEndRoom end)
         {
             lock (inBattleRoom)
@@ -731,13 +743,14 @@ namespace GameServer
                     List<Battle> ranked = inBattleRoom.Values.Append(b).Distinct().Where(x => x.Result == null).OrderByDescending(score).ToList();
                     List<BLevelInfo.BattleNode> teams = ranked.Select(x => new BLevelInfo.BattleNode
                     {
-                        Id = x.Corp.Id, Name = x.Corp.Name, Logo = x.Corp.Logo, ClassicLogo = x.Corp.ClassicLogo, Level = 1, Scores = score(x)
+                        Id = x.Corp.Id, Name = x.Corp.Name, Logo = x.Corp.Logo, ClassicLogo = x.Corp.ClassicLogo, Level = x.Corp.Level, Scores = score(x)
                     }).ToList();
                     for (int i = 0; i < ranked.Count; i++)
                     {
                         Corp c = ranked[i].Corp;
                         var result = new MsgEndRoom.BLevelNode { OldCupNum = c.Cups };
                         c.Cups = i == 0 ? c.Cups + BattleCups : Math.Max(0, c.Cups - BattleCups / 2);
+                        c.Level += i == 0 ? 1 : 0;
                         result.CupNum = c.Cups;
                         result.Teams.AddRange(teams);
                         ranked[i].Result = result;

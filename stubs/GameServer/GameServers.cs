@@ -249,6 +249,7 @@ namespace GameServer
                 Team.Push(a.Id, NetCmd.MSG_TEAM_ERR, new RetErrorCmd { RetCode = NetCmd.MSG_ERROR_ERROR_OTHER_PLACE_LOGIN });
             }
             a.LoginDevice = Arg(args, "dev");
+            DropReadTips(a.Id);
             string key = Guid.NewGuid().ToString("N");
             sessions[key] = a;
             HttpResponse res = Reply(new RetLoginMsg { Id = a.Id, Account = a.Name, IsNewbie = a.Newbie, TimeNow = Now.ToUnixTimeSeconds(), Reward = SeasonReward(a.Id) });

@@ -70,7 +70,7 @@ namespace GameServer
                         .Where(g => g.Key.Members.Contains(self.Id) || g.Key.Fans.Contains(self.Id))
                         .OrderBy(g => shownCorps.Contains(g.Key.Id.ToString())).Take(WatchPairs).Select(g =>
                         {
-                            var c = new PlayCorpInfo { CorpId = g.Key.Id, Name = g.Key.Name, Logo = g.Key.Logo, ClassicLogo = g.Key.ClassicLogo, Level = 1, CupNum = g.Key.Cups, WNum = g.Sum(p => p.Watchers) };
+                            var c = new PlayCorpInfo { CorpId = g.Key.Id, Name = g.Key.Name, Logo = g.Key.Logo, ClassicLogo = g.Key.ClassicLogo, Level = g.Key.Level, CupNum = g.Key.Cups, WNum = g.Sum(p => p.Watchers) };
                             c.PlayerList.AddRange(g.Select(p => p.Id));
                             return c;
                         }));

@@ -108,6 +108,50 @@ public class CorpsTests
     }
 
     [Fact]
+    public void NewCorps_AtLevelZero_AskedToJoinFromItsPage_TheJoinTipInEachReadUntilTheNextLogin()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            TeamLoggedIn(h);
+            ulong self = h.Id();
+            // L founds Beta from the server side.
+            GameServers.Account l = gs.DeviceAccount("l's phone");
+            ulong cid = Served<CorpInfo>(gs.CorpsRequest(l.Id, NetCmd.MSG_CREATE_CORP, "n", "Beta", "logo", 0)).CorpId;
+            Served<RetErrorMsg>(gs.CorpsRequest(l.Id, NetCmd.MSG_UPDATE_CORP_LOGO, "cid", cid, "p", "", "logoid", 1000000));
+            List<ulong> founders = Enumerable.Range(1, GameServers.CorpFounders - 1).Select(i => gs.DeviceAccount("Beta founder " + i).Id).ToList();
+            Served<RetErrorMsg>(gs.CorpsRequest(l.Id, NetCmd.MSG_CORP_PRE_INVITE, "cid", cid, "uid", string.Join("|", founders)));
+            founders.ForEach(f => Served<RetErrorMsg>(gs.CorpsRequest(f, NetCmd.MSG_CORP_PRE_AGREE, "cid", cid, "agree", 1)));
+
+            // Its page (a card's corps button): a new corps is of level 0, whose page offers the request to join.
+            h.GameType("ZhanDuiMainPanel").GetMethod("Show").Invoke(null, new object[] { cid });
+            Func<object> shown = () => h.Static("ZhanDuiMainInfoPage", "curCorpInfo");
+            Assert.True(h.StepFor(() => shown() != null && (ulong)Harness.Get(shown(), "CorpId") == cid, 10));
+            Assert.Equal(0u, Harness.Get(shown(), "Level"));
+            object page = Harness.Get(h.Static("ZhanDuiMainInfoPage", "instance"), "InfoPage");
+            Assert.True(((GameObject)Harness.Get(page, "RequstJoinGO")).activeSelf);
+
+            // Its button and the message box's OK: L sees the request and accepts it.
+            Harness.Call(page, "RequstJoinBtn", new object[] { null });
+            Harness.Call(h.Static("MessageBoxUIPanel", "instance"), "OKClick");
+            Assert.True(h.StepFor(() => Served<AskJoinCorpUserCnt>(gs.CorpsRequest(l.Id, NetCmd.MSG_CORP_ASK_USER_NUM)).Num == 1, 10));
+            AskJoinCorpList.User ask = Served<AskJoinCorpList>(gs.CorpsRequest(l.Id, NetCmd.MSG_CORP_ASK_USER_PRE)).UserList.Single();
+            Assert.Equal(self, ask.Id);
+            Served<RetErrorMsg>(gs.CorpsRequest(l.Id, NetCmd.MSG_CORP_ASK_USER_OPT, "askid", ask.AskId, "agree", 1));
+            Assert.Equal(cid, gs.CorpOf(self).Id);
+
+            // The join's tip is in each read of the tips (the join's push and the page each read them), until the
+            // next login.
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal("ZhanduiPassJoin", Harness.Get(Items(h.Ask("GetUserCorpTips")[0], "Tips").Single(), "TipType").ToString());
+            }
+            h.Login("", "", "OnRecordIDAndAccount");
+            Assert.Empty(Items(h.Ask("GetUserCorpTips")[0], "Tips"));
+        }
+    }
+
+    [Fact]
     public void CorpsBattle_StartReachesTheReadyPanel_ThenTheResultScreensShowTheServedResult()
     {
         using (Harness h = Harness.Lobby())
@@ -161,6 +205,9 @@ public class CorpsTests
             Harness.Call(Harness.Get(null, "instance", result), "Next");
             Assert.NotNull(h.Static("GameResultCorpReward", "instance"));
             Assert.Equal(GameServers.BattleCups, gs.CorpOf(h.Id()).Cups);
+            // The battle won raises the corps' level (the other's stays).
+            Assert.Equal(1u, Harness.Get(h.Ask("GetCorpInfo", cid)[0], "Level"));
+            Assert.Equal(0u, Harness.Get(h.Ask("GetCorpInfo", other)[0], "Level"));
         }
     }
 
