@@ -100,7 +100,8 @@ namespace GameServer
                     return Reply(null);
                 default:
                     ulong.TryParse(Arg(args, "uid"), out to);
-                    return Reply(new WeekLoveInfo { LoveNum = Loves(to) + Room.LovesTo(to) });
+                    // A viewer's love is counted by its MSG_ADDLOVE; the room's love message only tells the audience.
+                    return Reply(new WeekLoveInfo { LoveNum = Loves(to) });
             }
         }
     }

@@ -168,6 +168,14 @@ public class WatchTests
             }
             Assert.True(g.Wait(() => at().y < RoomServer.SpawnY / 100f - 4f));
             Assert.Equal(RoomServer.SpawnX / 100f, at().x, 2);
+            // Three loves from the viewer's love button: A's week count of loves reads three (each counted once).
+            object danmu = g.H.Static("ViewDanMuPanel", "instance");
+            for (int i = 0; i < 3; i++)
+            {
+                Harness.Call(danmu, "OnPushAddLove");
+            }
+            Assert.True(g.Wait(() => g.Room.Received.Count(c => c == NetCmd.SER_LOVE) == 3));
+            Assert.Equal(3, Harness.Get(g.H.Ask("GetWeekLoveInfo", a.Id)[0], "LoveNum"));
             // The hot tab lists A with its spectator.
             object hot = ((IList)Harness.Get(g.H.Ask("RetWatchGetHotPlayers", 0ul, string.Empty)[0], "PlayerList")).Cast<object>().Single();
             Assert.Equal(1, (int)Harness.Get(hot, "WatchNum"));
