@@ -26,6 +26,7 @@ namespace GameServer
             public int GuardBar = StartGuardBars;
             public RetCheckSeason Reward;
             public readonly List<RetHonorList.HonorUser> Honors = new List<RetHonorList.HonorUser>();
+            public readonly List<uint> Frames = new List<uint>(); // the avatar frames it owns (HonorConfig Circle ids)
         }
 
         readonly Dictionary<ulong, Standing> standings = new Dictionary<ulong, Standing>();
@@ -131,7 +132,8 @@ namespace GameServer
         }
 
         // A season's end: each account's reward by the level reached (lollipops, and HonorConfig's medal and frame of
-        // that level where it has them), shown at the next login; the new season starts a level lower, on floor 1.
+        // that level where it has them; the frame becomes one of its own), shown at the next login; the new season
+        // starts a level lower, on floor 1.
         public void EndSeason()
         {
             lock (sync)
@@ -148,6 +150,10 @@ namespace GameServer
                         r.IconBox = honors.SelectSingleNode("Circle/x[@Id='" + s.Level + "']") == null ? 0 : r.OldLevel;
                         s.Honors.Add(new RetHonorList.HonorUser { Season = season, Level = s.Level, Scores = s.Stars, Medal = (uint)r.Medal, Rank = (uint)ranked.IndexOf(a) + 1 });
                         s.Medals += r.Medal > 0 ? 1u : 0;
+                        if (r.IconBox > 0 && !s.Frames.Contains((uint)r.IconBox))
+                        {
+                            s.Frames.Add((uint)r.IconBox);
+                        }
                         PurseOf(a.Id).EMoney += (uint)r.EMoney;
                         s.Reward = r;
                         s.Level = (uint)r.NewLevel;
@@ -182,7 +188,7 @@ namespace GameServer
             }
         }
 
-        // The player's card: level and stars, counters, floors and the season.
+        // The player's card: level and stars, counters, floors, the season and the frames owned.
         RetDetailInfo Progressed(RetDetailInfo card)
         {
             Standing s = StandingOf(card.Id);
@@ -196,6 +202,7 @@ namespace GameServer
             card.MaxFloor = s.MaxFloor;
             card.FState = s.FState;
             card.SeasonId = season;
+            card.IBoxList.AddRange(s.Frames);
             return card;
         }
 

@@ -284,7 +284,14 @@ namespace GameServer
                     mine.PassIcon = photo == null ? string.Empty : photo.Url;
                     return Reply(null);
                 case NetCmd.MSG_SET_ICON_BOX:
-                    uint.TryParse(Arg(args, "id"), out mine.IconBox);
+                    // A frame it owns, or none (0).
+                    uint box;
+                    uint.TryParse(Arg(args, "id"), out box);
+                    if (box != 0 && !StandingOf(self.Id).Frames.Contains(box))
+                    {
+                        return Error(NetCmd.MSG_ERROR_ERROR_WRONG_CODE);
+                    }
+                    mine.IconBox = box;
                     return Reply(null);
                 case NetCmd.MSG_UPDATE_LOCALDESC:
                     mine.Position = Arg(args, "desc");

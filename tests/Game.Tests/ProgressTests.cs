@@ -231,4 +231,32 @@ public class ProgressTests
             Assert.Equal(new uint[] { 1, 2, 3, 1 }, new[] { "Season", "Level", "Scores", "Rank" }.Select(f => (uint)Harness.Get(honor, f)).ToArray());
         }
     }
+
+    [Fact]
+    public void SeasonEnd_TheRewardsFrameOwned_WornFromTheFramePage()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // A frame not owned is refused; the season's end at level 1 gives HonorConfig's frame 1.
+            Assert.NotEqual(0u, h.Code("RetSetIconBox", 1));
+            gs.EndSeason();
+            Click(() => h.Login("", "", "OnRecordIDAndAccount"));
+            Harness.Call(h.Static("PlayerHandle", "Instance"), "SelfDetailInfo", h.Ask("HttpReqDetailInfoSelf"));
+            object self = Harness.Get(h.Static("UINetData", "Instance"), "SelfPlayerDetailInfo");
+            Assert.Equal(new uint[] { 1 }, (System.Collections.Generic.IEnumerable<uint>)Harness.Get(self, "IBoxList"));
+
+            // The head pop's frame tab: frame 1 (its item's click) is owned, with the wear button, which sets it.
+            h.GameType("ChangeHeadProp").GetMethod("Show").Invoke(null, new object[] { null });
+            Harness.Call(h.Static("ChangeHeadProp", "Instant"), "OnChangeHonorCircle", h.GameEnum("ChangeHeadButton+ButtonType", "ChangeHonorCircle"));
+            object page = h.Static("ChangeHonorCirclePage", "Instance");
+            Harness.Call(page, "SeeInfomation", 1);
+            GameObject wear = (GameObject)Harness.Get(page, "mLoadBtnObj");
+            Assert.True(wear.activeSelf);
+            Harness.Call(page, "OnLoadCircle", wear);
+            Assert.True(Wait(() => (uint)Harness.Get(self, "IconBox") == 1));
+            Assert.Equal("1", gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_SET_ICON_BOX).Args["id"]);
+            Assert.Equal(1u, Harness.Get(h.Ask("HttpReqDetailInfo", h.Id())[0], "IconBox"));
+        }
+    }
 }
