@@ -72,7 +72,7 @@ namespace GameServer
             lock (sync) { return corps.Values.FirstOrDefault(c => c.Members.Contains(player)); }
         }
 
-        // A corps command as another account's client sends it (keys and values in turn), for tests of two accounts.
+        // A command as another account's client sends it (keys and values in turn), for tests of two accounts.
         public HttpResponse CorpsRequest(ulong player, int cmd, params object[] keyValues)
         {
             var args = new Dictionary<string, string>();

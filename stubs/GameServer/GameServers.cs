@@ -183,6 +183,7 @@ namespace GameServer
                     if (other == self)
                     {
                         stat.FansAddNum = self.NewFans;
+                        stat.SnsMsg = Untold(self);
                     }
                     return Reply(stat);
                 case NetCmd.MSG_SNS_USER_INFO:

@@ -78,6 +78,7 @@ namespace GameServer
                         return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
                     }
                     loves[target] = Loves(target) + 1;
+                    Tell(target, NetCmd.Pushmsg_Love, self);
                     return Reply(null);
                 case NetCmd.MSG_REQ_CONNECT_CHECK:
                     return Reply(Room.CheckConnect(self.Id));

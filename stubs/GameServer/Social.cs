@@ -26,6 +26,8 @@ namespace GameServer
             public string Sign = string.Empty, PassIcon = string.Empty, Position = string.Empty, AudienceUrl = string.Empty;
             public uint Icon, IconBox, AudienceNum, AudienceTime;
             public int RepliesSeen; // the newest reply to its messages it has listed
+            public int UntoldLoves, UntoldMessages; // arrived while it was offline, not yet in its relation counters
+            public bool ForceFollowed; // it answered the suggested follows (NewFriendPopPanel)
             public double Lat, Lon;
             public bool Located, Radar;
             public DateTimeOffset Shaken = DateTimeOffset.MinValue;
@@ -60,6 +62,34 @@ namespace GameServer
                 }
                 return p;
             }
+        }
+
+        // A love or a leave message from another player: pushed to the player's team connection (the lobby's push
+        // items), or, while it is offline, kept for its next relation counters (SnsMsg).
+        void Tell(ulong to, int type, Account from)
+        {
+            PushCtype what = type == NetCmd.Pushmsg_Love ? PushCtype.Flower : PushCtype.LeaveMsg;
+            var push = new RetPushMsgCmd { MsgType = (uint)type, NComm = new RetPushMsgCmd.NewbieComm { CType = (long)what, Flowers = what == PushCtype.Flower ? 1 : 0, Name = from.Name } };
+            if (to != from.Id && !Team.Push(to, NetCmd.MSG_TEAM_PUSH_MSG, push))
+            {
+                if (what == PushCtype.Flower)
+                {
+                    ProfileOf(to).UntoldLoves++;
+                }
+                else
+                {
+                    ProfileOf(to).UntoldMessages++;
+                }
+            }
+        }
+
+        // The loves and leave messages a player's relation counters tell of (once).
+        RetRelationStat.SnsMsgNode Untold(Account self)
+        {
+            Profile p = ProfileOf(self.Id);
+            var untold = new RetRelationStat.SnsMsgNode { LoveNum = p.UntoldLoves, LeaveMsgNum = p.UntoldMessages };
+            p.UntoldLoves = p.UntoldMessages = 0;
+            return untold;
         }
 
         // The upload and download addresses (photos, voice) that ServerConfig names; the end of each room goes to
@@ -210,6 +240,7 @@ namespace GameServer
             card.ShowPos = Arg(filled, "pos") == "1"; // the "show my position" setting, with sex and age (MSG_RETFILLINFO)
             card.Sex = uint.TryParse(Arg(filled, "s"), out uint sex) ? sex : 0;
             card.Age = uint.TryParse(Arg(filled, "n"), out uint age) ? age : 0;
+            card.IsForceFollow = p.ForceFollowed ? 1u : 0u;
             card.NewIcon = p.PassIcon; // a photo set as icon (ChangeIconPopPage reads it back as NewIcon), passed at once
             card.OLState = Team.Online(other.Id) ? 1u : 0u; // 0: ENUM_OnlineState.SINGLE_OFFLINE
             card.Money = PurseOf(other.Id).Money;
@@ -462,7 +493,6 @@ namespace GameServer
                         RelationUser user = Relation(self, a);
                         user.Latitude = ProfileOf(a.Id).Lat;
                         user.Longitude = ProfileOf(a.Id).Lon;
-                        user.Sign = ProfileOf(a.Id).Sign;
                         return user;
                     }));
                     return Reply(nearList);
@@ -510,9 +540,19 @@ namespace GameServer
                     return Reply(other == null || !Team.Online(other.Id) ? new YaoJoinGame()
                         : team != null ? new YaoJoinGame { State = 4, LeaderId = team.Leader }
                         : new YaoJoinGame { State = Room.Port != 0 && Room.Playing.Any(p => p.Id == other.Id) ? 2 : 1 });
+                case NetCmd.MSG_GET_FORCE_FOLLOW:
+                    // The players a new player is offered to follow: those online it does not follow yet.
+                    var offered = new RetGetForceFollow();
+                    offered.Players.AddRange(accounts.Values.Where(a => a != self && !self.Follows.Contains(a.Id) && Team.Online(a.Id)).Select(a => new RetGetForceFollow.ForceFollowUser
+                    {
+                        Id = a.Id, Account = a.Name, Icon = ProfileOf(a.Id).Icon, PassIcon = ProfileOf(a.Id).PassIcon, Type = (int)FollowType(self, a)
+                    }));
+                    return Reply(offered);
                 case NetCmd.MSG_BATCH_ADD_FOLLOW:
+                    // The ids as the client joins them ('|'); type 1 is the suggested follows' answer.
+                    mine.ForceFollowed |= Arg(args, "type") == "1";
                     var batch = new BatchAddFollowRet();
-                    foreach (string u in Arg(args, "uids").Split(','))
+                    foreach (string u in Arg(args, "uids").Split('|'))
                     {
                         ulong id;
                         if (ulong.TryParse(u, out id) && accounts.ContainsKey(id))
@@ -658,6 +698,7 @@ namespace GameServer
                         return args.ContainsKey("cid") ? null : Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
                     }
                     messages.Add(new RecentMessage { MId = (nextMessage++).ToString(), UId = self.Id, Account = self.Name, ToId = other.Id, Text = Arg(args, "t"), Time = (uint)Now.ToUnixTimeSeconds(), CanStar = true });
+                    Tell(other.Id, NetCmd.Pushmsg_Message, self);
                     return Reply(null);
                 case NetCmd.MSG_REPLAY_MSG:
                     message = Message(args);
@@ -746,9 +787,9 @@ namespace GameServer
             return mine && yours ? 4u : mine ? 2u : yours ? 3u : 1u;
         }
 
-        static RelationUser Relation(Account me, Account you)
+        RelationUser Relation(Account me, Account you)
         {
-            return new RelationUser { Id = you.Id, Account = you.Name, Level = 1, RelType = FollowType(me, you) };
+            return new RelationUser { Id = you.Id, Account = you.Name, Level = 1, RelType = FollowType(me, you), Sign = ProfileOf(you.Id).Sign };
         }
 
         // A leave message by its "mid" (a corps message, kept elsewhere, is not found here).

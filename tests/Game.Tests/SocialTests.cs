@@ -31,11 +31,14 @@ public class SocialTests
             ulong a = h.Id();
             GameServers.Account b = gs.DeviceAccount("b's phone");
 
-            // A follows B (AddFollowPopPanel's button): A's follow list shows B, B's counters and card one fan.
+            // A follows B (AddFollowPopPanel's button): A's follow list shows B with B's own sign, B's counters and
+            // card one fan.
+            gs.ProfileOf(b.Id).Sign = "sign of B";
             Assert.Equal(0u, h.Code("HttpAddFollow", b.Id, 0));
             object follows = h.Ask("HttpReqFollowList", 0, 200)[0];
             Assert.Equal(new[] { b.Id }, Ids(follows, "Players"));
             Assert.Equal(2u, Harness.Get(Items(follows, "Players")[0], "RelType")); // MeFollowYou
+            Assert.Equal("sign of B", Harness.Get(Items(follows, "Players")[0], "Sign"));
             object card = h.Ask("HttpReqDetailInfo", b.Id)[0];
             Assert.Equal(1u, Harness.Get(card, "FansNum"));
             Assert.True((bool)Harness.Get(card, "IsFollow"));
@@ -84,6 +87,71 @@ public class SocialTests
             object reply = Items(h.Ask("GetNewMessages", b.Id, mid)[0], "Datas").Single();
             Assert.Equal("and again", Harness.Get(reply, "Text"));
             Assert.Equal("hello B", Harness.Get(reply, "RText"));
+        }
+    }
+
+    [Fact]
+    public void LoveAndMessage_ShowInTheLobbysPushItems_OneGivenWhileOfflineByTheCounters()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong a = h.Id();
+            object team = h.Static("NetManager", "instanceTeam");
+            Assert.True(h.StepFor(() => (bool)Harness.Get(team, "isConnectedLoginOK")));
+            GameServers.Account b = gs.DeviceAccount("b's phone");
+
+            // B (its client's requests, as the server takes them) gives A a love and leaves a message on A's page:
+            // each is pushed to A, and the lobby shows a push item of each.
+            gs.CorpsRequest(b.Id, usercmd.NetCmd.MSG_ADDLOVE, "t", a);
+            gs.CorpsRequest(b.Id, usercmd.NetCmd.MSG_SND_MSG, "u", a, "t", "hello A");
+            IList items = (IList)Harness.Get(h.Static("BaseGameNameUIPanel", "instance"), "PushItemList");
+            Func<string, object> shown = kind => items.Cast<object>().Where(i => i != null).Select(i => Harness.Get(i, "currMsg"))
+                .SingleOrDefault(m => (uint)Harness.Get(m, "MsgType") == (kind == "love" ? usercmd.NetCmd.Pushmsg_Love : usercmd.NetCmd.Pushmsg_Message));
+            Assert.True(h.StepFor(() => shown("love") != null && shown("message") != null, 10));
+            Assert.Equal(1, Harness.Get(Harness.Get(shown("love"), "NComm"), "Flowers"));
+            Assert.Equal(b.Name, Harness.Get(Harness.Get(shown("message"), "NComm"), "Name"));
+
+            // A's team connection gone, B's next love waits for A's relation counters (the lobby's request), which
+            // tell of it once: the love item counts two.
+            gs.Team.Drop(a);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => !gs.Team.Online(a), 5000));
+            gs.CorpsRequest(b.Id, usercmd.NetCmd.MSG_ADDLOVE, "t", a);
+            object[] stat = h.Ask("HttpReRelationStat", false);
+            Assert.Equal(1, Harness.Get(Harness.Get(stat[0], "SnsMsg"), "LoveNum"));
+            Harness.Call(h.Static("PlayerHandle", "Instance"), "RequestRelationInGameName", stat);
+            Assert.Equal(2, Harness.Get(Harness.Get(shown("love"), "NComm"), "Flowers"));
+            Assert.Equal(0, Harness.Get(Harness.Get(h.Ask("HttpReRelationStat", false)[0], "SnsMsg"), "LoveNum"));
+        }
+    }
+
+    [Fact]
+    public void SuggestedFollows_TheOnlinePlayersNotFollowed_ConfirmFollowsThemAll()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        using (TeamTests.Phone b = new TeamTests.Phone(gs, "b's phone"))
+        using (TeamTests.Phone c = new TeamTests.Phone(gs, "c's phone"))
+        using (TeamTests.Phone d = new TeamTests.Phone(gs, "d's phone"))
+        {
+            // B, C and D are online, A already follows D; E is offline.
+            ulong a = h.Id();
+            gs.Follow(a, d.Id);
+            gs.DeviceAccount("e's phone");
+
+            // After a match, the lobby shows NewFriendPopPanel to a player who has not answered it: B and C.
+            Harness.Call(h.Static("PlayerHandle", "Instance"), "SelfDetailInfo", h.Ask("HttpReqDetailInfoSelf"));
+            h.GameType("NewFriendPopPanel").GetMethod("Show").Invoke(null, new object[] { null });
+            object pop = null;
+            Func<List<ulong>> listed = () => ((IList)Harness.Get(pop, "itemList")).Cast<UnityEngine.Component>().Where(i => i.gameObject.activeSelf)
+                .Select(i => (ulong)Harness.Get(Harness.Get(i, "currData"), "Id")).ToList();
+            Assert.True(h.StepFor(() => (pop = h.Static("NewFriendPopPanel", "Instant")) != null && listed().Count > 0, 10));
+            Assert.Equal(new[] { b.Id, c.Id }, listed().OrderBy(id => id));
+
+            // Its confirm (both chosen as shown): A follows both, and is not asked again.
+            Harness.Call(pop, "AddGuanZhuHandler", new object[] { null });
+            Assert.True(h.StepFor(() => gs.Following(a, b.Id) && gs.Following(a, c.Id), 10));
+            Assert.Equal(1u, Harness.Get(h.Ask("HttpReqDetailInfo", a)[0], "IsForceFollow"));
         }
     }
 
