@@ -414,15 +414,6 @@ namespace GameServer
             }
         }
 
-        // A newcomer is told to those already in the room (players and spectators), before its balls reach them.
-        private void Announce(Player newcomer)
-        {
-            foreach (Player m in players.Values.Concat(watchers).Where(x => x != newcomer).ToList())
-            {
-                Send(m, NetCmd.MSG_ADD_PLAYER, new MsgAddPlayer { player = Seen(newcomer) });
-            }
-        }
-
         private MsgPlayer Seen(Player x)
         {
             var seen = new MsgPlayer { id = x.Id, name = x.Name };
@@ -455,8 +446,7 @@ namespace GameServer
                 return;
             }
             Player p;
-            bool newcomer = !players.TryGetValue(seat.Id, out p);
-            if (newcomer)
+            if (!players.TryGetValue(seat.Id, out p))
             {
                 p = seat;
                 p.JoinTick = ticks;
@@ -465,9 +455,10 @@ namespace GameServer
             }
             p.Name = string.IsNullOrEmpty(msg.name) ? seat.Name : msg.name;
             p.Socket = socket;
-            if (newcomer)
+            // The others in the room and its spectators are told of the player before its balls reach them.
+            foreach (Player other in players.Values.Concat(watchers).Where(x => x != p))
             {
-                Announce(p);
+                Send(other, NetCmd.MSG_ADD_PLAYER, new MsgAddPlayer { player = Seen(p) });
             }
             MsgLoginResult result = ViewOf(p);
             result.LifeNum = p.Lives;

@@ -43,7 +43,6 @@ namespace GameServer
                 Player p = new Player { Id = id, Name = name, JoinTick = ticks };
                 players[id] = p;
                 Spawn(p);
-                Announce(p);
             }
         }
 
