@@ -401,15 +401,15 @@ namespace GameServer
             return new MsgBall { id = b.Id, own = b.Own, type = b.Type, x = b.X, y = b.Y, score = b.Score, color = b.Id % 255 };
         }
 
-        // A player's ball, new or back from a death, starts still: it moves once the player steers it.
+        // A player's new ball (its first, or back from a death) starts still: it moves once the player steers it.
         private void Spawn(Player p)
         {
             p.Alive = true;
-            p.Power = 0;
             p.BornTick = ticks;
             p.MaxScore = SpawnScore / 100;
             if (!BallsOf(p.Id).Any())
             {
+                p.Power = 0;
                 NewBall(p.Id, 1, SpawnX, SpawnY, SpawnScore);
             }
         }

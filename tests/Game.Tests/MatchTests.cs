@@ -122,10 +122,13 @@ public class MatchTests
             }
         }
 
-        // Moves right into the bigger bot ball until it eats the player.
+        // Moves right into the bigger bot ball until it eats the player (the stick let go first: a ball back from a
+        // death starts still, and the client sends only a changed move).
         public void RunIntoTheBot(Func<bool> eaten)
         {
-            Vector3 right = Vector3.right;
+            Vector3 zero = Vector3.zero, right = Vector3.right;
+            Do("Move", zero);
+            Engine.Frames(5);
             Do("Move", right);
             Engine.Frames(5);
             Assert.True(SpinWait.SpinUntil(() => Room.Received.Contains(usercmd.NetCmd.MSG_MOVE), 5000)); // once: it holds
