@@ -70,7 +70,7 @@ namespace GameServer
                         .Where(g => g.Key.Members.Contains(self.Id) || g.Key.Fans.Contains(self.Id))
                         .OrderBy(g => shownCorps.Contains(g.Key.Id.ToString())).Take(WatchPairs).Select(g =>
                         {
-                            var c = new PlayCorpInfo { CorpId = g.Key.Id, Name = g.Key.Name, Logo = g.Key.Logo, ClassicLogo = g.Key.ClassicLogo, Level = 1, CupNum = g.Key.Cups, WNum = g.Sum(p => p.Watchers) };
+                            var c = new PlayCorpInfo { CorpId = g.Key.Id, Name = g.Key.Name, Logo = g.Key.Logo, ClassicLogo = g.Key.ClassicLogo, Level = g.Key.Level, CupNum = g.Key.Cups, WNum = g.Sum(p => p.Watchers) };
                             c.PlayerList.AddRange(g.Select(p => p.Id));
                             return c;
                         }));
@@ -100,7 +100,8 @@ namespace GameServer
                     return Reply(null);
                 default:
                     ulong.TryParse(Arg(args, "uid"), out to);
-                    return Reply(new WeekLoveInfo { LoveNum = Loves(to) + Room.LovesTo(to) });
+                    // A viewer's love is counted by its MSG_ADDLOVE; the room's love message only tells the audience.
+                    return Reply(new WeekLoveInfo { LoveNum = Loves(to) });
             }
         }
     }
