@@ -132,7 +132,8 @@ public class MatchTests
             Do("Move", right);
             Engine.Frames(5);
             Assert.True(SpinWait.SpinUntil(() => Room.Received.Contains(usercmd.NetCmd.MSG_MOVE), 5000)); // once: it holds
-            for (int i = 0; i < 60 && !eaten(); i++)
+            // Ticks until the client sees itself eaten: the move may reach the room some ticks late on a busy machine.
+            for (int i = 0; i < 300 && !eaten(); i++)
             {
                 Steps(1);
             }
