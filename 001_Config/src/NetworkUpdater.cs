@@ -455,7 +455,7 @@ public class NetworkUpdater : MonoBehaviour
             case NetCmd.MSG_ERROR_ERROR_DEVID_EXIST:
                 break;
             case NetCmd.MSG_ERROR_ERROR_BAD_DEVID:
-                instance.HttpReqLogo(PlayerHandle.Instance.OnRecordIDAndAccount, null, null, 0, false);//从新获取ID
+                instance.HttpReqLogo(PlayerHandle.Instance.OnRecordIDAndAccountLogo, null, null, 0, false);//从新获取ID
                 break;
             case NetCmd.MSG_ERROR_ERROR_PALYER_SLEEP:
                 break;

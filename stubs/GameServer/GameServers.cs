@@ -166,8 +166,9 @@ namespace GameServer
                 case NetCmd.MSG_REQLOGIN:
                     return Login(args);
                 case NetCmd.MSG_DETAILINFO:
+                    // Asked within a session only: a second start's lobby asks before its login, and is told to log in.
                     other = Find(args, "u", self);
-                    return other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(Progressed(WithCorp(Card(new RetDetailInfo
+                    return self == null ? Error(NetCmd.MSG_ERROR_ERROR_BAD_DEVID) : other == null ? Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER) : Reply(Progressed(WithCorp(Card(new RetDetailInfo
                     {
                         Id = other.Id, Account = other.Name, Password = string.Empty,
                         FollowNum = (uint)other.Follows.Count, FansNum = (uint)other.Fans.Count, IsFollow = self != null && self.Follows.Contains(other.Id),

@@ -136,6 +136,24 @@ public class NetworkTests
     }
 
     [Fact]
+    public void SecondStart_LobbyFillsAfterTheLoginItsRefusedRequestStarts()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong id = h.Id();
+            // The program starts again on the same root: the same id is kept, with no session yet. The lobby's own
+            // detail request is refused; the login it starts asks for the details, and the lobby's counters follow
+            // within that session.
+            int before = gs.Commands.Count;
+            h.Start();
+            Assert.True(h.StepFor(() => gs.Commands.Skip(before).Any(c => c.Cmd == usercmd.NetCmd.MSG_RETRELATIONSTAT && c.Player == id), 60));
+            Assert.Equal(id, Get(h, "usercmd.RetDetailInfo", "Id", Get(h, "UINetData", "SelfPlayerDetailInfo", Get(h, "UINetData", "Instance"))));
+            Assert.Equal(1, gs.Commands.Skip(before).Count(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN));
+        }
+    }
+
+    [Fact]
     public void TeamHeartbeatAnswered_AndLostCheckAfterAMinuteAwayLogsInAgain()
     {
         using (Harness h = Harness.Lobby(login: false))
