@@ -219,7 +219,8 @@ namespace GameServer
         }
 
         // New device ("a" empty, or "r" asking for a new account): the device's account, made on first sight.
-        // Named account: its MD5 password must match.
+        // Named account: its MD5 password must match, unless it has none (a device's account, whose saved row on a device
+        // may carry the password of the account that device had before).
         HttpResponse Login(Dictionary<string, string> args)
         {
             string name = Arg(args, "a"), password = Arg(args, "p");
@@ -235,7 +236,7 @@ namespace GameServer
                 {
                     return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
                 }
-                if (!string.Equals(a.Password, password, StringComparison.OrdinalIgnoreCase))
+                if (a.Password.Length > 0 && !string.Equals(a.Password, password, StringComparison.OrdinalIgnoreCase))
                 {
                     return Error(NetCmd.MSG_ERROR_ERROR_BAD_PASSWD);
                 }

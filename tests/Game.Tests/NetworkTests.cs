@@ -90,6 +90,8 @@ public class NetworkTests
             errCallBack.SetValue(net, (Action<object>)(err => { routed.Add(err); game(err); }));
             h.StepUntil(() => false, 110); // HttpReqLogo ignores a call within 1.7 s of the last
 
+            // A device's account without a password takes any: this one has one.
+            gs.DeviceAccount(gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN).Args["dev"]).Password = Harness.Md5("its own");
             Login(h, (string)Get(h, "LocalDataManager", "PlayerAccount"), "not the password");
             Assert.True(h.StepFor(() => routed.Count > 0));
 
@@ -185,6 +187,28 @@ public class NetworkTests
             string[] history = (string[])h.GameType("LocalDataManager").GetMethod("GetAccountList").Invoke(null, null);
             Assert.Equal(other.Id + "," + other.Name + "," + Harness.Md5("secret"), history[0]);
             Assert.StartsWith(first, history[1]);
+        }
+    }
+
+    [Fact]
+    public void SavedAccountRows_SwitchToAnAccountWithAPasswordAndBack_Twice()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            ulong own = h.Id();
+            GameServers.Account other = gs.DeviceAccount("another device");
+            other.Password = Harness.Md5("secret");
+            h.Login(other.Name, "secret", "OnRecordIDAndAccountLogo");
+            // Each row logs in with its saved account and password, as GameSettingAccountPanel.SelectAccount does; the
+            // device's own row keeps the password of the account before it (PlayerHandle stores only a non-empty one).
+            foreach (ulong id in new[] { own, other.Id, own })
+            {
+                string[] row = ((string[])h.GameType("LocalDataManager").GetMethod("GetAccountList").Invoke(null, null))
+                    .Select(r => r.Split(',')).First(r => r[0] == id.ToString());
+                h.Login(row[1], row[2], "OnRecordIDAndAccountLogo");
+                Assert.Equal(id, h.Id());
+            }
         }
     }
 
