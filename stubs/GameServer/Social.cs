@@ -675,7 +675,7 @@ namespace GameServer
                         fans.players.Add(new RetFansList.FanUser
                         {
                             Id = fan.Id, Account = fan.Name, Level = 1, Fans = fan.Fans.Count, Follows = fan.Follows.Count,
-                            RelType = FollowType(other, fan), State = other.Follows.Contains(fan.Id) ? 2u : 0u
+                            RelType = FollowType(other, fan), State = other.Follows.Contains(fan.Id) ? 2u : 0u, MyLati = ProfileOf(fan.Id).Lat, MyLongi = ProfileOf(fan.Id).Lon
                         });
                     }
                     return Reply(fans);
