@@ -433,7 +433,7 @@ public static class Program
         Console.WriteLine("[screen] arena camera at " + driverObject.transform.position);
         if (instance != null)
         {
-            PrintBalls();
+            PrintBalls(instance);
         }
         Console.WriteLine("[screen] UI Root");
         GameObject root = GameObject.Find("/UI Root");
@@ -475,9 +475,8 @@ public static class Program
 
     // During a match (UICenter.CheckInGame), the balls (PlayerManager.BallDic) that the arena camera shows, nearest
     // first: whose each is, where, and its radius (DrawCircle.Radius).
-    private static void PrintBalls()
+    private static void PrintBalls(object center)
     {
-        object center = Center();
         Type manager = game.GetType("PlayerManager");
         object players = manager.GetProperty("instance").GetValue(null);
         IDictionary balls = players == null ? null : (IDictionary)manager.GetField("BallDic").GetValue(players);

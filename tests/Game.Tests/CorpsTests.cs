@@ -54,6 +54,17 @@ public class CorpsTests
         return Served<CorpInviting>(gs.CorpsRequest(player, NetCmd.MSG_GET_CORP_INVITING)).Inviting.Single().CorpId;
     }
 
+    // Another player founds a corps from the server side: created, its logo set, four founders invited who sign.
+    private static ulong FoundFromServer(GameServers gs, GameServers.Account leader, string name)
+    {
+        ulong cid = Served<CorpInfo>(gs.CorpsRequest(leader.Id, NetCmd.MSG_CREATE_CORP, "n", name, "logo", 0)).CorpId;
+        Served<RetErrorMsg>(gs.CorpsRequest(leader.Id, NetCmd.MSG_UPDATE_CORP_LOGO, "cid", cid, "p", "", "logoid", 1000000));
+        List<ulong> founders = Enumerable.Range(1, GameServers.CorpFounders - 1).Select(i => gs.DeviceAccount(name + " founder " + i).Id).ToList();
+        Served<RetErrorMsg>(gs.CorpsRequest(leader.Id, NetCmd.MSG_CORP_PRE_INVITE, "cid", cid, "uid", string.Join("|", founders)));
+        founders.ForEach(f => Served<RetErrorMsg>(gs.CorpsRequest(f, NetCmd.MSG_CORP_PRE_AGREE, "cid", cid, "agree", 1)));
+        return cid;
+    }
+
     // The lobby's own detail info, and the team connection up.
     private static void TeamLoggedIn(Harness h)
     {
@@ -127,11 +138,7 @@ public class CorpsTests
             ulong self = h.Id();
             // L founds Beta from the server side.
             GameServers.Account l = gs.DeviceAccount("l's phone");
-            ulong cid = Served<CorpInfo>(gs.CorpsRequest(l.Id, NetCmd.MSG_CREATE_CORP, "n", "Beta", "logo", 0)).CorpId;
-            Served<RetErrorMsg>(gs.CorpsRequest(l.Id, NetCmd.MSG_UPDATE_CORP_LOGO, "cid", cid, "p", "", "logoid", 1000000));
-            List<ulong> founders = Enumerable.Range(1, GameServers.CorpFounders - 1).Select(i => gs.DeviceAccount("Beta founder " + i).Id).ToList();
-            Served<RetErrorMsg>(gs.CorpsRequest(l.Id, NetCmd.MSG_CORP_PRE_INVITE, "cid", cid, "uid", string.Join("|", founders)));
-            founders.ForEach(f => Served<RetErrorMsg>(gs.CorpsRequest(f, NetCmd.MSG_CORP_PRE_AGREE, "cid", cid, "agree", 1)));
+            ulong cid = FoundFromServer(gs, l, "Beta");
 
             // Its page (a card's corps button): a new corps is of level 0, whose page offers the request to join.
             h.GameType("ZhanDuiMainPanel").GetMethod("Show").Invoke(null, new object[] { cid });
@@ -174,11 +181,7 @@ public class CorpsTests
 
             // Another corps, made and started from the server side, waits for the battle.
             GameServers.Account c = gs.DeviceAccount("c's phone");
-            ulong other = Served<CorpInfo>(gs.CorpsRequest(c.Id, NetCmd.MSG_CREATE_CORP, "n", "Gamma", "logo", 0)).CorpId;
-            Served<RetErrorMsg>(gs.CorpsRequest(c.Id, NetCmd.MSG_UPDATE_CORP_LOGO, "cid", other, "p", "", "logoid", 1000000));
-            List<ulong> founders = Enumerable.Range(1, GameServers.CorpFounders - 1).Select(i => gs.DeviceAccount("Gamma founder " + i).Id).ToList();
-            Served<RetErrorMsg>(gs.CorpsRequest(c.Id, NetCmd.MSG_CORP_PRE_INVITE, "cid", other, "uid", string.Join("|", founders)));
-            founders.ForEach(f => Served<RetErrorMsg>(gs.CorpsRequest(f, NetCmd.MSG_CORP_PRE_AGREE, "cid", other, "agree", 1)));
+            ulong other = FoundFromServer(gs, c, "Gamma");
             gs.CorpsTeamCommand(c.Id, NetCmd.MSG_CREATE_BATTLE, new ReqCreateBattle());
             gs.CorpsTeamCommand(c.Id, NetCmd.MSG_BATTLE_START, new ReqStartBGame());
 
