@@ -112,8 +112,8 @@ public class EventsTests
             int before = gs.EMoney(id);
             code.value = "12345";
             Harness.Call(box, "GetAwardHandler", new object[] { null });
-            Assert.True(h.StepFor(() => shown.Count > 0));
-            Assert.Equal("Wrong verification code.", ((UILabel)Harness.Get(shown[shown.Count - 1], "Text")).text);
+            // Among the messages on screen (the lobby's own may still show): the refusal.
+            Assert.True(h.StepFor(() => shown.Cast<object>().Any(m => ((UILabel)Harness.Get(m, "Text")).text == "Wrong verification code.")));
             code.value = gs.WeixinCode(id);
             Harness.Call(box, "GetAwardHandler", new object[] { null });
             Assert.True(h.StepFor(() => (bool)Harness.Call(data, "CheckWeixinReward", 1)));
