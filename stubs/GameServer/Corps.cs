@@ -27,6 +27,26 @@ namespace GameServer
             public readonly HashSet<ulong> Fans = new HashSet<ulong>();
             public readonly List<CorpRoutine> Routines = new List<CorpRoutine>();
             public readonly List<RecentMessage> Messages = new List<RecentMessage>();
+            public readonly List<CorpCupsHistory.Cup> Honours = new List<CorpCupsHistory.Cup>(); // one a season's end
+            public readonly Dictionary<ulong, MemberScore> Scores = new Dictionary<ulong, MemberScore>(); // since each joined
+        }
+
+        // A member's corps battle scores: this week's (of week Week) and all since it joined.
+        public class MemberScore
+        {
+            public int Week, WeekScores, CorpScores;
+        }
+
+        // A leader change put to the vote (the Meeting routine's ChangeLeaderRoutine): the members asked, the Yes
+        // needed, and who answered which.
+        class LeaderVote
+        {
+            public Corp Corp;
+            public Account Old, To;
+            public CorpRoutine Routine;
+            public List<ulong> Asked;
+            public readonly List<ulong> Yes = new List<ulong>(), No = new List<ulong>();
+            public int Need;
         }
 
         class CorpAsk
@@ -52,6 +72,8 @@ namespace GameServer
 
         // Seconds a started corps battle waits for other corps (RetStartBGame.LTime) before the room.
         public int BattleWait = 5;
+        // Seconds a leader vote stays open.
+        public int VoteSeconds = 24 * 60 * 60;
 
         readonly Dictionary<ulong, Corp> corps = new Dictionary<ulong, Corp>();
         readonly List<CorpAsk> corpAsks = new List<CorpAsk>();
@@ -59,6 +81,7 @@ namespace GameServer
         readonly Dictionary<ulong, List<UserCorpTips.TipItem>> corpTips = new Dictionary<ulong, List<UserCorpTips.TipItem>>();
         readonly Dictionary<ulong, int> corpTipsRead = new Dictionary<ulong, int>(); // a player's first tips it has read
         readonly Dictionary<ulong, ulong> routinesSeen = new Dictionary<ulong, ulong>();
+        readonly Dictionary<ulong, LeaderVote> votes = new Dictionary<ulong, LeaderVote>(); // the open ones by routine id
         readonly List<Battle> battles = new List<Battle>();
         readonly List<Battle> waiting = new List<Battle>();
         readonly Dictionary<ulong, Battle> inBattleRoom = new Dictionary<ulong, Battle>(); // its own lock: the room thread reads it
@@ -218,7 +241,7 @@ namespace GameServer
                         int.TryParse(p[0], out min);
                         int.TryParse(p[1], out max);
                     }
-                    members.Players.AddRange(corp.Members.Skip(min).Take(max - min + 1).Select(id => Member(corp, accounts[id], self)));
+                    members.Players.AddRange(corp.Members.Skip(min).Take(max - min + 1).Select(id => Scored(corp, Member(corp, accounts[id], self))));
                     return Reply(members);
                 case NetCmd.MSG_GET_CORP_JOIN_LIST:
                     var follows = new RetCorpMembersList();
@@ -268,7 +291,14 @@ namespace GameServer
                     {
                         return Error(CorpRefused);
                     }
-                    NewLeader(mine, self, other);
+                    if (mine.Level > 0 && mine.Members.Count > 2) // the client's rule: MaxLevel above 0, more than 2 members
+                    {
+                        Vote(mine, self, other);
+                    }
+                    else
+                    {
+                        NewLeader(mine, self, other);
+                    }
                     return Reply(null);
                 case NetCmd.MSG_USER_ASK_JOIN:
                     if (corp == null || mine != null || corp.Status != (int)CorpStatus.CorpStatus_Normal || corp.Members.Count >= CorpMaxMembers)
@@ -359,6 +389,7 @@ namespace GameServer
                 case NetCmd.MSG_CORP_ROUTINE_NUM:
                     return Reply(new CorpRoutineNum { Num = mine == null ? 0 : mine.Routines.Count(r => r.RoutineId > Seen(self.Id)) });
                 case NetCmd.MSG_CORP_ROUTINELIST:
+                    Expire();
                     var routines = new CorpRoutineList();
                     if (corp != null)
                     {
@@ -379,6 +410,24 @@ namespace GameServer
                         }
                     }
                     return Reply(routines);
+                case NetCmd.MSG_CORP_ROUTINEREPLY:
+                    Expire();
+                    LeaderVote vote = votes.Values.FirstOrDefault(v => v.Routine.RoutineId.ToString() == Arg(args, "rid"));
+                    if (vote == null || !vote.Asked.Contains(self.Id) || vote.Yes.Contains(self.Id) || vote.No.Contains(self.Id))
+                    {
+                        return Error(CorpRefused);
+                    }
+                    (Arg(args, "agree") == "1" ? vote.Yes : vote.No).Add(self.Id);
+                    Count(vote);
+                    return Reply(null);
+                case NetCmd.MSG_GET_CORP_CUPS:
+                    if (corp == null)
+                    {
+                        return Error(NetCmd.MSG_ERROR_ERROR_NO_PLAYER);
+                    }
+                    var cups = new CorpCupsHistory();
+                    cups.Cups.AddRange(corp.Honours);
+                    return Reply(cups);
                 case NetCmd.MSG_CORP_TIPS:
                     var tips = new UserCorpTips();
                     List<UserCorpTips.TipItem> kept;
@@ -522,6 +571,7 @@ namespace GameServer
         void Join(Corp c, Account who, Account by)
         {
             c.Members.Add(who.Id);
+            c.Scores.Remove(who.Id); // its scores from an earlier time in the corps
             corpAsks.RemoveAll(a => a.Player == who.Id);
             corpInvites.RemoveAll(i => i.Player == who.Id);
             Routine(c, CorpRoutineSubType.JoinCorp, new { SrcAcc = by.Name, DestAcc = who.Name });
@@ -536,13 +586,87 @@ namespace GameServer
             Changed(to.Id, c, RetType.BeTiledLeader, new { OldLeader = old.Name });
         }
 
-        void Routine(Corp c, CorpRoutineSubType sub, object param)
+        // A war report of the corps' events, or with seconds a meeting (a vote), open (State 1) for that long.
+        CorpRoutine Routine(Corp c, CorpRoutineSubType sub, object param, int seconds = 0)
         {
             int now = (int)Now.ToUnixTimeSeconds();
-            c.Routines.Add(new CorpRoutine
+            var r = new CorpRoutine
             {
-                RoutineId = nextRoutine++, RoutineType = (uint)CorpRoutineType.WarInfo, SubType = (ulong)sub, Param = JsonSerializer.Serialize(param), StartTime = now, EndTime = now
+                RoutineId = nextRoutine++, RoutineType = (uint)(seconds > 0 ? CorpRoutineType.Meeting : CorpRoutineType.WarInfo), SubType = (ulong)sub, Param = JsonSerializer.Serialize(param),
+                State = seconds > 0 ? 1 : 0, StartTime = now, EndTime = now + seconds
+            };
+            c.Routines.Add(r);
+            return r;
+        }
+
+        // A leader change in a grown corps: the other members (not the leader, not the one named) vote, more than half
+        // of them must agree.
+        void Vote(Corp c, Account old, Account to)
+        {
+            var v = new LeaderVote { Corp = c, Old = old, To = to, Asked = c.Members.Where(id => id != old.Id && id != to.Id).ToList() };
+            v.Need = v.Asked.Count / 2 + 1;
+            v.Routine = Routine(c, CorpRoutineSubType.ChangeLeader, null, VoteSeconds);
+            votes[v.Routine.RoutineId] = v;
+            Count(v);
+        }
+
+        // The vote's param as the client reads it; once the Yes reach the need the change is made, and once they no
+        // longer can the vote closes without it.
+        void Count(LeaderVote v)
+        {
+            v.Routine.Param = JsonSerializer.Serialize(new
+            {
+                Leader = v.Old.Name, NeedNum = v.Need, NewLeader = new { Account = v.To.Name, v.To.Id }, NeedMemId = v.Asked, AgreedId = v.Yes, DisAgreedId = v.No
             });
+            bool passed = v.Yes.Count >= v.Need;
+            if (passed || v.Asked.Count - v.No.Count < v.Need)
+            {
+                Close(v);
+            }
+            if (passed && v.Corp.Members.Contains(v.To.Id))
+            {
+                NewLeader(v.Corp, v.Old, v.To);
+            }
+        }
+
+        void Close(LeaderVote v)
+        {
+            v.Routine.State = 0;
+            votes.Remove(v.Routine.RoutineId);
+        }
+
+        // The votes whose time has ended close without the change.
+        void Expire()
+        {
+            int now = (int)Now.ToUnixTimeSeconds();
+            votes.Values.Where(v => v.Routine.EndTime <= now).ToList().ForEach(Close);
+        }
+
+        // A season's end: each formed corps' cups, level and rank go into its honours.
+        void CorpsSeasonEnd(uint season)
+        {
+            foreach (Corp c in Formed())
+            {
+                c.Honours.Add(new CorpCupsHistory.Cup { Season = (int)season, CupNum = c.Cups, Level = c.Level, Rank = RankOf(c) });
+            }
+        }
+
+        // Weeks from a Monday (1970-01-01 was a Thursday).
+        int Week()
+        {
+            return (int)((Now.ToUnixTimeSeconds() / 86400 + 3) / 7);
+        }
+
+        // A member row with the member's corps battle scores: this week's and all since it joined.
+        CorpUser Scored(Corp c, CorpUser u)
+        {
+            MemberScore s;
+            if (c.Scores.TryGetValue(u.Id, out s))
+            {
+                u.WeekScores = s.Week == Week() ? s.WeekScores : 0;
+                u.CorpScores = s.CorpScores;
+            }
+            return u;
         }
 
         // A login: the tips the player has read are gone (each read shows them again until then).
@@ -728,11 +852,12 @@ namespace GameServer
 
         // End of room: the corps battle's result fields. The first end of a battle player scores all the battles of
         // the room: their players' scores summed, the first corps wins cups and a level, the others lose some cups.
+        // Each player's own score counts in its member scores.
         void EndCorpsBattle(ulong id, MsgEndRoom end)
         {
+            Battle b;
             lock (inBattleRoom)
             {
-                Battle b;
                 if (!inBattleRoom.TryGetValue(id, out b))
                 {
                     return;
@@ -758,6 +883,21 @@ namespace GameServer
                     }
                 }
                 end.BLevel = b.Result;
+            }
+            lock (sync)
+            {
+                MemberScore m;
+                if (!b.Corp.Scores.TryGetValue(id, out m))
+                {
+                    m = b.Corp.Scores[id] = new MemberScore();
+                }
+                if (m.Week != Week())
+                {
+                    m.Week = Week();
+                    m.WeekScores = 0;
+                }
+                m.WeekScores += (int)end.UserSelf.Score;
+                m.CorpScores += (int)end.UserSelf.Score;
             }
         }
     }

@@ -21,7 +21,8 @@ namespace GameServer
   stop marquee|chat ID              withdraws notice ID
   lapsed PLAYER                     the player has been away long enough to be called back by friends
   joined PLAYER YYYY-MM-DD          the first day of the player's sign-in calendar
-  season                            ends the season: each player's reward shows at its next login";
+  season                            ends the season: each player's reward shows at its next login, each corps'
+                                    cups, level and rank go into its honours";
 
         public static int Main(string[] args)
         {

@@ -133,7 +133,7 @@ namespace GameServer
 
         // A season's end: each account's reward by the level reached (lollipops, and HonorConfig's medal and frame of
         // that level where it has them; the frame becomes one of its own), shown at the next login; the new season
-        // starts a level lower, on floor 1.
+        // starts a level lower, on floor 1. Each corps keeps its cups, level and rank of the season (Corps.cs).
         public void EndSeason()
         {
             lock (sync)
@@ -162,6 +162,7 @@ namespace GameServer
                         s.FState = 0;
                     }
                 }
+                CorpsSeasonEnd(season);
                 season++;
             }
         }

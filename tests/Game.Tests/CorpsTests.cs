@@ -168,6 +168,63 @@ public class CorpsTests
         }
     }
 
+    // A's change of leader in a corps of five that has a level: the three others vote, two needed.
+    [Fact]
+    public void LeaderChange_InAGrownCorps_IsAVote_MadeByMoreThanHalf_RefusedByTwo()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            TeamLoggedIn(h);
+            ulong a = h.Id(), cid = Found(h, "Alpha");
+            GameServers.Corp corp = gs.CorpOf(a);
+            corp.Level = 1; // as a battle won leaves it
+            List<ulong> f = corp.Members.Skip(1).ToList();
+            Func<ulong, int, bool> vote = (who, agree) => gs.CorpsRequest(who, NetCmd.MSG_CORP_ROUTINEREPLY, "rid", corp.Routines.Last(r => r.RoutineType == (uint)CorpRoutineType.Meeting).RoutineId, "agree", agree).Body[0] == 0;
+            Assert.Equal(0u, h.Code("ChangeCorpLeader", f[0]));
+            Assert.True(vote(f[1], 1));
+            Assert.False(vote(f[1], 1)); // once
+            Assert.Equal(a, corp.Leader);
+            Assert.True(vote(f[2], 1));
+            Assert.Equal(f[0], corp.Leader);
+
+            // The new leader's change to f[1]: A's event tab shows the vote with Yes/No; A and f[2] refuse it.
+            Served<RetErrorMsg>(gs.CorpsRequest(f[0], NetCmd.MSG_CORP_CHANGE_LEADER, "toid", f[1]));
+            h.GameType("ZhanDuiMainPanel").GetMethod("Show").Invoke(null, new object[] { cid });
+            Assert.True(h.StepFor(() => h.Static("ZhanDuiMainInfoPage", "curCorpInfo") != null, 10));
+            object info = h.Static("ZhanDuiMainInfoPage", "instance");
+            Harness.Call(info, "BigEventTapClick", new object[] { null });
+            IList items = (IList)Harness.Get(Harness.Get(info, "EventPage"), "ItemList");
+            Func<GameObject> yes = () => (GameObject)Harness.Get(items[0], "YesGO");
+            Assert.True(h.StepFor(() => items.Count > 0 && yes().activeSelf, 10));
+            Harness.Call(items[0], "YesOrNo", 0);
+            Assert.True(h.StepFor(() => !yes().activeSelf, 10));
+            Assert.Equal(1, corp.Routines.Last().State);
+            Assert.True(vote(f[2], 0));
+            Assert.Equal(0, corp.Routines.Last().State);
+            Assert.Equal(f[0], corp.Leader);
+        }
+    }
+
+    // The season's end keeps each corps' cups, level and rank; a corps founded after it has none.
+    [Fact]
+    public void SeasonEnd_RecordsTheCorpsCups_InItsHonours()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            GameServers.Account l = gs.DeviceAccount("l's phone");
+            ulong beta = FoundFromServer(gs, l, "Beta");
+            gs.CorpOf(l.Id).Cups = GameServers.BattleCups; // as a battle won leaves them
+            gs.CorpOf(l.Id).Level = 1;
+            gs.EndSeason();
+            ulong gamma = FoundFromServer(gs, gs.DeviceAccount("m's phone"), "Gamma");
+            object cup = Items(h.Ask("GetCorpHonour", beta)[0], "Cups").Single();
+            Assert.Equal(new object[] { 1, GameServers.BattleCups, 1, 1 }, new[] { "Season", "CupNum", "Level", "Rank" }.Select(k => Harness.Get(cup, k)));
+            Assert.Empty(Items(h.Ask("GetCorpHonour", gamma)[0], "Cups"));
+        }
+    }
+
     [Fact]
     public void CorpsBattle_StartReachesTheReadyPanel_ThenTheResultScreensShowTheServedResult()
     {
@@ -221,6 +278,11 @@ public class CorpsTests
             // The battle won raises the corps' level (the other's stays).
             Assert.Equal(1u, Harness.Get(h.Ask("GetCorpInfo", cid)[0], "Level"));
             Assert.Equal(0u, Harness.Get(h.Ask("GetCorpInfo", other)[0], "Level"));
+            // A's row in the member list: its score in the week's and the corps' counts.
+            object row = Items(h.Ask("GetCorpMembersList", cid, 0, 9, 0)[0], "Players").First(m => (ulong)Harness.Get(m, "Id") == h.Id());
+            int score = (int)(ulong)Harness.Get(Harness.Get(Harness.Get(end, "CurEndRoom"), "UserSelf"), "Score");
+            Assert.True(score > 0);
+            Assert.Equal(new object[] { score, score }, new[] { "WeekScores", "CorpScores" }.Select(k => Harness.Get(row, k)));
         }
     }
 
