@@ -168,7 +168,7 @@ public class CorpsTests
         }
     }
 
-    // A's change of leader in a corps of five that has a level: the three others vote, two needed.
+    // A's change of leader in a corps of five that has a level: the three others vote, two needed; two No close it.
     [Fact]
     public void LeaderChange_InAGrownCorps_IsAVote_MadeByMoreThanHalf_RefusedByTwo()
     {
@@ -203,6 +203,12 @@ public class CorpsTests
             Assert.True(vote(f[2], 0));
             Assert.Equal(0, corp.Routines.Last().State);
             Assert.Equal(f[0], corp.Leader);
+
+            // A vote whose time has ended closes unanswered.
+            Served<RetErrorMsg>(gs.CorpsRequest(f[0], NetCmd.MSG_CORP_CHANGE_LEADER, "toid", f[3]));
+            gs.ClockShift = TimeSpan.FromSeconds(gs.VoteSeconds);
+            Assert.False(vote(f[1], 1));
+            Assert.Equal(0, corp.Routines.Last().State);
         }
     }
 
