@@ -716,7 +716,7 @@ namespace GameServer
                     battles.Remove(b);
                     foreach (ulong id in b.Members)
                     {
-                        RetIntoFRoom seat = Room.Admit(id, accounts[id].Name, 0, 0, b.Members);
+                        RetIntoFRoom seat = Room.Admit(id, accounts[id].Name, 0, 0, b.Members, b.Corp.Name);
                         accounts[id].Newbie = false;
                         lock (inBattleRoom) { inBattleRoom[id] = b; }
                         Team.Push(id, NetCmd.MSG_TEAM_START_GAME, new RetStartGame { Address = seat.Addr, Key = seat.Key });

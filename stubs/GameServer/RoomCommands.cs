@@ -130,7 +130,7 @@ namespace GameServer
             {
                 self.Newbie = false; // a player in its first room (not watching) is no newbie at its next login
             }
-            return Reply(Room.Admit(self.Id, self.Name, model, model == 2 ? watched : 0));
+            return Reply(Room.Admit(self.Id, self.Name, model, watched));
         }
 
         int Bought(ulong id, int offer)

@@ -25,6 +25,8 @@ namespace GameServer
         public const int SpawnX = MapSize / 2 - 2000, SpawnY = MapSize / 2;
         public const int FlashLives = 3;        // flash rooms (model 5): lives, then the end of the player's match
         public const int ScorePerExp = 10;      // a death's experience: one for each 10 of the life's best score
+        public const uint FirstTeamName = 90201; // the LanguageConfig rows that name a room's teams (tname), in turn
+        public const int TeamNames = 8;         // as many rows as ship (90201-90208)
 
         public int RoomSeconds = 300;
         public uint SpawnScore = StartScore;    // a player's ball at (re)spawn
@@ -48,6 +50,9 @@ namespace GameServer
             public bool Flash;
             public ulong Watching;              // a spectator (model 2): the player it watches
             public List<ulong> Team = new List<ulong>(); // the players it came with as a team (a team or corps battle start)
+            public uint TName;                  // its team's name row (0: no team, a free room's player)
+            public string Corp = string.Empty;  // in a corps battle, its corps' name
+            public ulong Joined;                // a model-1 join: the player whose game it joins, told at its first login
             public int Power, Way, Kills, BornTick, JoinTick, Lives;
             public ulong MaxScore;
             public HashSet<uint> Known = new HashSet<uint>();
@@ -137,14 +142,22 @@ namespace GameServer
             relay?.Close();
         }
 
-        // MSG_INTO_F_ROOM: the room address and a key that MSG_LOGIN must bring; watched: the player a spectator
-        // (model 2) watches; team: the players that come with it as a team (its end of room carries their ids).
-        public RetIntoFRoom Admit(ulong id, string name, int model, ulong watched = 0, IEnumerable<ulong> team = null)
+        // MSG_INTO_F_ROOM: the room address and a key that MSG_LOGIN must bring; oid: the player a spectator (model 2)
+        // watches, or whose game a model-1 join joins; team: the players that come with it as a team (its end of room
+        // carries their ids), under its mates' team name or the next one; corp: a corps battle's corps.
+        public RetIntoFRoom Admit(ulong id, string name, int model, ulong oid = 0, IEnumerable<ulong> team = null, string corp = null)
         {
             string key = Guid.NewGuid().ToString("N");
             lock (sync)
             {
-                keys[key] = new Player { Id = id, Name = name, Flash = model == 5, Lives = model == 5 ? FlashLives : 0, Watching = watched, Team = (team ?? new ulong[0]).ToList() };
+                Player seat = new Player { Id = id, Name = name, Flash = model == 5, Lives = model == 5 ? FlashLives : 0, Watching = model == 2 ? oid : 0, Joined = model == 1 ? oid : 0, Team = (team ?? new ulong[0]).ToList(), Corp = corp ?? string.Empty };
+                List<Player> named = players.Values.Concat(keys.Values).Where(x => x.TName != 0).ToList();
+                if (seat.Team.Count > 0)
+                {
+                    Player mate = named.FirstOrDefault(x => seat.Team.Contains(x.Id));
+                    seat.TName = mate != null ? mate.TName : FirstTeamName + (uint)(named.Select(x => x.TName).Distinct().Count() % TeamNames);
+                }
+                keys[key] = seat;
             }
             return new RetIntoFRoom { Err = 0, Addr = Address, Key = key };
         }
@@ -400,9 +413,29 @@ namespace GameServer
                 Send(p, NetCmd.MSG_RANK_NEW, rank);
                 return;
             }
+            Player viewed;
+            if (players.TryGetValue(self, out viewed) && viewed.TName != 0)
+            {
+                SendTeam(p, viewed);
+                return;
+            }
             var top = new MsgTop { EndTime = (uint)Math.Max(0, RoomSeconds - ticks * StepMs / 1000), Rank = (uint)Ranking().IndexOf(self) + 1, WatchNum = (uint)WatchersOf(self).Count() };
-            top.players.AddRange(Ranking().Take(10).Select(id => new MsgPlayer { id = id, name = NameOf(id) }));
+            top.players.AddRange(Ranking().Take(10).Select(id => players.ContainsKey(id) ? Seen(players[id]) : new MsgPlayer { id = id, name = NameOf(id) }));
             Send(p, NetCmd.MSG_TOP, top);
+        }
+
+        // A team seat's top: the room's teams ranked by their players' summed score; and its mates' positions (the
+        // middle of their balls).
+        private void SendTeam(Player p, Player viewed)
+        {
+            var rank = new RetTeamRankList { EndTime = (uint)Math.Max(0, RoomSeconds - ticks * StepMs / 1000), WatchNum = (uint)WatchersOf(viewed.Id).Count() };
+            rank.Teams.AddRange(players.Values.Where(x => x.TName != 0).GroupBy(x => x.TName)
+                .Select(t => new RetTeamRankList.TeamRank { Tname = t.Key, CorpName = t.First().Corp, Num = (int)t.Sum(x => (long)Total(x.Id)) }).OrderByDescending(t => t.Num));
+            Send(p, NetCmd.MSG_TEAM_TOP, rank);
+            var mates = new RetTeamMemPos();
+            mates.Mems.AddRange(players.Values.Where(x => x != viewed && x.TName == viewed.TName && BallsOf(x.Id).Any())
+                .Select(x => new RetTeamMemPos.MemsNode { Id = x.Id, X = (int)BallsOf(x.Id).Average(b => b.X), Y = (int)BallsOf(x.Id).Average(b => b.Y) }));
+            Send(p, NetCmd.MSG_HB_HONOUR, mates);
         }
 
         private static MsgBall ToMsg(Ball b)
@@ -425,15 +458,20 @@ namespace GameServer
 
         private MsgPlayer Seen(Player x)
         {
-            var seen = new MsgPlayer { id = x.Id, name = x.Name };
+            var seen = new MsgPlayer { id = x.Id, name = x.Name, tname = x.TName, Corp = CorpOf(x) };
             seen.Objects.AddRange(Worn(x.Id));
             return seen;
+        }
+
+        private static MsgCorp CorpOf(Player x)
+        {
+            return x.Corp.Length > 0 ? new MsgCorp { CorpName = x.Corp } : null;
         }
 
         // The login result as the player viewed sees the room (a spectator is given the watched player's view).
         private MsgLoginResult ViewOf(Player viewed)
         {
-            var result = new MsgLoginResult { ok = true, id = viewed.Id, name = viewed.Name, frame = (uint)ticks, time = ticks * StepMs, RoomName = "Room " + Port };
+            var result = new MsgLoginResult { ok = true, id = viewed.Id, name = viewed.Name, frame = (uint)ticks, time = ticks * StepMs, RoomName = "Room " + Port, tname = viewed.TName, Corp = CorpOf(viewed) };
             result.Objects.AddRange(Worn(viewed.Id));
             result.balls.AddRange(balls.Values.Select(ToMsg));
             result.others.AddRange(players.Values.Where(x => x != viewed).Select(x => Seen(x)));
@@ -454,7 +492,7 @@ namespace GameServer
                 WatchLogin(socket, seat);
                 return;
             }
-            Player p;
+            Player p, host;
             if (!players.TryGetValue(seat.Id, out p))
             {
                 p = seat;
@@ -462,6 +500,16 @@ namespace GameServer
                 players[p.Id] = p;
                 Spawn(p);
             }
+            // A new seat of a player still in the room (a team's start after a free match) brings its team.
+            p.Team = seat.Team;
+            p.TName = seat.TName;
+            p.Corp = seat.Corp;
+            // A player who joined another's game: that player, in the room, is told (once, at the seat's first login).
+            if (seat.Joined != 0 && players.TryGetValue(seat.Joined, out host))
+            {
+                Send(host, NetCmd.MSG_BE_JOIN, new RetBeJoined { Id = seat.Id, Account = seat.Name });
+            }
+            seat.Joined = 0;
             p.Name = string.IsNullOrEmpty(msg.name) ? seat.Name : msg.name;
             p.Socket = socket;
             // The others in the room and its spectators are told of the player before its balls reach them.
@@ -540,7 +588,15 @@ namespace GameServer
             else if (cmd == NetCmd.MSG_RELIFE)
             {
                 MsgRelife relife = ProtoBuf.Serializer.Deserialize<MsgRelife>(body);
-                p.Name = string.IsNullOrEmpty(relife.name) ? p.Name : relife.name;
+                if (!string.IsNullOrEmpty(relife.name) && relife.name != p.Name)
+                {
+                    // A new name: the others and the viewers see it on its balls.
+                    p.Name = relife.name;
+                    foreach (Player other in players.Values.Concat(watchers).Where(x => x != p).ToList())
+                    {
+                        Send(other, NetCmd.MSG_RENAME, new MsgRename { id = p.Id, name = p.Name });
+                    }
+                }
                 Spawn(p);
                 p.Known.Clear();
                 Send(p, cmd, new MsgRelife { name = p.Name, frame = (uint)ticks, time = ticks * StepMs });
@@ -551,8 +607,15 @@ namespace GameServer
         {
             if (p.Socket != null && !SendTo(p.Socket, cmd, msg))
             {
-                p.Socket = null;
+                Lost(p);
             }
+        }
+
+        // A lost connection: the seat stays for a login again, and its balls stop where they are.
+        private static void Lost(Player p)
+        {
+            p.Socket = null;
+            p.Power = 0;
         }
 
         private static bool SendTo(Socket socket, int cmd, object msg)
@@ -625,7 +688,7 @@ namespace GameServer
             {
                 foreach (Player p in players.Values.Where(x => x.Socket == socket))
                 {
-                    p.Socket = null;
+                    Lost(p);
                 }
                 foreach (Player w in watchers.Where(x => x.Socket == socket).ToList())
                 {

@@ -198,6 +198,9 @@ public class CorpsTests
 
             // The wait over, the room: A plays, the room ends; the result screens show the corps battle's result.
             Assert.True(Wait(() => h.CurrentPanel() == "PlayerInGame", 15));
+            // A team match under the corps' name.
+            object own = ((IDictionary)Harness.Get(h.Static("PlayerManager", "instance"), "PlayerDic"))[h.Id()];
+            Assert.StartsWith("[00FF00][Alpha][-]", (string)Harness.Get(own, "Name"));
             gs.Room.RoomSeconds = 1;
             for (int i = 0; i < 10; i++)
             {

@@ -297,6 +297,49 @@ public class MatchTests
         }
     }
 
+    // B joins A's game (model 1 with A's id, as from A's home page), steers, relifes under a new name, then loses
+    // its connection: A is told B joined, sees the new name, and B's ball stops.
+    [Fact]
+    public void OtherPlayer_JoinsTheGame_RenamedByARelife_StopsWhenItsConnectionIsLost()
+    {
+        using (Match m = new Match())
+        {
+            GameServers.Account b = m.H.GameServers.DeviceAccount("b's phone");
+            byte[] reply = m.H.GameServers.CorpsRequest(b.Id, usercmd.NetCmd.MSG_INTO_F_ROOM, "model", 1, "oid", m.H.Id()).Body;
+            usercmd.RetIntoFRoom seat = ProtoBuf.Serializer.Deserialize<usercmd.RetIntoFRoom>(new System.IO.MemoryStream(reply, 1, reply.Length - 1));
+            IList pops = (IList)m.Static("PopMessageUIItem", "Items");
+            using (System.Net.Sockets.TcpClient room = new System.Net.Sockets.TcpClient("127.0.0.1", m.Room.Port))
+            {
+                System.IO.Stream wire = room.GetStream();
+                TeamTests.Phone.Write(wire, usercmd.NetCmd.MSG_LOGIN, new usercmd.MsgLogin { key = seat.Key, name = "B" });
+                Assert.True(m.Wait(() => pops.Cast<object>().Any(p => ((UILabel)Harness.Get(p, "Text")).text == b.Name + " joined the game.")));
+                TeamTests.Phone.Write(wire, usercmd.NetCmd.MSG_MOVE, new usercmd.MsgMove { power = 100, way = 90 });
+                TeamTests.Phone.Write(wire, usercmd.NetCmd.MSG_RELIFE, new usercmd.MsgRelife { name = "Bee" });
+                m.Steps(1, usercmd.NetCmd.MSG_RELIFE);
+                Assert.True(m.Wait(() => (string)Harness.Get(((IDictionary)m.Of("PlayerDic"))[b.Id], "Name") == "Bee"));
+                Assert.True(StepUntil(m, () => Moving(m, b.Id)));
+            }
+            Assert.True(StepUntil(m, () => !Moving(m, b.Id)));
+        }
+    }
+
+    // Whether the program draws the player's ball moving (the room's last move of it).
+    private static bool Moving(Match m, ulong player)
+    {
+        IDictionary balls = (IDictionary)m.Of("BallDic");
+        uint ball = m.Room.BallIds(player).Single();
+        return balls.Contains(ball) && (Vector3)Harness.Get(balls[ball], "NetVelocity") != Vector3.zero;
+    }
+
+    private static bool StepUntil(Match m, Func<bool> done)
+    {
+        for (int i = 0; i < 50 && !done(); i++)
+        {
+            m.Steps(1);
+        }
+        return done();
+    }
+
     [Fact]
     public void EndOfRoom_WithTheRoomsRetAddComment_AppraisePopSendsTheAnswer()
     {

@@ -131,7 +131,10 @@ public class TeamTests
             Assert.True(h.StepFor(() => shown() != null));
             Assert.Equal(new[] { a, b.Id }, Ids((IEnumerable)Harness.Get(shown(), "Players"), "Id"));
 
-            // A starts: both get the room's address with a key, and the room seats both.
+            // A starts: both get the room's address with a key, and the room seats both (A, still seated in the
+            // running room from a free match, as the team's).
+            gs.Room.Start();
+            gs.Room.Join(a, "A");
             Harness.Call(Updater(h), "ReqStartTeamGame");
             RetStartGame start = b.Read<RetStartGame>(NetCmd.MSG_TEAM_START_GAME);
             Assert.Equal(gs.Room.Address, start.Address);
@@ -145,7 +148,17 @@ public class TeamTests
                 Assert.True(result.ok);
                 Assert.Contains(a, result.others.Select(o => o.id));
                 // A's room is told of B (its balls would find no player otherwise).
-                Assert.True(h.StepFor(() => ((IDictionary)Harness.Get(h.Static("PlayerManager", "instance"), "PlayerDic")).Contains(b.Id)));
+                object pm = h.Static("PlayerManager", "instance");
+                Assert.True(h.StepFor(() => ((IDictionary)Harness.Get(pm, "PlayerDic")).Contains(b.Id)));
+
+                // A team room, the same team's for both: B under the team's tag in the team's colour; the room's step
+                // gives the team's row on top and B among A's mates.
+                Assert.Equal(RoomServer.FirstTeamName, result.tname);
+                Assert.Equal("Team", Harness.Get(pm, "curRoomType").ToString());
+                Assert.Equal("[00FF00][Red][-]B", Harness.Get(((IDictionary)Harness.Get(pm, "PlayerDic"))[b.Id], "Name"));
+                gs.Room.Tick();
+                Assert.True(h.StepFor(() => ((IList)Harness.Get(pm, "TeamMemberList")).Contains(b.Id)));
+                Assert.StartsWith("[00FF00]Red[-](", (string)Harness.Get(((IList)Harness.Get(pm, "TopPlayers"))[0], "name"));
             }
             Assert.True(gs.Room.CheckConnect(a).NeedConn && gs.Room.CheckConnect(b.Id).NeedConn);
         }
