@@ -1,7 +1,7 @@
 // Stand-in for the game server's match commands: MSG_INTO_F_ROOM sends the player to the room server with a key
 // (or, to join a friend in a team or custom room, to the team server),
 // MSG_REQ_CONNECT_CHECK tells a player back in the lobby of the room still running; flash tickets and their shop;
-// the loves given from the result list.
+// the loves given from the result list and its "with me" list.
 using System.Collections.Generic;
 using System.Linq;
 using usercmd;
@@ -61,6 +61,7 @@ namespace GameServer
                 case NetCmd.MSG_RET_TICKET_LIST:
                 case NetCmd.MSG_BUY_TICKET:
                 case NetCmd.MSG_ADDLOVE:
+                case NetCmd.MSG_RETRELATIONLIST:
                     break;
                 default:
                     return null;
@@ -82,6 +83,16 @@ namespace GameServer
                     return Reply(null);
                 case NetCmd.MSG_REQ_CONNECT_CHECK:
                     return Reply(Room.CheckConnect(self.Id));
+                case NetCmd.MSG_RETRELATIONLIST:
+                    // The result's "with me" tab: the other players (accounts, not the bot) of u's last match.
+                    Account of = Find(args, "u", self);
+                    List<RetMatchList.MatchData> played;
+                    var with = new RetRelationList();
+                    if (of != null && matches.TryGetValue(of.Id, out played) && played.Count > 0)
+                    {
+                        with.Users.AddRange(roomMatches[played[0].OnlyStr].Where(x => x.Id != of.Id && x.Id != RoomServer.BotId && accounts.ContainsKey(x.Id)).Select(x => WithMe(self, accounts[x.Id], x.NickName)));
+                    }
+                    return Reply(with);
                 case NetCmd.MSG_RET_QUICK_TICKET_LIST:
                     return Reply(new RetQuickTicket { TicketNum = Tickets(self.Id), Playing = Tickets(self.Id) > 0 });
                 case NetCmd.MSG_RET_TICKET_LIST:
@@ -131,6 +142,20 @@ namespace GameServer
                 self.Newbie = false; // a player in its first room (not watching) is no newbie at its next login
             }
             return Reply(Room.Admit(self.Id, self.Name, model, watched));
+        }
+
+        // A player of the match as the "with me" row shows it: its name in that match, and its relation to the reader.
+        RetRelationList.RelationNode WithMe(Account self, Account other, string name)
+        {
+            Dictionary<string, string> filled = filledInfo.TryGetValue(other.Id, out filled) ? filled : new Dictionary<string, string>();
+            var vip = new VipInfo();
+            VipLevel(PurseOf(other.Id).VipExp, vip);
+            return new RetRelationList.RelationNode
+            {
+                Id = other.Id, Account = other.Name, Name = name, Icon = ProfileOf(other.Id).Icon, PassIcon = ProfileOf(other.Id).PassIcon,
+                Sex = int.TryParse(Arg(filled, "s"), out int sex) ? sex : 0, VipCard = PurseOf(other.Id).VipCard, VipLevel = vip.VipLevel,
+                RelType = (int)FollowType(self, other)
+            };
         }
 
         int Bought(ulong id, int offer)

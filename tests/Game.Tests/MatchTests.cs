@@ -297,6 +297,33 @@ public class MatchTests
         }
     }
 
+    [Fact]
+    public void EndOfRoom_WithMeTabListsTheOtherPlayer_TheFirstTabBringsTheResultsBack()
+    {
+        using (Match m = new Match())
+        {
+            GameServers.Account b = m.H.GameServers.DeviceAccount("b's phone");
+            m.Room.Join(b.Id, "B");
+            m.Room.RoomSeconds = 1;
+            m.Steps(10);
+            Assert.True(m.Wait(() => m.Static("GameResultRankPop", "instance") != null));
+            Match.Click(() => m.Do("GameOverSkipAll"));
+
+            // The second tab (part 3): the other account of the match (not the bot) under its name there; the result
+            // list hidden. The first tab (part 1): the list back.
+            Component panel = (Component)m.Static("GameResultRankPanel", "instance");
+            IList parts = (IList)Harness.Get(panel.GetComponent(m.H.GameType("UIReference")), "ObjectList");
+            ((GameObject)parts[3]).SendMessage("OnClick");
+            Func<object> row = () => Harness.Get(((IList)Harness.Get(panel, "WithMeItmeList"))[0], "curRData");
+            Assert.True(m.Wait(() => row() != null));
+            Assert.Equal(new object[] { "B", b.Name }, new[] { Harness.Get(row(), "Name"), Harness.Get(row(), "Account") });
+            Assert.False(panel.transform.Find("Root/ScrollGroup1").gameObject.activeInHierarchy);
+            ((GameObject)parts[1]).SendMessage("OnClick");
+            Assert.True(panel.transform.Find("Root/ScrollGroup1").gameObject.activeInHierarchy);
+            Assert.False(panel.transform.Find("Root/ScrollGroup2").gameObject.activeInHierarchy);
+        }
+    }
+
     // B joins A's game (model 1 with A's id, as from A's home page), steers, relifes under a new name, then loses
     // its connection: A is told B joined, sees the new name, and B's ball stops.
     [Fact]
