@@ -473,8 +473,9 @@ public static class Program
         }
     }
 
-    // During a match (UICenter.CheckInGame), the balls (PlayerManager.BallDic) that the arena camera shows, nearest
-    // first: whose each is, where, and its radius (DrawCircle.Radius).
+    // During a match (UICenter.CheckInGame), the arena's background (GameData.Back: a free, team or flash room's), and
+    // the balls (PlayerManager.BallDic) that the arena camera shows, nearest first: whose each is, where, and its
+    // radius (DrawCircle.Radius).
     private static void PrintBalls(object center)
     {
         Type manager = game.GetType("PlayerManager");
@@ -484,6 +485,7 @@ public static class Program
         {
             return;
         }
+        Console.WriteLine("[screen] arena back " + ((Renderer)game.GetType("GameData").GetField("Back").GetValue(null)).sharedMaterial.mainTexture.name);
         Camera camera = driverObject.GetComponent<Camera>();
         ulong self = (ulong)manager.GetField("SelfPlayerID").GetValue(players);
         List<string> shown = new List<string>();
@@ -498,8 +500,11 @@ public static class Program
             Type type = ball.GetType();
             ulong owner = (ulong)type.GetField("PlayerID").GetValue(ball);
             string kind = type.GetField("curControlType").GetValue(ball).ToString();
+            // A player's ball by the name its label shows (TargetNameScale, kept up by a rename), or the name it was made with.
+            object label = type.GetField("TName").GetValue(ball);
+            string name = label == null ? (string)type.GetField("PlayerName").GetValue(ball) : ((UILabel)label.GetType().GetField("NameText").GetValue(label)).text;
             string whose = kind == "controlFood" ? "food" : kind == "controlStaticMove" ? "moving food" : kind == "controlProtect" ? "shield"
-                : owner == self ? "own" : "player " + Quote((string)type.GetField("PlayerName").GetValue(ball)) + " (" + owner + ")";
+                : owner == self ? "own" : "player " + Quote(name) + " (" + owner + ")";
             object circle = type.GetField("SelfDC").GetValue(ball);
             shown.Add("[screen]   ball  " + whose + " at (" + at.x.ToString("F1") + ", " + at.y.ToString("F1") + "), radius "
                 + ((float)circle.GetType().GetField("Radius").GetValue(circle)).ToString("F2"));
