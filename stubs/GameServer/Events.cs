@@ -333,6 +333,12 @@ namespace GameServer
                     return Reply(new RetCheckRedEnvelope { HaveEnv = mine.Count > 0 || canSend && self.Fans.Count > 0, UNum = mine.Count(b => b.State == 0) });
                 case NetCmd.MSG_RET_REDENVELOPE_LIST:
                     var list = new RetRedEnvelopeList { CanSendEnv = canSend, OpenNum = (uint)taken };
+                    if (canSend && self.Fans.Count > 0)
+                    {
+                        // The system's bag (FromId 0, the client's NpcID, already taken): its page's send button opens
+                        // the send page.
+                        list.RedEnvs.Add(new RetRedEnvelopeList.RedEnvNode { State = 2 });
+                    }
                     foreach (RedBag b in redBags.Where(b => b.To == self.Id))
                     {
                         list.RedEnvs.Add(new RetRedEnvelopeList.RedEnvNode

@@ -133,9 +133,17 @@ public class EventsTests
             // RightButtonPanel's red-bag button, the way to the send page: a bag to send today.
             Assert.True((bool)Harness.Get(h.Ask("RedRetCheckRedEnvelope")[0], "HaveEnv"));
 
-            // The button's RedBagMainPopUIPanel, its send page's voice tab: a recording started and stopped, the phone's
-            // RecordOver with the file it wrote, then Send: the voice uploaded, its address sent to the fans; one a day.
+            // The button's RedBagMainPopUIPanel opens on its list, its pages hidden; the system's bag there opens its page,
+            // whose send button the send page (the fan counted). Its voice tab: a recording started and stopped, the
+            // phone's RecordOver with the file it wrote, then Send: the voice uploaded, its address sent to the fans; one a day.
             Click(h.GameType("RedBagMainPopUIPanel"), null, "Show", h.Ask("RedRetRedEnvelopeList")[0]);
+            object pop = h.Static("RedBagMainPopUIPanel", "instance");
+            Func<string, UnityEngine.GameObject> part = name => ((UnityEngine.Component)Harness.Get(pop, name)).gameObject;
+            Assert.False(part("mRedBagOpenPage").activeSelf || part("mRedBagSendPage").activeSelf);
+            Harness.Call(pop, "ClickItemButton", ((UnityEngine.Component)((IList)Harness.Get(pop, "RedBagItems"))[0]).gameObject);
+            Harness.Call(h.Static("PlayerHandle", "Instance"), "RequestRelation", h.Ask("HttpReRelationStat", false));
+            Harness.Call(Harness.Get(pop, "mRedBagOpenPage"), "SendButton", new object[] { null });
+            Assert.True(part("mRedBagSendPage").activeSelf && !part("mRedBagOpenPage").activeSelf);
             object page = h.Static("RedBagSendPage", "instance");
             Harness.Call(page, "RecordClick");
             Harness.Call(page, "StartRecordHandler", new object[] { null });
