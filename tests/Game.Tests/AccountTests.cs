@@ -156,8 +156,12 @@ public class AccountTests
                 return content.GetComponent(h.GameType("GameSettingSystemPanel"));
             };
             Component panel = systemPage();
-            Harness.Call(panel, "MusicToggle");
-            Harness.Call(panel, "Low");
+            // Taps on Music and Low (each toggle's own click, then its SettingButton817): Music shows off, Low alone on.
+            Func<string, UIToggle> toggle = name => (UIToggle)Harness.Get(panel, name);
+            string[] shown = { "MusicTog", "HighTog", "MiddleTog", "LowTog" };
+            toggle("MusicTog").gameObject.SendMessage("OnClick");
+            toggle("LowTog").gameObject.SendMessage("OnClick");
+            Assert.Equal(new[] { false, false, false, true }, shown.Select(t => toggle(t).value));
             UIPopupList mic = (UIPopupList)Harness.Get(panel, "MicPopup");
             mic.value = mic.items[2];
             h.GameType("LocalDataManager").GetProperty("NotLoginCoopRoom").SetValue(null, 2); // its "no cross-room invites" toggle
@@ -167,10 +171,12 @@ public class AccountTests
             Assert.False((bool)h.Static("LocalDataManager", "IsMusicON"));
             Assert.Equal(0, h.Static("LocalDataManager", "BallQuality"));
             Assert.Equal(2, h.GameType("LocalDataManager").GetMethod("GetTalk").Invoke(null, null));
-            // The reopened panel shows the kept mic mode.
+            // The reopened panel shows the kept mic mode, music and quality.
             panel = systemPage();
             mic = (UIPopupList)Harness.Get(panel, "MicPopup");
             Assert.Equal(mic.items[2], mic.value);
+            Assert.True(h.StepFor(() => toggle("LowTog").value));
+            Assert.Equal(new[] { false, false, false, true }, shown.Select(t => toggle(t).value));
 
             // The coop setting goes with the request for a room (GameConfig InGameSettingOpen is 1).
             h.LogInByDevice();
