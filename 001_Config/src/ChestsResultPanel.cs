@@ -187,6 +187,7 @@ public class ChestsResultPanel : BaseUIPopPanel
 	public override void Close()
 	{
 		base.Close();
+		UnityEngine.Object.Destroy(base.gameObject);
 		ChestsResultPanel.OverFollowDic.Clear();
 		SoundManager.instance.PlayBack(SoundType.None);
 		if (ShopBoxUIPage.Instance != null)

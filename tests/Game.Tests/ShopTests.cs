@@ -331,6 +331,11 @@ public class ShopTests
             h.GameType("ChestsResultPanel").GetMethod("Show", new[] { slot.GetType() }).Invoke(null, new[] { slot });
             object panel = null;
             Assert.True(h.StepFor(() => (panel = h.Static("ChestsOpenPanel", "Instance")) != null && Harness.Get(panel, "Info") == slot));
+            // Closed by its close button, the chest page opens again from the slot.
+            Tap(Part(h, panel, 0));
+            Engine.Frame();
+            h.GameType("ChestsResultPanel").GetMethod("Show", new[] { slot.GetType() }).Invoke(null, new[] { slot });
+            Assert.True(h.StepFor(() => (panel = h.Static("ChestsOpenPanel", "Instance")) is Component open && open.gameObject.activeInHierarchy && Harness.Get(panel, "Info") == slot));
             Harness.Call(panel, "OpenBtnClick", new object[] { null });
             Assert.True(h.StepFor(() => (int)Harness.Get(Harness.Get(panel, "Info"), "State") == 1));
             slot = Slot(h, 0);
