@@ -144,6 +144,9 @@ public class WatchTests
             Assert.Equal(a.Id, (ulong)Harness.Get(watched, "UID"));
             Harness.Call(g.H.Center, "ChangePanel", g.H.GameEnum("UIPanelType", "GuanZhanPanel"));
             object panel = ((IDictionary)Harness.Get(g.H.Center, "PanelDic"))[g.H.GameEnum("UIPanelType", "GuanZhanPanel")];
+            // It opens on the followed-players tab: with one of them playing, its pair of match rows stays hidden.
+            Assert.True(g.Wait(() => ((GameObject)Harness.Get(panel, "RandomGO")).activeSelf));
+            Assert.False(((GameObject)Harness.Get(panel, "ItemVs_1")).activeInHierarchy || ((GameObject)Harness.Get(panel, "ItemVs_2")).activeInHierarchy);
             Harness.Call(panel, "TopClick3", new object[] { null });
             GameObject first = (GameObject)Harness.Get(panel, "item_1");
             Assert.True(g.Wait(() => first.activeSelf));
