@@ -75,7 +75,7 @@ public class ChatTests
     }
 
     [Fact]
-    public void SystemHelper_AdviceEntryOpensAdviceUIPanel()
+    public void SystemHelper_AQuestionShowsItsAnswer_AdviceEntryOpensAdviceUIPanel()
     {
         using (Harness h = Harness.Lobby())
         using (GameServers gs = h.GameServers)
@@ -85,14 +85,25 @@ public class ChatTests
             Harness.Call(h.Static("GameCenterPanel", "Instance"), "SetCurTable", 1);
             Assert.True(h.StepFor(() => h.Static("ChatWindowPanel", "instance") != null));
 
-            // The system helper's contact (what its contact item's tap does), then the advice tab (ChatSystemHelper's
-            // part 2): its entry opens the advice form.
+            // The system helper's contact (what its contact item's tap does).
             Harness.Call(ChatData(h), "SetCurContact", h.GameEnum("chatspace.ChatType", "System"), string.Empty, 0ul, null);
             h.GameType("ChatWindowPanel").GetMethod("Refresh").Invoke(null, null);
             object helper = h.Static("ChatSystemHelper", "Instance");
             IList parts = (IList)Harness.Get(((UnityEngine.Component)helper).GetComponent(h.GameType("UIReference")), "ObjectList");
-            ((UnityEngine.GameObject)parts[2]).SendMessage("OnClick");
             IList items = (IList)Harness.Get(helper, "SystemHelperItems");
+
+            // The questions tab (part 0): a question's row puts the question and its answer in the chat as text
+            // (LanguageConfig 7930 and 7931 around SystemHelperConfig's texts).
+            ((UnityEngine.GameObject)parts[0]).SendMessage("OnClick");
+            ((UnityEngine.Component)items[0]).SendMessage("OnClick");
+            object shown = null;
+            Assert.True(h.StepFor(() => (shown = ((IEnumerable)Harness.Get(h.Static("ChatWindowPanel", "instance"), "ChatUIItemList")).Cast<object>()
+                .FirstOrDefault(i => i.GetType().Name == "ChatSysHelperItem")) != null));
+            Assert.Equal(new[] { "Q: How do I change my name?", "A: Change it in the settings." },
+                new[] { "Question", "Answer" }.Select(f => ((UILabel)Harness.Get(shown, f)).text));
+
+            // The advice tab (part 2): its entry opens the advice form.
+            ((UnityEngine.GameObject)parts[2]).SendMessage("OnClick");
             ((UnityEngine.Component)items.Cast<object>().Single()).SendMessage("OnClick");
             object advice = h.Static("AdviceUIPanel", "Instance");
             Assert.True(advice != null && ((UnityEngine.Component)advice).gameObject.activeSelf);

@@ -89,7 +89,10 @@ public class ConfigTests
         List<CheckinMonth> months = CheckinConfig.CheckinYearDic[2026];
         Assert.Equal(31, months.Find(m => m.Month == 12).Days.Count);
         Assert.Equal(30, LadderConfig.Get(1, 10).Stars);
-        Assert.Equal(5, LevelConfig.Count);
+        foreach (string rule in new[] { "CreateZhanDuiLevel", "MengXinYaoQingLevel", "FlashUnlockLevel", "DanMuMaxLevel" })
+        {
+            Assert.True(LevelConfig.Get().ContainsKey(int.Parse(GameConfig.Get(rule).Key)), rule); // every level a rule names
+        }
         Assert.Equal(3, PlayerLevelConfig.Get(3).Level);
         Assert.Equal(5u, VIPConfig.GetVIPMaxLevel());
         Assert.Equal(2u, VIPConfig.GetNextLevel(1, 50, 100));

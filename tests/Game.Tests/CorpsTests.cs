@@ -81,13 +81,14 @@ public class CorpsTests
             TeamLoggedIn(h);
             ulong a = h.Id();
 
-            // The lobby's corps button, the create page's first step: the level rule refuses a level-1 player, and
-            // step 2's name box stays hidden.
+            // The lobby's corps button, the create page's first step: the level rule refuses a level-1 player with the
+            // name of the level (GameConfig CreateZhanDuiLevel's row of LevelConfig), and step 2's name box stays hidden.
             Harness.Call(h.Static("BaseGameNameUIPanel", "instance"), "ZhanDuiClick", new object[] { null });
             object create = Harness.Get(h.Static("ZhanDuiMainPanel", "instance"), "CreatePage");
             Assert.True(h.StepFor(() => ((GameObject)Harness.Get(create, "CreatePage1")).activeInHierarchy, 10));
             Harness.Call(create, "CreatePage1OkBtn", new object[] { null });
             Assert.False(((Component)Harness.Get(create, "NameInput")).gameObject.activeInHierarchy);
+            Assert.Contains((IEnumerable<object>)Harness.Get(null, "Items", h.GameType("PopMessageUIItem")), m => ((UILabel)Harness.Get(m, "Text")).text == "Reach Legend to found a corps.");
             Harness.Call(h.Center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "None"));
 
             ulong cid = Found(h, "Alpha");

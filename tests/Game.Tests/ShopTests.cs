@@ -130,6 +130,11 @@ public class ShopTests
             Assert.Contains(((IEnumerable)Harness.Get(null, "Items", pop)).Cast<object>().Concat(((IEnumerable)Harness.Get(null, "OldItems", pop)).Cast<object>()),
                 m => ((UILabel)Harness.Get(m, "Text")).text == shortMoney);
 
+            // The gold mushrooms' count (part 23) opens their tips: ShopConfig 1010's name and text.
+            Tap(Part(h, shop, 23));
+            Assert.Equal(new[] { "Gold mushroom", "Comes with a recharge; trades for lollipops." },
+                new[] { "Title", "TextLable" }.Select(f => ((UILabel)Harness.Get(h.Static("EquipInfoTips", "minstance"), f)).text));
+
             // The shells tab: one ShopShellItem for each shell kind of its first tab (ids 60xx).
             Tap(Part(h, shop, 1));
             IList shells = (IList)Harness.Get(Harness.Get(shop, "ShellPageUI"), "ShellList");
