@@ -29,6 +29,7 @@ public class UICenter : MonoBehaviour
         { UIPanelType.GuanZhanPanel, typeof(GuanZhanPanel) },
         { UIPanelType.Rank, typeof(RankPanel) },
         { UIPanelType.PersonalCenter, typeof(PersonalCenterPanel) },
+        { UIPanelType.BallStoryUIPanel, typeof(BallStoryUIPanel) },
     };
 
     static readonly Dictionary<UIPopPanelType, Type> PopPanelTypes = new Dictionary<UIPopPanelType, Type>

@@ -61,6 +61,35 @@ public class ProgressTests
     }
 
     [Fact]
+    public void BallStory_OpensFromTheLobbyWithEachBallsDescription_ReturnsToTheLobby()
+    {
+        using (Harness h = Harness.Lobby(login: false))
+        using (GameServers gs = h.GameServers)
+        {
+            // RightButtonPanel's story button: one node a kind of ball, its description from LanguageConfig.
+            Assert.True(h.StepFor(() => h.Static("RightButtonPanel", "instance") != null));
+            object buttons = h.Static("RightButtonPanel", "instance");
+            Harness.Call(buttons, "OnClickHandler", Harness.Get(buttons, "qiuqiugushiBtn"));
+            Assert.Equal("BallStoryUIPanel", h.CurrentPanel());
+            Component panel = (Component)((IDictionary)Harness.Get(h.Center, "PanelDic"))[h.GameEnum("UIPanelType", "BallStoryUIPanel")];
+            Func<object, int, GameObject> part = (holder, i) => (GameObject)((IList)Harness.Get(holder, "ObjectList"))[i];
+            object parts = panel.GetComponent(h.GameType("UIReference"));
+            MethodInfo language = h.GameType("LanguageManager").GetMethod("GetLanguage");
+            for (int i = 1; i <= 3; i++)
+            {
+                GameObject label = part(part(parts, i).GetComponent(h.GameType("UIReference")), 1);
+                string text = label.GetComponent<UILabel>().text;
+                Assert.Equal(language.Invoke(null, new object[] { 90099 + i, new object[0] }), text);
+                Assert.NotEqual((90099 + i).ToString(), text); // a row of the table, not the key
+            }
+
+            // Its return: the lobby again.
+            Harness.Call(part(parts, 0).GetComponent(h.GameType("MyUIButtonListener")), "OnClick");
+            Assert.Equal("GameName", h.CurrentPanel());
+        }
+    }
+
+    [Fact]
     public void RankPanel_ListsTheAccountsOrderedByTheChosenList()
     {
         using (Harness h = Harness.Lobby())
