@@ -246,18 +246,27 @@ public class UICenter : MonoBehaviour
         return go.AddComponent(cls);
     }
 
-    // 换账号: the panels of the old account are dropped and the current one opens again for the new account.
+    // 换账号: the panels of the old account are dropped and the current one opens again for the new account. The
+    // notices are the device's, not an account's: the notice pop that the start opened stays (a new device's first login).
     public void ReLogin()
     {
-        OpenPopPanel(UIPopPanelType.None);
+        BaseUIPopPanel notice = null;
+        if (CurUIPopPanel != UIPopPanelType.PopMenuNotice || !PopPanelDic.TryGetValue(CurUIPopPanel, out notice))
+        {
+            OpenPopPanel(UIPopPanelType.None);
+        }
         foreach (BaseUIPopPanel pop in PopPanelDic.Values)
         {
-            if (pop != null)
+            if (pop != null && pop != notice)
             {
                 Destroy(pop.gameObject);
             }
         }
         PopPanelDic.Clear();
+        if (notice != null)
+        {
+            PopPanelDic[CurUIPopPanel] = notice;
+        }
         foreach (KeyValuePair<UIPanelType, BaseUIPanel> pair in PanelDic)
         {
             if (pair.Value != null && pair.Key != CurUIPanel)

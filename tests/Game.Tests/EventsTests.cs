@@ -321,6 +321,24 @@ public class EventsTests
     }
 
     [Fact]
+    public void Notices_FirstStart_TheNewDevicesLoginKeepsThePop()
+    {
+        using (Harness h = Harness.Lobby(login: false, served: x => x.GameServers.AddNotice("Update", "New maps")))
+        using (GameServers gs = h.GameServers)
+        {
+            // UICenter.Start pops the notice before the lobby's login by device; that login (a new account id:
+            // UICenter.ReLogin) leaves it on screen.
+            Func<string> pop = () => Harness.Get(h.Center, "CurUIPopPanel").ToString();
+            Assert.True(h.StepFor(() => pop() == "PopMenuNotice"));
+            Assert.Equal(0UL, h.Id());
+            Assert.True(h.StepFor(() => h.Id() != 0));
+            object shown = ((IDictionary)Harness.Get(h.Center, "PopPanelDic"))[h.GameEnum("UIPopPanelType", "PopMenuNotice")];
+            Assert.Equal("PopMenuNotice", pop());
+            Assert.True(((UnityEngine.Component)shown).gameObject.activeInHierarchy);
+        }
+    }
+
+    [Fact]
     public void TeamNotices_MarqueeShowsTheServedNoticeUntilItsTimeEnds_ChatNoticeStopped()
     {
         using (Harness h = Harness.Lobby(served: x =>
