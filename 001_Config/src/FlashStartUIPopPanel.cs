@@ -1,7 +1,8 @@
 using UnityEngine;
 using usercmd;
 
-// The pop-up shown when a flash match cannot start at once: the reason (ErrCode of RetQuickTicket) and the ticket list.
+// The pop-up shown when a flash match cannot start at once: the reason (ErrCode of RetQuickTicket), the ticket list
+// and the way to the ticket screen.
 public class FlashStartUIPopPanel : BaseUIPopPanel
 {
     public static FlashStartUIPopPanel instance;
@@ -23,6 +24,12 @@ public class FlashStartUIPopPanel : BaseUIPopPanel
             TipLabel = r.ObjectList[1].GetComponent<UILabel>();
             TicketLabel = r.ObjectList[2].GetComponent<UILabel>();
             r.ObjectList[3].AddComponent<MyUIButtonListener>().onClick = (go) => { UICenter.instance.OpenPopPanel(UIPopPanelType.GetBBTPopPanel); };
+            // The ticket screen (TicketUIPanel reads ListItems; its return opens this pop again).
+            r.ObjectList[4].AddComponent<MyUIButtonListener>().onClick = (go) =>
+            {
+                UICenter.instance.OpenPopPanel(UIPopPanelType.None);
+                UICenter.instance.ChangePanel(UIPanelType.TicketPanel);
+            };
         }
     }
 
@@ -38,6 +45,8 @@ public class FlashStartUIPopPanel : BaseUIPopPanel
             }
             ListItems = list;
             UINetData.Instance.TicketCount = list.TicketNum;
+            UINetData.Instance.BBtCount = (int)list.EMoney;
+            UINetData.Instance.DiYongQuanCount = (int)list.ECoupon;
             TicketLabel.text = list.TicketNum.ToString();
         });
     }

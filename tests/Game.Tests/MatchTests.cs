@@ -436,11 +436,16 @@ public class MatchTests
             Assert.Equal(0, (int)Harness.Get(quick, "TicketNum"));
             Assert.False((bool)Harness.Get(quick, "Playing"));
 
-            // The flash start pop and the ticket panel as their buttons open them; the panel lists the served offer
-            // (its ShopConfig entry) on a copy of its item template.
+            // The flash start pop as FlashPanel opens it, and its ticket button (part 4): the ticket panel lists the
+            // served offer (its ShopConfig entry) on a copy of its item template.
             Match.Click(() => Harness.Call(m.H.Center, "OpenPopPanel", m.H.GameEnum("UIPopPanelType", "FlashStart")));
-            Match.Click(() => Harness.Call(m.H.Center, "ChangePanel", m.H.GameEnum("UIPanelType", "TicketPanel")));
-            object panel = m.Static("TicketUIPanel", "instance"), start = m.Static("FlashStartUIPopPanel", "instance");
+            object start = m.Static("FlashStartUIPopPanel", "instance");
+            Assert.True(m.Wait(() => (int)Harness.Get(data, "BBtCount") == GameServers.StartEMoney)); // the pop's list
+            GameObject toTickets = (GameObject)((IList)Harness.Get(((Component)start).GetComponent(m.H.GameType("UIReference")), "ObjectList"))[4];
+            Match.Click(() => Harness.Call(toTickets.GetComponent(m.H.GameType("MyUIButtonListener")), "OnClick"));
+            Assert.Equal("TicketPanel", m.Panel);
+            object panel = m.Static("TicketUIPanel", "instance");
+            Assert.Equal(GameServers.StartEMoney.ToString(), ((UILabel)Harness.Get(panel, "BBtLable")).text);
             Func<object> node = () => ((Transform)Harness.Get(panel, "m_transRoot")).GetChild(0).GetComponent(m.H.GameType("UITicketNode"));
             Assert.Equal(m.H.GameServers.TicketOffers[0].Id, (int)Harness.Get(Harness.Get(node(), "Conf"), "Id"));
 
