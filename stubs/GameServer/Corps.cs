@@ -396,7 +396,12 @@ namespace GameServer
                         ulong before;
                         ulong.TryParse(Arg(args, "startid"), out before);
                         ulong seen = Seen(self.Id);
-                        foreach (CorpRoutine r in corp.Routines.Where(r => before == 0 || r.RoutineId < before).Reverse().Take(num))
+                        // From a startid, a positive num asks for the newer routines (the page stacks them one by one
+                        // under the newest, so they come oldest first), a negative one for the older (newest first).
+                        IEnumerable<CorpRoutine> from = before != 0 && !Arg(args, "num").StartsWith("-")
+                            ? corp.Routines.Where(r => r.RoutineId > before)
+                            : corp.Routines.Where(r => before == 0 || r.RoutineId < before).Reverse();
+                        foreach (CorpRoutine r in from.Take(num))
                         {
                             routines.CorpRoutine.Add(new CorpRoutine
                             {

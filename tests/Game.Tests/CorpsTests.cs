@@ -126,6 +126,7 @@ public class CorpsTests
             object routine = Items(h.Ask("GetCorpRoutine", 0ul, 10, cid)[0], "CorpRoutine")[0];
             Assert.Equal((ulong)CorpRoutineSubType.JoinCorp, Harness.Get(routine, "SubType"));
             Assert.Contains(b.Name, (string)Harness.Get(routine, "Param"));
+            Assert.Empty(Items(h.Ask("GetCorpRoutine", (ulong)Harness.Get(routine, "RoutineId"), 5, cid)[0], "CorpRoutine")); // none newer
         }
     }
 
