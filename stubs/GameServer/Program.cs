@@ -21,6 +21,7 @@ namespace GameServer
   stop marquee|chat ID              withdraws notice ID
   lapsed PLAYER                     the player has been away long enough to be called back by friends
   joined PLAYER YYYY-MM-DD          the first day of the player's sign-in calendar
+  drop PLAYER                       closes the player's match connection, as a network fault would
   season                            ends the season: each player's reward shows at its next login";
 
         public static int Main(string[] args)
@@ -96,6 +97,10 @@ namespace GameServer
                 && DateTime.TryParseExact(w[2], "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out day))
             {
                 game.Joined(id, day);
+            }
+            else if (w[0] == "drop" && w.Length == 2 && ulong.TryParse(w[1], out id))
+            {
+                game.Room.Drop(id);
             }
             else if (w[0] == "season" && w.Length == 1)
             {

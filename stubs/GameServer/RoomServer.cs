@@ -164,12 +164,17 @@ namespace GameServer
             }
         }
 
-        // A dropped line: the room closes the player's connection; its place and key stay for a login again.
+        // A dropped line: the room closes the player's connection; its place and key stay for a login again. A player
+        // with no connection to the room is left as it is.
         public void Drop(ulong id)
         {
             lock (sync)
             {
-                players[id].Socket.Shutdown(SocketShutdown.Both);
+                Player p;
+                if (players.TryGetValue(id, out p) && p.Socket != null)
+                {
+                    p.Socket.Shutdown(SocketShutdown.Both);
+                }
             }
         }
 
