@@ -517,10 +517,6 @@ namespace GameServer
                     {
                         mine.Radar = true;
                     }
-                    else
-                    {
-                        mine.Shaken = Now;
-                    }
                     return Reply(null);
                 case NetCmd.MSG_GPSUPFINDTIME:
                     mine.Shaken = Now;
@@ -529,7 +525,10 @@ namespace GameServer
                     mine.Radar = false;
                     return Reply(null);
                 case NetCmd.MSG_GPSFINDFRIEND:
-                    // Those who shook near the same moment as this account.
+                    // Asked from a shake "time" seconds ago: those who shook near the same moment as this account.
+                    int since;
+                    int.TryParse(Arg(args, "time"), out since);
+                    mine.Shaken = Now.AddSeconds(-since);
                     return Reply(Nearby(self, Near(self, p => p.Shaken != DateTimeOffset.MinValue && (p.Shaken - mine.Shaken).Duration() <= ShakeWindow)));
                 case NetCmd.MSG_DITUFINDFRIEND:
                     return Reply(Nearby(self, mine.Radar ? Near(self, p => p.Radar) : new List<Account>()));

@@ -216,11 +216,14 @@ public static class Program
         }
     }
 
+    private const double ShakeSeconds = 0.5; // a shake of the phone: a moment of a hand's swings
+
     private const string Usage = @"[player] commands, one a line:
   click PATH            a tap on the active object at PATH (its path from a scene root, as screen prints it)
   type PATH TEXT        the on-screen keyboard: the UIInput at PATH takes TEXT and submits
   drag PATH DX DY       a press, a drag by DX, DY pixels (over 10 frames) and a release on the object at PATH
   key NAME SECONDS      holds the key KeyCode.NAME (UpArrow, DownArrow, LeftArrow, RightArrow, W, Space, ...)
+  shake                 shakes the phone for a moment (Input.acceleration swings), then lets it lie still
   wait SECONDS          runs that much game time
   screen                prints the current panel and pop-up, the arena camera, what takes a tap or input, and the labels
   native METHOD TEXT    the phone's answer: METHOD(TEXT) to the scene object whose component has METHOD (UnitySendMessage)";
@@ -271,6 +274,12 @@ public static class Program
             Engine.Key(key, true);
             Wait(seconds);
             Engine.Key(key, false);
+        }
+        else if (words[0] == "shake" && words.Length == 1)
+        {
+            Engine.Shake(true);
+            Wait(ShakeSeconds);
+            Engine.Shake(false);
         }
         else if (words[0] == "wait" && words.Length == 2 && double.TryParse(words[1], System.Globalization.NumberStyles.Float, invariant, out seconds))
         {

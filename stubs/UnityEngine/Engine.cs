@@ -131,6 +131,12 @@ namespace UnityEngine
             Input.Hold(key, held);
         }
 
+        // Shakes the device between frames, or lets it lie still again: Input.acceleration swings while shaken.
+        public static void Shake(bool shaken)
+        {
+            Input.shaken = shaken;
+        }
+
         // The phone's answer, as the Java side's UnityPlayer.UnitySendMessage gives it: SendMessage(method, message)
         // to the first active scene object whose component has that method; false when none has.
         public static bool UnitySendMessage(string methodName, string message)

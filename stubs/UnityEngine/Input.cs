@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's input and device types (Input, KeyCode, Handheld, QualitySettings): a key is held
-// only while the Player holds it (Engine.Key); nothing else is pressed.
+// only while the Player holds it (Engine.Key), the device is shaken only while the Player shakes it (Engine.Shake);
+// nothing else is pressed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -39,11 +40,14 @@ namespace UnityEngine
             get { return 0; }
         }
 
-        // A device lying flat and still.
+        // A device lying flat and still (gravity alone), or, while the Player shakes it (Engine.Shake), swung by the hand
+        // to one side and the other in turn, a frame each way.
         public static Vector3 acceleration
         {
-            get { return new Vector3(0, 0, -1); }
+            get { return shaken ? new Vector3(Time.frameCount % 2 == 0 ? 2 : -2, 0, -1) : new Vector3(0, 0, -1); }
         }
+
+        internal static bool shaken;
 
         public static DeviceOrientation deviceOrientation
         {
