@@ -501,7 +501,7 @@ namespace GameServer
         {
             return new CorpUser
             {
-                Id = a.Id, Account = a.Name, Level = 1, ValidUser = true, RelType = FollowType(viewer, a),
+                Id = a.Id, Account = a.Name, Level = 1, ValidUser = true, RelType = FollowType(viewer, a), State = OnlineOf(a.Id),
                 MemType = c != null && c.Leader == a.Id ? (int)MemType.eMemType_CREATOR : (int)MemType.eMemType_NORMAL
             };
         }

@@ -443,7 +443,8 @@ namespace GameServer
                     var black = new RetBlackList();
                     black.players.AddRange(mine.Blocked.Keys.Where(accounts.ContainsKey).Select(id => new RetBlackList.BlackUser
                     {
-                        Id = id, Account = accounts[id].Name, Sign = ProfileOf(id).Sign, Icon = ProfileOf(id).Icon, PassIcon = ProfileOf(id).PassIcon, RelType = FollowType(self, accounts[id])
+                        Id = id, Account = accounts[id].Name, Sign = ProfileOf(id).Sign, Icon = ProfileOf(id).Icon, PassIcon = ProfileOf(id).PassIcon, RelType = FollowType(self, accounts[id]),
+                        State = OnlineOf(id)
                     }));
                     return Reply(black);
                 case NetCmd.MSG_RET_BAN_INFO_LIST:
@@ -790,10 +791,16 @@ namespace GameServer
             return mine && yours ? 4u : mine ? 2u : yours ? 3u : 1u;
         }
 
-        // With the other's online state: 1 (OnlineState.Online) while on the team server, else 0.
+        // With the other's online state (OnlineOf).
         RelationUser Relation(Account me, Account you)
         {
-            return new RelationUser { Id = you.Id, Account = you.Name, Level = 1, RelType = FollowType(me, you), State = Team.Online(you.Id) ? 1u : 0u, Sign = ProfileOf(you.Id).Sign };
+            return new RelationUser { Id = you.Id, Account = you.Name, Level = 1, RelType = FollowType(me, you), State = OnlineOf(you.Id), Sign = ProfileOf(you.Id).Sign };
+        }
+
+        // A player's online state in a list's row: 1 (PlayerGameState.Online) while on the team server, else 0.
+        uint OnlineOf(ulong id)
+        {
+            return (uint)(Team.Online(id) ? PlayerGameState.Online : PlayerGameState.Offline);
         }
 
         // A leave message by its "mid" (a corps message, kept elsewhere, is not found here).

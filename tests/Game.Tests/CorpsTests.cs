@@ -106,6 +106,7 @@ public class CorpsTests
             List<object> members = Items(h.Ask("GetCorpMembersList", cid, 0, 9, 0)[0], "Players");
             Assert.Equal(new[] { a, b.Id }, members.Select(m => (ulong)Harness.Get(m, "Id")).Where(id => id == a || id == b.Id));
             Assert.Equal(0, Harness.Get(members[0], "MemType"));
+            Assert.Equal(new[] { 1u, 0u }, new[] { members[0], members.Last() }.Select(m => (uint)Harness.Get(m, "State"))); // A online, B not
             List<ulong> seenByB = Served<RetCorpMembersList>(gs.CorpsRequest(b.Id, NetCmd.MSG_GET_CORP_MEMBER_LIST, "cid", cid, "p", "0,9")).Players.Select(m => m.Id).ToList();
             Assert.Contains(a, seenByB);
             Assert.Contains(b.Id, seenByB);
