@@ -13,7 +13,8 @@ public static class ResNameTool
         return "State_" + state;
     }
 
-    // The word of an online state (0 offline, OnlineState.Online, OnlineState.Invite): row "GameState<n>".
+    // The word of an online state (PlayerGameState: 0 offline, 1 online, OnlineState.Online in a match,
+    // OnlineState.Invite invited): row "GameState<n>".
     public static string GetGameStateStr(long state)
     {
         return LanguageManager.GetLanguage("GameState" + state);

@@ -539,7 +539,7 @@ namespace GameServer
                     TeamUp team = other == null ? null : TeamOf(other.Id);
                     return Reply(other == null || !Team.Online(other.Id) ? new YaoJoinGame()
                         : team != null ? new YaoJoinGame { State = 4, LeaderId = team.Leader }
-                        : new YaoJoinGame { State = Room.Port != 0 && Room.Playing.Any(p => p.Id == other.Id) ? 2 : 1 });
+                        : new YaoJoinGame { State = InMatch(other.Id) ? 2 : 1 });
                 case NetCmd.MSG_GET_FORCE_FOLLOW:
                     // The players a new player is offered to follow: those online it does not follow yet.
                     var offered = new RetGetForceFollow();

@@ -56,6 +56,18 @@ namespace GameServer
             lock (sync) { CustomRoom r; return roomOf.TryGetValue(id, out r) ? r : null; }
         }
 
+        // A player's state in the team's invite lists: invited by the team already, in a match (not to be invited
+        // now), else online or not (OnlineOf).
+        uint InviteState(TeamUp t, ulong id)
+        {
+            return t != null && t.Invited.Contains(id) ? (uint)OnlineState.Invite : InMatch(id) ? (uint)OnlineState.Online : OnlineOf(id);
+        }
+
+        bool InMatch(ulong id)
+        {
+            return Room.Port != 0 && Room.Playing.Any(p => p.Id == id);
+        }
+
         bool TeamCommand(Account player, int cmd, long room, MemoryStream body)
         {
             lock (sync)
@@ -93,7 +105,7 @@ namespace GameServer
                     var friends = new RetOnlineFriendList();
                     friends.Players.AddRange(player.Follows.Where(f => player.Fans.Contains(f) && Team.Online(f)).Select(f => new RetOnlineFriendList.FriendData
                     {
-                        Id = f, Account = accounts[f].Name, Level = 1, State = t != null && t.Invited.Contains(f) ? (uint)OnlineState.Invite : (uint)OnlineState.Online
+                        Id = f, Account = accounts[f].Name, Level = 1, State = InviteState(t, f)
                     }));
                     Team.Push(id, cmd, friends);
                     return true;
@@ -401,7 +413,7 @@ namespace GameServer
             {
                 list.TeamMems.AddRange(seen.Select(m => new RetPreTeamMemList.TeamMem
                 {
-                    Id = m, Account = accounts[m].Name, Level = 1, State = Team.Online(m) ? (uint)OnlineState.Online : 0
+                    Id = m, Account = accounts[m].Name, Level = 1, State = InviteState(TeamOf(self.Id), m)
                 }));
             }
             return Reply(list);

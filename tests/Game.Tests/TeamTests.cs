@@ -152,6 +152,38 @@ public class TeamTests
     }
 
     [Fact]
+    public void InviteList_AFreeFriendTickedAndInvited_AFriendInAMatchCannotBe()
+    {
+        using (Harness h = Lobby())
+        using (GameServers gs = h.GameServers)
+        using (Phone b = new Phone(gs, "b's phone"))
+        using (Phone c = new Phone(gs, "c's phone"))
+        {
+            // B and C are A's friends, both online; C plays in the room.
+            ulong a = h.Id();
+            foreach (ulong f in new[] { b.Id, c.Id })
+            {
+                gs.Follow(a, f);
+                gs.Follow(f, a);
+            }
+            gs.Room.Start();
+            gs.Room.Join(c.Id, "C");
+
+            // A's team, its invite list: B's row can be ticked, C's has no check box. B ticked alone, then Send.
+            Harness.Call(Updater(h), "ReqCreateTeam", new object[] { null });
+            h.GameType("InvidingPanel").GetMethod("Show").Invoke(null, null);
+            IList rows = (IList)Harness.Get(h.Static("InvidingPanel", "instance"), "ItemList");
+            Assert.True(h.StepFor(() => rows.Cast<Component>().Count(r => r.gameObject.activeSelf) == 2));
+            Func<ulong, UIToggle> check = id => (UIToggle)Harness.Get(rows.Cast<Component>().First(r => (ulong)Harness.Get(r, "PlayerID") == id), "Check");
+            Assert.False(check(c.Id).gameObject.activeSelf);
+            check(b.Id).SendMessage("OnClick");
+            Harness.Call(h.Static("InvidingPanel", "instance"), "ToInvide");
+            Assert.Equal(a, b.Read<RetTeamInvite>(NetCmd.MSG_TEAM_INVITE).LeaderId);
+            Assert.Equal(new[] { b.Id }, gs.TeamOf(a).Invited);
+        }
+    }
+
+    [Fact]
     public void TeamMatch_EachGetsATeamBox_TheTeamSpeedUpOpensBoth()
     {
         using (Harness h = Lobby())

@@ -132,13 +132,16 @@ namespace usercmd
         [ProtoEnum(Name = @"ShowInChatNotice", Value = 1)]
         ShowInChatNotice = 1,
     }
+    // A row's state in the invite lists (InvidingItem), in PlayerGameState's numbers, where 1 is a free player online,
+    // one to invite: Online is one playing in a match (FreePlaying), whose row has no check box; Invite is one invited
+    // already (TeamInv).
     [ProtoContract(Name = @"OnlineState")]
     public enum OnlineState
     {
-        [ProtoEnum(Name = @"Online", Value = 1)]
-        Online = 1,
-        [ProtoEnum(Name = @"Invite", Value = 2)]
-        Invite = 2,
+        [ProtoEnum(Name = @"Online", Value = 2)]
+        Online = 2,
+        [ProtoEnum(Name = @"Invite", Value = 5)]
+        Invite = 5,
     }
     [ProtoContract(Name = @"PlayerState")]
     public enum PlayerState
