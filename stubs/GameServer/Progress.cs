@@ -15,13 +15,13 @@ namespace GameServer
         const int StartGuardBars = 1;  // a new account's protection cards
         const int SeasonEMoney = 50;   // lollipops a season's end gives for each level reached
 
-        // A player's counters the ranking lists order by (the fans are the account's own), level and stars, ladder
-        // floors and protection cards, the eat sound chosen, the player level and its experience, past seasons, and a
-        // season's reward not yet shown. The stand-in keeps totals only, no history by day, week or month: each period
-        // lists the totals and no increase.
+        // A player's counters the ranking lists order by (the fans are the account's own, the loves Loves'), level and
+        // stars, ladder floors and protection cards, the eat sound chosen, the player level and its experience, past
+        // seasons, and a season's reward not yet shown. The stand-in keeps totals only, no history by day, week or
+        // month: each period lists the totals and no increase.
         public class Standing
         {
-            public uint Level = 1, Stars, Eat, Mvp, Flowers, Love, Medals, Location, PlayerLevel = 1, Exp;
+            public uint Level = 1, Stars, Eat, Mvp, Flowers, Medals, Location, PlayerLevel = 1, Exp;
             public uint MaxLevel = 1, MaxStars, Floor = 1, MaxFloor = 1, FState, SoundId;
             public int GuardBar = StartGuardBars;
             public RetCheckSeason Reward;
@@ -260,7 +260,7 @@ namespace GameServer
                     return Reply(levels);
                 case NetCmd.MSG_GETLOVENUMRANKLIST:
                     var love = new RetLoveNumRankList();
-                    love.Players.AddRange(Ranked(a => StandingOf(a.Id).Love, location).Select(a => new RetLoveNumRankList.LoveUser { Id = a.Id, Account = a.Name, AllLoveNum = StandingOf(a.Id).Love, Location = StandingOf(a.Id).Location }));
+                    love.Players.AddRange(Ranked(a => (ulong)Loves(a.Id), location).Select(a => new RetLoveNumRankList.LoveUser { Id = a.Id, Account = a.Name, AllLoveNum = (uint)Loves(a.Id), Location = StandingOf(a.Id).Location }));
                     return Reply(love);
                 case NetCmd.MSG_RET_MEDAL_RANKLIST:
                     var medals = new RetMedalRankList();

@@ -99,6 +99,13 @@ public class ProgressTests
             Assert.Equal(new[] { self, b, a }, Ids(h, "EatNumList"));
             Assert.Contains(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_EATNUMRANKLIST);
 
+            // Two loves to B (from A's card): the love menu counts them on B's row.
+            gs.CorpsRequest(self, usercmd.NetCmd.MSG_ADDLOVE, "t", b);
+            gs.CorpsRequest(self, usercmd.NetCmd.MSG_ADDLOVE, "t", b);
+            Harness.Call(panel, "Love");
+            Assert.True(h.StepFor(() => Ids(h, "LoveRankList") != null));
+            Assert.Equal(2u, Harness.Get(((IList)Harness.Get(Harness.Get(h.Static("UINetData", "Instance"), "LoveRankList"), "Players"))[0], "AllLoveNum"));
+
             // A region chosen (CityItem.Click sets it), then the level menu: the accounts of that region only.
             gs.StandingOf(a).Location = 7;
             gs.StandingOf(self).Location = 7;
