@@ -49,6 +49,7 @@ namespace GameServer
             public ulong Watching;              // a spectator (model 2): the player it watches
             public List<ulong> Team = new List<ulong>(); // the players it came with as a team (a team or corps battle start)
             public int Power, Way, Kills, BornTick, JoinTick, Lives;
+            public int LivedTicks;              // the room steps its balls lived in its lives that ended
             public ulong MaxScore;
             public HashSet<uint> Known = new HashSet<uint>();
         }
@@ -161,6 +162,16 @@ namespace GameServer
                     return new RetCheckConnect();
                 }
                 return new RetCheckConnect { NeedConn = true, Model = p.Flash ? 5u : 0u, ETime = (uint)Math.Max(0, RoomSeconds - ticks * StepMs / 1000) };
+            }
+        }
+
+        // How long the player's balls lived in the running room, its lives so far and the one going on, in seconds.
+        public uint LiveSeconds(ulong id)
+        {
+            lock (sync)
+            {
+                Player p;
+                return players.TryGetValue(id, out p) ? (uint)((p.LivedTicks + (p.Alive ? ticks - p.BornTick : 0)) * StepMs / 1000) : 0;
             }
         }
 
@@ -331,6 +342,10 @@ namespace GameServer
                 killer.Kills++;
             }
             Player p;
+            if (players.TryGetValue(id, out p))
+            {
+                p.LivedTicks += ticks - p.BornTick;
+            }
             if (id == BotId)
             {
                 NewBall(BotId, 1, MapSize / 2, MapSize / 2, 5000);

@@ -221,6 +221,7 @@ namespace GameServer
                 matches[id].Insert(0, new RetMatchList.MatchData
                 {
                     NickName = me.UName ?? string.Empty, Time = (uint)Now.ToUnixTimeSeconds(), Rank = me.Rank, EatNum = me.KillNum, Weight = me.Score, OnlyStr = key, Money = me.Money,
+                    LiveTime = Room.LiveSeconds(id),
                     Icon = ProfileOf(id).Icon, PassIcon = ProfileOf(id).PassIcon
                 });
             }

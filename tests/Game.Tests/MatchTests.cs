@@ -289,6 +289,8 @@ public class MatchTests
             Assert.Equal(2u, (uint)m.Result(1, "Rank"));
             Assert.Equal(RoomServer.StartScore / 100, (ulong)m.Result(1, "Wight"));
             Assert.True((bool)m.Result(1, "isPlayer"));
+            // The match record: the ball lived the room's whole second.
+            Assert.Equal(1u, Harness.Get(((IList)Harness.Get(m.H.Ask("HttpReqMatchlist")[0], "Datas"))[0], "LiveTime"));
 
             // Its share button: ShareConfig's ranking text handed to the share pop.
             Harness.Call(((IDictionary)Harness.Get(m.H.Center, "PanelDic"))[m.H.GameEnum("UIPanelType", "GameResultRank")], "ShareGame");
