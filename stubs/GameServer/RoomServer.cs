@@ -54,6 +54,7 @@ namespace GameServer
             public string Corp = string.Empty;  // in a corps battle, its corps' name
             public ulong Joined;                // a model-1 join: the player whose game it joins, told at its first login
             public int Power, Way, Kills, BornTick, JoinTick, Lives;
+            public int LivedTicks;              // the room steps its balls lived in its lives that ended
             public ulong MaxScore;
             public HashSet<uint> Known = new HashSet<uint>();
         }
@@ -177,12 +178,27 @@ namespace GameServer
             }
         }
 
-        // A dropped line: the room closes the player's connection; its place and key stay for a login again.
+        // How long the player's balls lived in the running room, its lives so far and the one going on, in seconds.
+        public uint LiveSeconds(ulong id)
+        {
+            lock (sync)
+            {
+                Player p;
+                return players.TryGetValue(id, out p) ? (uint)((p.LivedTicks + (p.Alive ? ticks - p.BornTick : 0)) * StepMs / 1000) : 0;
+            }
+        }
+
+        // A dropped line: the room closes the player's connection; its place and key stay for a login again. A player
+        // with no connection to the room is left as it is.
         public void Drop(ulong id)
         {
             lock (sync)
             {
-                players[id].Socket.Shutdown(SocketShutdown.Both);
+                Player p;
+                if (players.TryGetValue(id, out p) && p.Socket != null)
+                {
+                    p.Socket.Shutdown(SocketShutdown.Both);
+                }
             }
         }
 
@@ -339,6 +355,10 @@ namespace GameServer
                 killer.Kills++;
             }
             Player p;
+            if (players.TryGetValue(id, out p))
+            {
+                p.LivedTicks += ticks - p.BornTick;
+            }
             if (id == BotId)
             {
                 NewBall(BotId, 1, MapSize / 2, MapSize / 2, 5000);

@@ -221,6 +221,7 @@ namespace GameServer
                 matches[id].Insert(0, new RetMatchList.MatchData
                 {
                     NickName = me.UName ?? string.Empty, Time = (uint)Now.ToUnixTimeSeconds(), Rank = me.Rank, EatNum = me.KillNum, Weight = me.Score, OnlyStr = key, Money = me.Money,
+                    LiveTime = Room.LiveSeconds(id),
                     Icon = ProfileOf(id).Icon, PassIcon = ProfileOf(id).PassIcon
                 });
             }
@@ -443,7 +444,8 @@ namespace GameServer
                     var black = new RetBlackList();
                     black.players.AddRange(mine.Blocked.Keys.Where(accounts.ContainsKey).Select(id => new RetBlackList.BlackUser
                     {
-                        Id = id, Account = accounts[id].Name, Sign = ProfileOf(id).Sign, Icon = ProfileOf(id).Icon, PassIcon = ProfileOf(id).PassIcon, RelType = FollowType(self, accounts[id])
+                        Id = id, Account = accounts[id].Name, Sign = ProfileOf(id).Sign, Icon = ProfileOf(id).Icon, PassIcon = ProfileOf(id).PassIcon, RelType = FollowType(self, accounts[id]),
+                        State = OnlineOf(id)
                     }));
                     return Reply(black);
                 case NetCmd.MSG_RET_BAN_INFO_LIST:
@@ -517,10 +519,6 @@ namespace GameServer
                     {
                         mine.Radar = true;
                     }
-                    else
-                    {
-                        mine.Shaken = Now;
-                    }
                     return Reply(null);
                 case NetCmd.MSG_GPSUPFINDTIME:
                     mine.Shaken = Now;
@@ -529,7 +527,10 @@ namespace GameServer
                     mine.Radar = false;
                     return Reply(null);
                 case NetCmd.MSG_GPSFINDFRIEND:
-                    // Those who shook near the same moment as this account.
+                    // Asked from a shake "time" seconds ago: those who shook near the same moment as this account.
+                    int since;
+                    int.TryParse(Arg(args, "time"), out since);
+                    mine.Shaken = Now.AddSeconds(-since);
                     return Reply(Nearby(self, Near(self, p => p.Shaken != DateTimeOffset.MinValue && (p.Shaken - mine.Shaken).Duration() <= ShakeWindow)));
                 case NetCmd.MSG_DITUFINDFRIEND:
                     return Reply(Nearby(self, mine.Radar ? Near(self, p => p.Radar) : new List<Account>()));
@@ -539,7 +540,7 @@ namespace GameServer
                     TeamUp team = other == null ? null : TeamOf(other.Id);
                     return Reply(other == null || !Team.Online(other.Id) ? new YaoJoinGame()
                         : team != null ? new YaoJoinGame { State = 4, LeaderId = team.Leader }
-                        : new YaoJoinGame { State = Room.Port != 0 && Room.Playing.Any(p => p.Id == other.Id) ? 2 : 1 });
+                        : new YaoJoinGame { State = InMatch(other.Id) ? 2 : 1 });
                 case NetCmd.MSG_GET_FORCE_FOLLOW:
                     // The players a new player is offered to follow: those online it does not follow yet.
                     var offered = new RetGetForceFollow();
@@ -791,10 +792,16 @@ namespace GameServer
             return mine && yours ? 4u : mine ? 2u : yours ? 3u : 1u;
         }
 
-        // With the other's online state: 1 (OnlineState.Online) while on the team server, else 0.
+        // With the other's online state (OnlineOf).
         RelationUser Relation(Account me, Account you)
         {
-            return new RelationUser { Id = you.Id, Account = you.Name, Level = 1, RelType = FollowType(me, you), State = Team.Online(you.Id) ? 1u : 0u, Sign = ProfileOf(you.Id).Sign };
+            return new RelationUser { Id = you.Id, Account = you.Name, Level = 1, RelType = FollowType(me, you), State = OnlineOf(you.Id), Sign = ProfileOf(you.Id).Sign };
+        }
+
+        // A player's online state in a list's row: 1 (PlayerGameState.Online) while on the team server, else 0.
+        uint OnlineOf(ulong id)
+        {
+            return (uint)(Team.Online(id) ? PlayerGameState.Online : PlayerGameState.Offline);
         }
 
         // A leave message by its "mid" (a corps message, kept elsewhere, is not found here).
