@@ -58,7 +58,8 @@ public abstract class BasePanel : MonoBehaviour
     //关闭调用
     public virtual void Close()
     {
-        
+        if (curTempPanel == this)
+            curTempPanel = null;
     }
     #endregion
 

@@ -114,6 +114,7 @@ public class RedBagSendPage : BasePanel
     public override void Close()
     {
         base.Close();
+        gameObject.SetActive(false);
         if (isRecording)
         {
             isRecording = false;

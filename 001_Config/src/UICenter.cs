@@ -165,6 +165,13 @@ public class UICenter : MonoBehaviour
         if (PanelDic.TryGetValue(CurUIPanel, out old) && old != null)
         {
             old.Close();
+            // A closed screen starts afresh at its next opening, as the screens' code expects of a new one; the lobby,
+            // whose callbacks the player's data keeps, stays for the session.
+            if (CurUIPanel != UIPanelType.GameName)
+            {
+                Destroy(old.gameObject);
+                PanelDic.Remove(CurUIPanel);
+            }
         }
         Debug.Log("UICenter: " + CurUIPanel + " -> " + type);
         CurUIPanel = type;
@@ -202,6 +209,16 @@ public class UICenter : MonoBehaviour
         CurUIPopPanel = type;
         if (type == UIPopPanelType.None)
         {
+            // No pop-up: the temporary pop goes too, and the screen that a pop hid shows again.
+            if (BasePanel.curTempPanel != null)
+            {
+                BasePanel.curTempPanel.Close();
+            }
+            BaseUIPanel cur;
+            if (PanelDic.TryGetValue(CurUIPanel, out cur) && cur != null)
+            {
+                cur.gameObject.SetActive(true);
+            }
             UIPopPanelType delay = BaseUIPopPanel.TakeDelayOpen();
             if (delay != UIPopPanelType.None)
             {

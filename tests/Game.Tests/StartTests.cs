@@ -72,12 +72,15 @@ public class StartTests
             object center = Lobby(h);
             object guide = h.GameEnum("UIPanelType", "NewGuidePanel");
 
+            IDictionary panels = (IDictionary)Harness.Get(center, "PanelDic");
             Harness.Call(center, "ChangePanel", guide);
+            Component first = (Component)panels[guide];
             Harness.Call(center, "ChangePanel", h.GameEnum("UIPanelType", "ReadyGame"));
             Harness.Call(center, "ChangePanel", guide);
             Assert.Equal("NewGuidePanel", Panel(center));
-            IDictionary panels = (IDictionary)Harness.Get(center, "PanelDic");
-            Assert.Equal(3, panels.Count);
+            // The lobby stays, hidden; a closed screen is gone and opens afresh.
+            Assert.Equal(2, panels.Count);
+            Assert.NotSame(first, panels[guide]);
             Assert.Equal(new[] { "NewGuidePanel" }, panels.Values.Cast<Component>().Where(p => p.gameObject.activeSelf).Select(p => p.GetType().Name));
         }
     }
