@@ -145,6 +145,10 @@ public class EventsTests
             Harness.Call(Harness.Get(pop, "mRedBagOpenPage"), "SendButton", new object[] { null });
             Assert.True(part("mRedBagSendPage").activeSelf && !part("mRedBagOpenPage").activeSelf);
             object page = h.Static("RedBagSendPage", "instance");
+            // Its X closes it on the list; the open page's send button opens it again.
+            ((UnityEngine.GameObject)((IList)Harness.Get(part("mRedBagSendPage").GetComponent(h.GameType("UIReference")), "ObjectList"))[9]).SendMessage("OnClick");
+            Assert.False(part("mRedBagSendPage").activeSelf);
+            Harness.Call(Harness.Get(pop, "mRedBagOpenPage"), "SendButton", new object[] { null });
             Harness.Call(page, "RecordClick");
             Harness.Call(page, "StartRecordHandler", new object[] { null });
             Harness.Call(page, "StartRecordHandler", new object[] { null });
@@ -156,6 +160,7 @@ public class EventsTests
             string text = gs.Commands.Single(c => c.Cmd == usercmd.NetCmd.MSG_SEND_REDENVELOPE).Args["text"];
             Assert.StartsWith("audience/" + sender + "/", text);
             Assert.Contains("[audio]=", text);
+            Assert.True(h.StepFor(() => !part("mRedBagSendPage").activeSelf)); // closed after the send
             Assert.Equal((uint)Refused, h.Code("RedSendRedEnvelope", text));
 
             // The fan logs in: RightButtonPanel's check, the list it shows, scratch open, take.
@@ -168,12 +173,20 @@ public class EventsTests
             Click(h.GameType("RedBagMainPopUIPanel"), null, "Show", list);
             object bag = ((IList)Harness.Get(h.Static("RedBagMainPopUIPanel", "Info"), "RedEnvs"))[0];
             Assert.Equal(new object[] { sender, text, 0 }, new[] { Harness.Get(bag, "FromId"), Harness.Get(bag, "Text"), Harness.Get(bag, "State") });
+            // Its row shows its state alone, later (the list shown again, the row reused) its award alone.
+            Func<int, UnityEngine.GameObject> row = i => (UnityEngine.GameObject)((IList)Harness.Get(((UnityEngine.Component)((IList)Harness.Get(
+                h.Static("RedBagMainPopUIPanel", "instance"), "RedBagItems"))[0]).GetComponent(h.GameType("UIReference")), "ObjectList"))[i];
+            Assert.Equal(new[] { true, false }, new[] { row(2).activeInHierarchy, row(4).activeInHierarchy });
             string rid = (string)Harness.Get(bag, "Id");
             Assert.Equal(0u, h.Code("RedOpenRedEnvelope", rid));
             Assert.Equal(10, Harness.Get(h.Ask("RedGetRedEnvelope", rid)[0], "EMoney"));
             Assert.Equal(1010, gs.Money(fan.Id));
             Assert.Equal((uint)Refused, h.Code("RedGetRedEnvelope", rid));
-            Assert.Equal(1u, Harness.Get(h.Ask("RedRetRedEnvelopeList")[0], "OpenNum"));
+            list = h.Ask("RedRetRedEnvelopeList")[0];
+            Assert.Equal(1u, Harness.Get(list, "OpenNum"));
+            Click(h.GameType("RedBagMainPopUIPanel"), null, "Show", list);
+            Assert.Equal(new[] { false, true }, new[] { row(2).activeInHierarchy, row(4).activeInHierarchy });
+            Assert.Equal("x10", row(4).GetComponent<UILabel>().text);
             Assert.False((bool)Harness.Get(h.Ask("RedRetCheckRedEnvelope")[0], "HaveEnv"));
         }
     }

@@ -324,6 +324,25 @@ public class SocialTests
             Assert.Empty(Items(h.Ask("RadarGetUser")[0], "Users"));
             gs.ProfileOf(b).Radar = true;
             Assert.Equal(b, Harness.Get(Items(h.Ask("RadarGetUser")[0], "Users").Single(), "Id"));
+
+            // Shake (YaoOpenPopPanel): B's card (name, account, sex, distance, buttons, level) only once a shake with
+            // B finds B, and gone at a later shake alone.
+            object yao = h.GameEnum("UIPopPanelType", "YaoOpenPopPanel");
+            Harness.Call(h.Center, "OpenPopPanel", yao);
+            IList parts = Parts(h, ((IDictionary)Harness.Get(h.Center, "PopPanelDic"))[yao]);
+            Func<bool> card = () => new[] { 2, 3, 4, 5, 6, 7, 8, 13, 17, 18 }.Any(i => ((UnityEngine.GameObject)parts[i]).activeInHierarchy);
+            Action shake = () => { UnityEngine.Engine.Shake(true); h.StepUntil(() => false, 30); UnityEngine.Engine.Shake(false); };
+            Assert.False(card());
+            gs.ProfileOf(b).Shaken = gs.Now;
+            shake();
+            Assert.True(h.StepFor(card));
+            gs.ProfileOf(b).Shaken = DateTimeOffset.MinValue;
+            int asked = gs.Commands.Count(c => c.Cmd == usercmd.NetCmd.MSG_GPSFINDFRIEND);
+            h.StepUntil(() => false, 60);
+            shake();
+            Assert.True(h.StepFor(() => gs.Commands.Count(c => c.Cmd == usercmd.NetCmd.MSG_GPSFINDFRIEND) == asked + 4));
+            h.StepUntil(() => false, 30);
+            Assert.False(card());
         }
     }
 
