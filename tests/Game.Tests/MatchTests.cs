@@ -323,6 +323,21 @@ public class MatchTests
             ((GameObject)parts[1]).SendMessage("OnClick");
             Assert.True(panel.transform.Find("Root/ScrollGroup1").gameObject.activeInHierarchy);
             Assert.False(panel.transform.Find("Root/ScrollGroup2").gameObject.activeInHierarchy);
+
+            // The screen's Over, a second match with C: its result screen starts afresh, its with-me tab asks again.
+            Match.Click(() => Harness.Call(panel, "RestartGame"));
+            Assert.Null(GameObject.Find("LeftRoot")); // the match screen's room name went with it
+            Harness.Call(m.Static("NetworkUpdater", "instance"), "Login", "Tester");
+            Assert.True(m.Wait(() => m.Panel == "PlayerInGame" && m.SelfBalls == 1));
+            GameServers.Account c = m.H.GameServers.DeviceAccount("c's phone");
+            m.Room.Join(c.Id, "C");
+            m.Steps(10);
+            Assert.True(m.Wait(() => (bool)m.Do("CheckHaveGameOverPop")));
+            Match.Click(() => m.Do("GameOverSkipAll"));
+            panel = (Component)m.Static("GameResultRankPanel", "instance");
+            ((GameObject)((IList)Harness.Get(panel.GetComponent(m.H.GameType("UIReference")), "ObjectList"))[3]).SendMessage("OnClick");
+            Assert.True(m.Wait(() => row() != null && (string)Harness.Get(row(), "Name") == "C"));
+            Assert.Equal(2, m.H.GameServers.Commands.Count(x => x.Cmd == usercmd.NetCmd.MSG_RETRELATIONLIST));
         }
     }
 

@@ -132,6 +132,11 @@ public class WatchTests
             // A plays in the room (seated by the server); the program's account follows A.
             GameServers.Account a = g.H.GameServers.DeviceAccount("a's phone");
             g.H.GameServers.Follow(g.H.Id(), a.Id);
+            // The watch screen opened while nobody plays shows no match; left, it opens again below once A plays.
+            Harness.Call(g.H.Center, "ChangePanel", g.H.GameEnum("UIPanelType", "GuanZhanPanel"));
+            object empty = ((IDictionary)Harness.Get(g.H.Center, "PanelDic"))[g.H.GameEnum("UIPanelType", "GuanZhanPanel")];
+            Assert.True(g.Wait(() => ((Component)Harness.Get(empty, "NoDataTween")).gameObject.activeSelf));
+            Harness.Call(g.H.Center, "ChangePanel", g.H.GameEnum("UIPanelType", "GameName"));
             g.Room.AutoTick = false;
             g.Room.Start();
             g.Room.Join(a.Id, a.Name);
@@ -144,7 +149,8 @@ public class WatchTests
             Assert.Equal(a.Id, (ulong)Harness.Get(watched, "UID"));
             Harness.Call(g.H.Center, "ChangePanel", g.H.GameEnum("UIPanelType", "GuanZhanPanel"));
             object panel = ((IDictionary)Harness.Get(g.H.Center, "PanelDic"))[g.H.GameEnum("UIPanelType", "GuanZhanPanel")];
-            // It opens on the followed-players tab: with one of them playing, its pair of match rows stays hidden.
+            // It opens afresh on the followed-players tab and asks again: with one of them playing, its pair of match rows
+            // stays hidden.
             Assert.True(g.Wait(() => ((GameObject)Harness.Get(panel, "RandomGO")).activeSelf));
             Assert.False(((GameObject)Harness.Get(panel, "ItemVs_1")).activeInHierarchy || ((GameObject)Harness.Get(panel, "ItemVs_2")).activeInHierarchy);
             Harness.Call(panel, "TopClick3", new object[] { null });
