@@ -330,17 +330,30 @@ public class ShopTests
             object slot = Slot(h, 0);
             Assert.Equal(new object[] { 9001u, 0, 0 }, new[] { Harness.Get(slot, "Id"), Harness.Get(slot, "State"), Harness.Get(slot, "Cd") });
 
-            // The slot's chest (ChestsUIItem's click) shows ChestsOpenPanel on ChestsResultPanel; its open button starts
-            // the hour; collecting is refused until the server's clock passed it.
-            Assert.Equal(Refused, h.Code("HttpReqRecvNewBox", 1u));
-            h.GameType("ChestsResultPanel").GetMethod("Show", new[] { slot.GetType() }).Invoke(null, new[] { slot });
+            // The result pop's skip, the result's Over: the lobby (the day's offer, which shows in its place, made) shows the
+            // reward pop, whose Look shows the chest page alone (ChestsOpenPanel on ChestsResultPanel); its close button
+            // shows the lobby again, no exception.
+            gs.PurseOf(h.Id()).OfferEnd = gs.Now;
+            Assert.True(h.StepFor(() => h.Static("GameResultRankPop", "instance") != null));
+            Tap(Part(h, h.Static("GameResultRankPop", "instance"), 9));
+            Tap(((Component)h.Static("GameResultRankPanel", "instance")).transform.Find("Root/Group/Over").gameObject);
+            Component pop = null, lobby = (Component)h.Static("GameNameUIPanel", "instance");
+            Assert.True(h.StepFor(() => (pop = (Component)h.Static("RewardLittlePop", "Instance")) != null && pop.gameObject.activeInHierarchy));
+            List<string> errors = Exceptions();
+            Tap(Part(h, pop, 7));
             object panel = null;
-            Assert.True(h.StepFor(() => (panel = h.Static("ChestsOpenPanel", "Instance")) != null && Harness.Get(panel, "Info") == slot));
-            // Closed by its close button, the chest page opens again from the slot.
+            Assert.True(h.StepFor(() => (panel = h.Static("ChestsOpenPanel", "Instance")) != null && Harness.Get(panel, "Info") is object info && Harness.Get(info, "Index").Equals(1u)));
+            Assert.True(pop == null && !lobby.gameObject.activeInHierarchy);
             Tap(Part(h, panel, 0));
             Engine.Frame();
+            Assert.True(lobby.gameObject.activeInHierarchy && h.Static("ChestsResultPanel", "Instance") as Component == null);
+            Assert.Empty(errors);
+
+            // The slot's chest (ChestsUIItem's click) shows the chest page again; its open button starts the hour;
+            // collecting is refused until the server's clock passed it.
+            Assert.Equal(Refused, h.Code("HttpReqRecvNewBox", 1u));
             h.GameType("ChestsResultPanel").GetMethod("Show", new[] { slot.GetType() }).Invoke(null, new[] { slot });
-            Assert.True(h.StepFor(() => (panel = h.Static("ChestsOpenPanel", "Instance")) is Component open && open.gameObject.activeInHierarchy && Harness.Get(panel, "Info") == slot));
+            Assert.True(h.StepFor(() => (panel = h.Static("ChestsOpenPanel", "Instance")) is Component open && open.gameObject.activeInHierarchy && Harness.Get(panel, "Info") is object info && Harness.Get(info, "Index").Equals(1u)));
             Harness.Call(panel, "OpenBtnClick", new object[] { null });
             Assert.True(h.StepFor(() => (int)Harness.Get(Harness.Get(panel, "Info"), "State") == 1));
             slot = Slot(h, 0);
