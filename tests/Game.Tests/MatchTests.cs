@@ -416,7 +416,8 @@ public class MatchTests
             {
                 m.RunIntoTheBot(() => (int)m.Static("PlayerManager", "HeartCount") == lives);
                 Assert.Equal("GameResultPop", m.Pop);
-                Harness.Call(m.Static("GameResultPopUIPanel", "instance"), "RestartGame");
+                // The pop's own relife, 1.6 s after it opened (RestartGame): one a life.
+                Assert.True(m.Wait(() => m.Room.Received.Count(c => c == usercmd.NetCmd.MSG_RELIFE) == RoomServer.FlashLives - lives));
                 m.Steps(1, usercmd.NetCmd.MSG_RELIFE);
                 Assert.True(m.Wait(() => m.SelfBalls == 1));
             }
@@ -428,6 +429,7 @@ public class MatchTests
             Assert.Equal("FlashOver", m.Panel);
             Assert.Equal(10, (int)m.Static("FlashOverUIPanel", "RewardList")); // rank 2 of 2
             Assert.Equal(0, (int)m.Static("PlayerManager", "HeartCount"));
+            Assert.Equal(RoomServer.FlashLives - 1, m.Room.Received.Count(c => c == usercmd.NetCmd.MSG_RELIFE));
         }
     }
 
