@@ -92,10 +92,12 @@ public class NetworkTests
 
             // A device's account without a password takes any: this one has one.
             gs.DeviceAccount(gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN).Args["dev"]).Password = Harness.Md5("its own");
-            Login(h, (string)Get(h, "LocalDataManager", "PlayerAccount"), "not the password");
+            string name = (string)Get(h, "LocalDataManager", "PlayerAccount");
+            Login(h, name, "not the password");
             // Looked for among the errors routed, as a request of the lobby's own may be refused beside it.
             Assert.True(h.StepFor(() => routed.Any(e => e.GetType().Name == "RetErrorMsg" && (uint)Get(h, "usercmd.RetErrorMsg", "RetCode", e) == usercmd.NetCmd.MSG_ERROR_ERROR_BAD_PASSWD)));
-            Assert.Equal(32, gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN).Args["p"].Length); // sent as MD5
+            // Sent as MD5 (the lobby's own device login, refused beside it, may come later).
+            Assert.Equal(32, gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN && c.Args["a"] == name).Args["p"].Length);
             // ErrMsgConfig row 3 has no pop text of its own: ErrCodeTips shows language 271 and opens ChangeName.
             // The pop item is shown (Items) or, its tween done, kept for reuse (OldItems).
             IEnumerable<object> pops = ((IEnumerable)Get(h, "PopMessageUIItem", "Items")).Cast<object>().Concat(((IEnumerable)Get(h, "PopMessageUIItem", "OldItems")).Cast<object>());
