@@ -178,8 +178,22 @@ public class EventsTests
                 h.Static("RedBagMainPopUIPanel", "instance"), "RedBagItems"))[0]).GetComponent(h.GameType("UIReference")), "ObjectList"))[i];
             Assert.Equal(new[] { true, false }, new[] { row(2).activeInHierarchy, row(4).activeInHierarchy });
             string rid = (string)Harness.Get(bag, "Id");
-            Assert.Equal(0u, h.Code("RedOpenRedEnvelope", rid));
-            Assert.Equal(10, Harness.Get(h.Ask("RedGetRedEnvelope", rid)[0], "EMoney"));
+            // Its page: the scratch card alone; scratched (cmd 303), the bag to open; opened (cmd 304), the award alone.
+            object open = Harness.Get(h.Static("RedBagMainPopUIPanel", "instance"), "mRedBagOpenPage");
+            Func<int, UnityEngine.GameObject> openPart = i => (UnityEngine.GameObject)((IList)Harness.Get(
+                ((UnityEngine.Component)open).GetComponent(h.GameType("UIReference")), "ObjectList"))[i];
+            Func<int, bool> shown = i => openPart(i).activeInHierarchy;
+            Harness.Call(h.Static("RedBagMainPopUIPanel", "instance"), "ClickItemButton",
+                ((UnityEngine.Component)((IList)Harness.Get(h.Static("RedBagMainPopUIPanel", "instance"), "RedBagItems"))[0]).gameObject);
+            Assert.Equal(new[] { true, false, false, false, false, false }, new[] { shown(24), shown(14), shown(17), shown(13), shown(6), shown(12) });
+            Harness.Call(open, "ScrapeRedBagOverButton", new object[] { null });
+            Assert.True(h.StepFor(() => shown(14)));
+            Assert.Single(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_OPEN_REDENVELOPE && c.Args.ContainsValue(rid));
+            Assert.Equal(new[] { false, true, false }, new[] { shown(24), shown(17), shown(12) });
+            Harness.Call(open, "OpenRedBagButton", new object[] { null });
+            Assert.True(h.StepFor(() => shown(28)));
+            Assert.Equal(new[] { false, false, true }, new[] { shown(24), shown(14), shown(12) });
+            Assert.Equal("X10", openPart(12).GetComponent<UILabel>().text);
             Assert.Equal(1010, gs.Money(fan.Id));
             Assert.Equal((uint)Refused, h.Code("RedGetRedEnvelope", rid));
             list = h.Ask("RedRetRedEnvelopeList")[0];
