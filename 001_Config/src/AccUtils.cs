@@ -71,7 +71,9 @@ public class AccUtils {
     public static T LoadItem<T>(UnityEngine.Transform parent) where T : UnityEngine.MonoBehaviour {
         T item = null;
         UnityEngine.GameObject itemgame = LoadRes<UnityEngine.GameObject>(LoadType.Item, typeof(T).ToString());
-        item = itemgame.AddComponent<T>();
+        if ((itemgame != null)) {
+            item = itemgame.AddComponent<T>();
+        }
         if (((itemgame != null) 
                     && (parent != null))) {
             itemgame.transform.parent = parent;
@@ -101,7 +103,7 @@ public class AccUtils {
             if ((tf != null)) {
                 tf.position = UnityEngine.Vector3.Lerp(startpos, pos, (1 - (curtime / time)));
             }
-            if (needScale) {
+            if ((needScale && (tf != null))) {
                 tf.localScale = UnityEngine.Vector3.Lerp(UnityEngine.Vector3.one, UnityEngine.Vector3.zero, (1 - (curtime / time)));
             }
             yield return new UnityEngine.WaitForEndOfFrame();
@@ -124,7 +126,7 @@ public class AccUtils {
             if ((tf != null)) {
                 tf.position = UnityEngine.Vector3.Lerp(startpos, tfpos.position, (1 - (curtime / time)));
             }
-            if (needScale) {
+            if ((needScale && (tf != null))) {
                 tf.localScale = UnityEngine.Vector3.Lerp(UnityEngine.Vector3.one, UnityEngine.Vector3.zero, (1 - (curtime / time)));
             }
             yield return new UnityEngine.WaitForEndOfFrame();
