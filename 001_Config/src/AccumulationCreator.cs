@@ -135,12 +135,12 @@ public class AccumulationCreator : UnityEngine.MonoBehaviour {
                 this.CreatTerrace(i);
             }
         }
-        for (int i = downstep; (i < step); i++) {
+        for (int i = (step - 1); (i >= downstep); i--) {
             if (this.IsStep(i)) {
-                this.CreatStep(i);
+                this.CreatStep(i, false);
             }
             else {
-                this.CreatTerrace(i);
+                this.CreatTerrace(i, false);
             }
         }
     }
