@@ -42,7 +42,7 @@ public class AccumulationLittleItem : AccumulationBaseItem
             }
             else
             {
-                ProtectBtn.SetActive(false);
+                ProtectBtn.SetActive(true);
             }
         }
         else
