@@ -57,6 +57,9 @@ public class AccumulationManager : MonoBehaviour
     {
         // SelfGo is set here so that Hide can tell the component has already woken.
         SelfGo = gameObject;
+        width = Screen.width * 0.12f;
+        height = Screen.height * 0.12f;
+        gap = Screen.height * 0.01f;
         LadderInfoDic = new Dictionary<uint, List<usercmd.RLadderInfo>>();
         NGUITools.AddMissingComponent<AccumulationCreator>(gameObject);
         UIReference reference = GetComponent<UIReference>();
@@ -95,9 +98,9 @@ public class AccumulationManager : MonoBehaviour
         }
         
     }
-    float width = Screen.width * 0.12f;
-    float height = Screen.height * 0.12f;
-    float gap = Screen.height * 0.01f;
+    float width;
+    float height;
+    float gap;
     void Update()
     {        
         AccumulationCreator.Instance.RefreshStepShowHide(Target);
