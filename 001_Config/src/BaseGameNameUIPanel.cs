@@ -53,6 +53,7 @@ public class BaseGameNameUIPanel : BaseUIPanel
     UILabel PushTitle;
     UILabel PushContent;
     double buyEMoneyLeft = 0;
+    Coroutine chestsTipsRoutine;
     protected Dictionary<string, ServerConfig> config;
     public override void Awake()
     {
@@ -622,14 +623,14 @@ public class BaseGameNameUIPanel : BaseUIPanel
                             else
                             {
                                 if (m_gameObject != null && m_gameObject.activeInHierarchy)
-                                    StartCoroutine(ChestsTipsUpdate(showBs));
+                                    StartChestsTipsUpdate(showBs);
                             }
                         }
                     }
                     else
                     {
                         if (m_gameObject != null && m_gameObject.activeInHierarchy)
-                            StartCoroutine(ChestsTipsUpdate(showBs));
+                            StartChestsTipsUpdate(showBs);
                     }
                 }
             }
@@ -699,6 +700,12 @@ public class BaseGameNameUIPanel : BaseUIPanel
         }
     }
 
+    private void StartChestsTipsUpdate(RetNewBoxList.BoxSlot Info)
+    {
+        if (chestsTipsRoutine != null)
+            StopCoroutine(chestsTipsRoutine);
+        chestsTipsRoutine = StartCoroutine(ChestsTipsUpdate(Info));
+    }
     IEnumerator ChestsTipsUpdate(RetNewBoxList.BoxSlot Info)
     {
         if (Info != null)
@@ -863,6 +870,7 @@ public class BaseGameNameUIPanel : BaseUIPanel
                 }
             }
         }
+        wsever.Dispose();
         if (ac != null)
         {
             
