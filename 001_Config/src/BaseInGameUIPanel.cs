@@ -212,6 +212,8 @@ public class BaseInGameUIPanel : BaseUIPanel
             Destroy(trans.gameObject);
         }
         TeamDic.Clear();
+        isplayed = false;
+        RoomTimeTween.ResetToBeginning();
         Micing.SetActive(false);
         SendState = false;     
     }
@@ -516,14 +518,15 @@ public class BaseInGameUIPanel : BaseUIPanel
     {
         if (MicPhoneCenter.instance.TalkingPlayerID > 0)
         {
+            var userid = MicPhoneCenter.instance.TalkingPlayerID;
             NetworkUpdater.instance.HttpAddFollow((err) =>
             {
                 if (err.RetCode == 0)
                 {
                     AttentionPlay.Play(true);
-                    UINetData.Instance.SetFollows(MicPhoneCenter.instance.TalkingPlayerID,true);
+                    UINetData.Instance.SetFollows(userid,true);
                 }
-            }, MicPhoneCenter.instance.TalkingPlayerID);
+            }, userid);
         }
     }
 
