@@ -113,7 +113,7 @@ public class BaseRankUIItem
             {
                 if (RankSprite != null)
                 {
-                    if (data.Rank <= 3)
+                    if (data.Rank > 0 && data.Rank <= 3)
                     {
                         RankSprite.gameObject.SetActive(true);
                         switch (data.Rank)
