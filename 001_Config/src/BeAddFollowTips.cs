@@ -20,6 +20,7 @@ public class BeAddFollowTips : BasePanel
     UITexture Icon;
     UILabel Name;
     usercmd.RetPushMsgCmd.FollowUser curuser = null;
+    bool following = false;
 
     private static void Init()
     {
@@ -95,8 +96,11 @@ public class BeAddFollowTips : BasePanel
             Name.text = curuser.Account;
 
             // The icon fills in when the download callback fires; the name is set right away.
+            var user = curuser;
             DXLoad.instance.DownLoadIcon((int)curuser.Icon, curuser.PassIcon, (t) =>
             {
+                if (Icon == null || curuser != user)
+                    return;
                 Icon.mainTexture = t;
             });
         }
@@ -118,15 +122,18 @@ public class BeAddFollowTips : BasePanel
     public void ToClose()
     {
         curuser = null;
+        following = false;
         Open();
     }
 
     public void AddFollow()
     {
-        if (curuser == null)
+        if (curuser == null || following)
             return;
+        following = true;
         NetworkUpdater.instance.HttpAddFollow(delegate (usercmd.RetErrorMsg err)
         {
+            following = false;
             if (err.RetCode == 0)
             {
                 PopMessageUIItem.Show(240);
