@@ -130,18 +130,22 @@ public class BeOnlineTips : BasePanel
                         {
                             PlayerManager.instance.LeaveRoom();
                         }
-                        Singleton<chatspace.ChatModule>.Instance.ToReqChatPower(0, pushCmd.FUser.UID,
+                        RetPushMsgCmd cmd = pushCmd;
+                        Singleton<chatspace.ChatModule>.Instance.ToReqChatPower(0, cmd.FUser.UID,
                             (bool succ) =>
                             {
                                 if (succ)
                                 {
                                     // Only once the private contact is set does the callback
                                     // switch the game center to table 1 and advance the tips.
-                                    Singleton<chatspace.ChatData>.Instance.SetCurContact(chatspace.ChatType.Private, string.Empty, pushCmd.FUser.UID,
+                                    Singleton<chatspace.ChatData>.Instance.SetCurContact(chatspace.ChatType.Private, string.Empty, cmd.FUser.UID,
                                     () =>
                                     {
                                         GameCenterPanel.Instance.SetCurTable(1);
-                                        ToClose();
+                                        if (this != null && pushCmd == cmd)
+                                        {
+                                            ToClose();
+                                        }
                                     });
                                 }
                             });
@@ -191,9 +195,13 @@ public class BeOnlineTips : BasePanel
             nameLabel.text = user.Account;
 
             // The icon arrives asynchronously and is applied whenever the download finishes.
+            RetPushMsgCmd shownCmd = pushCmd;
             DXLoad.instance.DownLoadIcon((int)user.Icon, user.PassIcon, (Texture2D t) =>
             {
-                playerIconSp.mainTexture = t;
+                if (this != null && pushCmd == shownCmd)
+                {
+                    playerIconSp.mainTexture = t;
+                }
             });
 
             // Each shown message gets its own countdown. ToClose stops it before the next Open
