@@ -245,7 +245,7 @@ public class ChangeHonorCirclePage : BasePanel
             {
                 mItemList[i].RefreshItem(i + (mPageIndex - 1) * 4, mConfigList[index]);
                 mItemList[i].UpdateStatus(iconID);
-                mItemList[i].UpdateIconStatus(IBoxList.Contains(((uint)mConfigList[index].Id)));
+                mItemList[i].UpdateIconStatus(IBoxList != null && IBoxList.Contains(((uint)mConfigList[index].Id)));
             }
         }
         mPageCountLabel.text = mPageIndex.ToString() + "/" + mPageCount.ToString();
@@ -339,7 +339,6 @@ public class ChangeHonorCirclePage : BasePanel
             mUnLoadBtnObj.SetActive(false);
             RefreshItem();
         }, 0);
-        iconID = 0;
     }
     /// <summary>
     /// 上一页
