@@ -392,12 +392,14 @@ public class ChatContactPanel : BaseUIPanel
 
         ChatContactItem item;
         int len = ChatContactItems.Count;
+        ChatContactItemDic.Clear();
         while (len-- > 0)
         {
             item = ChatContactItems[len];
             if (len < mChatData.ChatContacList.Count)
             {
                 item.SetInfo(mChatData.ChatContacList[len]);
+                ChatContactItemDic[mChatData.ChatContacList[len].UniqueID] = item;
             }
             else
             {
@@ -937,7 +939,7 @@ public class ChatContactSearchItem : MonoBehaviour
         }
         Transform tf;
         int value = Mathf.Clamp(listIcon.Count, 1, 9);
-        if (value == 1)
+        if (value == 1 && listIcon.Count > 0 && listIcon[0] != null)
         {
             NameItem.gameObject.SetActive(true);
             NameItem.SetVip(listIcon[0].VIPCard, listIcon[0].VIPLevel);
@@ -950,7 +952,7 @@ public class ChatContactSearchItem : MonoBehaviour
                 tf.gameObject.SetActive(true);
                 for (int j = 0; j < tf.childCount; j++)
                 {
-                    SetIcon(tf.GetChild(j), listIcon[j]);
+                    SetIcon(tf.GetChild(j), j < listIcon.Count ? listIcon[j] : null);
                 }
             }
             else
