@@ -138,6 +138,7 @@ public class ChatRedBagPanel : BaseUIPanel
     public override void Open()
     {
         base.Open();
+        isplay = false;
         mAnimator.Play("ChatRedBagPanel_1");
         PanelRefresh();
     }
@@ -238,6 +239,7 @@ public class ChatRedBagPanel : BaseUIPanel
         {
             return;
         }
+        isplay = true;
 
         Singleton<chatspace.ChatModule>.Instance.ToReqChatRedReceive(Info.RoomId, Info.TalkId, (info) =>
         {
