@@ -182,7 +182,7 @@ public class ChatUIItem : ChatBaseUIItem
 
         for (int i = 0; i < withoutSymbols.Length; ++i)
         {
-            bitmapFont.GetCharacterInfo(text[i], out info, Content.fontSize);
+            bitmapFont.GetCharacterInfo(withoutSymbols[i], out info, Content.fontSize);
             pixels += info.width;
             if (pixels > max)
             {
@@ -193,12 +193,12 @@ public class ChatUIItem : ChatBaseUIItem
 
         if (iswrap)
         {
-            Content.overflowMethod = UILabel.Overflow.ResizeFreely;
+            Content.overflowMethod = UILabel.Overflow.ResizeHeight;
             Content.width = max;
         }
         else
         {
-            Content.overflowMethod = UILabel.Overflow.ResizeHeight;
+            Content.overflowMethod = UILabel.Overflow.ResizeFreely;
         }
     }
 
