@@ -312,8 +312,8 @@ public class ChatWindowPanel : BaseUIPanel
     {
         if (!ChatWindowPanel.isaudio)
         {
-            GoToBottom();
             string msg = ChatInput.value;
+            GoToBottom();
 
             if (string.IsNullOrEmpty(msg) || msg.Equals(LanguageManager.GetLanguage(4290)))
             {
@@ -474,7 +474,7 @@ public class ChatWindowPanel : BaseUIPanel
             string uniqueId = CurContact.UniqueID;
             Loom.QueueOnMainThread(() =>
             {
-                if (mSelfGo == null || uniqueId != CurContact.UniqueID)
+                if (mSelfGo == null || CurContact == null || uniqueId != CurContact.UniqueID)
                 {
                     return;
                 }
@@ -809,7 +809,7 @@ public class ChatWindowPanel : BaseUIPanel
             }
         }
 
-        if ((ChatUIItemList[ChatUIItemList.Count - 1].transform.localPosition + ChatScrollView.transform.localPosition).y < -3000)
+        if (ChatUIItemList.Count > 0 && (ChatUIItemList[ChatUIItemList.Count - 1].transform.localPosition + ChatScrollView.transform.localPosition).y < -3000)
         {
             temp = ChatUIItemList[ChatUIItemList.Count - 1];
             if (type == temp.GetType() && temp.name == name)
@@ -960,7 +960,7 @@ public class ChatWindowPanel : BaseUIPanel
 
     private void RefreshInptArea()
     {
-        if (!CanUseVoiceInChat)
+        if (!CanUseVoiceInChat && isaudio)
         {
             isaudio = false;
             PopMessageUIItem.Show(705);
@@ -1284,7 +1284,7 @@ public class ChatWindowPanel : BaseUIPanel
     private void StopRecord()
     {
         AudioLabel.text = LanguageManager.GetLanguage(4286);
-        isSendAudio = UICamera.lastHit.collider.gameObject.Equals(AudioBack.gameObject);
+        isSendAudio = UICamera.lastHit.collider != null && UICamera.lastHit.collider.gameObject.Equals(AudioBack.gameObject);
         SendTips.SetActive(false);
         CancelTips.SetActive(false);
         if (currTime < shortlimit)
