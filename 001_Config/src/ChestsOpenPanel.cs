@@ -185,6 +185,8 @@ public class ChestsOpenPanel : BaseUIPopPanel
 		{
 			Refresh();
 		}
+		ZSJFx.SetActive(false);
+		KKBFx.SetActive(false);
 		switch (config.Icon)
 		{
 			case "chests_4":
