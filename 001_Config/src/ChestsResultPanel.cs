@@ -289,7 +289,7 @@ public class ChestsResultPanel : BaseUIPopPanel
 		if (UnityEngine.Random.Range(0f, 1f) < 0.35f)
 		{
 			UnityEngine.Debug.Log("宝箱奖励乱序");
-			ChestsResultPanel.Instance.GetList.Sort((KeyValuePair<uint, uint> k1, KeyValuePair<uint, uint> k2) => UnityEngine.Random.Range(-1, 2));
+			ChestsResultPanel.Instance.GetList = list.OrderBy((KeyValuePair<uint, uint> k) => UnityEngine.Random.Range(0f, 1f)).ToList();
 		}
 		ChestsResultPanel.Instance.ChestsID = ChestsID;
 		ChestsResultPanel.Instance.index = 0;
@@ -357,7 +357,7 @@ public class ChestsResultPanel : BaseUIPopPanel
 				}
 				if (list.Count == 0)
 				{
-					return;
+					continue;
 				}
 				string text = LanguageManager.GetLanguage(titleIDList2.TitleID, new object[0]);
 				ChestsRewardGroupItem chestsRewardGroupItem = CommonUtil.GetItemFromUnUse<ChestsRewardGroupItem>(this.RewardRoot, this.UnUseRoot, string.Empty);
