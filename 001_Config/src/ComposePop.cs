@@ -424,7 +424,7 @@ public class ComposePop : BaseUIPopPanel
                                                   {
                                                       SoundManager.instance.PlayEvent("UIS_LevelUpStar");
                                                       Star.gameObject.SetActive(true);
-                                                      Destroy(tempStar);
+                                                      Destroy(tempStar.gameObject);
                                                   }
 
                                                   Starts = null;
