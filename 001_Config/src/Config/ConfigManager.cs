@@ -146,11 +146,13 @@ namespace Config
                         else
                         {
                             Debug.LogError("无法找到" + curkv.Key.ToString());
+                            CountDownOne();
                         }
 
                     }
                     catch (Exception e)
                     {
+                        CountDownOne();
                         // The exception is rethrown only when a BuglyScripts component is on the
                         // driver's object; otherwise it is swallowed.
                         if (Driver.Instance.gameObject.GetComponent<BuglyScripts>() != null)
@@ -206,6 +208,27 @@ namespace Config
             TalkTool.Instance.Init();
             #endregion
 
+        }
+
+        private void CountDownOne()
+        {
+            lock (this)
+            {
+                TotalCount--;
+
+                if (TotalCount <= 0)
+                {
+                    Loom.QueueOnMainThread(() =>
+                    {
+                        onFinishLoad();
+                        if (OnParseOk != null)
+                        {
+                            OnParseOk();
+                            OnParseOk = null;
+                        }
+                    });
+                }
+            }
         }
 
         void RegType<T>()
