@@ -39,11 +39,11 @@ namespace Config.ConfigObj
 				LevelConfig levelConfig = new LevelConfig();
 				levelConfig.Id = int.Parse(item.GetAttribute("Id"));
 				levelConfig.Content = item.GetAttribute("Content");
-				if (item.GetAttribute("Name") != null)
+				if (item.HasAttribute("Name"))
 				{
 					levelConfig.Name = item.GetAttribute("Name");
 				}
-				if (item.GetAttribute("Tips") != null)
+				if (item.HasAttribute("Tips"))
 				{
 					levelConfig.Tips = item.GetAttribute("Tips");
 				}
