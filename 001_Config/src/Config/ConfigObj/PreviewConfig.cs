@@ -39,6 +39,7 @@ namespace Config.ConfigObj
 			XmlNodeList childArr;
 			for(int i = 0; i < childNodes.Count; i++){
 				item = childNodes[i] as XmlElement;
+				if(item == null) continue;
 				childArr = item.ChildNodes;
 				// Sections named anything other than ChestsReward or ShopUnlock are skipped.
 				if(item.Name == "ChestsReward"){
