@@ -12,12 +12,13 @@ public class ControlStaticMove : ControlBase
     /// <summary>
     /// A random whole-degree tilt from 0 to 359 around z, picked once when the instance is created.
     /// </summary>
-    Vector3 RAngles = new Vector3(0f, 0f, UnityEngine.Random.Range(0, 360));
+    Vector3 RAngles;
 
     protected override void Awake()
     {
         base.Awake();
         SelfDC.curDrawType = DrawCircle.DrawType.NormalMove;
+        RAngles = new Vector3(0f, 0f, UnityEngine.Random.Range(0, 360));
     }
 
     protected override void Start()
