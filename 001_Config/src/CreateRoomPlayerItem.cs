@@ -136,7 +136,7 @@ public class CreateRoomPlayerItem : MonoBehaviour
         if (UICenter.CheckInputPlayerName(text))
         {
             InputName.value = text;
-            NetworkUpdater.instance.ToReqRchgName(LocalDataManager.PlayerName);
+            NetworkUpdater.instance.ToReqRchgName(text);
         }
     }
 
