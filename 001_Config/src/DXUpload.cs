@@ -87,6 +87,7 @@ public class DXUpload : MonoBehaviour
             PopMessageUIItem.Show(LanguageManager.GetLanguage("1781"), PopMessageUIItem.PopType.Success, false);
             Debuger.Log(www.error);
         }
+        www.Dispose();
     }
 
     private IEnumerator UploadAudio(byte[] audioDatas, int time, Action<bool, string> onFinish, int type)
@@ -100,7 +101,7 @@ public class DXUpload : MonoBehaviour
         string url = type == 0 ? NetworkUpdater.UploadAudioURL : NetworkUpdater.TempUploadAudioURL;
         WWW www = new WWW(url + "&" + HttpClient.SelfCookie["Cookie"], form);
         yield return www;
-        if (onFinish == null) yield break;
+        if (onFinish == null) { www.Dispose(); yield break; }
         if (www.error == null)
         {
             if (string.IsNullOrEmpty(www.text))
@@ -115,12 +116,17 @@ public class DXUpload : MonoBehaviour
                     Debuger.Log("音频上传成功！");
                     onFinish(true, www.text);
                 }
+                else
+                {
+                    onFinish(false, LanguageManager.GetLanguage(1781));
+                }
             }
         }
         else
         {
             onFinish(false, www.error);
         }
+        www.Dispose();
     }
     #endregion
 }
