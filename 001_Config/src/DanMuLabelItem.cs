@@ -10,10 +10,11 @@ public class DanMuLabelItem : MonoBehaviour
             if (currMsg != null && currMsg.Watcher != null && LocalDataManager.ID != currMsg.Watcher.UID)
             {
                 string str = LanguageManager.GetLanguage("4202");
+                var uid = currMsg.Watcher.UID;
                 System.Action a = delegate
                 {
                     usercmd.AddBanUser msg = new usercmd.AddBanUser();
-                    msg.UID = currMsg.Watcher.UID;
+                    msg.UID = uid;
                     NetManager.instance.Send(502, msg);
                 };
                 Vector3 pos = (transform.position - UICenter.instance.transform.position) / UIRoot.list[0].transform.localScale.x + new Vector3(89, 28);
