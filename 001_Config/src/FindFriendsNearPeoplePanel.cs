@@ -9,6 +9,7 @@ public class FindFriendsNearPeoplePanel : MonoBehaviour {
     public UITweener NoDatasTween;   //没人
     public UILabel NextLable;
     int curpage;
+    bool isLoading;
     float lastY;
     string LoadingText = LanguageManager.GetLanguage(1792);
     string NoMoreText = LanguageManager.GetLanguage(1791);
@@ -54,6 +55,9 @@ public class FindFriendsNearPeoplePanel : MonoBehaviour {
 
     public void RandomNearClick(GameObject BtnGO)
     {
+        if (isLoading)
+            return;
+        isLoading = true;
         if (BtnGO == null)
         {
             PersonalHomePage.StopAudio();
@@ -66,6 +70,7 @@ public class FindFriendsNearPeoplePanel : MonoBehaviour {
         NextLable.text = LoadingText;
         NetworkUpdater.instance.HttpGetNearUser((list,err) =>
         {
+            isLoading = false;
             if (list != null && list.Players.Count > 0)
             {
                 foreach (var item in list.Players)
@@ -90,6 +95,11 @@ public class FindFriendsNearPeoplePanel : MonoBehaviour {
             }
             else
             {
+                if (NearItemList.Count > 0)
+                {
+                    NextLable.text = NoMoreText;
+                    return;
+                }
                 if (NoDatasTween == null)
                 {
                     return;
