@@ -240,15 +240,19 @@ public class FindFriendsPopPanel : BaseUIPopPanel
         {
             if (curBaseInfo != null)
             {
+                RetUserBaseInfo info = curBaseInfo;
                 NetworkUpdater.instance.HttpAddFollow(delegate(RetErrorMsg err)
                 {
                     if (err.RetCode == 0u)
                     {
                         // 添加成功
                         PopMessageUIItem.Show(240);
-                        curBaseInfo.RelType = 4;
-                        AddFollowSprite.spriteName = ((curBaseInfo.RelType == 1 || curBaseInfo.RelType == 3) ? "bg_yuanlv" : "bg_yuanlvg");
-                        AddFollowLable.text = LanguageManager.GetLanguage((curBaseInfo.RelType == 1 || curBaseInfo.RelType == 3) ? 211 : 238);
+                        info.RelType = 4;
+                        if (curBaseInfo == info)
+                        {
+                            AddFollowSprite.spriteName = ((curBaseInfo.RelType == 1 || curBaseInfo.RelType == 3) ? "bg_yuanlv" : "bg_yuanlvg");
+                            AddFollowLable.text = LanguageManager.GetLanguage((curBaseInfo.RelType == 1 || curBaseInfo.RelType == 3) ? 211 : 238);
+                        }
                         if (UICenter.instance.CurUIPanel == UIPanelType.Relation)
                         {
                             RelationPanel.Instance.ToReQuestData();
