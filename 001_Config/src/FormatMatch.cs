@@ -20,7 +20,7 @@ public class FormatMatch
     /// <summary>
     /// 密码格式长度8位以上，必须是数字，大小写字母，符号_#@中的至少两中组合。
     /// </summary>
-    public static readonly string PassWordFormat = @"(?!^\d+$)(?!^[a-zA-Z]+$)(?!^[_#@]+$).{8,}";
+    public static readonly string PassWordFormat = @"^(?!^\d+$)(?!^[a-zA-Z]+$)(?!^[_#@]+$).{8,}";
 
     #endregion
     /// <summary>
