@@ -27,7 +27,7 @@ public class GameDefine
     /// </summary>
     public static readonly string GAME_NAME = "球球大作战";
 
-    public static readonly string UNSAFECONFIG = Application.dataPath + "/StreamingAssets/Config/UnSafeConfig.xml";
+    public static readonly string UNSAFECONFIG = Application.streamingAssetsPath + "/Config/UnSafeConfig.xml";
 
     #endregion 游戏相关
 
