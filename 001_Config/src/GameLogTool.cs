@@ -93,6 +93,13 @@ public class GameLogTool : MonoBehaviour
         }
         CheckLog();
     }
+    void OnGUI()
+    {
+        if (inited)
+        {
+            ProcessLog();
+        }
+    }
     void ProcessLog()
     {
         GUILayout.BeginArea(new Rect(0, 0, Screen.width * 0.5f, Screen.height));
