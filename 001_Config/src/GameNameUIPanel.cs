@@ -128,7 +128,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
             info2.Id = info.Id;
             info2.Account = info.Account;
             info2.Icon = info.Icon;
-            info2.PassIcon = String.IsNullOrEmpty(info.PassIcon) ? info.PassIcon : info.NewIcon;
+            info2.PassIcon = String.IsNullOrEmpty(info.NewIcon) ? info.PassIcon : info.NewIcon;
             info2.Sex = info.Sex;
             info2.Floor = info.Floor;
             Debuger.Log("SelfFloor:" + info.Floor);
