@@ -32,7 +32,7 @@ public class GameReportTool
         if (!string.IsNullOrEmpty(Umeng.Analytics.ChannelId))
             channel = Umeng.Analytics.ChannelId;
         if (Driver.Instance != null)
-            Driver.Instance.StartCoroutine(HttpBugRequest((int)step, LocalDataManager.PayOrderID, LocalDataManager.PayProductID, param, PayTool.PriceLocal,
+            Driver.Instance.StartCoroutine(HttpBugRequest((int)step, LocalDataManager.PayOrderID, LocalDataManager.PayProductID, Uri.EscapeDataString(param ?? string.Empty), PayTool.PriceLocal,
                                           LocalDataManager.ID, Uri.EscapeDataString(LocalDataManager.PlayerAccount), Time.realtimeSinceStartup,
                                           NetworkUpdater.instance.GetDeviceInfo(), NetworkUpdater.instance.GetIsJailBreak(), Driver.VERSION, channel,
                                           Uri.EscapeDataString(SystemInfo.deviceModel).Trim(new char[] { ',' }), Application.platform,
