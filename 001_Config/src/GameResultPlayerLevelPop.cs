@@ -137,8 +137,8 @@ public class GameResultPlayerLevelPop : BasePanel
             {
                 JingyanFx.SetActive(true);
 
-                StartCoroutine(tweenSlider(OldExp / Config.ConfigObj.PlayerLevelConfig.GetCapacity(OldLevel), 1, 0.55f));
-                StartCoroutine(tweenValue(ExpAdd, 0, (int)Config.ConfigObj.PlayerLevelConfig.GetCapacity(OldLevel), 0.55f));
+                Coroutine sliderCo = StartCoroutine(tweenSlider(OldExp / Config.ConfigObj.PlayerLevelConfig.GetCapacity(OldLevel), 1, 0.55f));
+                Coroutine expCo = StartCoroutine(tweenValue(ExpAdd, 0, (int)Config.ConfigObj.PlayerLevelConfig.GetCapacity(OldLevel), 0.55f));
 
                 Loom.QueueOnMainThread(() =>
                 {
@@ -149,7 +149,8 @@ public class GameResultPlayerLevelPop : BasePanel
                 Loom.QueueOnMainThread(() =>
                 {
                     if (curUIPanel == null) return;
-                    StopAllCoroutines();
+                    StopCoroutine(sliderCo);
+                    StopCoroutine(expCo);
                     ExpSlider.value = 0;
                 }, 0.55f);
 
@@ -162,9 +163,10 @@ public class GameResultPlayerLevelPop : BasePanel
                 Loom.QueueOnMainThread(() =>
                 {
                     if (curUIPanel == null) return;
-                    StopAllCoroutines();
+                    StopCoroutine(sliderCo);
+                    StopCoroutine(expCo);
                     StartCoroutine(tweenSlider(0, NewExp / Config.ConfigObj.PlayerLevelConfig.GetCapacity(NewLevel), 1.2f));
-                    StartCoroutine(tweenValue(ExpAdd, 0, NewExp, 1.2f));
+                    StartCoroutine(tweenValue(ExpAdd, AddExp - NewExp, AddExp, 1.2f));
                     StartCoroutine(tweenActive(JingyanFx, 1.2f));
                 }, 0.75f);
             }
