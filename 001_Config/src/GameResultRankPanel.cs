@@ -245,6 +245,7 @@ public class GameResultRankPanel : BaseUIPanel
                         if (PlayerManager.instance.ResultRankDatas[index].isPlayer&&selfData == null)
                         {
                             selfData = PlayerManager.instance.ResultRankDatas[index];
+                            selfItem.SetRankData(selfData);
                         }
                     }
                     
@@ -276,6 +277,7 @@ public class GameResultRankPanel : BaseUIPanel
 			NetworkUpdater.instance.RetCheckLoveList((msg1, err1) =>
             {              
 				if (err1!=null||msg1==null) { 
+					RefreshPanel2(curRelationList);
 					return; 
 				}
 
