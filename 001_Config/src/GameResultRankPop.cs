@@ -86,7 +86,7 @@ public class GameResultRankPop : BasePanel
                     SoundManager.instance.PlayEvent("UIS_WinGold");
                     break;
                 case 2:
-                    SoundManager.instance.PlayEvent("UIS_ WinGreen");
+                    SoundManager.instance.PlayEvent("UIS_WinGreen");
                     break;
                 case 3:
                     SoundManager.instance.PlayEvent("UIS_White");
