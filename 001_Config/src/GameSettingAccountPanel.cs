@@ -396,18 +396,18 @@ public class GameSettingAccountPanel : BasePanel
 	}
 
 	/// <summary>
-	/// Each tap flips isMan, redraws both options and saves through Finish.
+	/// Each tap sets isMan to the tapped option, redraws both options and saves through Finish.
 	/// </summary>
 	public void SelectWoman(GameObject go)
 	{
-		isMan = !isMan;
+		isMan = false;
 		SetSex(isMan);
 		Finish();
 	}
 
 	public void SelectMan(GameObject go)
 	{
-		isMan = !isMan;
+		isMan = true;
 		SetSex(isMan);
 		Finish();
 	}
