@@ -49,7 +49,7 @@ public class GameUtils
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;
 		}
-		return go.AddComponent<T>();
+		return go != null ? go.AddComponent<T>() : null;
 	}
 	//设置弹幕VIP颜色
 	public static void SetDanMuVipColor(bool isvip, UILabel label, Color Original, UILabel.Effect OriginalEffect = UILabel.Effect.None)
@@ -141,7 +141,7 @@ public class GameUtils
 	{
 		T ret = null;
 		GameObject obj = LoadRes<GameObject>("Shop",  name);
-		ret = obj.AddComponent<T>();
+		ret = obj != null ? obj.AddComponent<T>() : null;
 
 		if(obj != null && parent != null)
 		{
