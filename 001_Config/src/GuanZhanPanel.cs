@@ -203,6 +203,7 @@ public class GuanZhanPanel : BaseUIPanel
     }
 
     bool clickDelay = false;
+    int requestSeq = 0;
 
     /// <summary>
     /// 重新获取观战数据
@@ -221,6 +222,7 @@ public class GuanZhanPanel : BaseUIPanel
             }, 1.5f);
         }
 
+        int seq = ++requestSeq;
         Content_1.SetActive(false);
         Content_2.SetActive(false);
         NoDataTween.gameObject.SetActive(false);
@@ -241,7 +243,7 @@ public class GuanZhanPanel : BaseUIPanel
                 {
                     if(info != null && err == null)
                     {
-                        if(Content_1 == null)
+                        if(Content_1 == null || seq != requestSeq)
                         {
                             return;
                         }
@@ -266,7 +268,7 @@ public class GuanZhanPanel : BaseUIPanel
                 {
                     if(info != null && err == null)
                     {
-                        if(Content_1 == null)
+                        if(Content_1 == null || seq != requestSeq)
                         {
                             return;
                         }
@@ -292,7 +294,7 @@ public class GuanZhanPanel : BaseUIPanel
                 {
                     if(info != null && err == null)
                     {
-                        if(Content_2 == null)
+                        if(Content_2 == null || seq != requestSeq)
                         {
                             return;
                         }
@@ -331,7 +333,7 @@ public class GuanZhanPanel : BaseUIPanel
                 {
                     if(info != null && err == null)
                     {
-                        if(Content_2 == null)
+                        if(Content_2 == null || seq != requestSeq)
                         {
                             return;
                         }
