@@ -48,7 +48,7 @@ public class CloneItemBase
             m_obj.transform.parent = m_objBase.transform.parent;
             m_obj.transform.localPosition = m_objBase.transform.localPosition;
             m_obj.transform.localScale = m_objBase.transform.localScale;
-            Vector3 vec = new Vector3(x * valueX, y * valueY, m_obj.transform.localPosition.z);
+            Vector3 vec = new Vector3(x * valueX, y * valueY, 0);
             m_obj.transform.localPosition = m_obj.transform.localPosition + vec;
             return m_obj;
         }
