@@ -49,10 +49,16 @@ public class HonorPage : BaseUIPanel {
 		}
 	}
 
+	public override void OnDestroy()
+	{
+		base.OnDestroy();
+		Destroy();
+	}
+
 	private void Destroy()
 	{
-		uiScrollView.onDragStarted += onDragStarted;
-		uiScrollView.onStoppedMoving += onStoppedMoving;
+		uiScrollView.onDragStarted -= onDragStarted;
+		uiScrollView.onStoppedMoving -= onStoppedMoving;
 	}
 
 	public void Initialize()
@@ -111,7 +117,7 @@ public class HonorPage : BaseUIPanel {
 		uiPageIndicator.Initialize(countPage, 0);
 		IndicatePage();
 
-        m_lbEmpty.enabled = transRoot.childCount == 0;
+        m_lbEmpty.enabled = itemTextures.Length == 0;
 	}
 
     public override void Open()
