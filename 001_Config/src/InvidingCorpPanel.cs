@@ -120,7 +120,7 @@ public class InvidingCorpPanel : BasePanel
             NoFirendsLable.text = LanguageManager.GetLanguage(4902);
             NetworkUpdater.instance.GetFollowListJoineCorp(delegate (RetCorpMembersList list, usercmd.RetErrorMsg msg)
             {
-                if (list != null)
+                if (list != null && this != null)
                 {
                     // Only players flagged ValidUser are listed.
                     List<CorpUser> ulist = new List<CorpUser>();
@@ -140,7 +140,7 @@ public class InvidingCorpPanel : BasePanel
             NoFirendsLable.text = LanguageManager.GetLanguage(4902);
             NetworkUpdater.instance.GetFollowListJoineCorp(delegate (RetCorpMembersList list, usercmd.RetErrorMsg msg)
             {
-                if (list != null)
+                if (list != null && this != null)
                 {
                     List<CorpUser> ulist = new List<CorpUser>();
                     foreach (CorpUser user in list.Players)
@@ -159,7 +159,7 @@ public class InvidingCorpPanel : BasePanel
             NoFirendsLable.text = LanguageManager.GetLanguage(4903);
             NetworkUpdater.instance.GetCorpMembersList(delegate (RetCorpMembersList list, RetErrorMsg err)
             {
-                if (list != null)
+                if (list != null && this != null)
                 {
                     // The player's own entry is removed (first match only), so the player is not
                     // among those listed.
