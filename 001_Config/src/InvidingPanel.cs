@@ -726,7 +726,8 @@ public class InvidingPanel : BaseUIPopPanel
                     RefreshPanel3(null, false);
                     NetworkUpdater.instance.GetUsersNearby((list, err) =>
                     {
-                        RefreshPanel3(list);
+                        if (State == 3)
+                            RefreshPanel3(list);
                     }, 0, 20);
                     //从服务器端取得地理位置
                     NetworkUpdater.instance.GetGPS();
@@ -786,7 +787,7 @@ public class InvidingPanel : BaseUIPopPanel
             RefreshPanel4(curlist4, false);
             NetworkUpdater.instance.GetPreTeamMemList((list, err) =>
             {
-                if (list != null)
+                if (list != null && State == 4)
                 {
                     RefreshPanel4(list);
                 }
