@@ -85,7 +85,7 @@ public class InvidingPopPanel : BasePanel
                 NetworkUpdater.instance.GetFollowListJoineCorp(
                     (RetCorpMembersList list, RetErrorMsg msg) =>
                     {
-                        if (list!=null)
+                        if (list!=null && this != null)
                         {
                             Refresh(list.Players);
                         }
@@ -127,7 +127,7 @@ public class InvidingPopPanel : BasePanel
                 {
                     return 1;
                 }
-                return 0;
+                return state2.CompareTo(state1);
             });
             int i = 0;
             foreach (CorpUser data in list)
