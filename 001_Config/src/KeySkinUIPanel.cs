@@ -27,6 +27,7 @@ public class KeySkinUIPanel : BaseUIPopPanel
 			this.ScrollView = component.ObjectList[2].GetComponent<UIScrollView>();
 			this.ItemList.Add(this.Item.AddComponent<KeySkinItem>());
 			this.Title = component.ObjectList[3].GetComponent<UILabel>();
+			this.titleBase = this.Title.text;
 		}
 	}
 
@@ -55,7 +56,7 @@ public class KeySkinUIPanel : BaseUIPopPanel
 		ShopConfig shopConfig2 = ShopConfig.getEquip(index);
 		string keyName = shopConfig2.KeyName;
 		UILabel title = this.Title;
-		title.text = title.text + ":" + LanguageManager.GetLanguage(keyName, new object[0]);
+		title.text = this.titleBase + ":" + LanguageManager.GetLanguage(keyName, new object[0]);
 		this.Refresh();
 	}
 
@@ -155,4 +156,6 @@ public class KeySkinUIPanel : BaseUIPopPanel
 	private List<int> ShopIDList = new List<int>();
 
 	private List<KeySkinItem> ItemList = new List<KeySkinItem>();
+
+	private string titleBase;
 }
