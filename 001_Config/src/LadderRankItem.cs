@@ -9,6 +9,7 @@ public class LadderRankItem : MonoBehaviour
     UISprite Sex;
     UILabel Floor;
     UILabel RankLabel;
+    Vector3 RankLabelPos;
     UISprite RankSprite;
 
     LevelItem Level;
@@ -29,6 +30,7 @@ public class LadderRankItem : MonoBehaviour
             Sex = r.ObjectList[4].GetComponent<UISprite>();
             Floor = r.ObjectList[5].GetComponent<UILabel>();
             RankLabel = r.ObjectList[6].GetComponent<UILabel>();
+            RankLabelPos = RankLabel.transform.localPosition;
             RankSprite= r.ObjectList[7].GetComponent<UISprite>();
             Level = r.ObjectList[8].AddComponent<LevelItem>();
             Back = r.ObjectList[9].GetComponent<UISprite>();
@@ -84,6 +86,7 @@ public class LadderRankItem : MonoBehaviour
                 break;
             default:
                 RankSprite.enabled = false;
+                RankLabel.transform.localPosition = RankLabelPos;
                 RankLabel.color = new Color(0.40392157f, 0.49019608f, 0.33333334f);
                 break;
         }
