@@ -233,6 +233,10 @@ public class LeaveMessageItem : BaseUIItem
                             noreported();
                         }
                     }
+                    else if (list.Count > 0)
+                    {
+                        OtherUIPanel.Show(pos, list);
+                    }
                 }, 2, curInfo.MId);
             }
         }
