@@ -65,6 +65,7 @@ public class LeaveMessagePanel : BasePanel {
             var go = Instantiate(Item) as GameObject;
             go.transform.parent = ScrollView.transform;
             go.transform.localScale = Vector3.one;
+            AddDragOver(go.GetComponentsInChildren<BoxCollider>(true));
             go.SetActive(true);
             return go.GetComponent<LeaveMessageItem>();
         }
@@ -383,15 +384,16 @@ public class LeaveMessagePanel : BasePanel {
     {
 		if (curMsg != null)
 		{
+			var mid = curMsg.MId;
 			NetworkUpdater.instance.RetDeleteMessage(delegate(RetErrorMsg err)
 			{
                 if (err.RetCode == 0)
 				{
                     PopMessageUIItem.Show(1829);
-					DeleteItem(curMsg.MId);
+					DeleteItem(mid);
 					CancelDelete(null); 
 				}
-			}, curMsg.MId);
+			}, mid);
 		}
     }
 	void DeleteItem(string mid)
