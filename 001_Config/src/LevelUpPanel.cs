@@ -430,7 +430,7 @@ public class LevelUpPanel : BaseUIPopPanel
         float EndX = target.position.x;
         float EndY = target.position.y;
 
-        float speedx = (EndX - StartX) / time;
+        float speedx = (EndX - StartX) / (time - 0.2f);
 
         float curX = StartX;
         float curY = StartY;
