@@ -225,6 +225,11 @@ public class MagicBoxPopUIPanel : BaseUIPopPanel
                 ShopUIPanel.instance.ShellPageUI.CheckRed();
             });
         }
+        else
+        {
+            isOk = true;
+            RefreshFx();
+        }
     }
 
     public void Box1Click(GameObject go)
