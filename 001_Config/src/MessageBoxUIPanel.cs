@@ -72,6 +72,7 @@ public class MessageBoxUIPanel : BaseUIPanel
     /// close it.
     /// </summary>
     private bool isForced = false;
+    private int openCount = 0;
     public static MessageBoxUIPanel instance
     {
         get
@@ -161,6 +162,7 @@ public class MessageBoxUIPanel : BaseUIPanel
     {
         // Call this on instance. It fills that panel and then opens it through the base Open.
         isForced = _isForced;
+        openCount++;
         instance.CenterText.text = string.Empty;
         instance.CenterText.text = text;
 
@@ -254,12 +256,13 @@ public class MessageBoxUIPanel : BaseUIPanel
 
     public void OKClick()
     {
+        int opened = openCount;
         if (OKFunc != null)
         {
             OKFunc();
         }
         // In forced mode the callback stays set, so later presses run it again.
-        if (!isForced)
+        if (!isForced && opened == openCount)
         {
             OKFunc = null;
             Close();
@@ -267,11 +270,12 @@ public class MessageBoxUIPanel : BaseUIPanel
     }
     public void NOClick()
     {
+        int opened = openCount;
         if (NOFunc != null)
         {
             NOFunc();
         }
-        if (!isForced)
+        if (!isForced && opened == openCount)
         {
             NOFunc = null;
             Close();
