@@ -449,7 +449,7 @@ public class MicPhoneCenter : MonoBehaviour
                 Loom.QueueOnMainThread(() =>
                 {
                     MicPhoneCenterPlugins.instance.DegisterMic();
-                }, 1.0f * registerCount);
+                }, 1.0f * (m + 1));
             }
         }
         else
@@ -842,7 +842,8 @@ public class MicPhoneCenter : MonoBehaviour
                     SendSpeakCheck(3);
                 }
             }
-            waitTime -= Time.deltaTime;
+            if (!isNetStartSendSpeak)
+                waitTime -= Time.deltaTime;
         }
     }
 
@@ -921,5 +922,6 @@ public class MicPhoneCenter : MonoBehaviour
         {
             Debuger.Log("[卡顿反馈]" + www.error);
         }
+        www.Dispose();
     }
 }
