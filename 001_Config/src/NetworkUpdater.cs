@@ -1520,7 +1520,8 @@ public class NetworkUpdater : MonoBehaviour
                             {
                                 string key = par[0];
                                 string val = par[1];
-                                if (key == "id")
+                                ulong followId;
+                                if (key == "id" && ulong.TryParse(val, out followId))
                                 {
                                     HttpAddFollow((err) =>
                                     {
@@ -1528,7 +1529,7 @@ public class NetworkUpdater : MonoBehaviour
                                         {
                                             PopMessageUIItem.Show(4171);
                                         }
-                                    }, ulong.Parse(val));
+                                    }, followId);
                                 }
 
                             }
@@ -3408,6 +3409,7 @@ public class NetworkUpdater : MonoBehaviour
         return true;
     }
     static System.Action OnConnectTeamSeverAndLoginOK = null;
+    private Coroutine teamConnectCoroutine = null;
     public void OnConnectTeamSever(usercmd.RetTeamAddr data, usercmd.RetErrorMsg msg)
     {
         if (msg == null && data != null)
@@ -3415,10 +3417,13 @@ public class NetworkUpdater : MonoBehaviour
             Debuger.Log("TeamSever: " + data.Address);
 
             string[] endPoint = data.Address.Split(':');
-            StopAllCoroutines();
+            if (teamConnectCoroutine != null)
+            {
+                StopCoroutine(teamConnectCoroutine);
+            }
             NetManager.instanceTeam.ReConnectTimes = 5;
             NetManager.instanceTeam.RestSocket();
-            StartCoroutine(CheckConnectedNet(NetManager.instanceTeam, endPoint[0], int.Parse(endPoint[1]), () => { LoginTeamSever(LocalDataManager.PlayerName, data.Key); }, () =>
+            teamConnectCoroutine = StartCoroutine(CheckConnectedNet(NetManager.instanceTeam, endPoint[0], int.Parse(endPoint[1]), () => { LoginTeamSever(LocalDataManager.PlayerName, data.Key); }, () =>
             {
                 SetNextReConnect(5);
             }, false));
