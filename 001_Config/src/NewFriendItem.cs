@@ -81,6 +81,6 @@ public class NewFriendItem : BaseUIItem
             noSelectBtn.SetActive(false);
             alreadlySelectBtn.SetActive(false);
         }
-        isSelect = true;
+        isSelect = currData.Type != 4;
     }
 }
