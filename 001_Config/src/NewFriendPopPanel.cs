@@ -65,6 +65,11 @@ public class NewFriendPopPanel : BasePanel
                             Instant.SetInfo(info);
                         }
                     }
+                    else if (OnClose != null)
+                    {
+                        OnClose();
+                        OnClose = null;
+                    }
                 }, LocalDataManager.ID);
             }
             else
