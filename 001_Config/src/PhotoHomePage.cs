@@ -297,13 +297,13 @@ public class PhotoHomePage : BasePanel
             // is hidden only after the full image arrives.
             DXLoad.instance.DownLoadTexture(info.Thumb198, delegate (Texture2D tex)
             {
-                if (MainPhoto == null)
+                if (MainPhoto == null || MainInfo != info)
                     return;
                 MainPhoto.mainTexture = tex;
                 curPagelable.text = RefreshSelect(info.Id).ToString();
                 DXLoad.instance.DownLoadTexture(info.UploadUrl, delegate (Texture2D tex2)
                 {
-                    if (MainPhoto == null)
+                    if (MainPhoto == null || MainInfo != info)
                         return;
                     MainPhoto.mainTexture = tex2;
                     curPagelable.text = RefreshSelect(info.Id).ToString();
