@@ -314,7 +314,10 @@ public class PlayerHandle
         {
             NetworkUpdater.instance.GetCorpInfo((CorpInfo info, RetErrorMsg err1) =>
             {
-                UINetData.Instance.SelfCorpInfo = info;
+                if (err1 == null && info != null)
+                {
+                    UINetData.Instance.SelfCorpInfo = info;
+                }
             }, msg.CorpId);
         }
         else
