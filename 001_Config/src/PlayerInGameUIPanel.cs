@@ -102,7 +102,7 @@ public class PlayerInGameUIPanel : BaseInGameUIPanel
         spit.isPlaySound = false;
         PlayerInGameButton speak = base.transform.Find("Info/Sprite/MicButton").gameObject.AddComponent<PlayerInGameButton>();
         speak.Button = PlayerInGameButton.ButtonType.Mic;
-        spit.isPlaySound = false;
+        speak.isPlaySound = false;
         MicButtonGO = speak.gameObject;
         PlayerInGameButton speaking = Micing.transform.Find("MicBG").gameObject.AddComponent<PlayerInGameButton>();
         speaking.Button = PlayerInGameButton.ButtonType.NotMic;
