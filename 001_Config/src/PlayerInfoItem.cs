@@ -86,6 +86,7 @@ public class PlayerInfoItem : MonoBehaviour
         {
            RankLabel.text = Info.Rank.ToString();
         }
+        RankSprite.enabled = true;
         switch (Info.Rank)
         {
             case 1:
