@@ -604,6 +604,9 @@ public class PlayerManager : MonoBehaviour
 
 	public void EatBall (BallEat eat, int count)
 	{
+		beatisplayer = false;
+		beatisselfplayer = false;
+		addScore = 0;
 		if (BallDic.ContainsKey (eat.target)) {
 			beatisplayer = BallDic [eat.target].SelfDC.curDrawType == DrawCircle.DrawType.Player;
 			beatisselfplayer = BallDic [eat.target].PlayerID == SelfPlayerID;
@@ -969,6 +972,7 @@ public class PlayerManager : MonoBehaviour
 	public void EndQRoom (RetEndQRoom endroom)
 	{
 		EndRoomisRealSelf = isRealSelf;
+		ulong endMaxWight = MaxWight;
 		gameOver (true);
 		AliveTime = endroom.LifeTime;
 		HeartCount = (int)endroom.LifeNum;
@@ -979,7 +983,7 @@ public class PlayerManager : MonoBehaviour
 		SoundManager.instance.PlayEvent (SoundType.End, true);
 		MicPhoneCenter.instance.DegisterMic();
 
-        UINetData.Instance.MaxWight = MaxWight;
+        UINetData.Instance.MaxWight = endMaxWight;
 		NetManager.instance.Disconnect (true);
 
 		UICenter.instance.OpenPopPanel (UIPopPanelType.None);
