@@ -602,16 +602,17 @@ public class PlayerMiniInfoUIPanel : BasePanel
                     }
                     m_strSpriteName = sp;
                     LogicInterface.Instance.OnChildShowOneHideAll(m_btnAddFollow, sp);
-                }
-                if (GameResultRankPanel.instance != null)
-                {
-                    GameResultRankPanel.instance.Attention(m_otherInfo);
-                }
-                else
-                {
-                    UINetData.Instance.SetFollows(m_otherInfo.Id, (uint)followflag.FType);
-                    if (OnAddFollow != null)
-                        OnAddFollow();
+                    if (GameResultRankPanel.instance != null)
+                    {
+                        GameResultRankPanel.instance.Attention(m_otherInfo);
+                    }
+                    else
+                    {
+                        UINetData.Instance.SetFollows(m_otherInfo.Id, (uint)followflag.FType);
+                        if (OnAddFollow != null)
+                            OnAddFollow();
+                    }
+                    break;
                 }
             }
         }
