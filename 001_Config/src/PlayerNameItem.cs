@@ -97,6 +97,7 @@ public class PlayerNameItem : MonoBehaviour
 
     public void Reset()
     {
+        Init();
         GameUtils.SetVipColor(false, Name, Original, OriginalEffect);
         VipCircle.gameObject.SetActive(false);
      }
