@@ -176,6 +176,7 @@ public class QRScanerPopUIPanel : BasePanel
 
     public void ShowNotFinded()
     {
+        CanScaner = false;
         NotFindGO.SetActive(true);
         FindingGO.SetActive(false);
     }
