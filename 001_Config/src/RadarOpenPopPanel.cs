@@ -74,7 +74,15 @@ public class RadarOpenPopPanel : BaseUIPopPanel
                 {
                     foreach (UInt64 item in radarPersonDic.Keys)
                     {
+                        if (item == LocalDataManager.ID)
+                        {
+                            continue;
+                        }
                         UIDList += "|"+item.ToString();
+                    }
+                    if (UIDList.Length == 0)
+                    {
+                        return;
                     }
                     UIDList = UIDList.Substring(1);
                     NetworkUpdater.instance.BatchAddFollow((BatchAddFollowRet info, RetErrorMsg err) =>
@@ -292,7 +300,7 @@ public class RadarOpenPopPanel : BaseUIPopPanel
 								{
 									localPosQueue.Enqueue(item.transform.localPosition);
 								}
-								item.gameObject.SetActive(false);
+								Destroy(item.gameObject);
 							}
 						}
 					}
