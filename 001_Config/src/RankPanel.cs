@@ -592,7 +592,7 @@ public class RankPanel : BaseUIPanel
         }
         else if (menuIndex == MenuType.Love)
         {
-            NetworkUpdater.instance.RetLoveNumRankList(PlayerHandle.Instance.RequestLoveRankList,(int)dataIndex - 3);
+            NetworkUpdater.instance.RetLoveNumRankList(PlayerHandle.Instance.RequestLoveRankList, dataIndex == DataType.Current ? 1 : (int)dataIndex - 3);
         }
         else if (menuIndex == MenuType.ZD_JiFen)
         {
