@@ -185,7 +185,7 @@ public class RankUserUIItem : BaseItem
             {
                 
                 ZDCup.SetActive(RankPanel.Instance.menuIndex == RankPanel.MenuType.ZD_JiFen);
-                Quanqi.SetActive(!ZDCup.activeInHierarchy);
+                Quanqi.SetActive(!ZDCup.activeSelf);
                 AllNum.pivot = UIWidget.Pivot.Left;
                 AllNum.transform.localPosition = new Vector3(931.1f, -31, 0);
             }
