@@ -52,6 +52,8 @@ public class RedBagItem : MonoBehaviour
 
     MyUIButtonListener mListener;
     UIReference r;
+    private Color back1Default;
+    private Color back2Default;
 
     public void Awake()
     {
@@ -70,6 +72,8 @@ public class RedBagItem : MonoBehaviour
             Back1 = r.ObjectList[7].GetComponent<UITexture>();
             Back2 = r.ObjectList[8].GetComponent<UITexture>();
             Back3 = r.ObjectList[9].GetComponent<UISprite>();
+            back1Default = Back1.color;
+            back2Default = Back2.color;
 
             mListener = NGUITools.AddMissingComponent<MyUIButtonListener>(gameObject);
         }    
@@ -123,6 +127,8 @@ public class RedBagItem : MonoBehaviour
                     AwardObj.SetActive(true);
                     Content.color = new Color32(133, 126, 114, 255);
                     BagState.color = new Color32(248, 246, 221, 255); ;
+                    Back1.color = back1Default;
+                    Back2.color = back2Default;
                     Back3.color = Color.white;
                     AwardCount.text = "x" + Info.EMoney;
                     IsBig.enabled = false;
