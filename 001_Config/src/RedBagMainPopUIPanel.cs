@@ -205,7 +205,7 @@ public class RedBagMainPopUIPanel : BaseUIPopPanel
         page++;
         if (page > totalpage)
         {
-        page = totalpage;
+        page = Math.Max(totalpage, 1);
             return;
         }
 
