@@ -240,6 +240,8 @@ public class RedBagOpenPage : BasePanel
         ScrapeTexture.gameObject.SetActive(false);
         NetworkUpdater.instance.RedOpenRedEnvelope(delegate(RetErrorMsg err)
         {
+            if (err.RetCode != 0)
+                return;
             Info.State = 1;
             ScrapeSmallBagEffect.SetActive(Info.Type == 0);
             ScrapeBigBagEffect.SetActive(Info.Type != 0);
