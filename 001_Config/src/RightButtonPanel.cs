@@ -120,7 +120,7 @@ public class RightButtonPanel : MonoBehaviour
             bbtBtn.name = "bbtBtn";
             bbtBtn.AddComponent<MyUIButtonListener>().onClick = this.OnClickHandler;
             bugReportBtn.name = "bugReportBtn";
-            bugReportBtn.AddComponent<MyUIButtonListener>().onClick = this.OnClickHandler;
+            bugReportBtn.GetComponent<MyUIButtonListener>().onClick = this.OnClickHandler;
 
             TotalRed = r.ObjectList[14];
             TotalRed.SetActive(false);
@@ -465,7 +465,7 @@ public class RightButtonPanel : MonoBehaviour
                     {
                         SignRedObj.SetActive(false);
                     }
-                    TotalRed.SetActive(count > 0);
+                    TotalRed.SetActive(count > 0 || (CallPlayerRed.activeSelf && callPlayerBtn.activeSelf));
                 }
             }, UINetData.SeverTime.Year, UINetData.SeverTime.Month);
         }
