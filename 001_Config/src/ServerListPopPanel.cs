@@ -69,6 +69,12 @@ public class ServerListPopPanel : BaseUIPopPanel
         {
             return;
         }
+        foreach (var oldItem in serverItemList)
+        {
+            GameObject.Destroy(oldItem.gameObject);
+        }
+        serverItemList.Clear();
+        lastY = serverItem.transform.localPosition.y + 55f;
         foreach (var serKey in config.Keys)
         {
             string state = LanguageManager.GetLanguage(serKey);
@@ -216,6 +222,8 @@ public class ServerListPopPanel : BaseUIPopPanel
                 NetworkUpdater.instance.HttpReqLogo(PlayerHandle.Instance.OnRecordIDAndAccount, null, null, 0, true);
             }
         }
+
+        wsever.Dispose();
 
         if (ac != null)
         {
