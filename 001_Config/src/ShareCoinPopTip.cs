@@ -220,6 +220,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
         if (!VersionTool.Instance.CheckVersion("2.7.1"))
         {
             VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784"), null);
+            return;
         }
 
         destination = "/mnt/sdcard/DCIM/Camera";
@@ -234,6 +235,10 @@ public class ShareCoinPopTip : BaseUIPopPanel
         {
             File.WriteAllBytes(Path_save, ShareTool.Instance.CurrTexture2D.EncodeToPNG());
         }
+        else
+        {
+            return;
+        }
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("UpdataPic", "Camera/" + fileName);
@@ -246,6 +251,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
         if (!VersionTool.Instance.CheckVersion("2.7.1"))
         {
             VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784"), null);
+            return;
         }
 
         string url = UrlLabel.text;
@@ -347,11 +353,23 @@ public class ShareCoinPopTip : BaseUIPopPanel
                 PopMessageUIItem.Show(LanguageManager.GetLanguage("242"), PopMessageUIItem.PopType.Success);
                 NetworkUpdater.instance.RequestShopItemsInfo((ok, e) =>
                 {
-                    ShopUIPanel.instance.OnRetShopList(ok, e);
-                    if (ShopUIPanel.instance.curShopList != null)
+                    if (ShopUIPanel.instance != null)
                     {
-                        todayAward.text = ShopUIPanel.instance.curShopList.DEMoney + "";
-                        totalAward.text = ShopUIPanel.instance.curShopList.HEMoney + "";
+                        ShopUIPanel.instance.OnRetShopList(ok, e);
+                        if (ShopUIPanel.instance.curShopList != null)
+                        {
+                            todayAward.text = ShopUIPanel.instance.curShopList.DEMoney + "";
+                            totalAward.text = ShopUIPanel.instance.curShopList.HEMoney + "";
+                        }
+                    }
+                    else
+                    {
+                        UINetData.Instance.OnRetShopList(ok, e);
+                        if (ok != null)
+                        {
+                            todayAward.text = ok.DEMoney + "";
+                            totalAward.text = ok.HEMoney + "";
+                        }
                     }
                 });
                 NetworkUpdater.instance.RetEMoneyState((state, err1) =>
