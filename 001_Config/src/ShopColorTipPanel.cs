@@ -94,6 +94,10 @@ public class ShopColorTipPanel : BaseUIPopPanel
         {
             ShopUIPanel.instance.DisplayPiFuPage(false);
         }
+        if (currColorTipItem != null)
+        {
+            currColorTipItem.ShowHideShengYi(false);
+        }
         curCenterObj = null ;
         currColorTipItem = null;
         curState = 0;
