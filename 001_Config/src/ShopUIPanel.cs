@@ -212,7 +212,7 @@ public class ShopUIPanel : BaseUIPanel {
 		base.Close ();
 		CloseBuyTips (null);
 		CurPresentPlayer = 0;
-		CurType = 0;
+		CurType = 2;
 		CurTitleType = 0;
 		UICenter.instance.OpenPopPanel (UIPopPanelType.None);
 	}
