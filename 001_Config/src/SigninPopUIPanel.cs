@@ -68,6 +68,7 @@ public class SigninPopUIPanel : BaseUIPopPanel
     public static void Requst()
     {
         TotalDays = DateTime.DaysInMonth(curTime.Year, SelectMonth);
+        FirstDayofWeek = new DateTime(curTime.Year, SelectMonth, 1).DayOfWeek;
         if (SelectDay > TotalDays) SelectDay = TotalDays;
         NetworkUpdater.instance.GetSigninInfo((usercmd.SigninInfo info, usercmd.RetErrorMsg msg) =>
         {
@@ -205,7 +206,8 @@ public class SigninPopUIPanel : BaseUIPopPanel
         int id = Config.ConfigObj.CheckinConfig.CheckinYearDic[curTime.Year][SelectMonth-1].Days[SelectDay - 1].Normal.ID;
         IconNormal.mainTexture = ResManager.GetResouse<Texture2D>(Config.ConfigObj.ShopConfig.getIcon((int)id));
         SetIcon(IconNormal, (int)id);
-        EveryDayRewardListener.onClick = (GameObject go) => { EquipInfoTips.instance.Show((int)id); };
+        int normalId = id;
+        EveryDayRewardListener.onClick = (GameObject go) => { EquipInfoTips.instance.Show(normalId); };
         NormalName.text = Config.ConfigObj.CheckinConfig.CheckinYearDic[curTime.Year][SelectMonth-1].Days[SelectDay - 1].Normal.Value.ToString();
 
         id = Config.ConfigObj.CheckinConfig.CheckinYearDic[curTime.Year][SelectMonth-1].Days[SelectDay - 1].Vip.ID;
