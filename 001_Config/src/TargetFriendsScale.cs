@@ -7,11 +7,12 @@ public class TargetFriendsScale : MonoBehaviour
     public Transform Parent;
     public float Scale = 0.02f;
     public float Key = 0.002f;
-    int count = Random.Range(0, 2);
+    int count;
 
     // Use this for initialization
     void Start()
     {
+        count = Random.Range(0, 2);
         transform.localPosition = new Vector3(0f, 0.5f, -0.05f);
         transform.localRotation = Quaternion.identity;
         renderer = GetComponentInChildren<Renderer>();
