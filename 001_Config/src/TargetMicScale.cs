@@ -6,13 +6,14 @@ public class TargetMicScale : MonoBehaviour
     public Transform Parent;
     public float Scale = 0.02f;
     public float Key = 0.002f;
-    int count = Random.Range(0, 2);
+    int count;
 
     // Use this for initialization
     void Start()
     {
         transform.localPosition = new Vector3(0f, -1f + 0.2f, -0.05f);
         transform.localRotation = Quaternion.identity;
+        count = Random.Range(0, 2);
     }
 
     // Update is called once per frame
