@@ -967,6 +967,16 @@ public class UINetData
         {
             Debuger.Log("OnFriendList");
             FriendIDList = list.Players;
+            List<UInt64> staleIds = new List<UInt64>();
+            foreach (UInt64 id in FriendLadderInfoDic.Keys)
+            {
+                if (!FriendIDList.Contains(id))
+                    staleIds.Add(id);
+            }
+            foreach (UInt64 id in staleIds)
+            {
+                FriendLadderInfoDic.Remove(id);
+            }
             if (FriendIDList.Count > 0)
             {
                 StringBuilder idBuild = new StringBuilder(FriendIDList[0].ToString());
