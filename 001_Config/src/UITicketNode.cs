@@ -51,6 +51,12 @@ public class UITicketNode : MonoBehaviour
         diyongquan = uiR.ObjectList[11].GetComponent<UILabel>();
     }
 
+    void OnEnable()
+    {
+        MyUIButtonListener.Get(uiR.ObjectList[4]).onClick -= OnBtnClick;
+        MyUIButtonListener.Get(uiR.ObjectList[4]).onClick += OnBtnClick;
+    }
+
     void OnDisable()
     {
         MyUIButtonListener.Get(uiR.ObjectList[4]).onClick -= OnBtnClick;
