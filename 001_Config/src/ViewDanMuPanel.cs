@@ -389,10 +389,6 @@ public class ViewDanMuPanel : BasePanel
 
                     return;
                 }
-                else
-                {
-                    lastSendStr = text;
-                }
                 
                 Barrage msg = new Barrage();
                 msg.Content = text;
@@ -413,6 +409,7 @@ public class ViewDanMuPanel : BasePanel
                     return;
                 }
                 
+                lastSendStr = text;
                 NetworkUpdater.instance.SendBarrage(msg);
                 InputLable.value = string.Empty;
                 lastSendTime = Time.time;
@@ -575,7 +572,7 @@ public class ViewDanMuPanel : BasePanel
     }
     void RefreshLoveSp()
     {
-        if(LoveNumLabel != null)
+        if(LoveNumLabel != null && currWeekLoveInfo != null)
         {
             LoveNumLabel.text = currWeekLoveInfo.LoveNum.ToString();
         }
