@@ -58,7 +58,7 @@ public class ViewerInGameBox : MonoBehaviour
             boxSp = reference.ObjectList[3].GetComponent<UITexture>();
             boxSp.gameObject.AddComponent<MyUIButtonListener>().onClick = (GameObject go) =>
             {                
-                if(boxTime > 1)
+                if(boxTime > 0)
                 {
                     PopMessageUIItem.Show("宝箱倒计时还没到", PopMessageUIItem.PopType.Success, false);
                 }
