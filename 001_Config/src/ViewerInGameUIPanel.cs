@@ -101,14 +101,14 @@ public class ViewerInGameUIPanel : BaseInGameUIPanel
         List<usercmd.PlayerInRoom.User> PlayerList = new List<usercmd.PlayerInRoom.User>();
         foreach (usercmd.PlayerInRoom.User info in msg.Player)
         {
-            if (info.UID == PlayerManager.instance.SelfPlayerID)
+            if (info.UID == PlayerManager.instance.SelfPlayerID && info.UID != LocalDataManager.ID)
             {
                 PlayerList.Add(info);
             }
         }
         foreach (usercmd.PlayerInRoom.User info in msg.Player)
         {
-            if (info.UID != PlayerManager.instance.SelfPlayerID)
+            if (info.UID != PlayerManager.instance.SelfPlayerID && info.UID != LocalDataManager.ID)
             {
                 PlayerList.Add(info);
             }
