@@ -78,6 +78,7 @@ public class VoiceUtils : MonoBehaviour
     /// </summary>
     public void ExitVoice()
     {
+        StopRecord();
         ResetRecord();
 
         updateRecordFunc = null;
