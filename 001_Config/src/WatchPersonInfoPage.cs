@@ -282,6 +282,8 @@ public class WatchPersonInfoPage : BaseUIPanel
 		ResultCode status = (ResultCode)msg.RetCode;
 		if (status != ResultCode.Very_Good)
 		{
+			string sign = UINetData.Instance.SelfPlayerDetailInfo != null ? UINetData.Instance.SelfPlayerDetailInfo.Sign : null;
+			this.TalkInput.value = string.IsNullOrEmpty(sign) ? LanguageManager.GetLanguage("189") : sign;
 		}
 		else
 		{
