@@ -28,7 +28,7 @@ public class WatchRaceRecordPage : BaseUIPanel
 
     private int Compare(RetMatchList.MatchData one, RetMatchList.MatchData two)
     {
-        return (int)(one.Time - two.Time);
+        return two.Time.CompareTo(one.Time);
     }
 
     public override void Open()
