@@ -79,7 +79,7 @@ public class WeixinRewardtankuangPopPanel : BasePanel
     {
         string str = codeInput.value;
         int left = str.IndexOf('[');
-        int right = str.IndexOf(']');
+        int right = str.IndexOf(']', left + 1);
         if (left != -1 && right != -1)
         {
             int idLength = right - left;
