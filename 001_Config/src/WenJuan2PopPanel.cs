@@ -102,6 +102,12 @@ public class WenJuan2PopPanel : BaseUIPopPanel
     {
         base.Open();
 
+        foreach (var oldItem in wenJuanItemList)
+        {
+            if (oldItem != null) Destroy(oldItem.gameObject);
+        }
+        wenJuanItemList.Clear();
+
         if (WenJuanConfig.Get() != null)
         {
             int index = 0;
