@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using usercmd;
 
 
@@ -136,11 +137,11 @@ public class YaoOpenPopPanel : BaseUIPopPanel
 
             if (Config.ConfigManager.Instance.GetGameConfig("YaoYiYaoAcceleration") != null)
             {
-                yaoyiyaoValue = float.Parse(Config.ConfigManager.Instance.GetGameConfig("YaoYiYaoAcceleration").Key);
+                yaoyiyaoValue = float.Parse(Config.ConfigManager.Instance.GetGameConfig("YaoYiYaoAcceleration").Key, CultureInfo.InvariantCulture);
             }
             if (Config.ConfigManager.Instance.GetGameConfig("yaoyiyaoGetDetal") != null)
             {
-                yaoyiyaoGetDetal = float.Parse(Config.ConfigManager.Instance.GetGameConfig("yaoyiyaoGetDetal").Key);
+                yaoyiyaoGetDetal = float.Parse(Config.ConfigManager.Instance.GetGameConfig("yaoyiyaoGetDetal").Key, CultureInfo.InvariantCulture);
             }
             if (Config.ConfigManager.Instance.GetGameConfig("yaoyiyaoGetNum") != null)
             {
@@ -275,8 +276,10 @@ public class YaoOpenPopPanel : BaseUIPopPanel
         Screen.autorotateToLandscapeRight = true;
         Screen.autorotateToPortrait = false;
         Screen.autorotateToPortraitUpsideDown = false;
+        isLockScreen = false;
 
         StopAllCoroutines();
+        isYaoYiYao = false;
 
     }
 
