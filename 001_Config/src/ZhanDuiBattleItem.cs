@@ -147,7 +147,7 @@ public class ZhanDuiBattleItem : MonoBehaviour
         if (UICenter.CheckInputPlayerName(name))
         {
             InputName.value = name;
-            NetworkUpdater.instance.ToReqRchgName(LocalDataManager.PlayerName);
+            NetworkUpdater.instance.ToReqRchgName(name);
         }
     }
 
