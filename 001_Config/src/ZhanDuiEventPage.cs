@@ -53,6 +53,7 @@ public class ZhanDuiEventPage : BasePanel
 
     List<ZhanDuiEventItem> ItemList = new List<ZhanDuiEventItem>();
     Queue<ZhanDuiEventItem> DesQueue = new Queue<ZhanDuiEventItem>();
+    bool LoadingOld = false;
     ZhanDuiEventItem GetItem()
     {
         if (DesQueue.Count > 0)
@@ -65,7 +66,7 @@ public class ZhanDuiEventPage : BasePanel
             ZhanDuiEventItem LastItem = ItemList[ItemList.Count - 1];
             Vector3 firstPos = FirstItem.transform.localPosition + ScrollView.transform.localPosition;
             Vector3 lastPos = LastItem.transform.localPosition + ScrollView.transform.localPosition;
-            if (Mathf.Abs(firstPos.y) < Mathf.Abs(lastPos.y))
+            if (Mathf.Abs(firstPos.y) > Mathf.Abs(lastPos.y))
             {
                 var itemrt = FirstItem;
                 ItemList.RemoveAt(0);
@@ -101,6 +102,7 @@ public class ZhanDuiEventPage : BasePanel
     void GetTop()
     {
         HideAll();
+        LoadingOld = false;
         //进入面板更新为默认值
         EndTF.transform.localPosition = -Vector3.up * 145f;
         EndLable.text = LoadingText;
@@ -175,8 +177,10 @@ public class ZhanDuiEventPage : BasePanel
             return;
         }
         EndLable.text = LoadingText;
+        LoadingOld = true;
         NetworkUpdater.instance.GetCorpRoutine((list, err) =>
         {
+            LoadingOld = false;
             if (list != null && list.CorpRoutine.Count > 0)
             {
                 for (int i = 0; i < list.CorpRoutine.Count; i++)
@@ -198,9 +202,11 @@ public class ZhanDuiEventPage : BasePanel
     {
         NetworkUpdater.instance.GetCorpRoutine((list, err) =>
         {
-            if (list != null)
+            if (list != null && list.CorpRoutine.Count > 0)
             {
                 int index = ItemList.IndexOf(routine);
+                if (index < 0)
+                    return;
                 ItemList[index].SetInfo(list.CorpRoutine[0]);
                 if (index > 0)
                 {
@@ -226,7 +232,7 @@ public class ZhanDuiEventPage : BasePanel
             endPos = EndTF.localPosition;
 
         endPos += ScrollView.transform.localPosition;
-        if (endPos.y < 330f - 220)
+        if (endPos.y < 330f - 220 && !LoadingOld)
             GetOld();
     }
 
