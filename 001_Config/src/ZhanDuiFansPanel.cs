@@ -14,6 +14,7 @@ public class ZhanDuiFansPanel : BasePanel
     public UITweener NoDatasTween;
     public UILabel NextLable;
     uint curpage = 0;
+    bool isLoading = false;
     float lastY = 0;
     GameObject Item;
     string LoadingText = LanguageManager.GetLanguage(1792);
@@ -74,6 +75,9 @@ public class ZhanDuiFansPanel : BasePanel
     }
     public void RandomNearClick(GameObject BtnGO)
     {
+        if (isLoading)
+            return;
+        isLoading = true;
         if (BtnGO == null)
         {
             PersonalHomePage.StopAudio();
@@ -84,6 +88,9 @@ public class ZhanDuiFansPanel : BasePanel
         this.NextLable.text = LoadingText;
         NetworkUpdater.instance.CorpFansList((list, err) =>
         {
+            if (this == null)
+                return;
+            isLoading = false;
             if (list != null && list.players.Count > 0)
             {
                 foreach (var item in list.players)
