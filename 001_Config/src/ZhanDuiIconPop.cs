@@ -125,7 +125,7 @@ public class ZhanDuiIconPop : BasePanel
             {
                 OnUpdate();
             }
-            RefreshSelect(UINetData.Instance.SelfPlayerDetailInfo.NewIcon);
+            RefreshSelect(UINetData.Instance.SelfCorpInfo.Logo);
         }
     }
     #endregion
