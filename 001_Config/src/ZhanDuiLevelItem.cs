@@ -31,7 +31,7 @@ public class ZhanDuiLevelItem : MonoBehaviour
         }
 
         uint iconlevel = (level + 2) / 3;
-        uint textlevel = (level % 3);
+        uint textlevel = (level - 1) % 3 + 1;
 
         Icon.mainTexture = ResManager.GetResouse<Texture2D>((isbig ? "zddj" : "zddjx") + iconlevel);
         Text2.text = iconlevel < 5 ? textlevel.ToString() : string.Empty;
