@@ -124,7 +124,10 @@ public class ZhanDuiCreateOKPop : BasePanel
 
 			NetworkUpdater.instance.GetCorpInfo((ok, err1) =>
 			{
+				if (ok != null)
+				{
 					UINetData.Instance.SelfCorpInfo = ok;
+				}
 			}, info.CorpId);
 		}
 		if (info.Type == (uint)RetType.Invided)
