@@ -233,6 +233,10 @@ public class ZhanDuiMessageItem : BaseUIItem
                             noreported();
                         }
                     }
+                    else if (items.Count > 0)
+                    {
+                        OtherUIPanel.Show(pos, items);
+                    }
                 }, 2, curInfo.MId);
             }
         }
