@@ -103,6 +103,7 @@ public class ZhanDuiMessagePage : BasePanel
             GameObject gameObject = UnityEngine.Object.Instantiate(this.Item) as GameObject;
             gameObject.transform.parent = this.ScrollView.transform;
             gameObject.transform.localScale = Vector3.one;
+            this.AddDragOver(gameObject.GetComponentsInChildren<BoxCollider>(true));
             gameObject.SetActive(true);
             return gameObject.GetComponent<ZhanDuiMessageItem>();
         }
@@ -381,15 +382,16 @@ public class ZhanDuiMessagePage : BasePanel
     {
         if (this.curMsg != null)
         {
+            string mid = this.curMsg.MId;
             NetworkUpdater.instance.RetCorpDeleteMessage(delegate(RetErrorMsg err)
             {
                 if (err.RetCode == 0U)
                 {
                     PopMessageUIItem.Show(1829);
-                    this.DeleteItem(this.curMsg.MId);
+                    this.DeleteItem(mid);
                     this.CancelDelete(null);
                 }
-            }, this.curMsg.MId);
+            }, mid);
         }
     }
 
