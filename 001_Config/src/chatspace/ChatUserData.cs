@@ -22,6 +22,7 @@ namespace chatspace
 
             if (!isInit)
             {
+                ChatUserDataPath = GameDefine.PATH_DATA_ROOT + "UserData/";
                 if (LocalDataManager.ChatVersion < CleanChatVersion)
                 {
                     ClearAllData();
@@ -29,7 +30,6 @@ namespace chatspace
                 }
 
                 isInit = true;
-                ChatUserDataPath = GameDefine.PATH_DATA_ROOT + "UserData/";
                 CommonUtil.CheckHaveDirectory(ChatUserDataPath);
 
                 LoadRecordFromLocal();
@@ -44,6 +44,7 @@ namespace chatspace
         public void ResetData()
         {
             LocalUser = new LocalChatUser();
+            LocalUser.Parse();
         }
 
         private void LoadRecordFromLocal()
