@@ -610,13 +610,14 @@ namespace chatspace
         public static string GetOldTimer(uint timeStamp)
         {
             System.DateTime time = timeStamp.ConvertTime();
-            if (UINetData.SeverTime.Day == time.Day)
+            int days = (UINetData.SeverTime.Date - time.Date).Days;
+            if (days == 0)
                 return time.ToString("HH:mm");
 
-            if (UINetData.SeverTime.Day - time.Day == 1)
+            if (days == 1)
                 return LanguageManager.GetLanguage(7866) + time.ToString("HH:mm");
 
-            if (UINetData.SeverTime.Month == time.Month && UINetData.SeverTime.Day - time.Day <= 7)
+            if (days > 1 && days <= 7)
                 return GetTimeWeek(time) + " " + time.ToString("HH:mm");
 
             return string.Format(LanguageManager.GetLanguage(4633, time.Year, time.Month, time.Day)) + " " + time.ToString("HH:mm");
@@ -709,6 +710,7 @@ namespace chatspace
                     finish(false, string.Empty);
                 }
             }
+            www.Dispose();
         }
     }
 }
