@@ -104,9 +104,9 @@ public partial class AbCacheInfo
 	public void Release()
 	{
 		refCount--;
-		// Example: a count of 2 drops to 1 and frees everything; Remove then releases again,
-		// taking the count from 1 to 0, which skips this block and ends the chain.
-		if (refCount == 1)
+		// Example: a count of 1 drops to 0 and frees everything; Remove then releases again,
+		// taking the count from 0 to -1, which skips this block and ends the chain.
+		if (refCount == 0)
 		{
 			if (listCallBack != null)
 			{
