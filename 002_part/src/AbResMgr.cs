@@ -169,16 +169,19 @@ public class AbResMgr
             if (pwww.assetBundle == null || pwww.error != null)
             {
                 Debug.LogError("loadAssetBundle error path:" + ac.path);
+                m_dictCacheLoading.Remove(ac.resName);
                 ac.doPostLoad(ac.resName, null);
             }
             else
             {
                 ac.doPostLoad(ac.resName, pwww.assetBundle);
             }
+            pwww.Dispose();
         }
         else
         {
             Debug.LogError("www error path:" + ac.path);
+            m_dictCacheLoading.Remove(ac.resName);
             ac.doPostLoad(ac.resName, null);
         }
     }
