@@ -150,7 +150,14 @@ public class BaseCheckDownLoad
         }
         else
         {
-            CheckDownLoadRes();        //重试
+            lock (downLoadList)
+            {
+                downLoadList.Remove(resinfo);
+                if (downLoadList.Count == 0)
+                {
+                    CheckDownLoadRes();        //重试
+                }
+            }
         }
     }
 
