@@ -96,7 +96,15 @@ public class InitFileInfoTool
         }
         else
         {
-            this.Finish();
+            Debug.LogWarning(err);
+            lock (downLoadList)
+            {
+                downLoadList.Remove(resinfo);
+                if (downLoadList.Count == 0)
+                {
+                    this.Finish();
+                }
+            }
         }
     }
 
