@@ -175,8 +175,9 @@ public class LoadingUIManager : MonoBehaviour
                 }
             }
         }
-        else if (this != null)
+        else if (this != null && beginLoad)
         {
+            beginLoad = false;
             StartCoroutine(delayStart());        //重试
         }
     }
