@@ -48,7 +48,7 @@ public class LoadingWord
         TipWordList_5.Add(new string[] { "咯洛洛正在设计新款圣衣……", "Cololo is designing new styled stole…" });
         TipWordList_5.Add(new string[] { "咕噜咕噜玩捉迷藏游戏迷路了……", "Kulukulu lost his way when playing hide-and-seek…" });
         TipWordList_5.Add(new string[] { "咕噜咕噜正在磨剑，磨啊磨啊…睡着了…", "Kulukulu is brushing his sword, brushing and brushing and falling into sleep…" });
-        TipWordList_5.Add(new string[] { "咯洛洛正在偷吃哈塔的甜甜圈，诶嘿嘿～", "Cololo is counting his today-newly-added fans…" });
+        TipWordList_5.Add(new string[] { "咯洛洛正在偷吃哈塔的甜甜圈，诶嘿嘿～", "Cololo is secretly eating Hada's donuts, hehe~" });
         TipWordList_5.Add(new string[] { "咯洛洛正在数今天新增的粉丝……", "Cololo is counting his today-newly-added fans…" });
         TipWordList_5.Add(new string[] { "库库巴正在运送宝藏……", "Kukuba is shipping treasures…" });
         TipWordList_5.Add(new string[] { "咕噜咕噜正在练习四分身……", "Kulukulu is practising four-part dividing…" });
@@ -77,7 +77,7 @@ public class LoadingWord
         TipWordList_6.Add(new string[] { "咯～哈塔打了个饱嗝，今天又吃多了……", "Co…Hata hiccupped.Today he had too much…" });
         TipWordList_6.Add(new string[] { "数着漫天的繁星，菲露露觉得浪漫极了……", "Philulu feels it so romantic to counting numerous stars in the sky..." });
         TipWordList_6.Add(new string[] { "望着天空大朵的云彩，哈塔流起了口水……\u00A0", "Hata is drooling watching clouds in the sky…" });
-        TipWordList_6.Add(new string[] { "希哩哩正在咬手指……", "Philulu is biting her fingers…" });
+        TipWordList_6.Add(new string[] { "希哩哩正在咬手指……", "Hilili is biting her fingers…" });
         TipWordList_6.Add(new string[] { "菲露露正在自拍……", "Philulu is taking selfies…" });
     }
 
@@ -114,7 +114,9 @@ public class LoadingWord
             }
 
             if (null != word && word.Length == 2) {
-                if (Application.systemLanguage == SystemLanguage.Chinese) {
+                if (Application.systemLanguage == SystemLanguage.Chinese
+                    || Application.systemLanguage == SystemLanguage.ChineseSimplified
+                    || Application.systemLanguage == SystemLanguage.ChineseTraditional) {
                     return word[0];
                 }
                 else {
