@@ -76,9 +76,10 @@ public class LateDanMuItem : BaseUIItem
         if (currMsg != null && currMsg.Watcher != null)
         {
             string add_blackStr = LanguageManager.GetLanguage("1891");
+            var uid = currMsg.Watcher.UID;
             Action clickFunc = delegate ()
             {
-                if (LocalDataManager.ID == currMsg.Watcher.UID)
+                if (LocalDataManager.ID == uid)
                 {
                     PopMessageUIItem.Show(LanguageManager.GetLanguage(4049), PopMessageUIItem.PopType.Success);
                     return;
@@ -92,10 +93,10 @@ public class LateDanMuItem : BaseUIItem
                         {
                             PopMessageUIItem.Show(LanguageManager.GetLanguage(242), PopMessageUIItem.PopType.Success);
                         }
-                    }), currMsg.Watcher.UID);
+                    }), uid);
 
                     AddBanUser msg = new AddBanUser();
-                    msg.UID = currMsg.Watcher.UID;
+                    msg.UID = uid;
                     NetManager.instance.Send((ushort)MsgType.AddBanUser, msg);
                 });
             };
