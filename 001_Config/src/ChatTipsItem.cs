@@ -45,7 +45,7 @@ public class ChatTipsItem : ChatBaseUIItem
 
         for (int i = 0; i < withoutSymbols.Length; ++i)
         {
-            bitmapFont.GetCharacterInfo(text[i], out info, Content.fontSize);
+            bitmapFont.GetCharacterInfo(withoutSymbols[i], out info, Content.fontSize);
             pixels += info.width;
 
             if (pixels > MaxWidth)
@@ -57,12 +57,12 @@ public class ChatTipsItem : ChatBaseUIItem
 
         if (iswrap)
         {
-            Content.overflowMethod = UILabel.Overflow.ResizeFreely;
+            Content.overflowMethod = UILabel.Overflow.ResizeHeight;
             Content.width = MaxWidth;
         }
         else
         {
-            Content.overflowMethod = UILabel.Overflow.ResizeHeight;
+            Content.overflowMethod = UILabel.Overflow.ResizeFreely;
         }
     }
 
