@@ -317,8 +317,8 @@ public class ChatPopUIPanel : BaseUIPopPanel
     {
         if (!isaudio)
         {
-            GoToBottom();
             string msg = ChatInput.value;
+            GoToBottom();
             if (string.IsNullOrEmpty(msg) || msg.Equals(LanguageManager.GetLanguage(4290)))
             {
                 PopMessageUIItem.Show(4290);
@@ -689,7 +689,7 @@ public class ChatPopUIPanel : BaseUIPopPanel
                 RemoveToUnUse(item);
             }
         }
-        if ((ChatUIItemList[ChatUIItemList.Count - 1].transform.localPosition + ChatScrollView.transform.localPosition).y < -3000)
+        if (ChatUIItemList.Count > 0 && (ChatUIItemList[ChatUIItemList.Count - 1].transform.localPosition + ChatScrollView.transform.localPosition).y < -3000)
         {
             item = ChatUIItemList[ChatUIItemList.Count - 1];
             if (itemtype == item.GetType() && item.name == name)
@@ -963,7 +963,7 @@ public class ChatPopUIPanel : BaseUIPopPanel
     /// </summary>
     void RefreshInptArea()
     {
-        if (!CanUseVoiceInChat)
+        if (!CanUseVoiceInChat && isaudio)
         {
             isaudio = false;
             PopMessageUIItem.Show(705);
@@ -1248,8 +1248,8 @@ public class ChatPopUIPanel : BaseUIPopPanel
     void StopRecord()
     {
         AudioLabel.text = LanguageManager.GetLanguage(4286);
-        isSendAudio = UICamera.lastHit.collider.gameObject.Equals(AudioBack.gameObject) ||
-            UICamera.lastHit.collider.gameObject.Equals(OutAudioInput);
+        isSendAudio = UICamera.lastHit.collider != null && (UICamera.lastHit.collider.gameObject.Equals(AudioBack.gameObject) ||
+            UICamera.lastHit.collider.gameObject.Equals(OutAudioInput));
         SendTips.SetActive(false);
         CancelTips.SetActive(false);
         if (currTime < shortlimit)
