@@ -424,6 +424,10 @@ public class PlayerMainHomePage
                         }
                         OtherUIPanel.Show(listUp, listBtn);
                     }
+                    else
+                    {
+                        OtherUIPanel.Show(listUp, listBtn);
+                    }
                 }, (int)ReprotType.Record, m_detailInfo.Id.ToString());
             }
         }
@@ -867,6 +871,8 @@ public class PlayerMainHomePage
     {
         if((int)msg.RetCode != 0)
         {
+            string sign = UINetData.Instance.SelfPlayerDetailInfo.Sign;
+            m_signInput.value = string.IsNullOrEmpty(sign) ? LanguageManager.GetLanguage("189") : sign;
             return;
         }
         UINetData.Instance.SelfPlayerDetailInfo.Sign = m_signInput.value;
