@@ -126,7 +126,7 @@ public class GameHomePage
     /// </summary>
     private int Compare(usercmd.RetMatchList.MatchData one, usercmd.RetMatchList.MatchData two)
     {
-        return (int)(one.Time - two.Time);
+        return two.Time.CompareTo(one.Time);
     }
 
 

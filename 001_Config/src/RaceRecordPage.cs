@@ -27,7 +27,7 @@ public class RaceRecordPage : BaseUIPanel
 
     private int Compare(RetMatchList.MatchData one, RetMatchList.MatchData two)
     {
-        return (int)(one.Time - two.Time);
+        return two.Time.CompareTo(one.Time);
     }
 
     public override void Open()
