@@ -51,7 +51,7 @@ public class LoadingUIManager : MonoBehaviour
         UILabel gameTip = GameLogo.transform.Find("Logo/GameTip/GameTip").GetComponent<UILabel>();
         if (gameTip != null)
         {
-            gameTip.text = Application.systemLanguage == SystemLanguage.Chinese ? "抵制不良游戏，拒绝盗版游戏。注意自我保护，谨防上当受骗。适度游戏益脑，沉迷游戏伤身。合理安排时间，享受健康生活。" : string.Empty;
+            gameTip.text = (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) ? "抵制不良游戏，拒绝盗版游戏。注意自我保护，谨防上当受骗。适度游戏益脑，沉迷游戏伤身。合理安排时间，享受健康生活。" : string.Empty;
         }
         ReportTool.SendGameStep(1);
     }
@@ -128,7 +128,7 @@ public class LoadingUIManager : MonoBehaviour
     {
         if (null != err)
         {
-            strState = Application.systemLanguage == SystemLanguage.Chinese ? "连接服务器失败！" : "Connect to the server failed!";
+            strState = (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) ? "连接服务器失败！" : "Connect to the server failed!";
 
             this.StartCoroutine(delayStart());
             return;
