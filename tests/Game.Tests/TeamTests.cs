@@ -189,6 +189,29 @@ public class TeamTests
             Assert.True(h.StepFor(() => rows.Cast<Component>().Count(r => r.gameObject.activeSelf) == 2));
             Func<ulong, UIToggle> check = id => (UIToggle)Harness.Get(rows.Cast<Component>().First(r => (ulong)Harness.Get(r, "PlayerID") == id), "Check");
             Assert.False(check(c.Id).gameObject.activeSelf);
+
+            // The nearby tab (D near A; its box's OK shows A's position), or the recent mates' tab, then the friends'
+            // tab in one frame: once the first tab's reply is in, the friends' rows are still the ones listed.
+            GameServers.Account d = gs.DeviceAccount("d's phone");
+            foreach (ulong id in new[] { a, d.Id })
+            {
+                gs.ProfileOf(id).Lat = 30.2741;
+                gs.ProfileOf(id).Lon = 120.1551;
+                gs.ProfileOf(id).Located = true;
+            }
+            Action<string> tap = title => ((UILabel)Harness.Get(h.Static("InvidingPanel", "instance"), title)).gameObject.SendMessage("OnClick");
+            Action friends = () =>
+            {
+                tap("Title1");
+                Assert.True(h.StepFor(() => (int)Harness.Get(h.Center, "waitingCount") == 0));
+                Assert.Equal(new[] { b.Id, c.Id }.OrderBy(x => x), rows.Cast<Component>().Where(r => r.gameObject.activeSelf).Select(r => (ulong)Harness.Get(r, "PlayerID")).OrderBy(x => x));
+            };
+            tap("Title3");
+            Harness.Call(h.Static("MessageBoxUIPanel", "instance"), "OKClick");
+            friends();
+            tap("Title4");
+            friends();
+            Assert.All(new[] { NetCmd.MSG_RET_LOCATION_USERS, NetCmd.MSG_PRETEAM_MEMLIST }, cmd => Assert.Contains(gs.Commands, x => x.Cmd == cmd && x.Player == a));
             check(b.Id).SendMessage("OnClick");
             Harness.Call(h.Static("InvidingPanel", "instance"), "ToInvide");
             Assert.Equal(a, b.Read<RetTeamInvite>(NetCmd.MSG_TEAM_INVITE).LeaderId);
@@ -281,6 +304,15 @@ public class TeamTests
             Func<List<ulong>> shown = () => Ids((IEnumerable)Harness.Get(((IList)Harness.Get(data(), "Teams"))[0], "Mems"), "UId");
             Assert.True(h.StepFor(() => shown().Count == 2));
             Assert.Equal(new[] { a, b.Id }, shown());
+
+            // A types a new name in its row and submits it: the room renames A, B told.
+            Component own = ((IEnumerable)Harness.Get(h.Static("CreateRoomPopUI", "instance"), "FreePlayerItemList")).Cast<Component>()
+                .First(r => Harness.Get(r, "curUserData") != null && (ulong)Harness.Get(Harness.Get(r, "curUserData"), "UId") == a);
+            UIInput name = (UIInput)Harness.Get(own, "InputName");
+            name.value = "Ace2";
+            name.Submit();
+            Assert.Equal("Ace2", b.Read<RetRChgName>(NetCmd.MSG_ROOM_CHANGE_NAME).Name);
+            Assert.Equal("Ace2", gs.CustomRoomOf(a).Members.First(m => m.UId == a).Name);
         }
     }
 
