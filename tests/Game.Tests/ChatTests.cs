@@ -71,6 +71,33 @@ public class ChatTests
             Assert.True(h.StepFor(() => (window = h.Static("ChatWindowPanel", "instance")) != null && Harness.Get(window, "CurContact") != null));
             Assert.Equal("ChatUIPanel", h.CurrentPanel());
             Assert.Equal("@" + a.Id, Harness.Get(Harness.Get(window, "CurContact"), "UniqueID"));
+
+            // A text wider than the 320 px bubble wraps at that width; a short one keeps its own width.
+            string longText = string.Concat(Enumerable.Repeat("a long line that does not fit ", 4));
+            gs.ChatPrivate(a.Id, b, longText);
+            Func<string, UILabel> label = text => ((IEnumerable)Harness.Get(window, "ChatUIItemList")).Cast<object>()
+                .Where(i => i.GetType().Name == "ChatUIItem" && (string)Harness.Get(Harness.Get(i, "Info"), "Text") == text)
+                .Select(i => (UILabel)Harness.Get(i, "Content")).FirstOrDefault();
+            Assert.True(h.StepFor(() => label(longText) != null));
+            Assert.Equal(UILabel.Overflow.ResizeHeight, label(longText).overflowMethod);
+            Assert.Equal(320, label(longText).width);
+            Assert.Equal(UILabel.Overflow.ResizeFreely, label("are you there?").overflowMethod);
+
+            // B answers from the screen (type, send), then scrolls the list up and sends again: each text typed goes
+            // to the server, whose copy marks it sent.
+            UIInput input = (UIInput)Harness.Get(window, "ChatInput");
+            UnityEngine.GameObject send = (UnityEngine.GameObject)((IList)Harness.Get(((UnityEngine.Component)window).GetComponent(h.GameType("UIReference")), "ObjectList"))[14];
+            Func<string, bool> sent = text => Items(h, "@" + a.Id).Any(c => ((string)Harness.Get(c, "Text")).EndsWith("]" + text + "[str]") && (bool)Harness.Get(c, "isSuccess"));
+            input.value = "hi A";
+            send.SendMessage("OnClick");
+            Assert.True(h.StepFor(() => sent("hi A")));
+            UIScrollView scroll = (UIScrollView)Harness.Get(window, "ChatScrollView");
+            scroll.onDragStarted();
+            scroll.MoveRelative(new UnityEngine.Vector3(0, -1000, 0));
+            scroll.onDragFinished();
+            input.value = "one more thing";
+            send.SendMessage("OnClick");
+            Assert.True(h.StepFor(() => sent("one more thing")));
         }
     }
 

@@ -103,12 +103,19 @@ public class ConfigTests
         Assert.NotNull(SoundConfig.Get(1));
     }
 
+    // Load itself asserts that loading completes: a table missing from the bundle or not XML at all counts down too.
     [Fact]
     public void ATableThatFailsToParseIsLoggedAndTheRestLoad()
     {
-        Load(cached => File.WriteAllText(Path.Combine(cached, "ErrMsgConfig.xml"), "<Config><x Id=\"seven\" Pop=\"Err7\"/></Config>"));
+        Load(cached =>
+        {
+            File.WriteAllText(Path.Combine(cached, "ErrMsgConfig.xml"), "<Config><x Id=\"seven\" Pop=\"Err7\"/></Config>");
+            File.Delete(Path.Combine(cached, "WenJuanConfig.xml"));
+            File.WriteAllText(Path.Combine(cached, "HonorConfig.xml"), "not xml");
+        });
 
         Assert.Contains(errors, e => e.StartsWith("ErrMsgConfig"));
+        Assert.Contains(errors, e => e.EndsWith("WenJuanConfig"));
         Assert.Null(ErrMsgConfig.Get(7));
         Assert.Equal("0", GameConfig.Get("Bugly").Key);
         Assert.NotNull(LanguageConfig.Get("Err7"));

@@ -81,6 +81,32 @@ public class LauncherTests
     }
 
     [Fact]
+    public void TwoFilesMissingOnServer_EachRoundRetriesOnce_AndTheGameLoadsOnce()
+    {
+        using (Harness h = new Harness())
+        {
+            string[] names = { "common/config/LauncherTestA.xml", "common/config/LauncherTestB.xml" };
+            foreach (string name in names)
+            {
+                File.WriteAllText(Path.Combine(h.Served, name), "<Config/>");
+            }
+            h.StartServer();
+            foreach (string name in names)
+            {
+                File.Delete(Path.Combine(h.Served, name)); // listed, but 404 from now on
+            }
+            h.Start();
+            Assert.True(h.StepUntil(() => h.Game != null));
+            h.StepUntil(() => false, 60);
+
+            // Both fail in each round, yet each round retries once: LoadingUIManager's seven rounds (index 0 to 6),
+            // then BaseCheckDownLoad's two passes; and the game is loaded once.
+            Assert.All(names, name => Assert.Equal(9, Fetches(h, name)));
+            Assert.Single(h.DriverObject.GetComponents<UnityEngine.Component>(), c => c.GetType().Name == "GameData");
+        }
+    }
+
+    [Fact]
     public void UnreachableServer_ShowsConnectFailedAfterItsRetries()
     {
         using (Harness h = new Harness())
