@@ -52,6 +52,12 @@ public class EventsTests
             Assert.True(h.StepFor(() => info() != null && h.Static("SigninPopUIPanel", "instance") != null));
             Assert.Equal(6, h.Static("SigninPopUIPanel", "LeakNum"));
             Assert.Equal(0, h.Static("SigninPopUIPanel", "SigninNum"));
+            // Each day's cell in the column of its weekday (the month starts on a Tuesday), the columns left to right.
+            IList cells = (IList)Harness.Get(h.Static("SigninPopUIPanel", "instance"), "OnShowList");
+            Func<int, float> x = d => ((UnityEngine.Component)cells[d - 1]).transform.localPosition.x;
+            float[] columns = Enumerable.Range(1, cells.Count).Select(x).Distinct().OrderBy(c => c).ToArray();
+            Assert.Equal(Enumerable.Range(1, cells.Count).Select(d => (int)new DateTime(today.Year, today.Month, d).DayOfWeek),
+                Enumerable.Range(1, cells.Count).Select(d => Array.IndexOf(columns, x(d))));
 
             // Today's button, then a made-up day picked six days back: every day since is filled, 100 money each.
             object calendar = h.Static("SigninPopUIPanel", "instance");
@@ -129,6 +135,11 @@ public class EventsTests
         {
             ulong sender = h.Id();
             GameServers.Account fan = Other(h, "fan-device");
+            // No fan yet: the list empty, no pages; its next-page button keeps it on its first page.
+            Click(h.GameType("RedBagMainPopUIPanel"), null, "Show", h.Ask("RedRetRedEnvelopeList")[0]);
+            object pop = h.Static("RedBagMainPopUIPanel", "instance");
+            Assert.Empty((IList)Harness.Get(h.Static("RedBagMainPopUIPanel", "Info"), "RedEnvs"));
+            ((UnityEngine.GameObject)((IList)Harness.Get(((UnityEngine.Component)pop).GetComponent(h.GameType("UIReference")), "ObjectList"))[3]).SendMessage("OnClick");
             gs.Follow(fan.Id, sender);
             // RightButtonPanel's red-bag button, the way to the send page: a bag to send today.
             Assert.True((bool)Harness.Get(h.Ask("RedRetCheckRedEnvelope")[0], "HaveEnv"));
@@ -137,9 +148,9 @@ public class EventsTests
             // whose send button the send page (the fan counted). Its voice tab: a recording started and stopped, the
             // phone's RecordOver with the file it wrote, then Send: the voice uploaded, its address sent to the fans; one a day.
             Click(h.GameType("RedBagMainPopUIPanel"), null, "Show", h.Ask("RedRetRedEnvelopeList")[0]);
-            object pop = h.Static("RedBagMainPopUIPanel", "instance");
             Func<string, UnityEngine.GameObject> part = name => ((UnityEngine.Component)Harness.Get(pop, name)).gameObject;
             Assert.False(part("mRedBagOpenPage").activeSelf || part("mRedBagSendPage").activeSelf);
+            Assert.True(((UnityEngine.Component)((IList)Harness.Get(pop, "RedBagItems"))[0]).gameObject.activeSelf); // the system's bag's row
             Harness.Call(pop, "ClickItemButton", ((UnityEngine.Component)((IList)Harness.Get(pop, "RedBagItems"))[0]).gameObject);
             Harness.Call(h.Static("PlayerHandle", "Instance"), "RequestRelation", h.Ask("HttpReRelationStat", false));
             Harness.Call(Harness.Get(pop, "mRedBagOpenPage"), "SendButton", new object[] { null });
@@ -492,13 +503,27 @@ public class EventsTests
             // WenJuanConfig ("|"-separated, several choices "*"-joined where the question allows).
             Assert.Equal(1u, Harness.Get(h.Ask("PbesurveyPbeRight")[0], "Right"));
             Assert.Equal((uint)Refused, h.Code("PbesurveyPbeSureyAnswer", "1*2|3"));
-            Assert.Equal(0u, h.Code("PbesurveyPbeSureyAnswer", "2|1*3"));
+            // WenJuan2PopPanel, opened, closed and opened again: each question once; choices picked, its OK sends them.
+            object center = h.Center;
+            foreach (string shown in new[] { "WenJuan2PopPanel", "None", "WenJuan2PopPanel" })
+            {
+                Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", shown));
+            }
+            object form = h.Static("WenJuan2PopPanel", "instance");
+            IList items = (IList)Harness.Get(form, "wenJuanItemList");
+            Assert.Equal(((IDictionary)h.GameType("Config.ConfigObj.WenJuanConfig").GetMethod("Get").Invoke(null, null)).Count, items.Count);
+            Func<int, int, UnityEngine.GameObject> choice = (q, c) => (UnityEngine.GameObject)((IList)Harness.Get(items[q], "xuanXiangList"))[c - 1];
+            choice(0, 2).SendMessage("OnClick");
+            choice(1, 1).SendMessage("OnClick");
+            choice(1, 3).SendMessage("OnClick");
+            ((UnityEngine.GameObject)((IList)Harness.Get(((UnityEngine.Component)form).GetComponent(h.GameType("UIReference")), "ObjectList"))[1]).SendMessage("OnClick");
+            Assert.True(h.StepFor(() => gs.SurveyCode(h.Id()) != null));
+            Assert.Equal("2|1*3", gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_PBESURVEY_SURVEY).Args["answer"]);
             Assert.Equal((uint)Refused, h.Code("PbesurveyPbeSureyAnswer", "2|1*3"));
             Assert.Equal(2u, Harness.Get(h.Ask("PbesurveyPbeRight")[0], "Right"));
 
             // WenJuanDownLoadPopPanel (what the survey button opens now) asks for the code and shows it.
             Type pop = h.GameType("WenJuanDownLoadPopPanel");
-            object center = h.Center;
             Harness.Call(center, "OpenPopPanel", h.GameEnum("UIPopPanelType", "WenJuanDownLoadPopPanel"));
             object panel = ((IDictionary)Harness.Get(center, "PopPanelDic"))[h.GameEnum("UIPopPanelType", "WenJuanDownLoadPopPanel")];
             UILabel label = (UILabel)pop.GetField("numberLabel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
