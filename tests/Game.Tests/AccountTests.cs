@@ -137,6 +137,29 @@ public class AccountTests
     }
 
     [Fact]
+    public void AccountSettings_TappingTheChosenGenderAgainKeepsIt()
+    {
+        using (Harness h = Harness.Lobby())
+        using (GameServers gs = h.GameServers)
+        {
+            // GameSettingPopPanel.Show (the lobby's settings button) opens on the account tab.
+            Harness.Call(h.Static("PlayerHandle", "Instance"), "SelfDetailInfo", h.Ask("HttpReqDetailInfoSelf"));
+            h.GameType("GameSettingPopPanel").GetMethod("Show").Invoke(null, null);
+            GameObject content = (GameObject)Harness.Get(h.Static("GameSettingPopPanel", "Instant"), "Content_1");
+            Assert.True(h.StepUntil(() => content.GetComponent(h.GameType("GameSettingAccountPanel")) != null, 60));
+            // Each option tapped twice (the second tap waits for the first save's refetched details): the server keeps it.
+            foreach (string option in new[] { "Woman", "Woman", "Man", "Man" })
+            {
+                object before = Harness.Get(h.Static("UINetData", "Instance"), "SelfPlayerDetailInfo");
+                content.transform.Find(option).gameObject.SendMessage("OnClick");
+                Assert.True(Harness.Paced(() => Harness.Get(h.Static("UINetData", "Instance"), "SelfPlayerDetailInfo") != before));
+                Assert.Equal(option == "Man" ? "0" : "1", gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_RETFILLINFO).Args["s"]);
+                Assert.Equal("duigou", content.transform.Find(option + "/Doom").GetComponent<UISprite>().spriteName);
+            }
+        }
+    }
+
+    [Fact]
     public void SystemSettings_KeptByLocalDataManagerAcrossARestart()
     {
         using (Harness h = Harness.Lobby(false))

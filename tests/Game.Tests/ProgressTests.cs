@@ -134,6 +134,13 @@ public class ProgressTests
             Harness.Call(panel, "Love");
             Assert.True(h.StepFor(() => Ids(h, "LoveRankList") != null));
             Assert.Equal(2u, Harness.Get(((IList)Harness.Get(Harness.Get(h.Static("UINetData", "Instance"), "LoveRankList"), "Players"))[0], "AllLoveNum"));
+            // Its history, then its current period again: asked for with the type the tab opened with.
+            Func<GameServers.Command[]> loves = () => gs.Commands.Where(c => c.Cmd == usercmd.NetCmd.MSG_GETLOVENUMRANKLIST).ToArray();
+            Harness.Call(panel, "History");
+            Assert.True(h.StepFor(() => loves().Length == 2));
+            Harness.Call(panel, "Current");
+            Assert.True(h.StepFor(() => loves().Length == 3));
+            Assert.Equal(loves()[0].Args["type"], loves()[2].Args["type"]);
 
             // A region chosen (CityItem.Click sets it), then the level menu: the accounts of that region only.
             gs.StandingOf(a).Location = 7;
@@ -193,6 +200,12 @@ public class ProgressTests
             Assert.Equal(20, (int)h.Static("FlashOverUIPanel", "RewardList"));
             float need = (float)h.GameType("Config.ConfigObj.PlayerLevelConfig").GetMethod("GetCapacity").Invoke(null, new object[] { 1 });
             Assert.Equal(new[] { 20, 1, 90, 2, 110 - (int)need }, new[] { "Exp", "OldLevel", "OldExp", "NewLevel", "NewExp" }.Select(f => (int)Harness.Get(info, f)).ToArray());
+            // Its level pop (GameOverPop's PlayerLevel case; nothing queues it, so opened by its Show) with 30 beans: ~2.5 s on,
+            // the experience label shows the 20 gained and the beans' count-up has reached 30.
+            h.GameType("GameResultPlayerLevelPop").GetMethod("Show", new[] { info.GetType(), typeof(int) }).Invoke(null, new[] { info, 30 });
+            object pop = h.Static("GameResultPlayerLevelPop", "instance");
+            h.StepUntil(() => false, 150);
+            Assert.Equal(new[] { "+20", "+30" }, new[] { "ExpAdd", "CaiDouAdd" }.Select(f => ((UILabel)Harness.Get(pop, f)).text).ToArray());
             // The player level the home page's level button shows (SnsUserInfo).
             Assert.Equal(2u, (uint)Harness.Get(h.Ask("GetSnsUserInfo", h.Id())[0], "Level"));
         }
@@ -226,6 +239,14 @@ public class ProgressTests
             Assert.Equal(new uint[] { 2, 2 }, new[] { "Floor", "MaxFloor" }.Select(f => (uint)Harness.Get(mine, f)).ToArray());
             // The lobby's tower (FloorRankInfo as it opened) stands on that floor, kept as a copy (AccUtils.ValueClone).
             Assert.Equal(2u, (uint)Harness.Get(Harness.Get(h.Static("AccumulationManager", "Instance"), "selfStepInfo"), "Floor"));
+            // Its steps, built round floor 2 down to step 1, lie in the creator's list in rising order (JudgeBuffer extends its
+            // ends); the player's own step, unguarded, shows the protect button.
+            object creator = h.Static("AccumulationCreator", "Instance");
+            IDictionary built = (IDictionary)Harness.Get(creator, "AccumulationItemDic");
+            Assert.True(Wait(() => built.Contains(1) && built.Contains(2)));
+            int[] steps = ((IList)Harness.Get(creator, "AccumulationItems")).Cast<object>().Select(i => (int)Harness.Get(i, "step")).ToArray();
+            Assert.Equal(steps.OrderBy(i => i), steps);
+            Assert.True(((GameObject)Harness.Get(built[2], "ProtectBtn")).activeSelf);
             Click(() => Harness.Call(pop, "UseClick"));
             Assert.True(Wait(() => gs.StandingOf(self).FState == 2 && (uint)Harness.Get(mine, "FState") == 2));
             Assert.Equal(0, gs.StandingOf(self).GuardBar);
@@ -239,6 +260,12 @@ public class ProgressTests
             Assert.Equal(new object[] { friend }, friends.Keys.Cast<object>().ToArray());
             Assert.Equal(5u, (uint)Harness.Get(friends[friend], "Floor"));
             Assert.Equal(friend, (ulong)Harness.Get(((IList)tower[5u])[0], "Id"));
+
+            // Unfollowed, the friend is gone from the friends' floors when the ranking opens again.
+            Assert.Equal(0u, h.Code("HttpUnFollow", friend));
+            Click(() => h.GameType("LadderRankPop").GetMethod("Show").Invoke(null, null));
+            Assert.True(Wait(() => ((IList)data.GetField("FriendIDList").GetValue(null)).Count == 0));
+            Assert.Empty(friends.Keys);
         }
     }
 
