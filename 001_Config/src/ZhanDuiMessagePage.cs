@@ -37,22 +37,22 @@ public class ZhanDuiMessagePage : BasePanel
     {
         base.Awake();
         instance = this;
-        UIReference instance2 = base.GetComponent<UIReference>();
-        if (instance2 != null)
+        UIReference reference = base.GetComponent<UIReference>();
+        if (reference != null)
         {
-            this.MsgNumLable = instance2.Get<UILabel>(0);
-            this.InputBox = instance2.Get<UIInput>(1);
-            this.RePlyTitle = instance2.Get<UILabel>(2);
-            instance2.ObjectList[3].AddComponent<MyUIButtonListener>().onClick = new MyUIButtonListener.VoidDelegate(SendClick);
-            this.EndItemLable = instance2.Get<UILabel>(4);
-            instance2.ObjectList[5].AddComponent<MyUIButtonListener>().onClick = new MyUIButtonListener.VoidDelegate(GoTopClick);
-            this.NoMesge = instance2.ObjectList[8];
-            this.PraisePlay = instance2.Get<UIPlayTween>(9);
+            this.MsgNumLable = reference.Get<UILabel>(0);
+            this.InputBox = reference.Get<UIInput>(1);
+            this.RePlyTitle = reference.Get<UILabel>(2);
+            reference.ObjectList[3].AddComponent<MyUIButtonListener>().onClick = new MyUIButtonListener.VoidDelegate(SendClick);
+            this.EndItemLable = reference.Get<UILabel>(4);
+            reference.ObjectList[5].AddComponent<MyUIButtonListener>().onClick = new MyUIButtonListener.VoidDelegate(GoTopClick);
+            this.NoMesge = reference.ObjectList[8];
+            this.PraisePlay = reference.Get<UIPlayTween>(9);
             this.PraisePlay.resetOnPlay = true;
-            this.ScrollView = instance2.Get<UIScrollView>(10);
-            this.Item = instance2.ObjectList[11];
-            this.EndItemTF = instance2.Get<Transform>(12);
-            instance2.ObjectList[15].AddComponent<MyUIButtonListener>().onClick = new MyUIButtonListener.VoidDelegate(this.EndClick);
+            this.ScrollView = reference.Get<UIScrollView>(10);
+            this.Item = reference.ObjectList[11];
+            this.EndItemTF = reference.Get<Transform>(12);
+            reference.ObjectList[15].AddComponent<MyUIButtonListener>().onClick = new MyUIButtonListener.VoidDelegate(this.EndClick);
             this.DesItemQueue.Enqueue(this.Item.AddComponent<ZhanDuiMessageItem>());
             BoxCollider[] boxCollider = this.Item.GetComponentsInChildren<BoxCollider>(true);
             foreach (BoxCollider item in boxCollider)
@@ -60,8 +60,8 @@ public class ZhanDuiMessagePage : BasePanel
                 item.gameObject.AddComponent<UIDragScrollView>().scrollView = this.ScrollView;
             }
             this.Item.SetActive(false);
-            this.EndItemBack = instance2.Get<UIWidget>(15);
-            NGUITools.AddMissingComponent<MyUIButtonListener>(instance2.ObjectList[17]).onClick = delegate
+            this.EndItemBack = reference.Get<UIWidget>(15);
+            NGUITools.AddMissingComponent<MyUIButtonListener>(reference.ObjectList[17]).onClick = delegate
             {
                 HowTipsItem.Show(LanguageManager.GetLanguage(8003), LanguageManager.GetLanguage(8004), false);
             };
@@ -76,36 +76,36 @@ public class ZhanDuiMessagePage : BasePanel
             {
                 if ((this.ItemList[0].transform.localPosition + this.ScrollView.transform.localPosition).y > 4000f)
                 {
-                    ZhanDuiMessageItem zhanDuiMessageItem = this.ItemList[0];
+                    ZhanDuiMessageItem topItem = this.ItemList[0];
                     this.ItemList.RemoveAt(0);
-                    Vector3 vector = zhanDuiMessageItem.NextPos - zhanDuiMessageItem.SelfTF.localPosition;
-                    foreach (ZhanDuiMessageItem zhanDuiMessageItem2 in this.TopItemList)
+                    Vector3 offset = topItem.NextPos - topItem.SelfTF.localPosition;
+                    foreach (ZhanDuiMessageItem item in this.TopItemList)
                     {
-                        zhanDuiMessageItem2.SelfTF.localPosition += vector;
+                        item.SelfTF.localPosition += offset;
                     }
-                    return zhanDuiMessageItem;
+                    return topItem;
                 }
                 if ((this.ItemList[this.ItemList.Count - 1].transform.localPosition + this.ScrollView.transform.localPosition).y < -4000f)
                 {
-                    ZhanDuiMessageItem zhanDuiMessageItem3 = this.ItemList[this.ItemList.Count - 1];
+                    ZhanDuiMessageItem bottomItem = this.ItemList[this.ItemList.Count - 1];
                     this.ItemList.RemoveAt(this.ItemList.Count - 1);
-                    Vector3 vector2 = zhanDuiMessageItem3.SelfTF.localPosition - zhanDuiMessageItem3.NextPos;
-                    this.EndItemTF.localPosition += vector2;
-                    return zhanDuiMessageItem3;
+                    Vector3 offset = bottomItem.SelfTF.localPosition - bottomItem.NextPos;
+                    this.EndItemTF.localPosition += offset;
+                    return bottomItem;
                 }
             }
             if (this.DesItemQueue.Count > 0)
             {
-                ZhanDuiMessageItem zhanDuiMessageItem4 = this.DesItemQueue.Dequeue();
-                zhanDuiMessageItem4.SelfGO.SetActive(true);
-                return zhanDuiMessageItem4;
+                ZhanDuiMessageItem pooledItem = this.DesItemQueue.Dequeue();
+                pooledItem.SelfGO.SetActive(true);
+                return pooledItem;
             }
-            GameObject gameObject = UnityEngine.Object.Instantiate(this.Item) as GameObject;
-            gameObject.transform.parent = this.ScrollView.transform;
-            gameObject.transform.localScale = Vector3.one;
-            this.AddDragOver(gameObject.GetComponentsInChildren<BoxCollider>(true));
-            gameObject.SetActive(true);
-            return gameObject.GetComponent<ZhanDuiMessageItem>();
+            GameObject go = UnityEngine.Object.Instantiate(this.Item) as GameObject;
+            go.transform.parent = this.ScrollView.transform;
+            go.transform.localScale = Vector3.one;
+            this.AddDragOver(go.GetComponentsInChildren<BoxCollider>(true));
+            go.SetActive(true);
+            return go.GetComponent<ZhanDuiMessageItem>();
         }
     }
 
