@@ -337,18 +337,18 @@ public class ChestsResultPanel : BaseUIPopPanel
 		}
 		List<TitleIDList> titleIDList = PreviewConfig.GetTitleIDList((int)this.ChestsID);
 		List<int> forceShowList = PreviewConfig.GetForceShowList((int)this.ChestsID);
-		int num = (int)this.ChestsID;
+		int shownChestsID = (int)this.ChestsID;
 		if (titleIDList != null)
 		{
 			List<int> list = new List<int>();
-			foreach (TitleIDList titleIDList2 in titleIDList)
+			foreach (TitleIDList group in titleIDList)
 			{
-				if (ChestsResultPanel.Instance == null || num != (int)this.ChestsID)
+				if (ChestsResultPanel.Instance == null || shownChestsID != (int)this.ChestsID)
 				{
 					return;
 				}
 				list.Clear();
-				foreach (int current in titleIDList2.IDList)
+				foreach (int current in group.IDList)
 				{
 					if (ShopUIPanel.CheckShow(ShopConfig.getEquip(current)) || (forceShowList != null && forceShowList.Contains(current)))
 					{
@@ -359,7 +359,7 @@ public class ChestsResultPanel : BaseUIPopPanel
 				{
 					continue;
 				}
-				string text = LanguageManager.GetLanguage(titleIDList2.TitleID, new object[0]);
+				string text = LanguageManager.GetLanguage(group.TitleID, new object[0]);
 				ChestsRewardGroupItem chestsRewardGroupItem = CommonUtil.GetItemFromUnUse<ChestsRewardGroupItem>(this.RewardRoot, this.UnUseRoot, string.Empty);
 				if (chestsRewardGroupItem == null)
 				{
@@ -367,9 +367,9 @@ public class ChestsResultPanel : BaseUIPopPanel
 				}
 				if (this.ChestsRewardItems.Count > 0)
 				{
-					ChestsRewardGroupItem chestsRewardGroupItem2 = this.ChestsRewardItems[this.ChestsRewardItems.Count - 1];
-					Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(chestsRewardGroupItem2.transform, chestsRewardGroupItem2.transform);
-					Vector3 localPosition = chestsRewardGroupItem2.transform.localPosition;
+					ChestsRewardGroupItem lastGroup = this.ChestsRewardItems[this.ChestsRewardItems.Count - 1];
+					Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(lastGroup.transform, lastGroup.transform);
+					Vector3 localPosition = lastGroup.transform.localPosition;
 					chestsRewardGroupItem.transform.localPosition = new Vector3(0f, localPosition.y + bounds.center.y - bounds.size.y * 0.5f - 20f, 0f);
 				}
 				else
@@ -428,10 +428,7 @@ public class ChestsResultPanel : BaseUIPopPanel
 			ShopConfig config = ShopConfig.getEquip((int)this.ItemInfo.Key);
 			this.RewardName.text = LanguageManager.GetLanguage(config.Name, new object[0]);
 			this.RewardNums.text = "+" + this.ItemInfo.Value;
-			UILabel leftNums = this.LeftNums;
-			int count = this.GetList.Count;
-			int num = this.index;
-			leftNums.text = (count - num - 1).ToString();
+			this.LeftNums.text = (this.GetList.Count - this.index - 1).ToString();
 			int overflow = 0;
 			uint oldcount = UINetData.Instance.GetMyWidgetOldCount((int)this.ItemInfo.Key);
 			uint newcount = oldcount + this.ItemInfo.Value;
@@ -535,10 +532,9 @@ public class ChestsResultPanel : BaseUIPopPanel
 					this.RewardIcon.transform.localPosition = new Vector3(0f, 19f, 0f);
 				}
 				this.RewardIcon.mainTexture = ResManager.GetResouse<Texture2D>(ShopConfig.getIcon(config.Id), null);
-				UILabel reward3Des = this.Type1Des;
 				string language = LanguageManager.GetLanguage(config.EquipType + 4180 - 2, new object[0]);
 				this.Reward3Des.text = language;
-				reward3Des.text = language;
+				this.Type1Des.text = language;
 				this.QualitySprite.enabled = false;
 				this.QualityLabel.text = string.Empty;
 				this.Quality3Sprite.enabled = false;
@@ -551,10 +547,9 @@ public class ChestsResultPanel : BaseUIPopPanel
 			case 13:
 				SoundManager.instance.PlayEvent("BaoXiang_DaoJu", true, 1f);
 				this.Reward2Name.text = LanguageManager.GetLanguage(config.Name, new object[0]);
-				UILabel rewardDes = this.Type1Des;
 				language = ((config.EquipType != 7) ? LanguageManager.GetLanguage(7989, new object[0]) : LanguageManager.GetLanguage(4850, new object[0]));
 				this.RewardDes.text = language;
-				rewardDes.text = language;
+				this.Type1Des.text = language;
 				this.RewardIcon.mainTexture = ResManager.GetResouse<Texture2D>(ShopConfig.getIcon(config.Id), null);
 				int targetid = 0;
 				int curid = 0;
