@@ -187,57 +187,57 @@ public class PlayerHandle
         {
             if (msg.SnsMsg.LoveNum != 0)
             {
-                RetPushMsgCmd retPushMsgCmd1 = new RetPushMsgCmd();
-                retPushMsgCmd1.MsgType = (uint)PushMSGType.NEWBIECOMM;
-                retPushMsgCmd1.NComm = new RetPushMsgCmd.NewbieComm();
-                retPushMsgCmd1.NComm.Flowers = msg.SnsMsg.LoveNum;
-                retPushMsgCmd1.NComm.Name = string.Empty;
-                retPushMsgCmd1.NComm.CType = (uint)PushCtype.Flower;
-                NetworkUpdater.OnRetPushMsgCmd(retPushMsgCmd1);
+                RetPushMsgCmd push = new RetPushMsgCmd();
+                push.MsgType = (uint)PushMSGType.NEWBIECOMM;
+                push.NComm = new RetPushMsgCmd.NewbieComm();
+                push.NComm.Flowers = msg.SnsMsg.LoveNum;
+                push.NComm.Name = string.Empty;
+                push.NComm.CType = (uint)PushCtype.Flower;
+                NetworkUpdater.OnRetPushMsgCmd(push);
             }
             if (msg.SnsMsg.FollowNum != 0)
             {
-                RetPushMsgCmd retPushMsgCmd1 = new RetPushMsgCmd();
-                retPushMsgCmd1.MsgType = (uint)PushMSGType.NEWBIECOMM;
-                retPushMsgCmd1.NComm = new RetPushMsgCmd.NewbieComm();
-                retPushMsgCmd1.NComm.Flowers = msg.SnsMsg.FollowNum;
-                retPushMsgCmd1.NComm.Name = string.Empty;
-                retPushMsgCmd1.NComm.CType = (uint)PushCtype.Attention;
-                NetworkUpdater.OnRetPushMsgCmd(retPushMsgCmd1);
+                RetPushMsgCmd push = new RetPushMsgCmd();
+                push.MsgType = (uint)PushMSGType.NEWBIECOMM;
+                push.NComm = new RetPushMsgCmd.NewbieComm();
+                push.NComm.Flowers = msg.SnsMsg.FollowNum;
+                push.NComm.Name = string.Empty;
+                push.NComm.CType = (uint)PushCtype.Attention;
+                NetworkUpdater.OnRetPushMsgCmd(push);
             }
             if (msg.SnsMsg.LeaveMsgNum != 0)
             {
-                RetPushMsgCmd retPushMsgCmd1 = new RetPushMsgCmd();
-                retPushMsgCmd1.MsgType = (uint)PushMSGType.NEWBIECOMM;
-                retPushMsgCmd1.NComm = new RetPushMsgCmd.NewbieComm();
-                retPushMsgCmd1.NComm.Flowers = msg.SnsMsg.LeaveMsgNum;
-                retPushMsgCmd1.NComm.Name = string.Empty;
-                retPushMsgCmd1.NComm.CType = (uint)PushCtype.LeaveMsg;
-                NetworkUpdater.OnRetPushMsgCmd(retPushMsgCmd1);
+                RetPushMsgCmd push = new RetPushMsgCmd();
+                push.MsgType = (uint)PushMSGType.NEWBIECOMM;
+                push.NComm = new RetPushMsgCmd.NewbieComm();
+                push.NComm.Flowers = msg.SnsMsg.LeaveMsgNum;
+                push.NComm.Name = string.Empty;
+                push.NComm.CType = (uint)PushCtype.LeaveMsg;
+                NetworkUpdater.OnRetPushMsgCmd(push);
             }
             if (msg.SnsMsg.StarPhoneNum != 0)
             {
-                RetPushMsgCmd retPushMsgCmd1 = new RetPushMsgCmd();
-                retPushMsgCmd1.MsgType = (uint)PushMSGType.NEWBIECOMM;
-                retPushMsgCmd1.NComm = new RetPushMsgCmd.NewbieComm();
-                retPushMsgCmd1.NComm.Flowers = msg.SnsMsg.StarPhoneNum;
-                retPushMsgCmd1.NComm.Name = string.Empty;
-                retPushMsgCmd1.NComm.CType = (uint)PushCtype.StarPhone;
-                NetworkUpdater.OnRetPushMsgCmd(retPushMsgCmd1);
+                RetPushMsgCmd push = new RetPushMsgCmd();
+                push.MsgType = (uint)PushMSGType.NEWBIECOMM;
+                push.NComm = new RetPushMsgCmd.NewbieComm();
+                push.NComm.Flowers = msg.SnsMsg.StarPhoneNum;
+                push.NComm.Name = string.Empty;
+                push.NComm.CType = (uint)PushCtype.StarPhone;
+                NetworkUpdater.OnRetPushMsgCmd(push);
             }
             if (msg.SnsMsg.MsgReplyNum != 0)
             {
-                RetPushMsgCmd retPushMsgCmd1 = new RetPushMsgCmd();
-                retPushMsgCmd1.MsgType = (uint)PushMSGType.NEWBIECOMM;
-                retPushMsgCmd1.NComm = new RetPushMsgCmd.NewbieComm();
-                retPushMsgCmd1.NComm.Flowers = msg.SnsMsg.MsgReplyNum;
-                retPushMsgCmd1.NComm.Name = string.Empty;
-                retPushMsgCmd1.NComm.CType = (uint)PushCtype.LeaveMsgReply;
+                RetPushMsgCmd push = new RetPushMsgCmd();
+                push.MsgType = (uint)PushMSGType.NEWBIECOMM;
+                push.NComm = new RetPushMsgCmd.NewbieComm();
+                push.NComm.Flowers = msg.SnsMsg.MsgReplyNum;
+                push.NComm.Name = string.Empty;
+                push.NComm.CType = (uint)PushCtype.LeaveMsgReply;
                 // Reply notifications are built either way but delivered only when the
                 // IsLeaveMessageOpen setting checks against 1.
                 if (Config.ConfigObj.GameConfig.Check("IsLeaveMessageOpen", 1))
                 {
-                    NetworkUpdater.OnRetPushMsgCmd(retPushMsgCmd1);
+                    NetworkUpdater.OnRetPushMsgCmd(push);
                 }
             }
         }
