@@ -100,39 +100,39 @@ namespace Config.ConfigObj
 		public static float GetHight(int season, int step)
 		{
 			LadderConfig ladderConfig;
-			int num = 0;
-			float num2 = 0f;
+			int belowType = 0;
+			float height = 0f;
 			if (!HightDictionary.ContainsKey(season))
 			{
 				HightDictionary.Add(season, new Dictionary<int, float>());
 			}
 			if (HightDictionary[season].ContainsKey(step))
 			{
-				num2 = HightDictionary[season][step];
+				height = HightDictionary[season][step];
 			}
 			else
 			{
 				// If the step below is already cached, only this step's rise is added to it.
-				int num3 = step - 1;
-				if (HightDictionary[season].ContainsKey(num3))
+				int belowStep = step - 1;
+				if (HightDictionary[season].ContainsKey(belowStep))
 				{
-					num2 = HightDictionary[season][num3];
+					height = HightDictionary[season][belowStep];
 					ladderConfig = Get(season, step);
-					if (ContainsKey(season, num3))
+					if (ContainsKey(season, belowStep))
 					{
-						num = Get(season, num3).Type;
+						belowType = Get(season, belowStep).Type;
 					}
 					else
 					{
-						num = 0;
+						belowType = 0;
 					}
 					if (ladderConfig.Type == 0)
 					{
-						num2 += ((num > 0) ? 3.99f : 2.1f);
+						height += ((belowType > 0) ? 3.99f : 2.1f);
 					}
 					else
 					{
-						num2 += 3.99f;
+						height += 3.99f;
 					}
 				}
 				else
@@ -145,26 +145,26 @@ namespace Config.ConfigObj
 						ladderConfig = Get(season, i);
 						if (ContainsKey(season, i - 1))
 						{
-							num = Get(season, i - 1).Type;
+							belowType = Get(season, i - 1).Type;
 						}
 						else
 						{
-							num = 0;
+							belowType = 0;
 						}
 						if (ladderConfig.Type == 0)
 						{
-							num2 += ((num > 0) ? 3.99f : 2.1f);
+							height += ((belowType > 0) ? 3.99f : 2.1f);
 						}
 						else
 						{
-							num2 += 3.99f;
+							height += 3.99f;
 						}
 					}
-					num2 -= 2.1f;
+					height -= 2.1f;
 				}
-				HightDictionary[season][step] = num2;
+				HightDictionary[season][step] = height;
 			}
-			return num2;
+			return height;
 		}
 
 		/// <summary>
