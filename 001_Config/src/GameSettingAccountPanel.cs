@@ -260,20 +260,20 @@ public class GameSettingAccountPanel : BasePanel
 		{
 			dictionary[string.Empty] = new KeyValuePair<string, string>(LanguageManager.GetLanguage("293"), "293");
 		}
-		int num2 = 0;
+		int row = 0;
 		foreach (KeyValuePair<string, KeyValuePair<string, string>> item in dictionary)
 		{
 			HistoryAccountItem historyAccountItem = NGUITools.AddChild(ItemRoot.gameObject, AccountItem.gameObject).GetComponent<HistoryAccountItem>();
 			historyAccountItem.gameObject.SetActive(true);
 			// Rows step down 37 units each, and the background sprite grows to match: three rows
 			// sit at 0, -37 and -74 over a background 111 high.
-			historyAccountItem.transform.localPosition = new Vector3(0f, -37 * num2, 0f);
+			historyAccountItem.transform.localPosition = new Vector3(0f, -37 * row, 0f);
 			historyAccountItem.SetInfo(item.Key, item.Value.Key, item.Value.Value, SelectAccount, DeleteAccount);
 			// A row is marked selected when its account field equals the current PlayerAccount,
 			// which was copied into AccountLabel above.
 			historyAccountItem.SetSelect(item.Value.Key == AccountLabel.text);
 			AccountItems.Add(historyAccountItem);
-			num2++;
+			row++;
 		}
 		AccountBack.height = 37 * dictionary.Count;
 	}

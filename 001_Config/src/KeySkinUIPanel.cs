@@ -35,28 +35,27 @@ public class KeySkinUIPanel : BaseUIPopPanel
 	{
 		base.Open();
 		this.ShopIDList = new List<int>();
-		foreach (int num in IconConfig.Get(KeySkinUIPanel.IconID).ShopIDList)
+		foreach (int shopID in IconConfig.Get(KeySkinUIPanel.IconID).ShopIDList)
 		{
-			bool flag = false;
-			foreach (ShopConfig shopConfig in ShopConfig.EquipLevelDic[num].Values)
+			bool owned = false;
+			foreach (ShopConfig shopConfig in ShopConfig.EquipLevelDic[shopID].Values)
 			{
 				if (UINetData.Instance.MyWidgetDic.ContainsKey(shopConfig.Id))
 				{
 					this.ShopIDList.Add(shopConfig.Id);
-					flag = true;
+					owned = true;
 					break;
 				}
 			}
-			if (!flag && ShopUIPanel.CheckStartBuy(ShopConfig.getEquip(num)))
+			if (!owned && ShopUIPanel.CheckStartBuy(ShopConfig.getEquip(shopID)))
 			{
-				this.ShopIDList.Add(num * 10 + 1);
+				this.ShopIDList.Add(shopID * 10 + 1);
 			}
 		}
 		int index = this.ShopIDList[0];
-		ShopConfig shopConfig2 = ShopConfig.getEquip(index);
-		string keyName = shopConfig2.KeyName;
-		UILabel title = this.Title;
-		title.text = this.titleBase + ":" + LanguageManager.GetLanguage(keyName, new object[0]);
+		ShopConfig firstConfig = ShopConfig.getEquip(index);
+		string keyName = firstConfig.KeyName;
+		this.Title.text = this.titleBase + ":" + LanguageManager.GetLanguage(keyName, new object[0]);
 		this.Refresh();
 	}
 
@@ -66,33 +65,33 @@ public class KeySkinUIPanel : BaseUIPopPanel
 		{
 			keySkinItem.SelfGO.SetActive(true);
 		}
-		int num = this.ShopIDList.Count + 1;
-		if (num > this.ItemList.Count)
+		int itemCount = this.ShopIDList.Count + 1;
+		if (itemCount > this.ItemList.Count)
 		{
-			for (int i = this.ItemList.Count; i < num; i++)
+			for (int i = this.ItemList.Count; i < itemCount; i++)
 			{
-				GameObject gameObject = Object.Instantiate(this.Item) as GameObject;
-				gameObject.SetActive(true);
-				gameObject.transform.parent = this.ScrollView.transform;
-				gameObject.transform.localPosition = this.ItemList[this.ItemList.Count - 1].transform.localPosition + Vector3.right * 235f;
-				gameObject.transform.localScale = Vector3.one;
-				this.ItemList.Add(gameObject.GetComponent<KeySkinItem>());
+				GameObject go = Object.Instantiate(this.Item) as GameObject;
+				go.SetActive(true);
+				go.transform.parent = this.ScrollView.transform;
+				go.transform.localPosition = this.ItemList[this.ItemList.Count - 1].transform.localPosition + Vector3.right * 235f;
+				go.transform.localScale = Vector3.one;
+				this.ItemList.Add(go.GetComponent<KeySkinItem>());
 			}
 		}
-		else if (num < this.ItemList.Count)
+		else if (itemCount < this.ItemList.Count)
 		{
-			for (int j = num; j < this.ItemList.Count; j++)
+			for (int j = itemCount; j < this.ItemList.Count; j++)
 			{
 				this.ItemList[j].SelfGO.SetActive(false);
 			}
 		}
-		int num2 = 1;
+		int itemIndex = 1;
 		KeySkinItem.UsedItem = null;
 		int usedKeyNameID = LocalDataManager.GetUsedKeyNameID(KeySkinUIPanel.IconID);
 		foreach (int id in this.ShopIDList)
 		{
-			this.ItemList[num2].SetInfo(id, usedKeyNameID);
-			num2++;
+			this.ItemList[itemIndex].SetInfo(id, usedKeyNameID);
+			itemIndex++;
 		}
 		this.ItemList[0].SetOldInfo(KeySkinUIPanel.IconID);
 	}

@@ -64,27 +64,27 @@ public class LBSPopPanel : BaseUIPopPanel
 			});
 			if (array != null && array.Length >= 2)
 			{
-				string text = array[0];
-				string text2 = array[1];
-				if (text2 == string.Empty && text != LBSPopPanel.NO_SHOW_POS && text != LBSPopPanel.SHOW_POS)
+				string placeName = array[0];
+				string address = array[1];
+				if (address == string.Empty && placeName != LBSPopPanel.NO_SHOW_POS && placeName != LBSPopPanel.SHOW_POS)
 				{
 					LBSPopItem showPosItem = this.GetShowPosItem();
 					if (showPosItem != null)
 					{
-						showPosItem.SetInfo(text, text2);
+						showPosItem.SetInfo(placeName, address);
 					}
 				}
 				else
 				{
-					GameObject gameObject = Object.Instantiate(this.Item) as GameObject;
-					gameObject.transform.parent = this.Item.transform.parent;
-					gameObject.transform.localScale = Vector3.one;
-					gameObject.transform.localPosition = Vector3.up * (this.lastY - 68f);
-					this.lastY = gameObject.transform.localPosition.y;
-					gameObject.SetActive(true);
-					LBSPopItem component = gameObject.GetComponent<LBSPopItem>();
-					component.SetInfo(text, text2);
-					this.ItemLists.Add(component);
+					GameObject go = Object.Instantiate(this.Item) as GameObject;
+					go.transform.parent = this.Item.transform.parent;
+					go.transform.localScale = Vector3.one;
+					go.transform.localPosition = Vector3.up * (this.lastY - 68f);
+					this.lastY = go.transform.localPosition.y;
+					go.SetActive(true);
+					LBSPopItem item = go.GetComponent<LBSPopItem>();
+					item.SetInfo(placeName, address);
+					this.ItemLists.Add(item);
 				}
 			}
 		}

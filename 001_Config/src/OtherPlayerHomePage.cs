@@ -102,12 +102,12 @@ public class OtherPlayerHomePage
 		MyUIButtonListener.Get(m_btnLove).onClick = OnClickLove;
 		MyUIButtonListener.Get(m_OtherBlack).onClick = OnClear;
 		MyUIButtonListener.Get(m_btnAddFollow).onClick = OnClickFollow;
-		UIReference component2 = m_gameObj.GetComponent<UIReference>();
-		if (component2 != null)
+		UIReference reference = m_gameObj.GetComponent<UIReference>();
+		if (reference != null)
 		{
-			curLevelItem = component2.ObjectList[0].AddComponent<LevelItem>();
+			curLevelItem = reference.ObjectList[0].AddComponent<LevelItem>();
 			LevelPos = curLevelItem.transform.localPosition;
-			m_levelLable = component2.ObjectList[1].transform;
+			m_levelLable = reference.ObjectList[1].transform;
 		}
 	}
 
@@ -245,8 +245,8 @@ public class OtherPlayerHomePage
 			string playerAddr = ResNameTool.GetPlayerAddr(m_otherInfo.Location, m_otherInfo.Position);
 			if (m_otherInfo.Age > 0)
 			{
-				string text2 = m_otherInfo.Age.ToString();
-				m_otherAddr.text = text2 + LanguageManager.GetLanguage("1810") + "/" + playerAddr;
+				string age = m_otherInfo.Age.ToString();
+				m_otherAddr.text = age + LanguageManager.GetLanguage("1810") + "/" + playerAddr;
 			}
 			else
 			{
@@ -256,17 +256,17 @@ public class OtherPlayerHomePage
 			{
 				m_otherAddr.text = m_otherAddr.text.Insert(20, "\n");
 			}
-			GameObject gameObject = m_othersex.transform.FindChild("othermale").gameObject;
-			GameObject gameObject2 = m_othersex.transform.FindChild("otherfemale").gameObject;
-			gameObject.SetActive(value: false);
-			gameObject2.SetActive(value: false);
+			GameObject male = m_othersex.transform.FindChild("othermale").gameObject;
+			GameObject female = m_othersex.transform.FindChild("otherfemale").gameObject;
+			male.SetActive(value: false);
+			female.SetActive(value: false);
 			if (m_otherInfo.Sex == 0)
 			{
-				gameObject.SetActive(value: true);
+				male.SetActive(value: true);
 			}
 			else
 			{
-				gameObject2.SetActive(value: true);
+				female.SetActive(value: true);
 			}
 			if (m_otherInfo.Sign == null || m_otherInfo.Sign == string.Empty)
 			{
@@ -481,17 +481,17 @@ public class OtherPlayerHomePage
 
 	public void OnLine()
 	{
-		GameObject gameObject = m_objOnline.transform.FindChild("UISprite_14").gameObject;
-		GameObject gameObject2 = m_objOnline.transform.FindChild("UISprite_15").gameObject;
-		gameObject.SetActive(value: true);
-		gameObject2.SetActive(value: false);
+		GameObject onlineSprite = m_objOnline.transform.FindChild("UISprite_14").gameObject;
+		GameObject offlineSprite = m_objOnline.transform.FindChild("UISprite_15").gameObject;
+		onlineSprite.SetActive(value: true);
+		offlineSprite.SetActive(value: false);
 	}
 
 	public void OffLine()
 	{
-		GameObject gameObject = m_objOnline.transform.FindChild("UISprite_14").gameObject;
-		GameObject gameObject2 = m_objOnline.transform.FindChild("UISprite_15").gameObject;
-		gameObject.SetActive(value: false);
-		gameObject2.SetActive(value: true);
+		GameObject onlineSprite = m_objOnline.transform.FindChild("UISprite_14").gameObject;
+		GameObject offlineSprite = m_objOnline.transform.FindChild("UISprite_15").gameObject;
+		onlineSprite.SetActive(value: false);
+		offlineSprite.SetActive(value: true);
 	}
 }
