@@ -15,7 +15,7 @@ public class DanMuLabelItem : MonoBehaviour
                 {
                     usercmd.AddBanUser msg = new usercmd.AddBanUser();
                     msg.UID = uid;
-                    NetManager.instance.Send(502, msg);
+                    NetManager.instance.Send((ushort)usercmd.MsgType.AddBanUser, msg);
                 };
                 Vector3 pos = (transform.position - UICenter.instance.transform.position) / UIRoot.list[0].transform.localScale.x + new Vector3(89, 28);
                 OtherUIPanel.Show(pos, str, a);
