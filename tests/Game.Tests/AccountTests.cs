@@ -7,7 +7,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Account security (J4) and settings (J37) on the running program against the server stand-in, driven through the
+// Account security and settings on the running program against the server stand-in, driven through the
 // NetworkUpdater requests and callbacks the panels use (their buttons are not wired: the prefabs do not ship).
 public class AccountTests
 {

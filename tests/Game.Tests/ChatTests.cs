@@ -5,7 +5,7 @@ using System.Linq;
 using GameServer;
 using Xunit;
 
-// Chat (J19) on the running program against the server stand-in: the client is account B, account A writes from the
+// Chat on the running program against the server stand-in: the client is account B, account A writes from the
 // server side (what A's ReqChatPrivate asks for).
 public class ChatTests
 {

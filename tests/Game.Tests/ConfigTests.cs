@@ -8,7 +8,7 @@ using Config.ConfigObj;
 using UnityEngine;
 using Xunit;
 
-// J2: the config tables load from the shipped data the way GameData.LoadResFile starts them.
+// The config tables load from the shipped data the way GameData.LoadResFile starts them.
 public class ConfigTests
 {
     private readonly List<string> errors = new List<string>();

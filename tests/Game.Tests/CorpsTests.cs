@@ -10,7 +10,7 @@ using UnityEngine;
 using usercmd;
 using Xunit;
 
-// Corps (J14) and the corps battle (J15) on the running program against the server stand-in: the first account
+// Corps and the corps battle on the running program against the server stand-in: the first account
 // through the NetworkUpdater requests the ZhanDui pages make, the others from the server side.
 public class CorpsTests
 {

@@ -5,7 +5,7 @@ using System.Reflection;
 using GameServer;
 using Xunit;
 
-// WeChat rewards (J31), daily sign-in (J32), red bags (J33), notices and marquee (J34), recall (J35), surveys (J36), reports and feedback (J38) and deep links (J40) on the running program against the server
+// WeChat rewards, daily sign-in, red bags, notices and marquee, recall, surveys, reports and feedback and deep links on the running program against the server
 // stand-in, driven through the panels' static entry points and the NetworkUpdater requests their buttons make.
 public class EventsTests
 {

@@ -9,7 +9,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Match play (J6-J9, J13): the program in the lobby joins a room of the stand-in, whose steps the test drives.
+// Match play: the program in the lobby joins a room of the stand-in, whose steps the test drives.
 public class MatchTests
 {
     private sealed class Match : IDisposable

@@ -11,7 +11,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Login (J3), the lobby's data (J5) and connection health (J10) on the running program against the server stand-in.
+// Login, the lobby's data and connection health on the running program against the server stand-in.
 public class NetworkTests
 {
     private static object Get(Harness h, string type, string name, object target = null)

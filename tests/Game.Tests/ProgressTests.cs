@@ -8,7 +8,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Levels (J23), the ladder (J24), ranking lists (J25) and season rewards (J26) on the running program against the
+// Levels, the ladder, ranking lists and season rewards on the running program against the
 // server stand-in, driven through the lobby's requests, the match end's pops and the panels' buttons.
 public class ProgressTests
 {

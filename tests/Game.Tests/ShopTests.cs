@@ -8,7 +8,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Shop (J27), chests (J28), VIP (J29) and recharge (J30) on the running program against the server stand-in, driven
+// Shop, chests, VIP and recharge on the running program against the server stand-in, driven
 // through the NetworkUpdater requests the shop panels make, their buttons and the pay entry points (PayTool, the store's
 // callback).
 public class ShopTests

@@ -7,7 +7,7 @@ using System.Reflection;
 using GameServer;
 using Xunit;
 
-// Relations (J20), finding friends (J21) and the home pages (J22) on the running program against the server stand-in,
+// Relations, finding friends and the home pages on the running program against the server stand-in,
 // driven through the NetworkUpdater requests RelationPanel, FindFriendsPopPanel, PlayerMiniInfoUIPanel, PersonalHomePage
 // and LeaveMessagePanel make, DXUpload/DXLoad and QRScanerPopUIPanel.HandleQRText.
 public class SocialTests

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 15: the start from Driver to the lobby and UICenter's switching, on the game the launcher loaded from bytes.
+// The start from Driver to the lobby and UICenter's switching, on the game the launcher loaded from bytes.
 public class StartTests
 {
     // Starts the program and steps until UICenter shows the GameName lobby; returns UICenter.instance of the loaded game.

@@ -10,7 +10,7 @@ using UnityEngine;
 using usercmd;
 using Xunit;
 
-// Team-up (J11) and custom rooms (J12): A is the program, driven through the NetworkUpdater requests its panels make;
+// Team-up and custom rooms: A is the program, driven through the NetworkUpdater requests its panels make;
 // B is a phone of raw wire clients of the stand-in's HTTP, team and room servers.
 public class TeamTests
 {

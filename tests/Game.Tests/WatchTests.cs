@@ -14,7 +14,7 @@ using UnityEngine;
 using usercmd;
 using Xunit;
 
-// Spectating (J16), barrage and loves (J17), in-match voice (J18): the program watches or plays in the stand-in's
+// Spectating, barrage and loves, in-match voice: the program watches or plays in the stand-in's
 // room; the other account is a room player seated by the server, or a raw spectator and voice member of the test.
 public class WatchTests
 {
