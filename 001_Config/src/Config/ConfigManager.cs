@@ -122,25 +122,7 @@ namespace Config
                                 // The countdown runs whether the parse succeeded or threw, so one
                                 // bad table still lets completion fire. For example, with 22
                                 // registered types, the 22nd decrement reaches 0.
-                                lock (this)
-                                {
-                                    TotalCount--;
-
-                                    if (TotalCount <= 0)
-                                    {
-                                        Loom.QueueOnMainThread(() =>
-                                        {
-                                            onFinishLoad();
-                                            if (OnParseOk != null)
-                                            {
-                                                OnParseOk();
-                                                // Cleared after the call so the callback runs at
-                                                // most once per stored value.
-                                                OnParseOk = null;
-                                            }
-                                        });
-                                    }
-                                }
+                                CountDownOne();
                             });
                         }
                         else
@@ -224,6 +206,8 @@ namespace Config
                         if (OnParseOk != null)
                         {
                             OnParseOk();
+                            // Cleared after the call so the callback runs at
+                            // most once per stored value.
                             OnParseOk = null;
                         }
                     });
