@@ -131,9 +131,9 @@ public class LBSPopPanel : BaseUIPopPanel
 		{
 			this.currPage = 1;
 		}
-		UICenter.instance.ShowHideWaiting(true);
 		if (this.currPage < this.maxPage)
 		{
+			UICenter.instance.ShowHideWaiting(true);
 			NetworkUpdater.instance.GetPoiSearch(this.currPage, this.showNum, this.poiTypes);
 			this.currPage++;
 		}

@@ -240,6 +240,19 @@ public class EventsTests
             GameServers.Command gps = gs.Commands.Single(c => c.Cmd == usercmd.NetCmd.MSG_UPDATEGPS);
             Assert.Equal(new[] { "31.23", "121.47", "Shanghai", "CN" }, new[] { gps.Args["latitude"], gps.Args["longitude"], gps.Args["city"], gps.Args["citycode"] });
 
+            // The place list (the own home page's location button): each End asks the phone for the next page of places,
+            // whose answer hides the waiting box; an End past the last page asks for none and leaves no waiting box up.
+            h.GameType("LBSPopPanel").GetMethod("Show").Invoke(null, null);
+            h.StepUntil(() => false, 5);
+            object places = h.Static("LBSPopPanel", "Instant");
+            for (int page = 1; page < 10; page++)
+            {
+                Harness.Call(updater, "SetPoiSearch", "Place " + page + "*Road " + page);
+                Assert.Equal(0, (int)Harness.Get(h.Center, "waitingCount"));
+                ((UnityEngine.GameObject)Harness.Get(places, "EndBtn")).SendMessage("OnClick");
+            }
+            Assert.Equal(0, (int)Harness.Get(h.Center, "waitingCount"));
+
             // The barcode scanner's result: a player's share card opens the follow pop for that player.
             Harness.Call(updater, "BarcodeResult", "http://127.0.0.1:" + gs.HttpPort + "/share?id=" + friend.Id + "&Account=" + friend.Name);
             Type follow = h.GameType("AddFollowPopPanel");
