@@ -97,6 +97,7 @@ public class ViewsTests
                 ("OtherUIPanel", show("OtherUIPanel", new object[] { Vector3.zero, new List<object> { "1930", null } })),
                 ("PlayerLevelStoryUIPanel", show("PlayerLevelStoryUIPanel", new object[] { 1, 0, msg("SnsUserInfo", new object[] { "Uid", friend.Id, "Level", 1 }) })),
                 ("DuanWeiTips", show("DuanWeiTips", new object[] { 1, 0 })),
+                ("GameResultFloorPop", show("GameResultFloorPop", new object[] { 1u, 2u })),
                 ("RecordPopUIPanel", show("RecordPopUIPanel", new object[0])),
                 ("LeaveMessagePopPanel", () =>
                 {
