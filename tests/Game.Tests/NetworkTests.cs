@@ -97,7 +97,7 @@ public class NetworkTests
             // Looked for among the errors routed, as a request of the lobby's own may be refused beside it.
             Assert.True(h.StepFor(() => routed.Any(e => e.GetType().Name == "RetErrorMsg" && (uint)Get(h, "usercmd.RetErrorMsg", "RetCode", e) == usercmd.NetCmd.MSG_ERROR_ERROR_BAD_PASSWD)));
             // Sent as MD5 (the lobby's own device login, refused beside it, may come later).
-            Assert.Equal(32, gs.Commands.Last(c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN && c.Args["a"] == name).Args["p"].Length);
+            Assert.Contains(gs.Commands, c => c.Cmd == usercmd.NetCmd.MSG_REQLOGIN && c.Args["a"] == name && c.Args["p"] == Harness.Md5("not the password"));
             // ErrMsgConfig row 3 has no pop text of its own: ErrCodeTips shows language 271 and opens ChangeName.
             // The pop item is shown (Items) or, its tween done, kept for reuse (OldItems).
             IEnumerable<object> pops = ((IEnumerable)Get(h, "PopMessageUIItem", "Items")).Cast<object>().Concat(((IEnumerable)Get(h, "PopMessageUIItem", "OldItems")).Cast<object>());
